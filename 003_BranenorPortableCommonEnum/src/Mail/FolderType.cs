@@ -1,0 +1,14 @@
+using System;
+namespace Branenor.Portable.Common.Enum.Mail
+{
+    /// <summary>
+    /// ServerFolder is 0, and the other two take 1 and 2 by order. Reordering them changes any
+    /// stored value.
+    /// </summary>
+    public enum FolderType
+    {
+        ServerFolder = 0,
+        CustomFolder,
+        CustomNeedSyncFolder,
+    }
+}

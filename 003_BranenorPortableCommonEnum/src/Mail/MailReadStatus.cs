@@ -1,0 +1,15 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum.Mail
+{
+    /// <summary>
+    /// Unread is 0. The local marks 2 and 3 are separate values from the plain states 0 and 1.
+    /// </summary>
+    public enum MailReadStatus
+    {
+        Unread = 0,
+        Read = 1,
+        LocalMarkUnread = 2,
+        LocalMarkRead = 3
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum.Mail
+{
+    /// <summary>
+    /// Default is 0. The other values run from 1 to 4 with no gaps.
+    /// </summary>
+    public enum MailSummaryType
+    {
+        Default = 0,
+        Encrypt = 1,
+        Empty = 2,
+        GreaterThenOneMB = 3,
+        ResolveFailed =4
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum.Mail
+{
+    /// <summary>
+    /// None (0) and Default (1) are different values, so a zero value is not Default.
+    /// </summary>
+    public enum TsaStatus
+    {
+        None = 0,
+        Default = 1,
+        ResolveFail = 2,
+        ResolveSuccess = 3
+    }
+}

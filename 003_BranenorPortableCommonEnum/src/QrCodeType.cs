@@ -1,0 +1,20 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum
+{
+    /// <summary>
+    /// Unknow is 0, so default(QRCodeType) reads as Unknow. Values run from 0 to 8 with no gaps.
+    /// </summary>
+    public enum QRCodeType
+    {
+        Unknow = 0,
+        ContactMultiSelect = 1,
+        PaySuccess = 2,
+        SubmitSuccess = 3,
+        Option = 4,
+        IdentityDetailPageV2 = 5,
+        IdentityDetailPageV3 = 6,
+        IdentityDetailPageV4 = 7,
+        AddContact = 8,
+    }
+}

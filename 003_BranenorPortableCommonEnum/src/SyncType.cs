@@ -1,0 +1,15 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum
+{
+    /// <summary>
+    /// None is 0, so a default value means no sync kind.
+    /// </summary>
+    public enum SyncType
+    {
+        None = 0,
+        MsgNotice =1,
+        Signature = 2
+    }
+
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Branenor.Portable.Common.Enum
+{
+    /// <summary>
+    /// Starts at 1, and Domain takes 2 after Email. Zero is not a member.
+    /// </summary>
+    public enum WhiteEnum
+    {
+        Email = 1,
+        Domain
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using Rentetra.Dependencies;
+using Rentetra.Helper;
+using Xamarin.Forms;
+
+namespace Rentetra.Dependencies
+{
+	public class AudioManager
+	{
+		public static IAudioManager CreateInstance( Boolean isGlobal = false )
+		{
+			var ser = DependencyService.Get<IAudioManager>( isGlobal?DependencyFetchTarget.GlobalInstance:DependencyFetchTarget.NewInstance );
+			return ser;
+		}
+	}
+}

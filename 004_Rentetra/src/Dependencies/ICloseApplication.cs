@@ -1,0 +1,10 @@
+namespace Rentetra.Dependencies
+{
+    public interface ICloseApplication
+    {
+        /// <summary>
+        /// Ends the app process from shared code.
+        /// </summary>
+        void CloseApp();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rentetra.Dependencies
+{
+    public interface IValidateRemoteCert
+    {
+        /// <summary>
+        /// Runs a check of the remote certificate.
+        /// </summary>
+        void Run();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rentetra.Dependencies
+{
+	public class ValidateRemoteCert
+	{
+		public void Run()
+		{
+			Xamarin.Forms.DependencyService.Get<IValidateRemoteCert>().Run();
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Rentetra.Dependencies;
+using Rentetra.Helper;
+
+namespace Rentetra.DeviceLockHelper
+{
+	public class CloseApplication
+	{
+		public static void CloseApp()
+		{
+			DependencyService.Get<ICloseApplication>().CloseApp();
+		}
+	}
+}

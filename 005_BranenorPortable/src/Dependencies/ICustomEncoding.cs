@@ -1,0 +1,10 @@
+namespace Branenor.Portable.Dependencies
+{
+    /// <summary>
+    /// Supplies the platform's default text encoding name.
+    /// </summary>
+    public interface ICustomEncoding
+    {
+        string GetDefault();
+    }
+}

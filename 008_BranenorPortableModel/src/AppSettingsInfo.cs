@@ -1,0 +1,17 @@
+using Branenor.Portable.Common.Enum;
+
+namespace Branenor.Portable.Model
+{
+    /// <summary>
+    /// One row per setting. ItemText holds the AppSettingsType key, and ItemValue holds its value
+    /// as text, whatever the value's real type.
+    /// </summary>
+    public class AppSettingsInfo : BaseModel
+    {
+        [SQLite.Net.Attributes.PrimaryKey]
+        [SQLite.Net.Attributes.AutoIncrement]
+        public int Id { get; set; }
+        public AppSettingsType ItemText { get; set; }
+        public string ItemValue { get; set; } = string.Empty;
+    }
+}

@@ -1,0 +1,16 @@
+namespace Branenor.Portable.Model
+{
+    /// <summary>
+    /// Maps an email address to a server domain.
+    /// </summary>
+    public class MailServerSetting : BaseModel
+    {
+        [SQLite.Net.Attributes.PrimaryKey]
+        [SQLite.Net.Attributes.AutoIncrement]
+        public int Id { get; set; }
+
+        public string ServerDomain { get; set; } = string.Empty;
+
+        public string Email { get; set; } = string.Empty;
+    }
+}

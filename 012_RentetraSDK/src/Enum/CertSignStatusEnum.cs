@@ -1,0 +1,47 @@
+using System;
+
+namespace Rentetra.SDK.Enum
+{
+    /// <summary>
+    /// 证书签名状态
+    /// </summary>
+    public enum CertSignStatusEnum
+    {
+        /// <summary>
+        /// 成功 （验签时返回）
+        /// </summary>
+        Success = 0,
+        /// <summary>
+        /// 证书校验时 证书字符串转换证书失败
+        /// </summary>
+        Error = 1,
+        /// <summary>
+        /// 证书校验时 证书密码错误
+        /// </summary>
+        CertPasswordError = 2,
+        /// <summary>
+        /// 服务器Code认证失败
+        /// </summary>
+        AuthCodeError = 3,
+        /// <summary>
+        /// 账户身份安全锁 验证未通过
+        /// </summary>
+        SafeLockedError = 4,
+        /// <summary>
+        /// 证书内容无法读取
+        /// </summary>
+        PfxError = 5,
+        /// <summary>
+        /// 证书密码为空
+        /// </summary>
+        CertPasswordEmpty = 6,
+        /// <summary>
+        /// 时间戳超过范围
+        /// </summary>
+        RequestTimeLimitError = 7,
+        /// <summary>
+        /// 服务器包异常
+        /// </summary>
+        ServerToCommonService = 8
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Rentetra.SDK.Enum
+{
+    /// <summary>
+    /// 用户证书类型
+    /// </summary>
+    public enum CertType
+    {
+        /// <summary>
+        /// 加密证书
+        /// </summary>
+        Encrypt = 0,
+        /// <summary>
+        /// 签名证书 Ukey
+        /// </summary>
+        Sign = 1,
+
+        /// <summary>
+        /// V5证书
+        /// </summary>
+        V5=2
+       
+        
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Rentetra.SDK.Enum
+{
+    /// <summary>
+    /// Lowercase member names are used as they stand.
+    /// </summary>
+    public enum FooterActionEnum
+    {
+        get = 0,
+        save = 1
+    }
+}

@@ -1,0 +1,24 @@
+using Model = Rentetra.SDK.Model;
+using Rentetra.SDK.Request.Base;
+using Rentetra.SDK.Model.RequestModel.BugReport;
+using Rentetra.SDK.Model;
+
+namespace Rentetra.SDK.Request.BugReport
+{
+    /// <summary>
+    /// BugModel carries the account and the report entries; Validate does not require it.
+    /// </summary>
+    public class BugReportAddRequest : BaseRequest<BugReportResponse>
+    {
+        public BugReportAddRequest() : base("Bug", "UploadBugReport")
+        {
+        }
+
+        public BugModel BugModel { get; set; }
+
+        public override void Validate()
+        {
+            base.Validate();
+        }
+    }
+}

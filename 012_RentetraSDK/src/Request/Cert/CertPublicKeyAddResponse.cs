@@ -1,0 +1,13 @@
+using Rentetra.SDK.Model;
+using Rentetra.SDK.Model.RequestModel.Cert;
+
+namespace Rentetra.SDK.Request.Cert
+{
+    /// <summary>
+    /// True when the keys were stored.
+    /// </summary>
+    public class CertPublicKeyAddResponse : BaseResponse
+    {
+        public bool Result { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using Rentetra.SDK.Request.Base;
+
+namespace Rentetra.SDK.Request.Identity
+{
+    /// <summary>
+    /// Sends no fields of its own; Validate only runs the base checks.
+    /// </summary>
+    public class IdentityCertCheckRequest : BaseRequest<IdentityCertCheckResponse>
+    {
+        public IdentityCertCheckRequest() : base("Identity", "CheckIdentityCert")
+        {
+        }
+
+        public override void Validate()
+        {
+            base.Validate();
+        }
+    }
+}

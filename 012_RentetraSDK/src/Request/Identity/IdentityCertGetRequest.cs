@@ -1,0 +1,21 @@
+using Rentetra.SDK.Model.Identity;
+using Rentetra.SDK.Request.Base;
+
+namespace Rentetra.SDK.Request.Identity
+{
+    /// <summary>
+    /// The certificate lookup input goes in IdentityCertGetModel; Validate does not require it.
+    /// </summary>
+    public class IdentityCertGetRequest : BaseRequest<IdentityCertGetResponse>
+    {
+        public IdentityCertGetRequest() : base("Identity", "GetIdentityCert")
+        {
+        }
+
+        public IdentityCertGetModel IdentityCertGetModel { get; set; }
+        public override void Validate()
+        {
+            base.Validate();
+        }
+    }
+}

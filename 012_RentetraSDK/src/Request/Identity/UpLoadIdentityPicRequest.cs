@@ -1,0 +1,31 @@
+using Rentetra.SDK.Model;
+using Rentetra.SDK.Model.RequestModel.Identity;
+using Rentetra.SDK.Request.Base;
+
+namespace Rentetra.SDK.Request.Identity
+{
+    /// <summary>
+    /// Uploads one picture for an identity application; ApplyID and the picture are not checked in
+    /// Validate.
+    /// </summary>
+    public class UpLoadIdentityPicRequest : BaseRequest<UpLoadIdentityPicResponse>
+    {
+        public UpLoadIdentityPicRequest() : base("Identity", "UpLoadIdentityPic")
+        {
+        }
+
+        public string ApplyID { get; set; }
+
+        /// <summary>
+        /// Sent as given; Validate does not read it.
+        /// </summary>
+        public bool IsOver { get; set; }
+
+        public PicModel IdentityPicModel { get; set; }
+
+        public override void Validate()
+        {
+            base.Validate();
+        }
+    }
+}
