@@ -1,4 +1,3 @@
-using Rentetra.SDK.Model.MeSeal;
 using System.Collections.Generic;
 
 namespace Rentetra.SDK.Model.Identity

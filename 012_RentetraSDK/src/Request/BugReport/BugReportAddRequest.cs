@@ -1,6 +1,4 @@
 using Model = Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
-using Rentetra.SDK.Model.RequestModel.BugReport;
 using Rentetra.SDK.Model;
 
 namespace Rentetra.SDK.Request.BugReport

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Model = Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Cert
 {

@@ -1,5 +1,4 @@
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Model.Result.Cert;
 
 namespace Rentetra.SDK.Request.Cert
 {

@@ -1,7 +1,5 @@
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Model.RequestModel.Cert;
-using Rentetra.SDK.Request.Base;
 using System;
 using System.Collections.Generic;
 

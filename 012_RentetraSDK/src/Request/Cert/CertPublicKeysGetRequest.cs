@@ -1,4 +1,3 @@
-using Rentetra.SDK.Request.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;

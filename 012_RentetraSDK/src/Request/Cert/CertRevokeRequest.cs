@@ -1,5 +1,3 @@
-using Rentetra.SDK.Model.Result.Cert;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Cert
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Model = Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Email
 {

@@ -1,6 +1,5 @@
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
 using System;
 
 namespace Rentetra.SDK.Request.Email

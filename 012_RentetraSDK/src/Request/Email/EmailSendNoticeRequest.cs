@@ -1,5 +1,4 @@
 using Rentetra.SDK.Model.Result;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Email
 {

@@ -1,5 +1,4 @@
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
 using System;
 
 namespace Rentetra.SDK.Request.Email

@@ -1,5 +1,4 @@
 using Model = Rentetra.SDK.Model;
-using Rentetra.SDK.Request.Base;
 using Rentetra.SDK.Model.RequestModel.File;
 
 namespace Rentetra.SDK.Request.File

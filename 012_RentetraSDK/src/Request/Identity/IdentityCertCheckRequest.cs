@@ -1,4 +1,3 @@
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Identity
 {

@@ -1,5 +1,4 @@
 using Rentetra.SDK.Model.Identity;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Identity
 {

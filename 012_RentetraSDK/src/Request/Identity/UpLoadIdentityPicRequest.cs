@@ -1,6 +1,4 @@
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Model.RequestModel.Identity;
-using Rentetra.SDK.Request.Base;
 
 namespace Rentetra.SDK.Request.Identity
 {

@@ -1,4 +1,3 @@
-using Rentetra.SDK.Enum.Sign;
 using Rentetra.SDK.Model.Result.Sign;
 
 namespace Rentetra.SDK.Request.Sign
