@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Branenor.Portable.PKI;
+using Branenor.Portable.ComConst;
 
 namespace Branenor.Portable.Crypto
 {

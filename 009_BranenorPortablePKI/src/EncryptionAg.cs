@@ -6,7 +6,11 @@ namespace Branenor.Portable.PKI
     public enum EncryptionAg
     {
         ECDSA = 0,
+        DSA = ECDSA,
+        ECCAlgorithm = ECDSA,
         RSA = 1,
-        SM2 = 2
+        RSA2048 = RSA,
+        SM2 = 2,
+        Sm2 = SM2
     }
 }

@@ -113,6 +113,14 @@ namespace Branenor.Portable.ComConst
         /// 群发组
         /// </summary>
         public static List<DownloadGroupModel> ListDownloadGroup { get; set; } = new List<DownloadGroupModel>();
+
+        /// <summary>
+        /// 本地自签ECC证书(PKCS#12)及其密码，和本地数据加密的密钥与IV
+        /// </summary>
+        public static byte[] P12 { get; set; }
+        public static string Password { get; set; }
+        public static byte[] Key { get; set; }
+        public static byte[] IV { get; set; }
     }
 
     /// <summary>

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Branenor.Portable.Crypto;
+using Branenor.Portable.PKI;
+using Org.BouncyCastle.Cms;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.X509;
+using Xunit;
+
+namespace Rentetra.Tests
+{
+    public class PkiTests
+    {
+        private static (string priv, string pub, string csr) KeyPair(EncryptionAg alg)
+        {
+            string priv = "", pub = "", csr = "";
+            Assert.True(PKIHelper.GenerateKeyPair(ref priv, ref pub, ref csr, alg));
+            return (priv, pub, csr);
+        }
+
+        private static byte[] SelfSignedPfx(string account, string pwd, EncryptionAg alg)
+        {
+            byte[] pfx = null;
+            string subject = null;
+            Assert.True(PKIHelper.GenerateClientCertByMyself(account, pwd, ref pfx, ref subject, alg));
+            return pfx;
+        }
+
+        [Theory]
+        [InlineData(EncryptionAg.RSA2048, "SHA256WITHRSA")]
+        [InlineData(EncryptionAg.Sm2, "SM3WITHSM2")]
+        public void KeyPairWithCsrSignsAndVerifies(EncryptionAg alg, string sigAlg)
+        {
+            var (priv, pub, csr) = KeyPair(alg);
+            var request = (Pkcs10CertificationRequest)PKIHelper.PemReader(csr);
+            Assert.True(request.Verify());
+            Assert.Equal(PKIHelper.PemWriter(request.GetPublicKey()), pub);
+
+            var sig = Signer.GenerateSignature(priv, "random-123", sigAlg);
+            Assert.True(Signer.VerifySignature(pub, sig, "random-123", sigAlg));
+            Assert.False(Signer.VerifySignature(pub, sig, "random-124", sigAlg));
+            sig[sig.Length / 2] ^= 1;
+            Assert.False(Signer.VerifySignature(pub, sig, "random-123", sigAlg));
+        }
+
+        [Fact]
+        public void Pkcs12MergedFromServerChainReadsBackWithItsKey()
+        {
+            var (priv, _, _) = KeyPair(EncryptionAg.RSA);
+            var issued = PKIHelper.GetKeyPairFromP12(SelfSignedPfx("a@example.org", "x", EncryptionAg.RSA), "x").Certificate;
+            // the issued certificate carries another key: merging must keep the given key
+            var p12 = PKIHelper.MergePkcs12ForServer(priv, new List<string> { PKIHelper.PemWriter(issued) }, "a@example.org", "pwd");
+            AsymmetricKeyParameter key = null, pub = null;
+            Assert.True(PKIHelper.GetKeyPairFromP12(p12, "pwd", ref key, ref pub));
+            Assert.Equal(priv, PKIHelper.PemWriter(key));
+            Assert.Equal(issued, PKIHelper.GetKeyPairFromP12(p12, "pwd").Certificate);
+            Assert.False(PKIHelper.GetKeyPairFromP12(p12, "wrong", ref key, ref pub));
+        }
+
+        [Theory]
+        [InlineData(EncryptionAg.RSA)]
+        [InlineData(EncryptionAg.SM2)]
+        public void Pkcs7DetachedSignatureVerifies(EncryptionAg alg)
+        {
+            var pfx = SelfSignedPfx("b@example.org", "pw", alg);
+            var data = Encoding.UTF8.GetBytes("id+b@example.org");
+            var p7 = Signer.GeneratePKCS7Signature(pfx, "pw", data);
+            var cert = PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate;
+            Assert.True(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), cert));
+            Assert.False(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(Encoding.UTF8.GetBytes("other")), p7), cert));
+            var other = PKIHelper.GetKeyPairFromP12(SelfSignedPfx("c@example.org", "pw", alg), "pw").Certificate;
+            Assert.False(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), other));
+        }
+
+        [Fact]
+        public void DeviceCertificateIsSelfSignedAndNamedByTheDevice()
+        {
+            byte[] pfx = null;
+            string serial = null;
+            var error = GenerateCertificateError.GenerateKeyFail;
+            Assert.True(PKIHelper.GenerateDeviceCertificate("dev-1", "pw", ref pfx, ref serial, ref error, EncryptionAg.Sm2));
+            Assert.Equal(GenerateCertificateError.None, error);
+            var cert = PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate;
+            Assert.Equal(serial, cert.SerialNumber.ToString(16));
+            Assert.Equal("CN=dev-1", cert.SubjectDN.ToString());
+            Assert.True(PKIHelper.ValidateUsingParent(cert, cert));
+        }
+
+        [Fact]
+        public void ComputeHashIsLowerHexSha256()
+        {
+            Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", PKIHelper.ComputeHash("abc", "sha_256"));
+            Assert.Equal(PKIHelper.ComputeHash("abc", SecurityAlgorithm.Sha256), Org.BouncyCastle.Utilities.Encoders.Hex.ToHexString(PKIHelper.ComputeHash(Encoding.UTF8.GetBytes("abc"), "sha_256")));
+        }
+
+        [Fact]
+        public void PasswordGeneratorIsStablePerDevice()
+        {
+            var a1 = new PasswordGenerator("device-a");
+            var a2 = new PasswordGenerator("device-a");
+            var b = new PasswordGenerator("device-b");
+            Assert.Equal(32, a1.GlobalKey.Length);
+            Assert.Equal(16, a1.GlobalIV.Length);
+            Assert.Equal(a1.GlobalKey, a2.GlobalKey);
+            Assert.Equal(a1.GlobalIV, a2.GlobalIV);
+            Assert.NotEqual(a1.GlobalKey, b.GlobalKey);
+            Assert.NotEqual(a1.GlobalIV, b.GlobalIV);
+        }
+    }
+}
