@@ -12,6 +12,9 @@ namespace Rentetra.SDK.Enum
         /// 有效
         /// </summary>
         OK = 1,
+        Normal = OK,
+        Valid = OK,
+        正常 = OK,
         /// <summary>
         /// 吊销
         /// </summary>
@@ -19,6 +22,15 @@ namespace Rentetra.SDK.Enum
         /// <summary>
         /// 过期
         /// </summary>
-        Expired = 3
+        Expired = 3,
+        /// <summary>
+        /// 已删除
+        /// </summary>
+        Deleted = 4,
+        /// <summary>
+        /// V2 RSA / V2 ECC 证书
+        /// </summary>
+        V2RSA = 5,
+        V2ECC = 6
     }
 }
