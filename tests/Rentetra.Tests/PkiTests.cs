@@ -74,6 +74,41 @@ namespace Rentetra.Tests
             Assert.False(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), other));
         }
 
+        [Theory]
+        [InlineData(EncryptionAg.RSA)]
+        [InlineData(EncryptionAg.SM2)]
+        public void ContactDataEnvelopedToCertificateOpensOnlyWithItsKey(EncryptionAg alg)
+        {
+            var pfx = SelfSignedPfx("d@example.org", "pw", alg);
+            AsymmetricKeyParameter key = null, pub = null, otherKey = null;
+            Assert.True(PKIHelper.GetKeyPairFromP12(pfx, "pw", ref key, ref pub));
+            Assert.True(PKIHelper.GetKeyPairFromP12(SelfSignedPfx("e@example.org", "pw", alg), "pw", ref otherKey, ref pub));
+            var certPem = PKIHelper.PemWriter(PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate);
+
+            var sealedText = Encypter.EncryptByCertificateForContacts(certPem, "张三 <zs@example.org>");
+            Assert.NotEqual("张三 <zs@example.org>", sealedText);
+            Assert.Equal("张三 <zs@example.org>", Encypter.DecryptByCertificateForContacts(key, sealedText));
+            Assert.ThrowsAny<Exception>(() => Encypter.DecryptByCertificateForContacts(otherKey, sealedText));
+            // the Try form hands back what it cannot open
+            Assert.Equal(sealedText, Encypter.DecryptByCertificateForContactsTry(otherKey, sealedText));
+            Assert.Equal("", Encypter.EncryptByCertificateForContacts(certPem, ""));
+        }
+
+        [Fact]
+        public void P7EnvelopeOpensWithItsKeyAndReportsAnotherKey()
+        {
+            var pfx = SelfSignedPfx("f@example.org", "pw", EncryptionAg.RSA);
+            AsymmetricKeyParameter key = null, pub = null, otherKey = null;
+            Assert.True(PKIHelper.GetKeyPairFromP12(pfx, "pw", ref key, ref pub));
+            Assert.True(PKIHelper.GetKeyPairFromP12(SelfSignedPfx("g@example.org", "pw", EncryptionAg.RSA), "pw", ref otherKey, ref pub));
+            var envelope = Convert.FromBase64String(Encypter.EncryptByCertificateForContacts(
+                PKIHelper.PemWriter(PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate), "km-password"));
+            string error = "";
+            Assert.Equal("km-password", Encoding.UTF8.GetString(Encypter.P7EnvelopDecrypt(key, new System.IO.MemoryStream(envelope), ref error).ToArray()));
+            Assert.Null(Encypter.P7EnvelopDecrypt(otherKey, new System.IO.MemoryStream(envelope), ref error));
+            Assert.NotEmpty(error);
+        }
+
         [Fact]
         public void DeviceCertificateIsSelfSignedAndNamedByTheDevice()
         {
