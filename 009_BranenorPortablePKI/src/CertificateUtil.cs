@@ -333,8 +333,8 @@ namespace Branenor.Portable.PKI
                     // Only the first GeneralName is used, and it is assumed to be a directory
                     // name. Any other kind throws and yields null.
                     X509Name x509name = (X509Name)authorityCertIssuer.GetNames()[0].Name;
-                    IList oids = x509name.GetOidList();
-                    IList values = x509name.GetValueList();
+                    var oids = x509name.GetOidList();
+                    var values = x509name.GetValueList();
                     string tempstring = string.Empty;
                     for (int i = 0; i < oids.Count; i++)
                     {
@@ -404,7 +404,7 @@ namespace Branenor.Portable.PKI
         /// <returns></returns>
         public static string GetTSAURL(X509Certificate certificate)
         {
-            Asn1OctetString extensionValue = certificate.GetExtensionValue("1.2.840.113583.1.1.9.1");
+            Asn1OctetString extensionValue = certificate.GetExtensionValue(new DerObjectIdentifier("1.2.840.113583.1.1.9.1"));
             if (extensionValue == null)
             {
                 return null;
@@ -749,7 +749,7 @@ namespace Branenor.Portable.PKI
                 bool hasFind = false;
                 // DefaultLookup maps lower-case short names to OIDs, so the key is upper-cased, as
                 // in "CN". An OID with no short name is used as the key itself.
-                foreach (DictionaryEntry item in X509Name.DefaultLookup)
+                foreach (var item in X509Name.DefaultLookup)
                 {
                     string key = item.Key.ToString();
                     string oidStr = item.Value.ToString();

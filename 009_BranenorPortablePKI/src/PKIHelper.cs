@@ -232,11 +232,19 @@ namespace Branenor.Portable.PKI
 
         internal static Pkcs12Store LoadPkcs12(byte[] p12, string password)
         {
-            var store = new Pkcs12StoreBuilder().Build();
             using (var stream = new MemoryStream(p12))
             {
-                store.Load(stream, (password ?? "").ToCharArray());
+                return LoadPkcs12(stream, password ?? "");
             }
+        }
+
+        /// <summary>
+        /// 读取PKCS#12；密码错误或数据损坏时抛出异常
+        /// </summary>
+        public static Pkcs12Store LoadPkcs12(Stream stream, string password)
+        {
+            var store = new Pkcs12StoreBuilder().Build();
+            store.Load(stream, password.ToCharArray());
             return store;
         }
 

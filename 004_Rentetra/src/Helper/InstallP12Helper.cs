@@ -197,7 +197,7 @@ namespace Rentetra.Helper
                 Pkcs12Store store;
                 // A wrong password or malformed data throws here. InstallPfx catches that and
                 // shows the format/password message.
-                store = new Pkcs12Store(new MemoryStream(rawData), cerPassWord.ToCharArray());
+                store = PKIHelper.LoadPkcs12(new MemoryStream(rawData), cerPassWord);
                 using (MemoryStream stream = new MemoryStream())
                 {
                     // The store is re-saved with an empty password to a discarded stream; the
@@ -224,7 +224,7 @@ namespace Rentetra.Helper
                     certificateInfo.AlgType = CertAlgType.SM2;
                 }
 
-                ICollection extendedKeyUsage = cert.Certificate.GetExtendedKeyUsage();
+                var extendedKeyUsage = cert.Certificate.GetExtendedKeyUsage();
                 if (extendedKeyUsage != null)
                     foreach (var item in extendedKeyUsage)
                     {
@@ -291,7 +291,7 @@ namespace Rentetra.Helper
         public static string AnalysisKey(byte[] bytePfx, string passWord)
         {
             // Returns the first private key in PEM form. A wrong password throws to the caller.
-            var store = new Pkcs12Store(new MemoryStream(bytePfx), passWord.ToCharArray());
+            var store = PKIHelper.LoadPkcs12(new MemoryStream(bytePfx), passWord);
             var alias = "";
             foreach (string entry in store.Aliases)
             {

@@ -207,7 +207,7 @@ namespace Branenor.Portable.Helper
         {
             var ms = new MemoryStream(bytePfx);
             // A wrong password or malformed PFX throws here; the exception is not caught.
-            Pkcs12Store pkcs = new Pkcs12Store(ms, passWord.ToCharArray());
+            Pkcs12Store pkcs = PKIHelper.LoadPkcs12(ms, passWord);
             var keyName = "";
             foreach (string name in pkcs.Aliases)
             {
