@@ -18,7 +18,7 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateT(() =>
             {
                 // A setting is found by comparing ItemText with the enum's integer value.
-                return _repository.Get<AppSettingsInfo>(r => r.ItemText == (int)type);
+                return _repository.Get<AppSettingsInfo>(r => r.ItemText == type);
             }, "AppSettings_GetBySettingType");
         }
     }

@@ -7,7 +7,7 @@ namespace Branenor.Portable.Business
     {
         public ContactPhotoInfo GetByMailAddress(string mailAddress)
         {
-            return Branenor.Portable.Common.LogHelper.OperateT<ContactPhotoInfo>(() =>
+            return LogHelper.OperateT<ContactPhotoInfo>(() =>
             {
                 // Returns a single record for the address, or whatever the repository returns when
                 // no record matches.
@@ -16,7 +16,7 @@ namespace Branenor.Portable.Business
         }
         public bool DeleteByMailAddress(string mailAddress, bool isRunInTransaction = false)
         {
-            return Branenor.Portable.Common.LogHelper.OperateBool(() =>
+            return LogHelper.OperateBool(() =>
             {
                 // Reports true only when at least one row with this address was removed, so
                 // deleting an absent address gives false.

@@ -16,7 +16,7 @@ namespace Branenor.Portable.Business
         public List<CrlCache> GetCRLCacheList()
         {
             // The whole table is loaded with no filter.
-            return Branenor.Portable.Common.LogHelper.OperateList<CrlCache>(() =>
+            return LogHelper.OperateList<CrlCache>(() =>
             {
                 return _repository.GetAll<CrlCache>();
             }, "CRLCache_GetList");
@@ -24,7 +24,7 @@ namespace Branenor.Portable.Business
 
         public bool IsExist(string crlPath)
         {
-            return Branenor.Portable.Common.LogHelper.OperateBool(() =>
+            return LogHelper.OperateBool(() =>
             {
                 // The URL match is exact, so the same list at a differently written URL counts as
                 // a separate entry.
@@ -41,7 +41,7 @@ namespace Branenor.Portable.Business
         {
             // The log tag here is shared with another operation, so log lines from this lookup
             // carry that other name.
-            return Branenor.Portable.Common.LogHelper.OperateT<CrlCache>(() =>
+            return LogHelper.OperateT<CrlCache>(() =>
             {
                 return _repository.Get<CrlCache>(r => r.Url == url);
             }, "IntermediaCertificateCache_GetCCSPCertificateCach");

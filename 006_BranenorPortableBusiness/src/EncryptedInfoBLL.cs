@@ -15,7 +15,7 @@ namespace Branenor.Portable.Business
         public List<EncryptedInfo> GetEncryptedInfoList()
         {
             // The log tag names a lookup by account, but every record is loaded with no filter.
-            return Branenor.Portable.Common.LogHelper.OperateList<EncryptedInfo>(() =>
+            return LogHelper.OperateList<EncryptedInfo>(() =>
             {
                 return _repository.GetAll<EncryptedInfo>();
             }, "EncryptedInfo_GetEncryptedInfoByAccount");
@@ -26,7 +26,7 @@ namespace Branenor.Portable.Business
         /// <returns></returns>
         public int GetEncryptedInfoCount()
         {
-            return Branenor.Portable.Common.LogHelper.OperateInt(() =>
+            return LogHelper.OperateInt(() =>
             {
                 // Counts every stored item with no filter.
                 return _repository.GetCount<EncryptedInfo>();

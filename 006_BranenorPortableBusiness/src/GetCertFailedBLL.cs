@@ -6,7 +6,7 @@ namespace Branenor.Portable.Business
     {
         public GetCertFailedInfo GetByMailAccount(string mailAccount)
         {
-            return Branenor.Portable.Common.LogHelper.OperateT<GetCertFailedInfo>(() =>
+            return LogHelper.OperateT<GetCertFailedInfo>(() =>
             {
                 // Looks up by exact account string.
                 return _repository.Get<GetCertFailedInfo>(r => r.MailAccount == mailAccount);
@@ -15,7 +15,7 @@ namespace Branenor.Portable.Business
 
         public bool DeleteByMailAccount(string mailAccount, bool isRunInTransaction = false)
         {
-            return Branenor.Portable.Common.LogHelper.OperateBool(() =>
+            return LogHelper.OperateBool(() =>
             {
                 // The log tag passed here is empty, so failures of this delete carry no operation
                 // name.

@@ -7,7 +7,7 @@ namespace Branenor.Portable.Business
     {
         public List<MailSearchHistoryInfo> GetListByMailAccout(string mailAccount)
         {
-            return this.LogHelper.OperateList(() =>
+            return LogHelper.OperateList(() =>
             {
                 // Sorted by SearchTime descending so the newest search comes first.
                 return this._repository.GetListOrderByDesc<MailSearchHistoryInfo>(t => t.MailAccount == mailAccount, t => t.SearchTime);
@@ -16,7 +16,7 @@ namespace Branenor.Portable.Business
 
         public MailSearchHistoryInfo GetInfoBySearchText(string mailAccount, string searchText)
         {
-            return this.LogHelper.OperateT(() =>
+            return LogHelper.OperateT(() =>
             {
                 // Matches account and exact search text together.
                 return this._repository.Get<MailSearchHistoryInfo>(t => t.MailAccount == mailAccount && t.SearchText == searchText);
@@ -25,7 +25,7 @@ namespace Branenor.Portable.Business
 
         public bool DeleteByAccount(string mailAccount)
         {
-            return this.LogHelper.OperateBool(() =>
+            return LogHelper.OperateBool(() =>
             {
                 // The account value is bound to the ? placeholder; only the table name is
                 // concatenated into the statement.

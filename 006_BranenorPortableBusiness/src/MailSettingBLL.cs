@@ -1,7 +1,6 @@
 using Branenor.Portable.Model;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.DataAccess;
-using Branenor.Portable.ViewModel.Mail;
 using System.Collections.Generic;
 
 namespace Branenor.Portable.Business

@@ -8,8 +8,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class AppSettingsInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         public AppSettingsType ItemText { get; set; }
         public string ItemValue { get; set; } = string.Empty;

@@ -12,8 +12,8 @@ namespace Branenor.Portable.Model
         /// rows. No string has a default, so unset fields are stored as null. IsChinese and IsPay
         /// are ints rather than bools, and isAdmin is false by default.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Branenor.Portable.Model
         /// Local row id only. Mails and folders are linked through MailId and MailFolderId, not
         /// through this key.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey, SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey, SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// 邮箱的账户
         /// </summary>
-        [SQLite.Net.Attributes.NotNull,SQLite.Net.Attributes.Indexed]
+        [SQLite.NotNull,SQLite.Net.Attributes.Indexed]
         public string Account { get; set; } = string.Empty;
 
         /// <summary>

@@ -7,15 +7,15 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class AttachmentsScanInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>
         /// NotNull means a row without an account cannot be inserted. The empty default keeps new
         /// objects inside that rule.
         /// </summary>
-        [SQLite.Net.Attributes.NotNull, SQLite.Net.Attributes.Indexed]
+        [SQLite.NotNull, SQLite.Net.Attributes.Indexed]
         public string Account { get; set; } = string.Empty;
 
         public int MailId { get; set; }

@@ -9,15 +9,15 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class BlackEmaillist : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>
         /// NotNull and indexed: lookups filter by account, and a null account is rejected on
         /// insert. The empty default keeps new objects valid.
         /// </summary>
-        [SQLite.Net.Attributes.NotNull, SQLite.Net.Attributes.Indexed]
+        [SQLite.NotNull, SQLite.Net.Attributes.Indexed]
         public string MailAccount { get; set; } = string.Empty;
 
         /// <summary>

@@ -11,8 +11,8 @@ namespace Branenor.Portable.Model
         /// Both Status and isDelete record removal, so a change to one should be checked against
         /// the other.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// 该字段是非必须的

@@ -8,7 +8,7 @@ namespace Branenor.Portable.Model
         /// String key without AutoIncrement, so the caller must supply a unique Id. Inserting a
         /// duplicate breaks the primary key.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
+        [SQLite.PrimaryKey]
         public string Id { get; set; }
         public string GroupName { get; set; } = string.Empty;
         public string GroupCreateMailAccount { get; set; } = string.Empty;

@@ -2,8 +2,8 @@ namespace Branenor.Portable.Model
 {
     public class BranenorGroupMemberInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// String, because it matches BranenorGroupInfo.Id, unlike the int id used by

@@ -11,8 +11,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// 自增ID
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// 公钥实体SHA256的HASH值

@@ -1,6 +1,7 @@
 using System;
 using Rentetra.SDK.Enum;
 using Branenor.Portable.Common.Enum;
+using PkValidateResult = Branenor.Portable.Common.Enum.PkValidateResult;
 
 namespace Branenor.Portable.Model
 {
@@ -12,8 +13,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// A contact's certificate, one row per certificate found for an address.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

@@ -13,8 +13,8 @@ namespace Branenor.Portable.Model
         /// Own certificates. Several rows may share one CertAccount, and the index only speeds up
         /// lookup by it.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

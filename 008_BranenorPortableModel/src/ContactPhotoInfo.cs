@@ -8,14 +8,14 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// Cached avatar strings for one mail address.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>
         /// NotNull and indexed, because rows are found by address. Inserting null fails.
         /// </summary>
-        [SQLite.Net.Attributes.NotNull, SQLite.Net.Attributes.Indexed]
+        [SQLite.NotNull, SQLite.Net.Attributes.Indexed]
         public string MailAddress { get; set; } = string.Empty;
 
         /// <summary>

@@ -10,8 +10,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// 自增长主键
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// 账户

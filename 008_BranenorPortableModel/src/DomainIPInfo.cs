@@ -10,8 +10,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// A domain paired with one IP, with the time the pair was recorded.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         public string Domain { get; set; } = string.Empty;
 

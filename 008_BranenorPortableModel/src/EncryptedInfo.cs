@@ -6,8 +6,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class EncryptedInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         public string Account { get; set; }

@@ -7,8 +7,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class GestureLockInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         public string GesturePassword { get; set; } = string.Empty;
 

@@ -5,8 +5,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class GetCertFailedInfo:BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         public string MailAccount { get; set; }

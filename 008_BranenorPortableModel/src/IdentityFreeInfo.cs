@@ -8,8 +8,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// Local id only. MailAccount is neither indexed nor unique.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// 申请者账户

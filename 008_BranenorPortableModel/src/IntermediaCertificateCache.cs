@@ -12,8 +12,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// Local id. AIAPath is not unique, so repeated inserts create duplicates.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

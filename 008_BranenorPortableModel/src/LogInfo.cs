@@ -11,8 +11,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// One log entry. The empty default keeps Content non-null for new objects.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

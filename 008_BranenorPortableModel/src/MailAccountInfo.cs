@@ -1,6 +1,5 @@
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Model;
 
 namespace Branenor.Portable.Model
 {
@@ -13,7 +12,7 @@ namespace Branenor.Portable.Model
         /// The address itself is the key. Each account has one row, and inserting the same address
         /// twice fails.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
+        [SQLite.PrimaryKey]
         public string MailAccount { get; set; } = string.Empty;
 
         public string NickName { get; set; } = string.Empty;

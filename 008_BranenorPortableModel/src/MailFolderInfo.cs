@@ -10,13 +10,13 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// Local id of the folder row.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey, SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey, SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>
         /// NotNull and indexed: folders are listed per account, and a null account is rejected.
         /// </summary>
-        [SQLite.Net.Attributes.NotNull, SQLite.Net.Attributes.Indexed]
+        [SQLite.NotNull, SQLite.Net.Attributes.Indexed]
         public string MailAccount { get; set; } = string.Empty;
 
         /// <summary>

@@ -2,8 +2,8 @@ namespace Branenor.Portable.Model
 {
     public class MailGroupMemberInfo : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         /// <summary>
         /// Indexed because members are fetched by their group's Id.

@@ -8,8 +8,8 @@ namespace Branenor.Portable.Model
     public class MailSearchHistoryInfo : BaseModel
     {
 
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         public string MailAccount { get; set; }

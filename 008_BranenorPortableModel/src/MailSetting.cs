@@ -7,8 +7,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class MailSetting : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Model;
 using System;
 
 namespace Branenor.Portable.Model
@@ -9,8 +8,8 @@ namespace Branenor.Portable.Model
     /// </summary>
     public class MailConfigMX : BaseModel
     {
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
 
         public string Domain { get; set; }

@@ -10,8 +10,8 @@ namespace Branenor.Portable.Model
         /// <summary>
         /// AssociationId's comment lists what the picture is linked to.
         /// </summary>
-        [SQLite.Net.Attributes.PrimaryKey]
-        [SQLite.Net.Attributes.AutoIncrement]
+        [SQLite.PrimaryKey]
+        [SQLite.AutoIncrement]
         public int Id { get; set; }
         //1 mailmessage  2 attachment 3 tag
         public int AssociationId { get; set; }

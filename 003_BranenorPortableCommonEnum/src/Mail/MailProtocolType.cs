@@ -10,6 +10,7 @@ namespace Branenor.Portable.Common.Enum.Mail
         POP3=0,
         IMAP = 1,
         ExChange = 2,
+        EXCHANGE = ExChange,
         SMTP= 3
     }
 }

@@ -1,0 +1,11 @@
+namespace Branenor.Portable.Common.Enum
+{
+    /// <summary>
+    /// Kind of a contact row, stored as an int; same values as ContactType.
+    /// </summary>
+    public enum ContactInfoType
+    {
+        Group = 1,
+        ExchangeGroup = 2
+    }
+}

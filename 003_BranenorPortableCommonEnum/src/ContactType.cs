@@ -1,0 +1,22 @@
+namespace Branenor.Portable.Common.Enum
+{
+    /// <summary>
+    /// Kind of a contact row, stored as an int.
+    /// </summary>
+    public enum ContactType
+    {
+        personal = 0,
+        Contact = personal,
+        Group = 1,
+        group = Group,
+        BranenorEmailGroup = Group,
+        exchangeGroup = 2,
+        ExchangeEmailGroup = exchangeGroup,
+        EnterpriseEmailGroup = 3,
+        CompanyMember = 4,
+        PlatformMember = 5,
+        interFour = 6,
+        Mailbox = 7,
+        NotCompletePublicKeyContact = 8
+    }
+}
