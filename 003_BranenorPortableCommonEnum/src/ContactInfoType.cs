@@ -5,7 +5,7 @@ namespace Branenor.Portable.Common.Enum
     /// </summary>
     public enum ContactInfoType
     {
-        Group = 1,
+        Group = 4,
         ExchangeGroup = 2
     }
 }

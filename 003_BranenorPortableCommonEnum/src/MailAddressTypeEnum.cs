@@ -5,6 +5,6 @@ namespace Branenor.Portable.Common.Enum
     /// </summary>
     public enum MailAddressTypeEnum
     {
-        GROUP = 1
+        GROUP = 4
     }
 }

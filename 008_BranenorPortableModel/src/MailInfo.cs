@@ -65,5 +65,9 @@ namespace Branenor.Portable.Model
         public bool IsVP { get; set; }
         public string Group { get; set; } = string.Empty;
         public bool isSaveAttach { get; set; }
+        /// <summary>
+        /// Deleted here and not yet on the server; the list and search leave such rows out.
+        /// </summary>
+        public bool IsSoftDelete { get; set; }
     }
 }

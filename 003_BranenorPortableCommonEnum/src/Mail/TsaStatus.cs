@@ -10,6 +10,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         None = 0,
         Default = 1,
         ResolveFail = 2,
-        ResolveSuccess = 3
+        ResolveSuccess = 3,
+        TsaVerified = ResolveSuccess,
+        NoPassException = ResolveSuccess
     }
 }

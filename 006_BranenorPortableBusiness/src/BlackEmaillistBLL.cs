@@ -1,0 +1,95 @@
+using Branenor.Portable.Common.Enum;
+using Branenor.Portable.Model;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Branenor.Portable.Business
+{
+    /// <summary>
+    /// 黑名单。IsGlobal 0 is the user's own list, other values come from the server; isUpload 0 is not uploaded yet.
+    /// </summary>
+    public class BlackEmaillistBLL : BaseBLL<BlackEmaillist>
+    {
+        private List<BlackEmaillist> GetLocal(string mailAccount, params BlackKeyType[] keyTypes)
+        {
+            return LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.IsGlobal == 0).Where(b => keyTypes.Contains(b.KeyType)).ToList(), "BlackEmaillistBLL_GetLocal");
+        }
+
+        public List<BlackEmaillist> GetLocalEmails(string mailAccount)
+        {
+            return GetLocal(mailAccount, BlackKeyType.EmailAddress, BlackKeyType.Domain);
+        }
+
+        public BlackEmaillist GetLocalEmail(string mailAccount, string key)
+        {
+            return GetLocalEmails(mailAccount)?.FirstOrDefault(b => b.Key == key);
+        }
+
+        public List<BlackEmaillist> GetLocalKeywords(string mailAccount)
+        {
+            return GetLocal(mailAccount, BlackKeyType.Keyword);
+        }
+
+        public BlackEmaillist GetLocalKeyword(string mailAccount, string key)
+        {
+            return GetLocalKeywords(mailAccount)?.FirstOrDefault(b => b.Key == key);
+        }
+
+        public List<BlackEmaillist> GetCloudBlackList(string mailAccount)
+        {
+            return LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.IsGlobal != 0), "BlackEmaillistBLL_GetCloudBlackList");
+        }
+
+        public BlackEmaillist GetCloudBlackListBykey(string mailAccount, string key)
+        {
+            return LogHelper.OperateT(() => _repository.Get<BlackEmaillist>(b => b.MailAccount == mailAccount && b.IsGlobal != 0 && b.Key == key), "BlackEmaillistBLL_GetCloudBlackListBykey");
+        }
+
+        public BlackEmaillist BlackEmaillistType(string mailAccount, string key, BlackKeyType keyType)
+        {
+            return LogHelper.OperateT(() => _repository.Get<BlackEmaillist>(b => b.MailAccount == mailAccount && b.Key == key && b.KeyType == keyType), "BlackEmaillistBLL_BlackEmaillistType");
+        }
+
+        public List<BlackEmaillist> GetUpLoadBlackList(string mailAccount)
+        {
+            return LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.isUpload == 0), "BlackEmaillistBLL_GetUpLoadBlackList");
+        }
+
+        public List<BlackEmaillist> GetUploaBlackListByOK(string mailAccount)
+        {
+            return LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.isUpload != 0), "BlackEmaillistBLL_GetUploaBlackListByOK");
+        }
+
+        /// <summary>
+        /// Whether a mail from mailAddress (sent from ip, with keyword) is blocked by a row in force
+        /// (Status 1): type 1 by its address or domain, 3 by its IP, 2 by a keyword; 0 when not.
+        /// </summary>
+        public bool IsBlackList(string mailAccount, string mailAddress, string ip, string keyword, out int type)
+        {
+            type = 0;
+            var rows = LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.Status == 1), "BlackEmaillistBLL_IsBlackList") ?? new List<BlackEmaillist>();
+            var address = (mailAddress ?? string.Empty).ToLowerInvariant();
+            var domain = address.Contains("@") ? address.Substring(address.IndexOf('@')) : null;
+            if (rows.Any(b => (b.KeyType == BlackKeyType.EmailAddress && b.Key?.ToLowerInvariant() == address)
+                || (b.KeyType == BlackKeyType.Domain && domain != null && (b.Key?.ToLowerInvariant() == domain || "@" + b.Key?.ToLowerInvariant() == domain))))
+            {
+                type = 1;
+            }
+            else if (!string.IsNullOrEmpty(ip) && rows.Any(b => b.KeyType == BlackKeyType.IP && b.Key == ip))
+            {
+                type = 3;
+            }
+            else if (!string.IsNullOrEmpty(keyword) && rows.Any(b => b.KeyType == BlackKeyType.Keyword && !string.IsNullOrEmpty(b.Key) && keyword.Contains(b.Key)))
+            {
+                type = 2;
+            }
+            return type != 0;
+        }
+
+        public bool DeleteBlackByAccount(string mailAccount, bool isRunInTransaction = false)
+        {
+            return LogHelper.OperateBool(() => _repository.Delete<BlackEmaillist>("MailAccount", mailAccount) > 0, "BlackEmaillistBLL_DeleteBlackByAccount", isRunInTransaction);
+        }
+    }
+}
