@@ -11,8 +11,8 @@ namespace Branenor.Portable.Business
         private static void CustomMailConfig()
         {
             AddMailConfig("gmail.com", "imap.gmail.com", "pop.gmail.com", "smtp.gmail.com");
-            AddMailConfig("outlook.com", "outlook.office365.com", "outlook.office365.com", "smtp.office365.com", "outlook.office365.com");
-            AddMailConfig("hotmail.com", "outlook.office365.com", "outlook.office365.com", "smtp.office365.com", "outlook.office365.com");
+            AddMailConfig("outlook.com", "outlook.office365.com", "outlook.office365.com", "smtp.office365.com", "outlook.office365.com", false);
+            AddMailConfig("hotmail.com", "outlook.office365.com", "outlook.office365.com", "smtp.office365.com", "outlook.office365.com", false);
             AddMailConfig("yahoo.com", "imap.mail.yahoo.com", "pop.mail.yahoo.com", "smtp.mail.yahoo.com");
             AddMailConfig("icloud.com", "imap.mail.me.com", string.Empty, "smtp.mail.me.com");
             AddMailConfig("qq.com", "imap.qq.com", "pop.qq.com", "smtp.qq.com");
@@ -22,7 +22,7 @@ namespace Branenor.Portable.Business
         /// <summary>
         /// SSL ports 993/995/465 and STARTTLS on 587 for SMTP; -1 marks a port the provider does not offer.
         /// </summary>
-        private static void AddMailConfig(string domain, string imapServer, string popServer, string smtpServer, string exchangeServer = "")
+        private static void AddMailConfig(string domain, string imapServer, string popServer, string smtpServer, string exchangeServer = "", bool smtpSsl = true)
         {
             MailConfigList.Add(new MailConfig()
             {
@@ -33,7 +33,7 @@ namespace Branenor.Portable.Business
                 ImapServer = imapServer,
                 ImapPortSSL = 993,
                 SmtpServer = smtpServer,
-                SmtpPortSSL = 465,
+                SmtpPortSSL = smtpSsl ? 465 : -1,
                 SmtpPortStart = 587,
                 CreateTime = DateTime.UtcNow,
                 UpdateTime = DateTime.UtcNow
