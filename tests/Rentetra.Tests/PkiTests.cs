@@ -4,7 +4,13 @@ using System.Text;
 using Branenor.Portable.Crypto;
 using Branenor.Portable.PKI;
 using Org.BouncyCastle.Cms;
+using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.X509;
 using Xunit;
@@ -13,6 +19,31 @@ namespace Rentetra.Tests
 {
     public class PkiTests
     {
+        private static AsymmetricCipherKeyPair EcKey()
+        {
+            var generator = new ECKeyPairGenerator();
+            generator.Init(new ECKeyGenerationParameters(Org.BouncyCastle.Asn1.Sec.SecObjectIdentifiers.SecP256r1, new SecureRandom()));
+            return generator.GenerateKeyPair();
+        }
+
+        /// <summary>A certificate for subject/key, signed by issuer (self-signed when issuer is null).</summary>
+        private static X509Certificate Issue(string subject, AsymmetricCipherKeyPair key, X509Certificate issuer, AsymmetricKeyParameter issuerKey, bool ca, string dns = null)
+        {
+            var generator = new X509V3CertificateGenerator();
+            generator.SetSerialNumber(BigInteger.ValueOf(DateTime.UtcNow.Ticks));
+            generator.SetSubjectDN(new X509Name(subject));
+            generator.SetIssuerDN(issuer?.SubjectDN ?? new X509Name(subject));
+            generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            generator.SetNotAfter(DateTime.UtcNow.AddDays(30));
+            generator.SetPublicKey(key.Public);
+            generator.AddExtension(X509Extensions.BasicConstraints, true, new BasicConstraints(ca));
+            if (dns != null)
+            {
+                generator.AddExtension(X509Extensions.SubjectAlternativeName, false, new GeneralNames(new GeneralName(GeneralName.DnsName, dns)));
+            }
+            return generator.Generate(new Asn1SignatureFactory("SHA256WITHECDSA", issuerKey ?? key.Private));
+        }
+
         private static (string priv, string pub, string csr) KeyPair(EncryptionAg alg)
         {
             string priv = "", pub = "", csr = "";
@@ -142,6 +173,69 @@ namespace Rentetra.Tests
             Assert.Equal(a1.GlobalIV, a2.GlobalIV);
             Assert.NotEqual(a1.GlobalKey, b.GlobalKey);
             Assert.NotEqual(a1.GlobalIV, b.GlobalIV);
+        }
+    
+        [Fact]
+        public void ChainIsBuiltFromLeafToRootAndAWrongParentIsRefused()
+        {
+            var rootKey = EcKey(); var interKey = EcKey(); var leafKey = EcKey(); var strangerKey = EcKey();
+            var root = Issue("CN=Test Root", rootKey, null, null, true);
+            var inter = Issue("CN=Test Issuer", interKey, root, rootKey.Private, true);
+            var leaf = Issue("CN=h@example.org", leafKey, inter, interKey.Private, false);
+            var stranger = Issue("CN=Test Issuer", strangerKey, null, null, true);
+            var oldIssuer = CertificateBuider.V5Issuer;
+            CertificateBuider.V5Issuer = PKIHelper.PemWriter(inter);
+            CommCasheHelper.TrustedClientRootsByBranenor.Add(root);
+            try
+            {
+                var chain = CertificateBuider.Buider(leaf, false);
+                Assert.Equal(inter.GetEncoded(), chain.Issuer);
+                Assert.Equal(root.GetEncoded(), chain.Root);
+                Assert.True(CertificateBuider.IsBuider(leaf, true));
+                Assert.True(PKIHelper.ValidateUsingParent(inter, leaf));
+                // same name, other key: not the parent
+                Assert.False(PKIHelper.ValidateUsingParent(stranger, leaf));
+                Assert.False(PKIHelper.ValidateUsingParent(root, leaf));
+
+                string issuerPem = "", rootPem = "";
+                Assert.True(new ValidationHelper().GetCertificateChains(PKIHelper.PemWriter(leaf), ref issuerPem, ref rootPem));
+                Assert.Equal(inter, PKIHelper.PemReader(issuerPem));
+                Assert.Equal(root, PKIHelper.PemReader(rootPem));
+
+                CommCasheHelper.V5Issuer = inter;
+                Assert.Equal(ValidationResult.Good, new ValidationHelper(leaf, "", false).ValidateClientCertificate(true));
+                var forged = Issue("CN=h@example.org", leafKey, stranger, strangerKey.Private, false);
+                Assert.Equal(ValidationResult.Untrust, new ValidationHelper(forged, "", false).ValidateClientCertificate(true));
+            }
+            finally
+            {
+                CertificateBuider.V5Issuer = oldIssuer;
+                CommCasheHelper.V5Issuer = null;
+                CommCasheHelper.TrustedClientRootsByBranenor.Remove(root);
+            }
+        }
+
+        [Fact]
+        public void MailServerCertificateNeedsTrustedChainAndMatchingName()
+        {
+            var rootKey = EcKey(); var serverKey = EcKey();
+            var root = Issue("CN=Mail Test Root", rootKey, null, null, true);
+            var server = Issue("CN=mail.example.org", serverKey, root, rootKey.Private, false, "*.example.org");
+            int level = 0;
+            Assert.Equal(ValidationResult.Untrust, new ValidationHelper(server, "", false).ValidateMailServer("imap.example.org", ref level, false));
+            CommCasheHelper.TrustedSSLRootsByBranenor.Add(root);
+            try
+            {
+                Assert.Equal(ValidationResult.Pass, new ValidationHelper(server, "", false).ValidateMailServer("imap.example.org", ref level, false));
+                Assert.Equal(ValidationResult.EndUserCertOrServerNameInvalid, new ValidationHelper(server, "", false).ValidateMailServer("imap.example.com", ref level, false));
+                // the online (CCSP) check cannot be had: it only lowers the level
+                Assert.Equal(ValidationResult.VerifyUcrlFailed, new ValidationHelper(server, "", false).ValidateMailServer("imap.example.org", ref level, true));
+                Assert.Equal(1, level);
+            }
+            finally
+            {
+                CommCasheHelper.TrustedSSLRootsByBranenor.Remove(root);
+            }
         }
     }
 }
