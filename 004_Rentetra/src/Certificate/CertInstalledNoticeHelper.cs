@@ -8,9 +8,8 @@ using Branenor.Portable.Business;
 using Branenor.Portable.ComConst;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
-using Branenor.Portable.Model.Internal;
 using Branenor.Portable.PKI;
-using Branenor.Portable.PKI.SM2EmailAdapter;
+using static Branenor.Portable.PKI.SM2EmailAdapter;
 using Branenor.Portable.Res;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Common.Enum;
@@ -21,11 +20,9 @@ using Branenor.Server.Common;
 
 using MimeKit;
 using Rentetra.Dependencies;
-using Rentetra.Exchange;
 using Rentetra.Helper;
 using Rentetra.Sectigo;
 using Rentetra.Comm;
-using Rentetra.Log;
 
 namespace Rentetra.Certificate
 {

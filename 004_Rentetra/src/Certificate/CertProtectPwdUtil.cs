@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Threading;
-using Branenor.Portable.Client;
 using Branenor.Portable.Res;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
-using Rentetra.Exchange;
 using Rentetra.Helper;
 using Xamarin.Forms;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Branenor.Portable;
 using Branenor.Portable.Model;
 using Branenor.Portable.Common;
-using Branenor.Portable.Common.Cert;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Business;

@@ -8,16 +8,9 @@ using Branenor.Portable.Model;
 using Branenor.Portable.Business;
 using Rentetra.SDK.Enum;
 using Xamarin.Forms;
-using Branenor.Portable.Common.Utility;
-using Rentetra.SDK.CustomEventArgs;
 using Branenor.Server.Service.Identity;
-using Rentetra.SDK.Model.Mail;
 using Branenor.Portable.Common.Enum;
-using Branenor.Server.Service.Mail;
 using Branenor.Portable.PKI;
-using Rentetra.SDK.Model.CertServer;
-using Branenor.Server.Service.CertServer;
-using Branenor.Portable.Business.Factory;
 
 namespace Rentetra.Certificate
 {

@@ -1,22 +1,16 @@
 using System;
 using System.Text;
-using KeyManServer.Common.Enum;
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.ViewModel;
-using Branenor.Server.Authentication;
 using Branenor.Server.PKI;
 using Rentetra.Dependencies;
 using Rentetra.Helper;
 using Newtonsoft.Json;
 using Org.BouncyCastle.Crypto;
 using Xamarin.Forms;
-using Rentetra.SDK.Model.Request;
-using Rentetra.SDK.Model.Response;
-using Rentetra.SDK.Core;
 using Branenor.Portable.Model;
-using Branenor.Server.Mail;
 using System.Collections.Generic;
 using Org.BouncyCastle.X509;
 

@@ -5,12 +5,10 @@ using Branenor.Portable.Helper;
 using Branenor.Portable.ViewModel;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
-using Branenor.XamarinFormsBridge;
 using Rentetra.Dependencies;
 using System;
 using Xamarin.Forms;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Enum.Resolve;
 using Branenor.Portable.Model;
 using Org.BouncyCastle.Utilities.Encoders;
 

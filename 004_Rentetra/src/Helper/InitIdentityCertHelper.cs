@@ -1,6 +1,5 @@
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
-using Branenor.Portable.Common.Exception;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;

@@ -15,12 +15,8 @@ using Rentetra.Dependencies;
 using Org.BouncyCastle.Security;
 using System.IO;
 using Org.BouncyCastle.X509;
-using Test;
 using Rentetra.SDK.Enum;
-using Rentetra.SDK.Model.Request;
-using Rentetra.SDK.Model.Response;
 using Branenor.Portable.Res;
-using Branenor.Portable.PCL;
 using MimeKit.Cryptography;
 using Branenor.Portable.ViewModel;
 

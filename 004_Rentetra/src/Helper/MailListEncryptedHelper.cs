@@ -15,12 +15,9 @@ using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Crypto;
 using MimeKit;
-using Branenor.Portable.DataAccess.Entity;
 using Plugin.Connectivity.Abstractions;
 using System.IO;
-using Branenor.PKI;
 using Branenor.Portable.PKI;
-using Rentetra.Sec;
 using Branenor.Portable.Common;
 
 namespace Rentetra.Helper

@@ -8,7 +8,6 @@ using Branenor.Portable.Res;
 using Branenor.Server.Common;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
-using Rentetra.Pages;
 
 namespace Rentetra.Helper
 {

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using System;
 using System.Threading.Tasks;
 using Rentetra.SDK.Request.Security;
-using Rentetra.Resources;
 using Branenor.Server.Service;
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;

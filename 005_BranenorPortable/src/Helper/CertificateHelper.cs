@@ -1,5 +1,3 @@
-using Branenor.Portable.Common.Constant;
-using Branenor.Portable.Common.Utils.File;
 using Branenor.Portable.PKI;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Pkcs;

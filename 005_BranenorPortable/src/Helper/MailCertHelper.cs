@@ -14,7 +14,6 @@ using Rentetra.SDK.Enum;
 using Org.BouncyCastle.X509.Extension;
 using Org.BouncyCastle.Security;
 using Branenor.Portable.Business;
-using Branenor.Portable.Common.Implementations;
 using MimeKit;
 using System.Net.Http.Headers;
 using Branenor.Portable.Model;

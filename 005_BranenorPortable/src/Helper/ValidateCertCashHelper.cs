@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Helper;
 using Branenor.Portable.Model;
-using Branenor.Portable.ModelMapping;
-using Branenor.Portable.Common.Constant;
 using Branenor.Portable.PKI;
 using Org.BouncyCastle.Cms;
-using Branenor.Portable.ModelMapping.Mail;
 using Branenor.Portable.Business;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Asn1.X9;
@@ -14,10 +10,7 @@ using Branenor.Portable.Common.Enum;
 using Org.BouncyCastle.Crypto.Agreement;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
-using Branenor.Portable.ModelMapping.Certificate;
-using Branenor.Portable.FilePki.Helper;
 using Branenor.Portable.PKI.Helper;
-using Branenor.Portable.PKI.Formats;
 
 namespace Branenor.Portable.Helper
 {

@@ -1,15 +1,10 @@
 using Branenor.Portable.Business;
-using Branenor.Portable.Common.Constant;
 using Branenor.Portable.Common.Enum;
-using Branenor.Portable.Common.Modelr;
-using Branenor.Portable.Common.Utility;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
 using Branenor.Server;
-using Branenor.Server.ApiResponse;
 using Branenor.Server.KM;
-using Branenor.Server.Model;
 using Branenor.Server.Service;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
