@@ -269,7 +269,7 @@ namespace Rentetra.Helper
                                     }
 
 
-                                    string md5 = HashHelper.GetMD5(filebyte);
+                                    string md5 = StringFormatHelper.GetMD5(filebyte);
                                     var thumbPrint = certificate.GetFingerprint();
                                     MailCertHelper.AddEncryptCert(md5, filebyte, mod.SerailNo?.ToLowerInvariant(), mod.Email?.ToLowerInvariant(), mod.NotAfter, mod.MailDate, thumbPrint?.ToLowerInvariant(), mod.SubjectKeyId?.ToLowerInvariant(), PkValidateResult.WaitingSure, false, mod.certSourceType, PrivateKmCertHelper.IsKM(mod.KmMode), PrivateKmCertHelper.IsEnable(mod.Enable));                                   
                                 }
@@ -1147,7 +1147,7 @@ namespace Rentetra.Helper
 
                         byte[] filebyte = System.Convert.FromBase64String(model.PublicKey);
 
-                        MailCertHelper.AddEncryptCert(HashHelper.GetMD5(filebyte), filebyte, model.SerailNo?.ToLower(), model.Email?.ToLower(),
+                        MailCertHelper.AddEncryptCert(StringFormatHelper.GetMD5(filebyte), filebyte, model.SerailNo?.ToLower(), model.Email?.ToLower(),
                                                       model.NotAfter, model.MailDate, model.ThumbPrint?.ToLower(), model.SubjectKeyId?.ToLower(),
                                                       PkValidateResult.WaitingSure, false, model.certSourceType, PrivateKmCertHelper.IsKM(model.KmMode), PrivateKmCertHelper.IsEnable(model.Enable));
                     }
