@@ -6,6 +6,11 @@ using System.Linq;
 using Branenor.Portable.Business;
 using Branenor.Portable.Model;
 using Branenor.Portable.Dependencies;
+using System.Threading;
+using Branenor.Portable.PKI;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Utilities.Collections;
+using Org.BouncyCastle.X509;
 
 namespace Branenor.Portable.Helper
 {
@@ -168,6 +173,71 @@ namespace Branenor.Portable.Helper
             if (CerSerialnumberList.Keys.Contains(mailAccount))
             {
                 CerSerialnumberList[mailAccount].Clear();
+            }
+        }
+
+        /// <summary>
+        /// 导入的PFX中的证书及其私钥；Remove 可再移除，解密只用其中的私钥
+        /// </summary>
+        private readonly List<X509Certificate> importedCertificates = new List<X509Certificate>();
+        private readonly Dictionary<X509Certificate, AsymmetricKeyParameter> importedKeys = new Dictionary<X509Certificate, AsymmetricKeyParameter>();
+
+        public override void Import(Stream stream, string password, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            var buffer = new MemoryStream();
+            stream.CopyTo(buffer);
+            buffer.Position = 0;
+            base.Import(buffer, password, cancellationToken);
+            buffer.Position = 0;
+            var store = PKIHelper.LoadPkcs12(buffer, password);
+            lock (importedCertificates)
+            {
+                foreach (var alias in store.Aliases.Where(a => store.IsKeyEntry(a)))
+                {
+                    var certificate = store.GetCertificate(alias).Certificate;
+                    if (!importedCertificates.Contains(certificate))
+                    {
+                        importedCertificates.Add(certificate);
+                    }
+                    importedKeys[certificate] = store.GetKey(alias).Key;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 移除此PFX中的证书与私钥
+        /// </summary>
+        public void Remove(Stream stream, string password)
+        {
+            var store = PKIHelper.LoadPkcs12(stream, password);
+            lock (importedCertificates)
+            {
+                foreach (var alias in store.Aliases.Where(a => store.IsKeyEntry(a)))
+                {
+                    var certificate = store.GetCertificate(alias).Certificate;
+                    importedCertificates.Remove(certificate);
+                    importedKeys.Remove(certificate);
+                }
+            }
+        }
+
+        /// <summary>
+        /// 已导入(可用于解密)的证书
+        /// </summary>
+        public List<X509Certificate> GetEncryptCertificates()
+        {
+            lock (importedCertificates)
+            {
+                return importedCertificates.ToList();
+            }
+        }
+
+        protected override AsymmetricKeyParameter GetPrivateKey(ISelector<X509Certificate> selector)
+        {
+            lock (importedCertificates)
+            {
+                var certificate = importedCertificates.FirstOrDefault(c => selector.Match(c));
+                return certificate != null ? importedKeys[certificate] : null;
             }
         }
     }
