@@ -1,5 +1,6 @@
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
+using Branenor.Portable.ViewModel;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
