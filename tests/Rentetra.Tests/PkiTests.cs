@@ -237,5 +237,45 @@ namespace Rentetra.Tests
                 CommCasheHelper.TrustedSSLRootsByBranenor.Remove(root);
             }
         }
+    
+        [Fact]
+        public void MailSignedAndEncryptedThroughTheAdapterOpensForRecipientAndSender()
+        {
+            var senderPfx = SelfSignedPfx("s@example.org", "pw", EncryptionAg.RSA);
+            var recipientPfx = SelfSignedPfx("r@example.org", "pw", EncryptionAg.RSA);
+            var adapter = new SM2EmailAdapter
+            {
+                currentType = Branenor.Portable.Common.Enum.Mail.SecurityType.SignAndEncrypt,
+                SignCerInfo = new Branenor.Portable.Model.CertificateInfo { CertAccount = "s@example.org" },
+                EncryptCertInfo = new Branenor.Portable.Model.CertPublicKeyInfo { Raw = PKIHelper.GetKeyPairFromP12(senderPfx, "pw").Certificate.GetEncoded() },
+                CerList = new List<Branenor.Portable.Model.CertPublicKeyInfo> { new Branenor.Portable.Model.CertPublicKeyInfo { CerEmail = "r@example.org", Raw = PKIHelper.GetKeyPairFromP12(recipientPfx, "pw").Certificate.GetEncoded() } },
+                EncryptionAlgorithmType = Branenor.Portable.Common.Enum.Mail.EncryptionAlgorithmType.Aes256,
+                getSigner = info => new MimeKit.Cryptography.CmsSigner(new System.IO.MemoryStream(senderPfx), "pw")
+            };
+            MimeKit.Cryptography.CmsSigner signer = null;
+            MimeKit.Cryptography.CmsRecipientCollection recipients = null;
+            adapter.AdaptSignAndEncrypt(ref signer, ref recipients);
+            Assert.Equal(2, recipients.Count);
+
+            using (var context = new MimeKit.Cryptography.TemporarySecureMimeContext())
+            {
+                var sealedBody = MimeKit.Cryptography.ApplicationPkcs7Mime.SignAndEncrypt(context, signer, recipients, new MimeKit.TextPart("plain") { Text = "hello" });
+                foreach (var pfx in new[] { recipientPfx, senderPfx })
+                {
+                    using (var reader = new MimeKit.Cryptography.TemporarySecureMimeContext())
+                    {
+                        reader.Import(new System.IO.MemoryStream(pfx), "pw");
+                        var signed = (MimeKit.Cryptography.MultipartSigned)sealedBody.Decrypt(reader);
+                        Assert.True(signed.Verify(reader)[0].Verify(true));
+                        Assert.Equal("hello", ((MimeKit.TextPart)signed[0]).Text);
+                    }
+                }
+                using (var stranger = new MimeKit.Cryptography.TemporarySecureMimeContext())
+                {
+                    stranger.Import(new System.IO.MemoryStream(SelfSignedPfx("x@example.org", "pw", EncryptionAg.RSA)), "pw");
+                    Assert.ThrowsAny<Exception>(() => sealedBody.Decrypt(stranger));
+                }
+            }
+        }
     }
 }
