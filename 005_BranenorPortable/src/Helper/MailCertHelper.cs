@@ -8,6 +8,7 @@ using Org.BouncyCastle.Utilities.Encoders;
 using Org.BouncyCastle.X509;
 using Org.BouncyCastle.X509.Store;
 using MimeKit.Cryptography;
+using EncryptionAlgorithm = MimeKit.Cryptography.EncryptionAlgorithm;
 using Org.BouncyCastle.Crypto.Digests;
 using Org.BouncyCastle.Asn1.X509;
 using Rentetra.SDK.Enum;
