@@ -136,7 +136,7 @@ namespace Branenor.Portable.Helper
                 }
               
                 signCert = ((SecureMimeDigitalCertificate)sm.SignerCertificate).Certificate;
-                vString = sm.ValidationInfo;
+                vString = sm.ChainException?.Message ?? string.Empty;
             }
             return true;
         }
