@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using FormsHost;
 using Xamarin.Forms;
 
 namespace Rentetra.Host
@@ -9,8 +11,20 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
+            // App joins the build with the pages; until then the head has no app to start.
+            Console.Error.WriteLine("App is not in the build yet.");
+            return 1;
+        }
+
+        /// <summary>
+        /// Starts the app as the phone head did: the Forms host, the platform classes, the settings,
+        /// then (on the main thread) the app and its OnStart, and the text screen until quit or end of input.
+        /// </summary>
+        public static void Start(Func<Application> createApp, TextReader input, TextWriter output)
+        {
+            FormsHost.Host.Init();
             RegisterPlatform();
-            return 0;
+            new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 
         /// <summary>
