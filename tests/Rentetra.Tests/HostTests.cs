@@ -1,4 +1,7 @@
 using System.IO;
+using System.Linq;
+using Branenor.Portable.Helper;
+using Branenor.Portable.Res;
 using Rentetra.Host;
 using Xamarin.Forms;
 using Xunit;
@@ -32,6 +35,42 @@ namespace Rentetra.Tests
             Assert.Contains("== Next (ContentPage) ==\nHi Ann\n", screen);
             Assert.Contains("-- alert: Q --\nSure?\nanswer: [Yes]  [No]\n", screen);
             Assert.EndsWith("> answer Yes\n== Start (ContentPage) ==\ntoolbar: #1 [Ask]\nyes\n#2 <name>: Ann\n#3 [Go]\n> quit\n", screen);
+        }
+
+        [Fact]
+        public void ChangingTheLanguageChangesTheTextsAndKeepsTheirValues()
+        {
+            LanHelper.ChangeLanguage("en-US");
+            Assert.Equal("Log in", AppResource.登录);
+            Assert.Equal("Please enter the certificate protection password of mailbox a@b.c", string.Format(AppResource.请输入邮箱_的_证书保护密码, "a@b.c", "k"));
+            LanHelper.ChangeLanguage("zh-TW");
+            Assert.Equal("登录", AppResource.登录);
+            Assert.Equal("请输入邮箱a@b.c的证书保护密码", string.Format(AppResource.请输入邮箱_的_证书保护密码, "a@b.c", "k"));
+            LanHelper.ChangeLanguage("fr-FR");
+            Assert.Equal("en-US", LanHelper.CurrentCode);
+            Assert.Equal("Log in", AppResource.登录);
+        }
+
+        [Fact]
+        public void EveryKeyHasATextInEachTable()
+        {
+            LanHelper.ChangeLanguage("zh-CN");
+            var chinese = typeof(AppResource).GetProperties().Select(p => (string)p.GetValue(null)).ToList();
+            LanHelper.ChangeLanguage("en-US");
+            var english = typeof(AppResource).GetProperties().Select(p => (string)p.GetValue(null)).ToList();
+            Assert.Equal(748, english.Count);
+            Assert.All(english, text => Assert.DoesNotMatch("[\u4e00-\u9fff]", text));
+            Assert.All(chinese, text => Assert.Matches("[\u4e00-\u9fff]|^[A-Z]{2}$", text));
+        }
+
+        [Fact]
+        public void ThePagesFindTheirHtmlFiles()
+        {
+            var names = typeof(AppResource).Assembly.GetManifestResourceNames();
+            foreach (var name in new[] { "UserAgreement_zh-cn", "UserAgreement_en-us", "OpenServiceGuide.OpenServiceGuideQQ", "OpenServiceGuide.OpenServiceGuide163",
+                "OpenServiceGuide.OpenServiceGuideGmail-zh", "OpenServiceGuide.OpenServiceGuideGmail-en", "RunInBackgroundGuide.BackgroundGuide_huawei_zh",
+                "RunInBackgroundGuide.BackgroundGuide_huawei_en", "RunInBackgroundGuide.BackgroundGuide_xiaomi_zh", "RunInBackgroundGuide.BackgroundGuide_xiaomi_en" })
+                Assert.Contains("Rentetra.Files." + name + ".html", names);
         }
     }
 }
