@@ -28,14 +28,15 @@ namespace Rentetra.Host
         }
 
         /// <summary>
-        /// Registers every platform class of this assembly that carries [assembly: Dependency(typeof(X))],
-        /// as the phone heads' Forms.Init did.
+        /// Registers every platform class of this assembly and of the device stand-ins that carries
+        /// [assembly: Dependency(typeof(X))], as the phone heads' Forms.Init did.
         /// </summary>
         public static void RegisterPlatform()
         {
             var register = typeof(DependencyService).GetMethods(BindingFlags.Public | BindingFlags.Static)
                 .First(m => m.Name == nameof(DependencyService.Register) && m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 0);
-            foreach (var attribute in typeof(Program).Assembly.GetCustomAttributesData().Where(a => a.AttributeType == typeof(DependencyAttribute)))
+            var assemblies = new[] { typeof(Program).Assembly, typeof(Rentetra.Devices.PermissionManager).Assembly };
+            foreach (var attribute in assemblies.SelectMany(a => a.GetCustomAttributesData()).Where(a => a.AttributeType == typeof(DependencyAttribute)))
             {
                 register.MakeGenericMethod((Type)attribute.ConstructorArguments[0].Value).Invoke(null, null);
             }
