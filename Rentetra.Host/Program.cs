@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Branenor.Portable.Common;
 using FormsHost;
 using Xamarin.Forms;
 
@@ -24,6 +25,7 @@ namespace Rentetra.Host
         {
             FormsHost.Host.Init();
             RegisterPlatform();
+            Setting.IsEncryption = HostSettings.IsEncryption;
             new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 
