@@ -116,7 +116,15 @@ namespace FormsHost
             {
                 var launch = start;
                 start = null;
-                launch();
+                try
+                {
+                    launch();
+                }
+                catch (Exception e)
+                {
+                    // On a phone the app would stop here; the screen shows why.
+                    Notice("start failed: " + e);
+                }
                 return true;
             }
             if (UpdateShown())
@@ -306,7 +314,7 @@ namespace FormsHost
                         Add("tap", "[menu]" + (flyout.IsPresented ? " (open)" : ""), _ => flyout.IsPresented = !flyout.IsPresented);
                     else if (page is TabbedPage tabbed)
                         Line("tabs: " + string.Join("  ", tabbed.Children.Select(child =>
-                            Add(null, null, _ => tabbed.CurrentPage = child) + " " + child.Title + (child == tabbed.CurrentPage ? "*" : ""))));
+                            Add(null, null, _ => tabbed.CurrentPage = child) + " " + TabTitle(child) + (child == tabbed.CurrentPage ? "*" : ""))));
                 }
                 var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (toolbar.Count > 0)
@@ -326,6 +334,9 @@ namespace FormsHost
         }
 
         void Line(string text) => screen.AppendLine(text);
+
+        static string TabTitle(Page page) =>
+            !string.IsNullOrEmpty(page.Title) ? page.Title : page is NavigationPage navigation && navigation.RootPage != null ? TabTitle(navigation.RootPage) : page.GetType().Name;
 
         /// <summary>Numbers an actionable part; with a text, also writes its line.</summary>
         string Add(string kind, string text, Action<string> act, string indent = "")

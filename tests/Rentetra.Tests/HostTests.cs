@@ -38,6 +38,22 @@ namespace Rentetra.Tests
         }
 
         [Fact]
+        public void TabAndBackMoveBetweenThePagesOfAFlyout()
+        {
+            var screen = Run(() =>
+            {
+                var mail = new ContentPage { Title = "Mail", Content = new Button { Text = "Open" } };
+                ((Button)mail.Content).Clicked += (s, e) => mail.Navigation.PushAsync(new ContentPage { Title = "Detail" });
+                var tabs = new TabbedPage { Children = { new NavigationPage(mail), new NavigationPage(new ContentPage { Title = "Contacts" }) } };
+                return new Application { MainPage = new FlyoutPage { Flyout = new ContentPage { Title = "Menu" }, Detail = tabs } };
+            }, "tab #3", "tab #2", "tap #4", "back", "quit");
+
+            Assert.Contains("> tab #3\n== Contacts (ContentPage) ==\n#1 [menu]\ntabs: #2 Mail  #3 Contacts*\n", screen);
+            Assert.Contains("> tap #4\n== Detail (ContentPage) ==\n", screen);
+            Assert.EndsWith("> back\n== Mail (ContentPage) ==\n#1 [menu]\ntabs: #2 Mail*  #3 Contacts\n#4 [Open]\n> quit\n", screen);
+        }
+
+        [Fact]
         public void ChangingTheLanguageChangesTheTextsAndKeepsTheirValues()
         {
             LanHelper.ChangeLanguage("en-US");
