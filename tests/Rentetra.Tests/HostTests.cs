@@ -6,6 +6,10 @@ using Rentetra.Host;
 using Xamarin.Forms;
 using Xunit;
 
+// The app keeps its state in statics (Application.Current, Setting, LanHelper, the caches), as on a
+// phone: test classes that start it or switch its settings must not run at the same time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Rentetra.Tests
 {
     public class HostTests
@@ -13,7 +17,15 @@ namespace Rentetra.Tests
         static string Run(System.Func<Application> app, params string[] commands)
         {
             var output = new StringWriter();
-            Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
+            var encryption = Branenor.Portable.Common.Setting.IsEncryption;
+            try
+            {
+                Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
+            }
+            finally
+            {
+                Branenor.Portable.Common.Setting.IsEncryption = encryption;
+            }
             return output.ToString();
         }
 
