@@ -1,4 +1,3 @@
-using Branenor.Portable.Common.Utils.Text;
 using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;
 using System;
