@@ -1,0 +1,77 @@
+// Stand-in for the Rg.Plugins.Popup package (served by no registry here): the popup stack
+// (read by the host's text screen) and the push/pop calls the app makes. Called members only.
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Services
+{
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+        Task PushAsync(PopupPage page, bool animate = true);
+        Task PopAsync(bool animate = true);
+        Task RemovePageAsync(PopupPage page, bool animate = true);
+    }
+
+    public static class PopupNavigation
+    {
+        public static IPopupNavigation Instance { get; } = new PopupNavigationImpl();
+    }
+
+    internal class PopupNavigationImpl : IPopupNavigation
+    {
+        private readonly List<PopupPage> _stack = new List<PopupPage>();
+        private readonly object _lock = new object();
+
+        public IReadOnlyList<PopupPage> PopupStack
+        {
+            get { lock (_lock) return _stack.ToArray(); }
+        }
+
+        public async Task PushAsync(PopupPage page, bool animate = true)
+        {
+            lock (_lock)
+            {
+                if (_stack.Contains(page))
+                    return;
+                _stack.Add(page);
+            }
+            if (page.Parent == null && Application.Current != null)
+                page.Parent = Application.Current;
+            page.SendAppearing();
+            await page.AppearingAnimationEnd();
+        }
+
+        public Task PopAsync(bool animate = true)
+        {
+            PopupPage top;
+            lock (_lock)
+                top = _stack.Count == 0 ? null : _stack[_stack.Count - 1];
+            return top == null ? Task.CompletedTask : RemovePageAsync(top, animate);
+        }
+
+        public async Task RemovePageAsync(PopupPage page, bool animate = true)
+        {
+            lock (_lock)
+            {
+                if (!_stack.Remove(page))
+                    return;
+            }
+            await page.DisappearingAnimationBegin();
+            page.SendDisappearing();
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    public static class NavigationExtension
+    {
+        public static Task PushPopupAsync(this INavigation sender, PopupPage page, bool animate = true)
+        {
+            return Services.PopupNavigation.Instance.PushAsync(page, animate);
+        }
+    }
+}
