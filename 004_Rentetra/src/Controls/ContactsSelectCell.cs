@@ -1,7 +1,5 @@
 using Branenor.Portable.Business;
 using Branenor.Portable.Model;
-using Branenor.Portable.Model.Source;
-using Branenor.Portable.Settings;
 using Branenor.Portable.ViewModel;
 using Newtonsoft.Json;
 using System;

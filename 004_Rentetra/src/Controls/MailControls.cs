@@ -7,8 +7,6 @@ using Rentetra.Renderers;
 using Branenor.Portable.ViewModel;
 using Rentetra.Helper;
 using Rg.Plugins.Popup.Services;
-using Branenor.Portable.Model.Mail;
-using Branenor.Portable.Business.Common;
 using Plugin.Connectivity;
 using Branenor.Portable.Helper;
 

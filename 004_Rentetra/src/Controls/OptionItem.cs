@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Rentetra.Helper;
-using Rentetra.DB;
 using Rentetra.Dependencies;
 using Branenor.Portable.Res;
 using Branenor.Portable.Common.Enum;

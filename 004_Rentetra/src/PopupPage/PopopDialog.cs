@@ -1,7 +1,6 @@
 using Rentetra.Renderers;
 using Xamarin.Forms;
 using System;
-using Rentetra.ServiceSetting;
 using Branenor.Portable.ViewModel;
 using Branenor.Server.Service;
 using System.Threading.Tasks;

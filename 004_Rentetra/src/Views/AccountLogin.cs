@@ -11,7 +11,6 @@ using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
-using Branenor.Portable.Server;
 using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
@@ -25,7 +24,6 @@ using Rentetra.SDK;
 using Branenor.Portable.Business;
 using Branenor.Portable.OAuth;
 using Branenor.Portable.OAuth.Google;
-using Branenor.Portable.OAuth.OAuthConstants;
 using Branenor.Portable.OAuth.Outlook;
 using MimeKit;
 

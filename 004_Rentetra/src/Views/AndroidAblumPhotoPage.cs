@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using Rentetra.SDK.ResponseMessage;
 using System.Collections.Generic;
 using Branenor.Portable.Res;
 using Rentetra.Helper;

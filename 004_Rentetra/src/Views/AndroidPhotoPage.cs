@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Rentetra.Renderers;
-using Rentetra.SDK.ResponseMessage;
 using System.Collections.Generic;
 using Rentetra.Dependencies;
 using Branenor.Portable.Res;

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using MimeKit;
 using System.Linq;
 using Branenor.Portable.MSModel;
-using Branenor.Portable.Environment;
 
 using Rentetra.Controls;
 using Rentetra.Helper;
@@ -14,25 +13,18 @@ using Branenor.Portable.Model;
 using Plugin.Connectivity;
 using ZXing.Net.Mobile.Forms;
 using ZXing.Common;
-using Rentetra.Services;
 
 using Branenor.Portable.Res;
-using Branenor.Portable.Component;
 using Branenor.Portable.Business;
-using Branenor.Portable.MsException;
 using Branenor.Portable.Helper;
 using Rg.Plugins.Popup.Extensions;
-using Rentetra.Pages;
-using Branenor.Portable.ServiceInvocation;
 using Rentetra.Dependencies;
 using Branenor.Portable.ViewModel;
 using MailKit.Net.Imap;
 using MailKit;
 using MailKit.Search;
 using MailKit.Security;
-using Rentetra.Model.Convert;
 using Newtonsoft.Json;
-using Branenor.Server.Client;
 using Branenor.Portable.DataAccess;
 using Branenor.Portable.Crypto;
 

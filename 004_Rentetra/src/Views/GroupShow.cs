@@ -13,7 +13,6 @@ using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Branenor.Portable.Helper;
 using System.Linq;
-using Rentetra.Views.History;
 using Branenor.Portable.Common;
 
 namespace Rentetra.Views

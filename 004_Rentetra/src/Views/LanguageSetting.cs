@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using Branenor.Portable.Component;
 using System.Collections.Generic;
 using Branenor.Portable.Res;
 using System.Linq;

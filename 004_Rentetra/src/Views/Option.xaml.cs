@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Branenor.Portable.Business;
-using Rg.Plugins.Popup.Enums;
 using Xamarin.Forms;
 
 namespace Rentetra.Views

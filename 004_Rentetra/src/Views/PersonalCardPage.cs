@@ -8,7 +8,6 @@ using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
-using Branenor.Portable.Model.Enum;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;

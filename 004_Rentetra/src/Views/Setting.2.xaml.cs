@@ -1,4 +1,3 @@
-using DeviceHelper;
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Model;
@@ -9,14 +8,12 @@ using Rentetra.Dependencies;
 using Rentetra.DeviceLockHelper;
 using Rentetra.Helper;
 using Rentetra.Renderers;
-using Rentetra.Web;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Branenor.Portable.Helper;
 using Xamarin.Forms;
 using Branenor.Portable.ComConst;
-using Mail.Helper;
 using Branenor.Portable.Common.Enum.Mail;
 
 

@@ -9,7 +9,6 @@ using Rentetra.Comm;
 using Rentetra.Controls;
 using Rentetra.Dependencies;
 using Rentetra.Helper;
-using Rentetra.UCHelper;
 using Rentetra.Renderers;
 using System;
 using System.Collections.Generic;

@@ -20,8 +20,6 @@ using Org.BouncyCastle.Ocsp;
 using System.Text;
 using System.Threading.Tasks;
 using Branenor.Portable.MSModel;
-using Branenor.Portable.PKI.SM2EmailAdapter;
-using Rentetra.Sectigo;
 
 namespace Rentetra.Views
 {
