@@ -9,7 +9,12 @@ namespace Branenor.Portable.Common.Enum
     {
         Unknown = 0,
         Secure = 1,
-        Unsecure = 2
+        Unsecure = 2,
+        // The scan helper's names; a link found unsafe is the one the scanner page calls fishing.
+        FailUnknown = Unknown,
+        SucceedExistSecureFiles = Secure,
+        WarnningExistUnsecuredFiles = Unsecure,
+        FishingLink = Unsecure
     }
 
 }

@@ -8,6 +8,9 @@ namespace Branenor.Portable.Common.Enum
     public enum WhiteEnum
     {
         Email = 1,
-        Domain
+        Domain,
+        email = Email,
+        地址 = Email,
+        域名 = Domain
     }
 }

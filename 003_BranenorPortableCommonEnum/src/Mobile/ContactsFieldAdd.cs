@@ -13,6 +13,12 @@ namespace Branenor.Portable.Common.Enum.Mobile
         Company = 3,
         Department = 4,
         Job = 5,
-        Remarks = 6
+        Remarks = 6,
+        NickName = 7,
+        Enable = 8,
+        Normal = None,
+        Email = EmailAddress,
+        MailAddress = EmailAddress,
+        Phone = PhoneNumber
     }
 }

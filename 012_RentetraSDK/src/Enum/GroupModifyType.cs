@@ -14,7 +14,12 @@ namespace Rentetra.SDK.Enum
         GroupEdit = 1,//修改
         GroupLeft = 2,//离开组（自己）
         GroupJoin = 3,//从离开的组加入
-        GroupRemove=4//删除该组（自己）
+        GroupRemove=4,//删除该组（自己）
+        Create = GroupAdd,
+        ModifyAll = GroupEdit,
+        QUIT = GroupLeft,
+        JOIN = GroupJoin,
+        DISSOLVE = GroupRemove
 
     }
 }

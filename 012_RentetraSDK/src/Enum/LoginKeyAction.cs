@@ -8,6 +8,8 @@ namespace Rentetra.SDK.Enum
     public enum LoginKeyAction
     {
         ToValid=1,
-        ToConfirm=2
+        ToConfirm=2,
+        Create = ToValid,
+        Confirm = ToConfirm
     }
 }

@@ -42,5 +42,17 @@ namespace Rentetra.SDK.Enum
         StaffShouQuanShu=13,
         [Description("协议书")]
         Agreement=14,
+        Num1 = GeRenZhengJianZheng,
+        Num2 = GeRenZhengJianFan,
+        CaptureBizFile = GongSiYingYeZhiZhao,
+        Face = HuoTiRenZhengZhaoPian,
+        Liveness = HuoTiRenZhengZhaoPian,
+        人像照片 = HuoTiRenZhengZhaoPian,
+        LetterOfAttorney = ShouQuanShu,
+        LetterOfAttorneyOfOrg = OrgShouQuanShu,
+        CredentialsPic = StaffZhengJian,
+        CaptureCertFile = 15,
+        CERTIFICATE4 = 16,
+        联合校验请求发往路由服务器图 = 17,
     }
 }
