@@ -157,11 +157,11 @@ namespace Rentetra
                     listAccount.Remove(defaultAccount);
                     foreach (MailAccountInfo tempAccount in listAccount)
                     {
-                        mailAccountBLL.UpdateDefaultAccount(tempAccount.MailAccount);
+                        mailAccountBLL.UpdateDefaultAccount(tempAccount.MailAccount, false);
                     }
                 }
                 MailAccountModel mailAccountModel = new MailAccountModel(defaultAccount);
-                MainPage = new MailIndex(mailAccountModel);
+                MainPage = new MailIndex(mailAccountModel, null);
                 // The casts use null-conditionals, so the dialog gets null when the tab page or
                 // its list page is not built yet.
                 RenewalHelper.ShowRenewalDialog(((MailIndex)MainPage)?._bottomTabbedPage?.MailListPage);
@@ -179,7 +179,7 @@ namespace Rentetra
                     defaultAccount.IsDefault = true;
 
                     MailAccountModel mailAccountModel = new MailAccountModel(defaultAccount);
-                    MainPage = new MailIndex(mailAccountModel);
+                    MainPage = new MailIndex(mailAccountModel, null);
                     RenewalHelper.ShowRenewalDialog(((MailIndex)MainPage)?._bottomTabbedPage?.MailListPage);
                 }
                 else

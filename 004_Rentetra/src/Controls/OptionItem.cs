@@ -61,7 +61,7 @@ namespace Rentetra.Controls
             {
                 imgLink = new Image
                 {
-                    Source = "nexti.png".GetImageSource(),
+                    Source = CommonHelper.GetImageSource("nexti.png"),
                     WidthRequest = 12,
                     HeightRequest = 12
                 };
@@ -82,7 +82,7 @@ namespace Rentetra.Controls
                 {
                     WidthRequest = 24,
                     HeightRequest = 24,
-                    Source = "unchecked.png".GetImageSource(),
+                    Source = CommonHelper.GetImageSource("unchecked.png"),
                 };
                 // In a CheckBox row the label starts at 28, clear of the 24-wide icon at x 2. Its
                 // width of Width - 51 keeps it off the 24-wide box image at the right edge.
@@ -100,7 +100,7 @@ namespace Rentetra.Controls
             {
                 imgLink = new Image
                 {
-                    Source = "nexti.png".GetImageSource(),
+                    Source = CommonHelper.GetImageSource("nexti.png"),
                     WidthRequest = 12,
                     HeightRequest = 12
                 };
@@ -127,7 +127,7 @@ namespace Rentetra.Controls
             {
                 imgLink = new Image
                 {
-                    Source = "nexti.png".GetImageSource(),
+                    Source = CommonHelper.GetImageSource("nexti.png"),
                     WidthRequest = 12,
                     HeightRequest = 12
                 };

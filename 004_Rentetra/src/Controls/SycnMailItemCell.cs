@@ -29,7 +29,7 @@ namespace Rentetra.Controls
                 HeightRequest = 25,
                 WidthRequest = 25,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
-                Source = "checked.png".GetImageSource(),
+                Source = CommonHelper.GetImageSource("checked.png"),
             };
             imgCelected.SetBinding(Image.IsVisibleProperty, new Binding("IsShow"));
 

@@ -145,8 +145,8 @@ namespace Rentetra.Helper
                 // sections are built.
                 if (contactGroupList.Count > 0 || contactGroupList2.Count > 0)
                 {
-                    List<ContactModel> contactGroupListVm = contactGroupList.ToViewModels();
-                    List<ContactModel> contactGroupList2Vm = contactGroupList2.ToViewModels();
+                    List<ContactModel> contactGroupListVm = ViewModelHelper.ToViewModels(contactGroupList);
+                    List<ContactModel> contactGroupList2Vm = ViewModelHelper.ToViewModels(contactGroupList2);
                     // The null-conditional guards a ToViewModels result of null; a null count
                     // compares as false and the section is skipped.
                     if (contactGroupListVm?.Count > 0)
@@ -192,7 +192,7 @@ namespace Rentetra.Helper
                 // Also static and shared across instances; only GetNewGroupData refreshes it, and
                 // GetNewGroupSearch loads it once if still null.
                 _observableCollectionGrop =
-                    new ObservableCollection<ContactModel>(_contactBll.GetAllNewContactGroup(_mailAccount).ToViewModels());
+                    new ObservableCollection<ContactModel>(ViewModelHelper.ToViewModels(_contactBll.GetAllNewContactGroup(_mailAccount)));
                 return _observableCollectionGrop;
             }
             catch (Exception ex)

@@ -606,7 +606,7 @@ namespace Rentetra.Views
 			catch (Exception)
 			{
 				_isCilckLoginBtn = false;
-				HUD.Instance.Dismiss(isCleanCash: false);
+				HUD.Instance.Dismiss(false);
 				HUD.Instance.Show(AppResource.登录失败, false);
 			}
 		}

@@ -168,7 +168,7 @@ namespace Rentetra.Views
             }
             if (this.ltSelectList != null && this.ltSelectList.Count > 0)
             {
-                HUD.Instance.ShowProgress(AppResource.正在添加 + "...", showImmediatly: false);
+                HUD.Instance.ShowProgress(AppResource.正在添加 + "...");
                 await Task.Run(() =>
                 {
                     try

@@ -667,7 +667,7 @@ namespace Rentetra.Views
                 }
             }
 
-            HUD.Instance.ShowProgress();
+            HUD.Instance.ShowProgress("");
             await Task.Run(() =>
             {
                 try

@@ -29,6 +29,8 @@ using Rentetra.Dependencies;
 using System.IO.Compression;
 using System.Net;
 using Rentetra.Certificate.KM;
+using Xamarin.Forms;
+using LogHelper = Rentetra.Helper.LogHelper;
 
 namespace Rentetra.Views
 {

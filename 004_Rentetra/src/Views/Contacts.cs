@@ -257,7 +257,7 @@ namespace Rentetra.Views
 	        var addContacts = new ToolbarItem
 	        {
 	            Text = AppResource.新建联系人,
-                Icon = CommonHelper.GetImageSource("addcon.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("addcon.png"),
                 Order = ToolbarItemOrder.Primary
             };
 	        addContacts.Clicked += (sender, e) =>
@@ -271,14 +271,14 @@ namespace Rentetra.Views
             var newGroup = new ToolbarItem
             {
                 Text = AppResource.新增,
-                Icon = CommonHelper.GetImageSource("group.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("group.png"),
                 Order = ToolbarItemOrder.Primary
             };
             newGroup.Clicked += (sender, e) =>
             {
                 if (!PageNavigationHelper.CheckWhetherNavigation(Navigation, typeof(GroupEdit)))
                     return;
-                PageNavigationHelper.PushAsync(new GroupEdit(), Navigation);
+                PageNavigationHelper.PushAsync(new GroupEdit(null), Navigation);
             };
             ToolbarItems.Add(newGroup);
 	    }

@@ -67,7 +67,7 @@ namespace Rentetra.Views
         {
             var deleteToolbarItem = new ToolbarItem
             {
-                Icon = CommonHelper.GetImageSource("delete_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("delete_new.png"),
                 Order = ToolbarItemOrder.Primary,
                 Text = _deleteStr,//删除
             };
@@ -79,7 +79,7 @@ namespace Rentetra.Views
         {
             var addToolbarItem = new ToolbarItem
             {
-                Icon = CommonHelper.GetImageSource("add.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("add.png"),
                 Order = ToolbarItemOrder.Primary,
                 Text = _addStr,//新增
             };
@@ -93,20 +93,20 @@ namespace Rentetra.Views
 
             var deleteToolbarItem = new ToolbarItem
             {
-                Icon = CommonHelper.GetImageSource("delete_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("delete_new.png"),
                 Order = ToolbarItemOrder.Primary,
                 Text = _deleteStr,//删除
             };
 
             var editToolbarItem = new ToolbarItem
             {
-                Icon = CommonHelper.GetImageSource("edit_contact.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("edit_contact.png"),
                 Order = ToolbarItemOrder.Primary,
                 Text = _editStr,//编辑
             };
             var addToolbarItem = new ToolbarItem
             {
-                Icon = CommonHelper.GetImageSource("add.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("add.png"),
                 Order = ToolbarItemOrder.Primary,
                 Text = _addStr,//新增
             };
@@ -170,7 +170,7 @@ namespace Rentetra.Views
         {
             // Keywords are trimmed and lower-cased before storing, so "  Spam " and "spam" become
             // the same keyword "spam".
-            bool result = AntiSpamHelper.SaveKeywords(_mailAccountModel.MailAccount, key.Trim().ToLowerInvariant());
+            bool result = AntiSpamHelper.SaveKeywords(_mailAccountModel.MailAccount, key.Trim().ToLowerInvariant(), null);
             if (result == true)
             {
                 // Selection is cleared after any successful change because the reloaded list holds

@@ -193,8 +193,8 @@ namespace Rentetra.Views
 		{
 			Task.Run(() =>
 			{
-				var mailAttachmentsSource = BusinessFactory.GetInstance<AttachmentListBLL>().GetListByAccount(_defaultMailAccount)
-				.Where((AttachmentListInfo a) => a.isDelete != -1).ToList().ToViewModels();
+				var mailAttachmentsSource = ViewModelHelper.ToViewModels(BusinessFactory.GetInstance<AttachmentListBLL>().GetListByAccount(_defaultMailAccount)
+				.Where((AttachmentListInfo a) => a.isDelete != -1).ToList());
 				if (mailAttachmentsSource == null || mailAttachmentsSource.Count == 0)
 				{
 					Device.BeginInvokeOnMainThread(() =>

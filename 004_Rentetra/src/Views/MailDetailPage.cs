@@ -186,7 +186,7 @@ namespace Rentetra.Views
             var action = new ToolbarItem
             {
                 Text = AppResource.操作,
-                Icon = CommonHelper.GetImageSource("reply_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("reply_new.png"),
                 Order = ToolbarItemOrder.Primary,
             };
             action.Clicked += (s, e) =>
@@ -208,7 +208,7 @@ namespace Rentetra.Views
             var fromNickName = string.Empty;
             var fromMailAddress = string.Empty;
             var mailLength = 0;
-            MailHelper.ResolveContacts(_currentMailAccount, MailDetailModel.MailFrom, out fromNickName, out fromMailAddress, out mailLength);
+            MailHelper.ResolveContacts(_currentMailAccount, MailDetailModel.MailFrom, ref fromNickName, ref fromMailAddress, ref mailLength);
             FromInfo = new ContactInfo
             {
                 NickName = fromNickName,
@@ -256,7 +256,7 @@ namespace Rentetra.Views
             var delete = new ToolbarItem
             {
                 Text = AppResource.删除,
-                Icon = CommonHelper.GetImageSource("delete_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("delete_new.png"),
                 Order = ToolbarItemOrder.Primary,
             };
             delete.Clicked += ToolbarDelete_Clicked;
@@ -264,7 +264,7 @@ namespace Rentetra.Views
             var action = new ToolbarItem
             {
                 Text = AppResource.操作,
-                Icon = CommonHelper.GetImageSource("reply_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("reply_new.png"),
                 Order = ToolbarItemOrder.Primary,
             };
             action.Clicked += ToolbarOperate_Clicked;
@@ -275,7 +275,7 @@ namespace Rentetra.Views
             var systoleBar = new ToolbarItem
             {
                 Text = AppResource.收缩,
-                Icon = CommonHelper.GetImageSource("up_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("up_new.png"),
                 Order = ToolbarItemOrder.Primary,
             };
             ToolbarItems.Add(systoleBar);
@@ -286,7 +286,7 @@ namespace Rentetra.Views
                 // to match it.
                 if (SystoleEvent == null) { return; }
                 bool isSystole = SystoleEvent();
-                systoleBar.Icon = CommonHelper.GetImageSource(isSystole ? "up_new.png" : "down_new.png");
+                systoleBar.Icon = (FileImageSource)CommonHelper.GetImageSource(isSystole ? "up_new.png" : "down_new.png");
                 systoleBar.Text = isSystole ? AppResource.收缩 : AppResource.展开;
             };
         }
@@ -303,7 +303,7 @@ namespace Rentetra.Views
         void ToolbarDelete_Clicked(object sender, EventArgs e)
         {
             var message = _currentFolder?.FolderAttribute == FolderAttributeType.DeletedItems ? AppResource.邮件将永久删除_是否继续 : AppResource.删除此邮件;
-            CustomAlertDialog.Instance.ShowCustomDialog(this, DeleteMail, title: AppResource.提示, subtitle3: message);
+            CustomAlertDialog.Instance.ShowCustomDialog(this, DeleteMail, null, AppResource.提示, AppResource.确定, AppResource.取消, message);
         }
 
         /// <summary>
@@ -451,7 +451,7 @@ namespace Rentetra.Views
             }
             else if (AppResource.作为附件转发 == action)
             {
-                HUD.Instance.ShowProgress();
+                HUD.Instance.ShowProgress("");
                 var mailBody = BusinessFactory.GetInstance<MailBodyBLL>().GetByMailId(MailDetailModel.Id);
                 // Forwarding as an attachment writes the raw stored body to a .eml file in the
                 // cache, with a GUID as the file name and content id. A missing body just closes
@@ -995,7 +995,7 @@ namespace Rentetra.Views
                     var secured = !_unsecuredAttaches.Contains(model.AttachmentName);
                     model.ScanResult = secured ? SecurityScanStatus.Secure : SecurityScanStatus.Unsecure;
 
-                    if (!attchBll.UpdateSecuredFlag(MailDetailModel.Id, model.AttachmentName, secured)) { result = false; }
+                    if (!attchBll.UpdateSecuredFlag(MailDetailModel.Id, model.AttachmentName, secured, 1)) { result = false; }
                 }
 
                 // The mail-level scan flag is written only when every per-attachment update

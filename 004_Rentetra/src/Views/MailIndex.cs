@@ -467,7 +467,7 @@ namespace Rentetra.Views
                             .UpdateMailPullFrequency(accountModel.MailAccount, accountModel.MailPullFrequency);
                     }
                     //收取邮件刷新时间            
-                    accountModel.PullFrequency = accountModel.MailPullFrequency.RefreshFrequency();
+                    accountModel.PullFrequency = MailHelper.RefreshFrequency(accountModel.MailPullFrequency);
                     AddAccount(accountModel);
                     mailListPage.Title = CurrentApp.DefaultAccountModel.MailAccount;
                     ClearMailFolderObCollectionAndDisConnectOldAccount(_oldSelectMailModel.MailAccount,
@@ -722,7 +722,7 @@ namespace Rentetra.Views
                             //调取服务器时间前N天
                             mailAccountModel.SyncMailDatetime = Branenor.Portable.Helper.MailHelper.SyncMailDatetime(mailAccountModel.SyncMailDays);
                             //收取邮件刷新时间
-                            mailAccountModel.PullFrequency = mailAccountModel.MailPullFrequency.RefreshFrequency();
+                            mailAccountModel.PullFrequency = MailHelper.RefreshFrequency(mailAccountModel.MailPullFrequency);
                             accountModelList.Add(mailAccountModel);
                             mailAccountModel.MRuleManager = new MailRuleManager(mailAccountModel.MailAccount);
                         }

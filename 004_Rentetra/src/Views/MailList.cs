@@ -531,7 +531,7 @@ namespace Rentetra.Views
                      // The payload is "sender|text". Fewer than two parts throws, and the
                      // notification is silently skipped.
                      var split = arg.Split('|');
-                     StringFormatHelper.GetNameAndEmailAddress_NotSplitEmail((split[0]).ToString(), out name, out address);
+                     StringFormatHelper.GetNameAndEmailAddress_NotSplitEmail((split[0]).ToString(), ref name, ref address);
                      Notifications.GetInstance().SendNotify(name, split[1]);
                  }
                  catch (Exception)

@@ -94,7 +94,7 @@ namespace Rentetra.Views
             var deleteBar = new ToolbarItem
             {
                 Text = AppResource.删除,
-                Icon = CommonHelper.GetImageSource("delete_new.png"),
+                Icon = (FileImageSource)CommonHelper.GetImageSource("delete_new.png"),
                 Order = ToolbarItemOrder.Primary
             };
             ToolbarItems.Add(deleteBar);

@@ -301,7 +301,7 @@ namespace Rentetra.Views
         private async void BtnConfirm_Clicked(object sender, EventArgs e)
         {
 
-            HUD.Instance.ShowProgress();
+            HUD.Instance.ShowProgress("");
             // Gives the progress HUD a visible half second before the settings are written.
             await Task.Delay(500);
 

@@ -6,6 +6,7 @@ using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Model;
 using Branenor.Portable.Res;
 using Rentetra.Dependencies;
+using Rentetra.DeviceLockHelper;
 using Rentetra.Renderers;
 using Xamarin.Forms;
 

@@ -2262,7 +2262,7 @@ new string[] {
             //search attachment
             var attachment = AttachmentDict.FirstOrDefault(t => t.Key == absoulutPath);
             if (attachment.Value == null) return;
-            MailDetailHelper.ShowAttachment(attachment.Value, this);
+            MailDetailHelper.ShowAttachment(attachment.Value, this, attachment.Value.Bytes);
         }
 
         /// <summary>
