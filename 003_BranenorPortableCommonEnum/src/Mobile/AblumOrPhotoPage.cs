@@ -6,7 +6,9 @@ namespace Branenor.Portable.Common.Enum.Mobile
     public enum AblumOrPhotoPage
     {
         AblumPage =0,
-        PhotoPage
+        PhotoPage,
+        ABLUM = AblumPage,
+        PHOTO = PhotoPage
     }
     
 }

@@ -47,7 +47,7 @@ namespace Rentetra.Views
                         return;
                     _isClicked = true;
                 }
-                HUD.Instance.ShowProgress(AppResource.正在处理图片, isHasMaskView: false);
+                HUD.Instance.ShowProgress(AppResource.正在处理图片);
                 // The callback runs on a worker thread, so anything it does to UI elements must be
                 // marshalled back by the callback itself.
                 await Task.Run(() =>
