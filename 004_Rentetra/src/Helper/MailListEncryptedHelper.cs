@@ -43,7 +43,7 @@ namespace Rentetra.Helper
         private object _lockResolverObj = new object();
         AutoResetEvent _resetEvent = new AutoResetEvent(false);
 
-        private readonly MailBLL _mailBLL = BusinessFactory.GetInstance<MailBLL>();
+        protected readonly MailBLL _mailBLL = BusinessFactory.GetInstance<MailBLL>();
 
         #endregion
 
@@ -166,12 +166,11 @@ namespace Rentetra.Helper
                 // starts after the saved mail's Uid and date.
                 if (_lastMailInfo == null)
                 {
-                    mailModelList = _mailBLL.GetNewEncryptMails(FolderModel.Id, currentDate, loadMailCount);
+                    mailModelList = GetNewMails(FolderModel.Id, currentDate, loadMailCount);
                 }
                 else
                 {
-                    mailModelList = _mailBLL.GetHistoryEncryptMails(FolderModel.Id, _lastMailInfo.Uid,
-                        currentDate, _lastMailInfo.MailDate, loadMailCount);
+                    mailModelList = GetHistoryMails(FolderModel.Id, _lastMailInfo, currentDate, loadMailCount);
                 }
 
 
@@ -466,6 +465,22 @@ namespace Rentetra.Helper
             mailListModel.BingCertLevel = (mailListModel.CertLevel).ToString() + "|" + bitStatus.ToString();
         }
 
+
+        /// <summary>
+        /// The newest mails of the list; this list holds the encrypted ones.
+        /// </summary>
+        protected virtual List<MailInfo> GetNewMails(int folderId, DateTime syncDate, int count)
+        {
+            return _mailBLL.GetNewEncryptMails(folderId, syncDate, count);
+        }
+
+        /// <summary>
+        /// The next page after the given mail; this list holds the encrypted ones.
+        /// </summary>
+        protected virtual List<MailInfo> GetHistoryMails(int folderId, MailInfo lastMail, DateTime syncDate, int count)
+        {
+            return _mailBLL.GetHistoryEncryptMails(folderId, lastMail.Uid, syncDate, lastMail.MailDate, count);
+        }
 
         #region 长按进入多选功能
 
