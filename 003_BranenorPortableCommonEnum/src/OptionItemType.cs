@@ -12,6 +12,20 @@ namespace Branenor.Portable.Common.Enum
         TextDetail = 2,
         TextRadio = 4,
         TextOne = 5,
-        TextAccount
+        TextAccount,
+        // OptionItem draws these: a link row (arrow), a row with its value and an arrow, a check box.
+        Link = Text,
+        LabelLink = TextDetail,
+        CheckBox = TextRadio,
+        Switch = 7,
+        ContactLabelLink = 8,
+        // The pages' names for the rows they build.
+        GotoNextPage = Link,
+        NavigateDisclosure = Link,
+        NormalCell = Link,
+        indicator = Link,
+        WhiteList = Link,
+        Content = LabelLink,
+        ValueGotoNextPage = LabelLink
     }
 }
