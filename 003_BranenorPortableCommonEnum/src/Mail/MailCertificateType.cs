@@ -14,7 +14,13 @@ namespace Branenor.Portable.Common.Enum.Mail
         CurrentRecipientEncryptCert = 4,
         RecipientEncryptCert = 5,
         TsaCertificate = 6,
-        VpCertificate = 7
+        VpCertificate = 7,
+        // The mail detail page's names.
+        SenderSignCertificate = SenderSignCert,
+        SignCertificate = SignCert,
+        SenderEncryptCertificate = SenderEncryptCert,
+        EncryptCertificate = CurrentRecipientEncryptCert,
+        SenderVpCertificate = VpCertificate
 
     }
 }

@@ -15,6 +15,14 @@ namespace Branenor.Portable.Common.Enum.Mail
         FromOutbox,
         FromContacts,
         FeedBack,
-        NotificationMail
+        NotificationMail,
+        DocumentSign = 10,
+        // The compose page's names.
+        Newly = New,
+        Drafts = FromDraft,
+        Outbox = FromOutbox,
+        Group = FromContacts,
+        Feedback = FeedBack,
+        EmergencyNotify = NotificationMail
     }
 }

@@ -309,6 +309,22 @@ namespace Rentetra.Views
         /// <summary>
         /// Deletes the mail
         /// </summary>
+        /// <summary>
+        /// The body's Content-Type takes the given one's type, subtype and parameters (MimeKit
+        /// keeps ContentType read-only, so it is copied in place).
+        /// </summary>
+        static void SetBodyContentType(MimeMessage mimeMessage, ContentType contentType)
+        {
+            var bodyType = mimeMessage.Body.ContentType;
+            if (ReferenceEquals(bodyType, contentType))
+                return;
+            bodyType.MediaType = contentType.MediaType;
+            bodyType.MediaSubtype = contentType.MediaSubtype;
+            bodyType.Parameters.Clear();
+            foreach (var parameter in contentType.Parameters)
+                bodyType.Parameters.Add(parameter.Name, parameter.Value);
+        }
+
         void DeleteMail()
         {
             // The page is popped first and the deletion runs in the background, so any failure is
@@ -721,7 +737,7 @@ namespace Rentetra.Views
                         MailDetailModel.SecurityType = SecurityType.EncAsBase64;
                         ResolveModel.SecurityType = SecurityType.EncAsBase64;
 
-                        mimeMessage.Body.ContentType = contentType;
+                        SetBodyContentType(mimeMessage, contentType);
                         ResolveModel.ResloveSecurityType = MailDetailModel.SecurityType;
                         ResolveMailHelper.ResolveMail(mimeMessage, ResolveModel, _attachmentEntityList);
 
@@ -735,7 +751,7 @@ namespace Rentetra.Views
                             MailDetailModel.SecurityType = SecurityType.Signature;
                             ResolveModel.SecurityType = SecurityType.Signature;
 
-                            mimeMessage.Body.ContentType = contentType;
+                            SetBodyContentType(mimeMessage, contentType);
                             ResolveModel.ResloveSecurityType = MailDetailModel.SecurityType;
                             ResolveMailHelper.ResolveMail(mimeMessage, ResolveModel, _attachmentEntityList);
                         }

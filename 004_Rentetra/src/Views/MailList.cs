@@ -1656,7 +1656,7 @@ namespace Rentetra.Views
         /// </summary>
         private void MailInsertList(List<MailInfo> mailList, bool isLoadMore = false, bool isReslove = true, bool isFromMailDataBind = false)
         {
-            var mailModelList = mailList.ToMailListModels();
+            var mailModelList = ViewModelHelper.ToMailListModels(mailList);
             Device.BeginInvokeOnMainThread(() =>
             {
                 lock (_lockInsertMail)
@@ -1805,7 +1805,7 @@ namespace Rentetra.Views
                     }
                 }
                 else
-                if ((string.IsNullOrEmpty(mailListModel.MailSummary) || mailListModel.ResolveResult.IsNeedResove())
+                if ((string.IsNullOrEmpty(mailListModel.MailSummary) || MailHelper.IsNeedResove(mailListModel.ResolveResult))
                 && mailListModel.MimeMessagePath != null)
                 {
                     var mailBody = BusinessFactory.GetInstance<MailBodyBLL>().GetByMailId(mailListModel.Id);

@@ -14,6 +14,7 @@ using Rentetra.Dependencies;
 using Rentetra.Helper;
 using Rentetra.Renderers;
 using Xamarin.Forms;
+using LogHelper = Rentetra.Helper.LogHelper;
 
 namespace Rentetra.Views
 {
