@@ -17,6 +17,9 @@ namespace Branenor.Portable.Common.Enum
         PlatformMember = 5,
         interFour = 6,
         Mailbox = 7,
-        NotCompletePublicKeyContact = 8
+        NotCompletePublicKeyContact = 8,
+        // The contacts page's names (RecipientType).
+        ExchangeMail = exchangeGroup,
+        BranenorGroup = Group
     }
 }

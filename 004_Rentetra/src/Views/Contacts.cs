@@ -12,6 +12,7 @@ using Rentetra.Helper;
 using Rentetra.Renderers;
 using Rentetra.ViewModel;
 using Xamarin.Forms;
+using RecipientType = Branenor.Portable.Common.Enum.ContactType;
 
 namespace Rentetra.Views
 {

@@ -13,6 +13,7 @@ using Rentetra.Dependencies;
 using Rentetra.SDK.Enum;
 using Rentetra.Helper;
 using Rentetra.Identity.Views;
+using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 
 namespace Rentetra.Identity.Helper
 {
