@@ -591,7 +591,7 @@ namespace Rentetra.Views
                 }
                 foreach (var folder in _mailFolederObCollection)
                 {
-                    folder.MutiLanguageFolderName();
+                    MailFolderHelper.MutiLanguageFolderName(folder);
                 }
             });
 
