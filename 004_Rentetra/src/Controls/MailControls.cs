@@ -1,5 +1,6 @@
 using System;
 using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Res;
 using Xamarin.Forms;

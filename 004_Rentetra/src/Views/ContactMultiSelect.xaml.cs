@@ -9,6 +9,7 @@ using Rentetra.ViewModel;
 using Branenor.Portable.Business;
 using Branenor.Portable.Model;
 using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;
 using Rentetra.Controls;

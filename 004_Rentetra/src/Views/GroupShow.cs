@@ -14,6 +14,7 @@ using Rentetra.Comm;
 using Branenor.Portable.Helper;
 using System.Linq;
 using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
 
 namespace Rentetra.Views
 {

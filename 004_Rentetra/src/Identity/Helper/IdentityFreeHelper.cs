@@ -12,6 +12,7 @@ using Branenor.Portable.Res;
 using Rentetra.Identity.Views;
 using Rentetra.SDK.Model;
 using Rentetra.Dependencies;
+using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 
 
 namespace Rentetra.Identity.Helper
