@@ -229,7 +229,7 @@ namespace Rentetra.Views
                     ContactInfo contact;
                     // Groups are found by RelationId and single contacts by MailAddress; the same
                     // keys are used below to find an existing pick.
-                    if (model.Type == ContactType.Group)
+                    if (model.Type == (int)ContactType.Group)
                     {
                         contact = _bllContact.GetByGroupId(_mailAccount, model.RelationId);
                     }
@@ -240,7 +240,7 @@ namespace Rentetra.Views
                     if (contact != null)
                     {
                         ContactInfo selectedContact;
-                        if (contact.Type == ContactType.Group)
+                        if (contact.Type == (int)ContactType.Group)
                         {
                             selectedContact = _selectedContacts.FirstOrDefault(c => c.RelationId == contact.RelationId);
                         }
@@ -282,11 +282,11 @@ namespace Rentetra.Views
                         {
                             // Single contacts match on MailAddress and groups on RelationId, so a
                             // group and a contact sharing a value do not mark each other.
-                            if (_selectedContacts.Any(info => info.Type != ContactType.Group && itemValue.MailAddress == info.MailAddress))
+                            if (_selectedContacts.Any(info => info.Type != (int)ContactType.Group && itemValue.MailAddress == info.MailAddress))
                             {
                                 itemValue.IsSelected = true;
                             }
-                            if (_selectedContacts.Any(info => info.Type == ContactType.Group && itemValue.RelationId == info.RelationId))
+                            if (_selectedContacts.Any(info => info.Type == (int)ContactType.Group && itemValue.RelationId == info.RelationId))
                             {
                                 itemValue.IsSelected = true;
                             }
