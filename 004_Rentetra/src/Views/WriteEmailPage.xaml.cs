@@ -20,8 +20,6 @@ using Org.BouncyCastle.Ocsp;
 using System.Text;
 using System.Threading.Tasks;
 using Branenor.Portable.MSModel;
-using Branenor.Portable.PKI.SM2EmailAdapter;
-using Rentetra.Sectigo;
 
 namespace Rentetra.Views
 {
@@ -2264,7 +2262,7 @@ new string[] {
             //search attachment
             var attachment = AttachmentDict.FirstOrDefault(t => t.Key == absoulutPath);
             if (attachment.Value == null) return;
-            MailDetailHelper.ShowAttachment(attachment.Value, this);
+            MailDetailHelper.ShowAttachment(attachment.Value, this, attachment.Value.Bytes);
         }
 
         /// <summary>
