@@ -203,7 +203,7 @@ namespace Branenor.Server.Common
             }
             return default(T);
         }
-        private T DoExecute<T>(BaseRequest<T> request)
+        internal T DoExecute<T>(BaseRequest<T> request)
         {
             var start = DateTime.Now;
             var requestApi = request.ServicePath;

@@ -9,7 +9,6 @@ using System.Net.Http.Headers;
 using Rentetra.SDK.Model.Result;
 using Rentetra.SDK.Model;
 using Newtonsoft.Json;
-using AutoMapper;
 using Branenor.Server.PKI;
 using Branenor.Server.KM;
 using Branenor.Server.Service;

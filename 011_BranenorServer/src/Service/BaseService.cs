@@ -63,7 +63,7 @@ namespace Branenor.Server.Service
             try
             {
                 var result = DoExecute(request, connect, executeRequest);
-                Client.ChangedAddress = null;
+                Branenor.Server.Common.Client.ChangedAddress = null;
                 return result;
             }
             catch (ApiServerDisableException ex)
@@ -282,7 +282,7 @@ namespace Branenor.Server.Service
         /// </summary>
         /// <param name="client"></param>
         /// <returns></returns>
-        private static string GetRandom<T>(Client client, BaseRequest<T> request)
+        private static string GetRandom<T>(Branenor.Server.Common.Client client, BaseRequest<T> request)
         {
             string ret = string.Empty;
 

@@ -1,4 +1,3 @@
-using Branenor.Portable.Common.Lib;
 using Rentetra.SDK;
 using Rentetra.SDK.Model.Result;
 using Rentetra.SDK.Commom;

@@ -44,6 +44,14 @@ namespace Rentetra.SDK.Enum
         /// <para>用于确认帐户</para>
         /// <para>在 HDMail 使用 EmailType.ValidationCode. 作用相同 .</para>
         /// </summary>
-        ValidationCode = 7
+        ValidationCode = 7,
+        /// <summary>
+        /// 确认帐户的验证邮件
+        /// </summary>
+        Validation = ValidationCode,
+        /// <summary>
+        /// 证书邮件（带验证码）
+        /// </summary>
+        PKI = CommonValidationEmail
     }
 }

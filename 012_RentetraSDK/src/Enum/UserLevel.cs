@@ -25,6 +25,10 @@ namespace Rentetra.SDK.Enum
         /// <summary>
         /// 员工
         /// </summary>
-        V4 = 4
+        V4 = 4,
+        /// <summary>
+        /// V1 用户
+        /// </summary>
+        BranenorV1 = V1
     }
 }
