@@ -1,0 +1,48 @@
+// Stand-in for the vendor's certificate authority, not the real one: a local CA made at first
+// start (kept in the data folder as ca.pfx, its certificate also as ca.pem) that signs the
+// client's CSRs.
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+
+namespace ApiServer;
+
+public class CertAuthority
+{
+    readonly X509Certificate2 ca;
+
+    public CertAuthority(string dataDir)
+    {
+        var pfxPath = Path.Combine(dataDir, "ca.pfx");
+        if (File.Exists(pfxPath))
+        {
+            ca = X509CertificateLoader.LoadPkcs12FromFile(pfxPath, null, X509KeyStorageFlags.Exportable);
+            return;
+        }
+        using var key = RSA.Create(2048);
+        var request = new CertificateRequest("CN=Rentetra API stand-in CA", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+        request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
+        ca = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(10));
+        Directory.CreateDirectory(dataDir);
+        File.WriteAllBytes(pfxPath, ca.Export(X509ContentType.Pkcs12));
+        File.WriteAllText(Path.Combine(dataDir, "ca.pem"), ca.ExportCertificatePem());
+    }
+
+    public string CaPem => ca.ExportCertificatePem();
+
+    /// <summary>Signs a PEM (or base64 DER) CSR for the account: one year, e-mail in the SAN.</summary>
+    public X509Certificate2 Sign(string csr, string email)
+    {
+        var pem = csr.Contains("-----BEGIN") ? csr : "-----BEGIN CERTIFICATE REQUEST-----\n" + csr + "\n-----END CERTIFICATE REQUEST-----";
+        var request = CertificateRequest.LoadSigningRequestPem(pem, HashAlgorithmName.SHA256,
+            CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions, RSASignaturePadding.Pkcs1);
+        var san = new SubjectAlternativeNameBuilder();
+        san.AddEmailAddress(email);
+        request.CertificateExtensions.Add(san.Build());
+        request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
+        var serial = RandomNumberGenerator.GetBytes(16);
+        serial[0] &= 0x7F;
+        var notAfter = DateTimeOffset.UtcNow.AddYears(1);
+        return request.Create(ca, DateTimeOffset.UtcNow.AddMinutes(-5), notAfter < ca.NotAfter ? notAfter : ca.NotAfter, serial);
+    }
+}

@@ -1,0 +1,250 @@
+// Stand-in for the vendor's API server, not the real one: the endpoints the client's jobs call,
+// each doing its work on the state kept while the server runs. Identity verification, payment
+// and the client page flag are billing: they answer unpaid / not verified / refused.
+using System.Security.Cryptography.X509Certificates;
+using System.Text.Json.Nodes;
+using MailKit.Net.Smtp;
+using MimeKit;
+
+namespace ApiServer;
+
+public class Handlers
+{
+    readonly ServerState state;
+    readonly Dictionary<string, Func<JsonObject, JsonObject>> routes;
+
+    public Handlers(ServerState state)
+    {
+        this.state = state;
+        var ok = (Func<JsonObject, JsonObject>)(r => new JsonObject());
+        routes = new()
+        {
+            ["RequestRandom/GetRandoms"] = r => new JsonObject { ["Result"] = new JsonObject { ["Randoms"] = state.IssueRandoms(Email(r), DeviceNo(r)) } },
+            ["RequestRandom/GetRandom"] = r => new JsonObject { ["Randoms"] = new JsonArray(Enumerable.Range(0, Math.Max(1, Int(r, "Sum"))).Select(_ => (JsonNode)Guid.NewGuid().ToString("N")).ToArray()) },
+            ["Cert/GetV1SignRSA"] = SignCsr,
+            ["Cert/CertCheckStatus"] = r => new JsonObject
+            {
+                ["HasNeedSignCert"] = state.List(Email(r), "keys").All(k => k["certSourceType"]?.GetValue<int>() != -1),
+                ["CertList"] = r["CertList"]?.DeepClone()
+            },
+            ["Cert/GetV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
+            ["Cert/GetPrivateV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
+            ["Cert/GetV5Cert"] = ok,
+            ["Cert/GetEncryptCertKey"] = ok,
+            ["Cert/GetCertPublicKey"] = GetPublicKeys,
+            ["Cert/GetPublicKeys"] = GetPublicKeys,
+            ["Cert/AddCertPublicKeys"] = r =>
+            {
+                foreach (var key in Array(r, "PublicKeys"))
+                {
+                    Upsert(state.List(Str(key, "Email"), "keys"), key, "SerailNo");
+                }
+                return new JsonObject();
+            },
+            ["KM/GetKmInfo"] = ok,
+            ["User/VerifyCertPassword"] = ok,
+            ["User/SaveContactAndGroup"] = r =>
+            {
+                var email = Str(r, "Email") ?? Email(r);
+                foreach (var c in Array(r, "ListContact")) Upsert(state.List(email, "contacts"), c, "MailAddress");
+                foreach (var g in Array(r, "ListGroup")) Upsert(state.List(email, "groups"), g, "_id");
+                foreach (var m in Array(r, "ListGroupMember")) state.List(email, "members").Add(m.DeepClone().AsObject());
+                return new JsonObject { ["OperationResult"] = true, ["DownloadTime"] = DateTime.Now };
+            },
+            ["User/GetContactInfos"] = r =>
+            {
+                var email = Str(r, "Email") ?? Email(r);
+                var take = Int(r, "TakeNum");
+                var contacts = state.List(email, "contacts").Skip(Int(r, "SkipNum")).Take(take > 0 ? take : int.MaxValue);
+                return new JsonObject
+                {
+                    ["ContactInfos"] = new JsonArray(contacts.Select(c => c.DeepClone()).ToArray()),
+                    ["GroupInfos"] = new JsonArray(state.List(email, "groups").Select(c => c.DeepClone()).ToArray()),
+                    ["GroupMemberInfos"] = new JsonArray(state.List(email, "members").Select(c => c.DeepClone()).ToArray())
+                };
+            },
+            ["User/ModifyGroup"] = r => new JsonObject { ["ResultType"] = 1 },
+            ["User/GetGroups"] = r => new JsonObject { ["Result"] = new JsonObject { ["ListGroupModel"] = new JsonArray() } },
+            ["User/SaveClientUsedCount"] = r => new JsonObject { ["IsSaved"] = true },
+            ["Email/AddBlackMailAndIP"] = r => AddToList(r, "black", "blocklist"),
+            ["Email/DownLoadBlack"] = r => GetList(r, "black", "blocklist", "LocalTime"),
+            ["Email/AddWhiteMailAndIP"] = r => AddToList(r, "white", "allowlist"),
+            ["Email/GetWhiteList"] = r => GetList(r, "white", "allowlist", "LastUpdateTime"),
+            ["Email/EmailSendNew"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["RequestModel"], "Email"), Str(r["RequestModel"], "MessageId")) },
+            ["Email/EmailSendPKI"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["PKIEmail"], "Email"), Str(r["PKIEmail"], "MessageId")) },
+            ["Email/EmailSendNotice"] = ok,
+            ["MailSetting/GetNotice"] = ok,
+            ["MailSetting/SaveMailSetting"] = ok,
+            ["MailSetting/GetMailConfigAudit"] = ok,
+            ["MailSetting/GetMailConfig"] = ok,
+            ["MailSetting/GetMailRule"] = ok,
+            ["MailSetting/SaveMailRule"] = ok,
+            ["MailSetting/GetDomainIP"] = ok,
+            ["MailSetting/IPVerify"] = ok,
+            ["MailSetting/GetIPs"] = ok,
+            ["Security/Allow"] = r => new JsonObject { ["Status"] = 0, ["CanUseIdentity"] = false },
+            ["Security/Check"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
+            ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
+            ["Login/SaveLoginKeyToNext"] = ok,
+            ["Bug/UploadBugReport"] = ok,
+            // Billing: not verified, unpaid.
+            ["Identity/GetIdentity"] = r => new JsonObject
+            {
+                ["IdentityResult"] = new JsonObject
+                {
+                    ["Status"] = 0,
+                    ["IdentityInfo"] = new JsonObject { ["IsPay"] = false, ["IsActive"] = false, ["Level"] = 0, ["ApplicantInfo"] = new JsonObject { ["Status"] = "requesting" } }
+                }
+            },
+            ["Identity/CheckIdentityCert"] = r => new JsonObject { ["Result"] = new JsonObject() },
+        };
+    }
+
+    public static JsonObject Error(string code, string message) => new() { ["ErrorCode"] = code, ["ErrorMessage"] = message };
+
+    public JsonObject Handle(string route, JsonObject request)
+    {
+        if (route.StartsWith("Identity/") || route.StartsWith("Payment/") || route == "Login/GetClientPageFlag")
+        {
+            if (!routes.ContainsKey(route))
+            {
+                return Error("Refused", "stand-in: identity verification and payment are not available (unpaid)");
+            }
+        }
+        if (!routes.TryGetValue(route, out var handler))
+        {
+            return null;
+        }
+        return state.CheckConnect(route, request) ?? handler(request);
+    }
+
+    JsonObject SignCsr(JsonObject r)
+    {
+        var email = Email(r);
+        var messageId = Str(r, "messageId");
+        var codeOk = !string.IsNullOrEmpty(messageId) && state.Codes.TryGetValue(messageId, out var code) && code == Str(r, "authCode");
+        if (!codeOk && (Str(r, "mode") != "deviceId" || string.IsNullOrEmpty(Str(r, "v_random"))))
+        {
+            return new JsonObject { ["Status"] = 3 };
+        }
+        X509Certificate2 cert;
+        try
+        {
+            cert = state.Ca.Sign(Str(r, "csr"), email);
+        }
+        catch (Exception e)
+        {
+            return new JsonObject { ["Status"] = 1, ["ErrorMessage"] = "stand-in: bad CSR: " + e.Message, ["ErrorCode"] = "CsrError" };
+        }
+        lock (state.Issued)
+        {
+            state.Issued[cert.SerialNumber.ToUpperInvariant()] = cert;
+        }
+        var pem = cert.ExportCertificatePem();
+        Upsert(state.List(email, "keys"), new JsonObject
+        {
+            ["Email"] = email, ["Algorithm"] = "RSA", ["SerailNo"] = cert.SerialNumber, ["PublicKey"] = pem,
+            ["NotBefore"] = cert.NotBefore, ["NotAfter"] = cert.NotAfter, ["UpdateTime"] = DateTime.Now, ["certSourceType"] = -1
+        }, "SerailNo");
+        return new JsonObject
+        {
+            ["Status"] = 0,
+            ["Cert"] = new JsonObject
+            {
+                ["SerialNo"] = cert.SerialNumber, ["PFX"] = pem, ["IsSignCert"] = true,
+                ["NotBefore"] = cert.NotBefore, ["NotAfter"] = cert.NotAfter, ["AlgorithmRsa"] = "rsa"
+            },
+            ["dbSignCert"] = state.Ca.CaPem
+        };
+    }
+
+    JsonObject GetPublicKeys(JsonObject r)
+    {
+        var keys = new JsonArray();
+        foreach (var email in Array(r, "Emails").Select(e => e.GetValue<string>()))
+        {
+            foreach (var key in state.List(email, "keys"))
+            {
+                var copy = key.DeepClone().AsObject();
+                if (copy["certSourceType"]?.GetValue<int>() == -1) copy["certSourceType"] = 0;
+                keys.Add(copy);
+            }
+        }
+        return new JsonObject { ["PublicKeys"] = keys, ["CloseMails"] = new JsonArray() };
+    }
+
+    JsonObject AddToList(JsonObject r, string list, string field)
+    {
+        var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        foreach (var item in Array(r, field))
+        {
+            item["UpdateTime"] = now;
+            Upsert(state.List(Str(r, "MailAccount") ?? Email(r), list), item, "Key");
+        }
+        return new JsonObject { ["IsAddSuccess"] = true };
+    }
+
+    JsonObject GetList(JsonObject r, string list, string field, string timeField)
+    {
+        var since = r[timeField]?.GetValue<long>() ?? 0;
+        var items = state.List(Str(r, "MailAccount") ?? Email(r), list).Where(i => i["UpdateTime"].GetValue<long>() > since);
+        var result = new JsonObject { [field] = new JsonArray(items.Select(i => i.DeepClone()).ToArray()) };
+        result[timeField] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        if (timeField == "LocalTime") result["GlobalTime"] = result[timeField].DeepClone();
+        return result;
+    }
+
+    /// <summary>
+    /// The validation mail: a code under the message id, sent over SMTP when APISERVER_SMTP
+    /// (host:port) is set, else written as .eml into the data folder's mail directory.
+    /// </summary>
+    bool SendValidationMail(string email, string messageId)
+    {
+        if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(messageId))
+        {
+            return false;
+        }
+        var code = Random.Shared.Next(100000, 1000000).ToString();
+        lock (state.Codes)
+        {
+            state.Codes[messageId] = code;
+        }
+        var message = new MimeMessage();
+        message.From.Add(MailboxAddress.Parse("validation@apiserver.localhost"));
+        message.To.Add(MailboxAddress.Parse(email));
+        message.MessageId = messageId;
+        message.Subject = "Validation code " + code;
+        message.Headers.Add("X-Validation-Code", code);
+        message.Body = new TextPart("plain") { Text = "Your validation code: " + code };
+        var smtp = Environment.GetEnvironmentVariable("APISERVER_SMTP");
+        if (string.IsNullOrEmpty(smtp))
+        {
+            var dir = Path.Combine(state.DataDir, "mail");
+            Directory.CreateDirectory(dir);
+            message.WriteTo(Path.Combine(dir, Guid.NewGuid().ToString("N") + ".eml"));
+            return true;
+        }
+        using var client = new SmtpClient();
+        var parts = smtp.Split(':');
+        client.Connect(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25, MailKit.Security.SecureSocketOptions.None);
+        client.Send(message);
+        client.Disconnect(true);
+        return true;
+    }
+
+    static void Upsert(List<JsonObject> list, JsonNode item, string keyField)
+    {
+        lock (list)
+        {
+            var key = Str(item, keyField);
+            list.RemoveAll(i => key != null && Str(i, keyField) == key);
+            list.Add(item.DeepClone().AsObject());
+        }
+    }
+
+    static IEnumerable<JsonNode> Array(JsonNode r, string field) => (r?[field] as JsonArray)?.Where(n => n != null) ?? Enumerable.Empty<JsonNode>();
+    static string Str(JsonNode r, string field) => r?[field] is JsonValue v && v.TryGetValue<string>(out var s) ? s : null;
+    static int Int(JsonNode r, string field) => r?[field] is JsonValue v && v.TryGetValue<int>(out var i) ? i : 0;
+    static string Email(JsonObject r) => Str(r["Connect"], "Email");
+    static string DeviceNo(JsonObject r) => Str(r["Device"], "DeviceNo");
+}
