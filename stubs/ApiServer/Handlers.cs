@@ -118,12 +118,30 @@ public class Handlers
         return state.CheckConnect(route, request) ?? handler(request);
     }
 
+    /// <summary>PKIService.GoToPKIForRecord: a v_random and pin for the account (status "0"), or "1" without key and kid.</summary>
+    public JsonObject Record(JsonObject r)
+    {
+        var email = Str(r, "email");
+        if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(Str(r, "key")) || string.IsNullOrEmpty(Str(r, "kid")))
+        {
+            return new JsonObject { ["status"] = "1" };
+        }
+        var vRandom = Guid.NewGuid().ToString("N");
+        lock (state.Codes)
+        {
+            state.Codes["v_random:" + vRandom] = email.Trim().ToLowerInvariant();
+        }
+        return new JsonObject { ["status"] = "0", ["v_random"] = vRandom, ["pin"] = Random.Shared.Next(100000, 1000000).ToString() };
+    }
+
     JsonObject SignCsr(JsonObject r)
     {
         var email = Email(r);
         var messageId = Str(r, "messageId");
-        var codeOk = !string.IsNullOrEmpty(messageId) && state.Codes.TryGetValue(messageId, out var code) && code == Str(r, "authCode");
-        if (!codeOk && (Str(r, "mode") != "deviceId" || string.IsNullOrEmpty(Str(r, "v_random"))))
+        string code, recorded;
+        var codeOk = !string.IsNullOrEmpty(messageId) && state.Codes.TryGetValue(messageId, out code) && code == Str(r, "authCode");
+        var recordOk = Str(r, "mode") == "deviceId" && state.Codes.TryGetValue("v_random:" + Str(r, "v_random"), out recorded) && recorded == email?.Trim().ToLowerInvariant();
+        if (!codeOk && !recordOk)
         {
             return new JsonObject { ["Status"] = 3 };
         }

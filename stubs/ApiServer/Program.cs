@@ -34,5 +34,12 @@ app.MapPost("/{controller}/{action}", async (string controller, string action, H
     return Results.Content(response.ToJsonString(), "application/json");
 });
 
+// The PKI (VS) record: the registration that lets an account ask for its certificate by v_random.
+app.MapPost("/record", async (HttpRequest http) =>
+{
+    var request = (await JsonNode.ParseAsync(http.Body))?.AsObject() ?? new JsonObject();
+    return Results.Content(handlers.Record(request).ToJsonString(), "application/json");
+});
+
 Console.WriteLine($"ApiServer stand-in listening on http://127.0.0.1:{port}");
 app.Run();

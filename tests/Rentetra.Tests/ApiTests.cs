@@ -8,7 +8,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Branenor.Portable.Common;
-using Branenor.Portable.PKI;
+using Branenor.Server.PKI;
 using Branenor.Server.Common;
 using Branenor.Server.Service;
 using Branenor.Server.Service.Identity;
@@ -60,11 +60,16 @@ namespace Rentetra.Tests
             }
         }
 
-        /// <summary>The V1 sign certificate as RsaSignCertRequestor asks for it: a CSR of the account's key.</summary>
+        /// <summary>
+        /// The V1 sign certificate as VerifyServerProcess and RsaSignCertRequestor ask for it: the
+        /// VS record's v_random, then a CSR of the account's key.
+        /// </summary>
         public static X509Certificate2 RequestSignCert(RSA key)
         {
             var csr = new CertificateRequest("CN=" + Email, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1).CreateSigningRequestPem();
-            var response = CertNewService.GetRsaSignCert(Email, new V1SignRSAGetRequest { csr = csr, v_random = "vs-record-1" });
+            var record = PKIService.GoToPKIForRecord(Email, "signature", "public-key", out string errmsg);
+            Assert.Equal("0", record.status);
+            var response = CertNewService.GetRsaSignCert(Email, new V1SignRSAGetRequest { csr = csr, v_random = record.v_random });
             Assert.Null(response.ErrorMsg);
             return X509Certificate2.CreateFromPem(response.CertModel.PFX);
         }
