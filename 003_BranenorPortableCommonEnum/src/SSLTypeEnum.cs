@@ -9,6 +9,14 @@ namespace Branenor.Portable.Common.Enum
     {
         None = 1,
         SSLTls = 2,
-        StartTls = 3
+        StartTls = 3,
+        EMPTY = None,
+        SSL = SSLTls,
+        SslOrTLS = SSLTls,
+        SSLTLS = SSLTls,
+        TSL = StartTls,
+        StartTLS = StartTls,
+        StarTTLS = StartTls,
+        STARTTLS = StartTls
     }
 }

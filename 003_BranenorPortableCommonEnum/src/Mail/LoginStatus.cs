@@ -67,5 +67,48 @@ namespace Branenor.Portable.Common.Enum.Mail
         //// 当前连接的域名与缓存中域名空间不匹配
         //// </summary>
         NoMatchDoMail = 14,
+        //// <summary>
+        //// 证书验证：警告、错误、证书链无效、缺少CRL、CRL状态无效、缺少颁发者证书
+        //// </summary>
+        WarmingCertification = 15,
+        ErrorCertification = 16,
+        ChainStatusInvaild = 17,
+        MissingCRL = 18,
+        CRLStatusInvaild = 19,
+        MissingIssuerCertificate = 20,
+        //// <summary>
+        //// 没有安全证书（登录页不提示）
+        //// </summary>
+        NoSecureCert = 21,
+
+        // The helpers and pages name the same states in their own words.
+        Initialized = Default, UnLogin = Default, None = Default, Normal = Default,
+        IMAP_Connect_Failed = ConnectError, WrongSmtpServerInfo = ConnectError, IOException = ConnectError,
+        Fail = ConnectError, ServerError = ConnectError, ErrorPop3Form = ConnectError,
+        TcpConnectOp = ConnectError, ConnectNotServer = ConnectError,
+        IMAP_Login_Failed = AuthenticatError, WrongUserOrPwd = AuthenticatError, Failured = AuthenticatError,
+        ErrorPwd = AuthenticatError, AccountOrPwdError = AuthenticatError, ErrorUserNameOrPassword = AuthenticatError,
+        IMAP_Cert_NoTrust = ServerCertVailtUntrust, Untrust = ServerCertVailtUntrust, UntrustServer = ServerCertVailtUntrust,
+        IllegalCert = ServerCertVailtUntrust, SSLIsNotTrusted = ServerCertVailtUntrust, ImapUntrust = ServerCertVailtUntrust,
+        IMAP_Successed = Success, LoginSuccess = Success, Successed = Success,
+        Timeout = ValidateTimeOut,
+        Other = Unkonw, Error = Unkonw,
+        IMAP_Cert_Expire = ServerCertVailtExpired, Expired = ServerCertVailtExpired, ExpiredCetificate = ServerCertVailtExpired,
+        CertExpire = ServerCertVailtExpired, SSLExpired = ServerCertVailtExpired, ServerCertValidityEnd = ServerCertVailtExpired,
+        UnVailidCertification = ServerCertVailtExpired,
+        IMAP_Cert_Revoked = ServerCertVailtRevoked, Revoked = ServerCertVailtRevoked, RevokedCetificate = ServerCertVailtRevoked,
+        CertRevoked = ServerCertVailtRevoked, SSLRevoked = ServerCertVailtRevoked, ServerRevoked = ServerCertVailtRevoked,
+        IMAP_Cert_TrustExceptBranenor = ServerCertVailtTrustExceptBranenor, UntrustExceptBranenor = ServerCertVailtTrustExceptBranenor,
+        TrustExceptBranenorServer = ServerCertVailtTrustExceptBranenor, RootUntrust = ServerCertVailtTrustExceptBranenor,
+        IMAP_Cert_UnKnow = ServerCertVailtUnKnow, Unknow = ServerCertVailtUnKnow, UnKnowWhetherTrustServer = ServerCertVailtUnKnow,
+        CertVerifyUndetermined = ServerCertVailtUnKnow, SSLIsNotTrustedWhenUntrustedRoot = ServerCertVailtUnKnow,
+        IMAP_Cert_Good = ServerCertVailtGood, Good = ServerCertVailtGood, SafetyServer = ServerCertVailtGood, Succeed = ServerCertVailtGood,
+        IMAP_Cert_OtherError = ServerCertVailtOtherError, OtherError = ServerCertVailtOtherError, UnHandleServerMsg = ServerCertVailtOtherError,
+        CertValidationFailed = ServerCertVailtOtherError, SSLCheckFailWhenUntrustedRoot = ServerCertVailtOtherError,
+        TlsHandshakeFailure = ServerCertVailtOtherError, OtherCertificateError = ServerCertVailtOtherError,
+        IMAP_Cert_NotPrivateConnection = NoServerCertVailt, NotPrivateConnection = NoServerCertVailt,
+        CertNoSecure = NoServerCertVailt, SSLIsNoneType = NoServerCertVailt,
+        IMAP_Cert_NoMatch = NoMatchDoMail, NoMatchDomain = NoMatchDoMail, CNMisMatchAccount = NoMatchDoMail,
+        CertDomainMismatch = NoMatchDoMail, SSLIsInconformity = NoMatchDoMail, ServerCertHostNameNotMatch = NoMatchDoMail,
     }
 }

@@ -10,7 +10,16 @@ namespace Branenor.Portable.Common.Enum.Mail
         POP3=0,
         IMAP = 1,
         ExChange = 2,
+        SMTP= 3,
+        GOOGLEEM = 4,
+        Pop3 = POP3,
+        POP = POP3,
+        Imap = IMAP,
+        Exchange = ExChange,
         EXCHANGE = ExChange,
-        SMTP= 3
+        ExchangeServer = ExChange,
+        EWS = ExChange,
+        EAS = ExChange,
+        Smtp = SMTP
     }
 }

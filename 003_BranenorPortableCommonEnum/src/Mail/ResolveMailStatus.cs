@@ -11,6 +11,11 @@ namespace Branenor.Portable.Common.Enum.Mail
         Detail = 1,
         DetailWithoutHtml = 2,
         MimeMessage= 3,
-        Other = 4
+        Other = 4,
+        ResolveSummary = Summary,
+        ResolveInComing = Detail,
+        ResolveOpenEml = MimeMessage,
+        Draft = Other,
+        UPDATE = Other
     }
 }

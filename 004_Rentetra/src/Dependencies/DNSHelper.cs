@@ -5,7 +5,7 @@ namespace Rentetra.Dependencies
 	/// <summary>
 	/// Chooses which resolver set a lookup goes through; every lookup defaults to China.
 	/// </summary>
-	public enum DNSLocal { China, Other }
+	public enum DNSLocal { China, Other, DNSPod = China, Cloudflare = Other, PuBu = Other }
 
 	public interface IDNSHepler
 	{
