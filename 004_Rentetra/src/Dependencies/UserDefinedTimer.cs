@@ -5,11 +5,11 @@ namespace Rentetra.Dependencies
     public class UserDefinedTimer
     {
         /// <summary>
-        /// GlobalInstance means every caller shares one timer object.
+        /// NewInstance gives every caller its own timer object, each with its own interval.
         /// </summary>
         public static IUserDefinedTimer GetTimer ()
         {
-            return DependencyService.Get<IUserDefinedTimer>(DependencyFetchTarget.GlobalInstance);
+            return DependencyService.Get<IUserDefinedTimer>(DependencyFetchTarget.NewInstance);
         }
     }
 }
