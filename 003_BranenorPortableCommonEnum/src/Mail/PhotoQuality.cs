@@ -12,6 +12,11 @@ namespace Branenor.Portable.Common.Enum.Mail
         SmallImage = 1,
         MiddleImage = 2,
         BigImage = 3,
-        OriginalImage = 4
+        OriginalImage = 4,
+        Small = SmallImage,
+        Middle = MiddleImage,
+        Big = BigImage,
+        Original = OriginalImage,
+        SidelongOriginalPicture = OriginalImage
     }
 }

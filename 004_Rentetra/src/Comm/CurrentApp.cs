@@ -18,7 +18,6 @@ using Branenor.Server.Common;
 
 using MimeKit;
 using Rentetra.Dependencies;
-using Rentetra.Exchange;
 using Rentetra.Helper;
 using Rentetra.SDK.Model;
 using Plugin.Connectivity;
@@ -199,6 +198,21 @@ namespace Rentetra.Comm
         public static string ApiId
         {
             get;set;
+        }
+
+        /// <summary>
+        /// Address of the certificate status (CCSP) server handed to ValidationHelper; IpAddress
+        /// is the same setting under its other name.
+        /// </summary>
+        public static string CCSPServerAddress
+        {
+            get; set;
+        } = "http://ccsp.example";
+
+        public static string IpAddress
+        {
+            get { return CCSPServerAddress; }
+            set { CCSPServerAddress = value; }
         }
 
         /// <summary>

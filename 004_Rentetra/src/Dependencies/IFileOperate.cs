@@ -1,4 +1,3 @@
-using Branenor.Portable.Common.Utility;
 using Branenor.Portable.MSModel;
 using System;
 

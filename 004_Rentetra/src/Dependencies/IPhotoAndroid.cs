@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Rentetra.ViewModel;
 using Branenor.Portable.MSModel;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Utility;
 
 namespace Rentetra.Dependencies
 {

@@ -1,6 +1,4 @@
-using Branenor.Portable.Utils;
 using Rentetra.Dependencies;
-using Rentetra.Utils;
 using Newtonsoft.Json;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;

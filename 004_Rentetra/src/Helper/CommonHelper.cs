@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Xamarin.Forms;
-using Plugin.Connectivity.Abstractions;
 using Branenor.Portable.ViewModel;
 using Branenor.Portable.Model;
 using Branenor.Portable.Common.Enum;
