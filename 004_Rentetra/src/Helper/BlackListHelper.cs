@@ -2,9 +2,6 @@ using Branenor.Portable.Business;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
-using Branenor.Server.Service.BlackList;
-using Rentetra.SDK.Enum.BlackList;
-using Rentetra.SDK.Model.BlackList;
 using System;
 
 namespace Rentetra.Helper

@@ -1,4 +1,3 @@
-using Branenor.Portable.Common.Model;
 using Branenor.Portable.DataAccess;
 using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;

@@ -1,5 +1,4 @@
 using Branenor.Portable.Res;
-using Branenor.Portable.Server;
 using Branenor.Server.Common;
 using Rentetra.Comm;
 using Rentetra.Dependencies;

@@ -5,7 +5,6 @@ using System.IO;
 using Branenor.Portable.Model;
 using Branenor.Portable.ViewModel;
 using Branenor.Portable.Business;
-using Rentetra.Comm.Converters;
 
 namespace Rentetra.Helper
 {

@@ -1,6 +1,5 @@
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
-using Branenor.Portable.Server;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
 using Rentetra.Identity.Views;

@@ -1,19 +1,15 @@
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Model;
-using Branenor.Portable.Server;
 using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Rentetra.SDK;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
 using Rentetra.SDK.Request;
-using Rentetra.ViewModels;
 using System;
 using System.Linq;
 using System.Text;
-using Rentetra.Entity;
-using Rentetra.Identity.Entity;
 
 namespace Rentetra.Helper
 {

@@ -1,6 +1,5 @@
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Enum.Resolve;
 using Branenor.Portable.Model;
 using System;
 namespace Rentetra.Helper

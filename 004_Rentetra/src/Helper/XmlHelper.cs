@@ -5,8 +5,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Xamarin.Forms;
-using Branenor.Server.Service.Appcloud;
-using Rentetra.SDK.Model.Appcloud;
 
 namespace Rentetra.Helper
 {
