@@ -1,4 +1,3 @@
-using Xamarin.Auth;
 
 namespace Branenor.Portable.ComConst
 {
