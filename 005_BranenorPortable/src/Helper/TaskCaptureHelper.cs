@@ -1,5 +1,3 @@
-using ChnCharInfo;
-using NPinyin;
 using System;
 using System.Threading.Tasks;
 
