@@ -9,7 +9,8 @@ namespace Branenor.Portable.Common.Enum
     {
         None = 0,
         MsgNotice =1,
-        Signature = 2
+        Signature = 2,
+        已读标记 = Signature
     }
 
 }

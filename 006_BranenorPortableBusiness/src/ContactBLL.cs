@@ -93,7 +93,7 @@ namespace Branenor.Portable.Business
         {
             return LogHelper.OperateList(() =>
             {
-                var sql = $"select c.MailAccount, c.MailAddress, c.PhoneNumber, c.Remarks, c.NamePinYin, c.NameInitials, c.NameFirstLetter, c.Type, c.RelationId, g.GroupName, g.GroupCreateMailAccount from {_tableName} c join BranenorGroupInfo g on g.Id = c.RelationId where c.MailAccount = ? and c.Type = ? and {condition}";
+                var sql = $"select c.MailAccount, c.MailAddress, c.PhoneNumber, c.Remarks, c.NamePinYin, c.NameInitials, c.NameFirstLetter, c.Type, c.RelationId, c.Status, g.GroupName, g.GroupCreateMailAccount from {_tableName} c join BranenorGroupInfo g on g.Id = c.RelationId where c.MailAccount = ? and c.Type = ? and {condition}";
                 return _repository.GetList<ContactGroup>(sql, mailAccount, ContactType.Group, status);
             }, "ContactBLL_GetContactGroups");
         }

@@ -15,9 +15,9 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateT(() => _repository.Get<ContactUploadInfo>(c => c.MailAccount == mailAccount), "ContactUploadBLL_GetByMailAccount");
         }
 
-        public bool DeleteByMailAccount(string mailAccount)
+        public bool DeleteByMailAccount(string mailAccount, bool isRunInTransaction = false)
         {
-            return LogHelper.OperateBool(() => _repository.Delete<ContactUploadInfo>("MailAccount", mailAccount) > 0, "ContactUploadBLL_DeleteByMailAccount");
+            return LogHelper.OperateBool(() => _repository.Delete<ContactUploadInfo>("MailAccount", mailAccount) > 0, "ContactUploadBLL_DeleteByMailAccount", isRunInTransaction);
         }
     }
 }

@@ -44,6 +44,14 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateBool(() => _repository.Execute<NoticeInfo>($"update {_tableName} set MsgReadStatus = ? where MailAccount = ?", readStatus, mailAccount) > 0, "NoticeBLL_UpdateAllRead");
         }
 
+        /// <summary>
+        /// Removes every notice of the account (when the account is deleted).
+        /// </summary>
+        public bool DeleteAll(string mailAccount)
+        {
+            return LogHelper.OperateBool(() => _repository.Delete<NoticeInfo>("MailAccount", mailAccount) > 0, "NoticeBLL_DeleteAll");
+        }
+
         public bool DeleteAllByType(NoticeType noticeType)
         {
             return LogHelper.OperateBool(() => _repository.Delete<NoticeInfo>("MsgType", noticeType) > 0, "NoticeBLL_DeleteAllByType");

@@ -15,6 +15,14 @@ namespace Branenor.Portable.Model
         public string WhiteName { get; set; } = string.Empty;
         public WhiteEnum whiteEnum { get; set; }
         public int Status { get; set; }
+        /// <summary>
+        /// 1 for an entry that holds for every account, 0 for one set by this account.
+        /// </summary>
+        public int IsGlobal { get; set; }
+        /// <summary>
+        /// 0 while a change waits to be uploaded, 1 once uploaded.
+        /// </summary>
+        public int isUpload { get; set; }
         public DateTime AddTime { get; set; }
         public DateTime UploadTime { get; set; }
     }

@@ -51,7 +51,7 @@ namespace Rentetra.Helper
 				HUD.Instance.Show(AppResource.邮箱长度超过限制, isShowHub);
 				return false;
 			}
-			if (!mailAddress.IsEmailAddress())
+			if (!StringFormatHelper.IsEmailAddress(mailAddress))
 			{
 				HUD.Instance.Show(AppResource.邮箱格式不正确, isShowHub);
 				return false;
@@ -94,7 +94,7 @@ namespace Rentetra.Helper
 				{
 					var isCurrCountry = item.StartsWith("+");
 					var newItem = Regex.Replace(item, @"[^\d]*", "");
-					if (!newItem.IsPhoneNumber())
+					if (!StringFormatHelper.IsPhoneNumber(newItem))
 					{
 						ShowErrorHub(AppResource.电话号码格式不正确, isShowHub);
 						return false;
@@ -222,7 +222,7 @@ namespace Rentetra.Helper
 					return false;
 				}
 				// Website fields use the URL check instead of Rg.
-				if (!website.IsUrlFull())
+				if (!StringFormatHelper.IsUrlFull(website))
 				{
 					ShowErrorHub(AppResource.网址有非法字符, isShowHub);
 					return false;
@@ -241,7 +241,7 @@ namespace Rentetra.Helper
 					ShowErrorHub(AppResource.网址长度超过限制, isShowHub);
 					return false;
 				}
-				if (!personWebsite.IsUrlFull())
+				if (!StringFormatHelper.IsUrlFull(personWebsite))
 				{
 					ShowErrorHub(AppResource.网址有非法字符, isShowHub);
 					return false;
@@ -312,7 +312,7 @@ namespace Rentetra.Helper
 				email = email.Trim();
                 if (Encoding.UTF8.GetBytes(email).Length > 244)
 					return false;
-				if (!email.IsEmailAddress())
+				if (!StringFormatHelper.IsEmailAddress(email))
 					return false;
 				// E-mail is stored lower-cased.
 				contactsInfo.MailAddress = email.ToLowerInvariant().Trim();
@@ -331,7 +331,7 @@ namespace Rentetra.Helper
 					{
 						var isCurrCountry = item.StartsWith("+");
 						var newItem = Regex.Replace(item, @"[^\d]*", "");
-						if (!newItem.IsPhoneNumber())
+						if (!StringFormatHelper.IsPhoneNumber(newItem))
 							return false;
 						if (item.Length > 32)
 							return false;

@@ -38,7 +38,7 @@ namespace Rentetra.Helper
         {
             try
             {
-                if (this._contactsCollection == null)
+                if (_contactsCollection == null)
                 {
                     // Loads with isAll true so the cache includes the user's entry, their groups
                     // and Exchange groups, and searches cover those too.

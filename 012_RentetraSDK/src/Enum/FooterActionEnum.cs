@@ -8,6 +8,8 @@ namespace Rentetra.SDK.Enum
     public enum FooterActionEnum
     {
         get = 0,
-        save = 1
+        save = 1,
+        获取 = get,
+        设置 = save
     }
 }

@@ -16,5 +16,6 @@ namespace Branenor.Portable.ViewModel
         public string NameFirstLetter { get; set; }
         public int Type { get; set; }
         public string RelationId { get; set; }
+        public int Status { get; set; }
     }
 }
