@@ -1,5 +1,3 @@
-using Branenor.Portable.Common.Constant;
-using Branenor.Portable.Common.Utils.File;
 using Branenor.Portable.PKI;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Pkcs;
@@ -207,7 +205,7 @@ namespace Branenor.Portable.Helper
         {
             var ms = new MemoryStream(bytePfx);
             // A wrong password or malformed PFX throws here; the exception is not caught.
-            Pkcs12Store pkcs = new Pkcs12Store(ms, passWord.ToCharArray());
+            Pkcs12Store pkcs = PKIHelper.LoadPkcs12(ms, passWord);
             var keyName = "";
             foreach (string name in pkcs.Aliases)
             {
