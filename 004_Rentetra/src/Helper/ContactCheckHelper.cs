@@ -222,7 +222,7 @@ namespace Rentetra.Helper
 					return false;
 				}
 				// Website fields use the URL check instead of Rg.
-				if (!website.IsUrlFull())
+				if (!StringFormatHelper.IsUrlFull(website))
 				{
 					ShowErrorHub(AppResource.网址有非法字符, isShowHub);
 					return false;
@@ -241,7 +241,7 @@ namespace Rentetra.Helper
 					ShowErrorHub(AppResource.网址长度超过限制, isShowHub);
 					return false;
 				}
-				if (!personWebsite.IsUrlFull())
+				if (!StringFormatHelper.IsUrlFull(personWebsite))
 				{
 					ShowErrorHub(AppResource.网址有非法字符, isShowHub);
 					return false;
