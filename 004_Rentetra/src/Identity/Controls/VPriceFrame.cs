@@ -76,7 +76,7 @@ namespace Rentetra.Identity.Controls
 				HorizontalOptions = LayoutOptions.End,
 				VerticalOptions = LayoutOptions.Center
 			};
-			CheckImage.Source = Helper.CommonHelper.GetImageSource("v_checked.png");
+			CheckImage.Source = Rentetra.Helper.CommonHelper.GetImageSource("v_checked.png");
 			// Starts hidden so a new frame looks unselected until Selected is called.
 			CheckImage.IsVisible = false;
 

@@ -1,5 +1,4 @@
 using System;
-using Rentetra.SDK.TianDiWei.ActivityLiveness.ActionLive;
 
 namespace Rentetra.Identity.Dependencies
 {

@@ -4,14 +4,9 @@ using System.Security.Cryptography;
 using System.Net.Http;
 
 using Branenor.Server.Service;
-using Rentetra.SDK.Business;
 using Rentetra.SDK.Model;
-using Rentetra.SDK.Helper;
-using Rentetra.Notifications;
 
-using Rentetra.Common;
 using Rentetra.Dependencies;
-using Plugin.Connectivity;
 
 using Xamarin;
 using Xamarin.Forms;

@@ -6,35 +6,23 @@ using System.Net.Http;
 using Branenor.Server.Service;
 using Branenor.Server.Service.Identity;
 
-using Rentetra.Portable;
-using Rentetra.SDK.Business;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
 using Rentetra.SDK.Model.Identity;
-using Rentetra.SDK.Helper;
-using Rentetra.Notifications;
 
-using Rentetra.Business;
-using Rentetra.Common;
 using Rentetra.Dependencies;
 using Rentetra.Helper;
 
 
 
 using Rentetra.Identity.Dependencies;
-using Rentetra.Identity.ViewModel;
 using Rentetra.Identity.Views;
-using Rentetra.Identity.CustomControl;
 using Rentetra.Identity.Agreement;
 using Branenor.Portable.Res;
-using Rentetra.Identity.Test;
 
-using Plugin.Connectivity;
 
 using Xamarin;
 using Xamarin.Forms;
-using ZXing.Mobile;
-using ZXing.Net.Mobile.Forms;
 
 namespace Rentetra.Identity.Helper
 {

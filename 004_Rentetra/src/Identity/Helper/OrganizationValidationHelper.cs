@@ -9,7 +9,6 @@ using Rentetra.Identity.Views;
 using Rentetra.SDK;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
-using Branenor.ViewModel.Identity;
 using Rentetra.SDK.Model.Identity;
 
 using Branenor.Server.Service.Identity;

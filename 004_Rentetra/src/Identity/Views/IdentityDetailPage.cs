@@ -3,7 +3,6 @@ using Rentetra.Helper;
 using Rentetra.SDK.Model;
 using Rentetra.Views;
 using Rentetra.SDK.Model.Identity;
-using Rentetra.Identity.View;
 using Rentetra.Controls;
 using Xamarin.Forms;
 using System.Threading.Tasks;
@@ -12,7 +11,6 @@ using Rentetra.Renderers;
 using Branenor.Portable.Res;
 using Branenor.Server.Service.Identity;
 using Branenor.Server.Common;
-using Rentetra.Primitive;
 using Rentetra.Comm;
 
 namespace Rentetra.Identity.Views

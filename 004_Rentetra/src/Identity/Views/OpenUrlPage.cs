@@ -72,7 +72,7 @@ namespace Rentetra.Identity.Views
                                 HeightRequest = 80,
                                 WidthRequest = 80,
                                 Margin = new Thickness(0,30,0,0),                                
-								Source = Helper.CommonHelper.GetImageSource("pay_success.png"),
+								Source = Rentetra.Helper.CommonHelper.GetImageSource("pay_success.png"),
                                 VerticalOptions = LayoutOptions.Start,
                                 HorizontalOptions = LayoutOptions.Center
                             },

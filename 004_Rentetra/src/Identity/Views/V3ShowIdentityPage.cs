@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using Rentetra.SDK.Model.Identity;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
-using Rentetra.Controls.Button;
 using Rentetra.Identity.Helper;
 using Rentetra.Renderers;
 

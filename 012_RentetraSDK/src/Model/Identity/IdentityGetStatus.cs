@@ -8,6 +8,7 @@ namespace Rentetra.SDK.Model.Identity
     public enum IdentityGetStatus
     {
         Success = 0,
+        Ok = Success,
         NotExistOrg = 1
     }
 }
