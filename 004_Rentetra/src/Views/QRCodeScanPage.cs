@@ -277,7 +277,7 @@ namespace Rentetra.Views
 				}
 				else if (qrcode.ToLowerInvariant().EndsWith("?for=V2Request".ToLowerInvariant()))
 				{
-					var page = new IdentityDetailPage(isShowSenderIdentity: false);
+					var page = new IdentityDetailPage(pKIRequestType: PKIRequestType.V2Request);
 					// Most branches replace this scan page in the stack with the result page, by
 					// inserting it below the top page and then popping without animation. Back
 					// then returns to the page that opened the scanner.
