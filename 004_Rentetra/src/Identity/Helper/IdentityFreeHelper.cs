@@ -11,6 +11,7 @@ using Rentetra.Identity;
 using Branenor.Portable.Res;
 using Rentetra.Identity.Views;
 using Rentetra.SDK.Model;
+using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 using Rentetra.Dependencies;
 
 

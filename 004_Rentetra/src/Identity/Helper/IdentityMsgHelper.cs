@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Rentetra.Dependencies;
 using Rentetra.SDK.Enum;
+using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 using Rentetra.Helper;
 using Rentetra.Identity.Views;
 

@@ -150,11 +150,11 @@ namespace Rentetra.Identity.Helper
             {
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    HUD.Instance.Show(AppResource.访问相机权限被禁止_请在系统设置中开启, hasCloseButton: false);
+                    HUD.Instance.Show(AppResource.访问相机权限被禁止_请在系统设置中开启, false);
                 }
                 else
                 {
-                    HUD.Instance.Show(AppResource.请在设置_应用_权限中开启相机权限以正常使用密信的拍照_视频附件_扫码功能, hasCloseButton: false);
+                    HUD.Instance.Show(AppResource.请在设置_应用_权限中开启相机权限以正常使用密信的拍照_视频附件_扫码功能, false);
                 }
 
                 return;
@@ -180,10 +180,10 @@ namespace Rentetra.Identity.Helper
             {
                 return;//读卡超时--取消操作--清空操作
             }
-            HUD.Instance.ShowProgress("", progress: 0, hasCloseButton: false);
+            HUD.Instance.ShowProgress("", 0, false);
             // The image is uploaded as CERTIFICATE4 under the applicant's ValidationID.
             var result = await Task.Run(() => IdentityService.UpLoadIdentityPic(mailAccount, identityInfo.ApplicantInfo.ValidationID, new PicModel() { PicType = PicType.CERTIFICATE4, Pic = base64Img }, false));
-            HUD.Instance.Dismiss(hasCloseButton: false);
+            HUD.Instance.Dismiss(false);
             // A null result leaves the user on the current screen without navigation; the progress
             // HUD has already been dismissed.
             if (result == null)
@@ -193,7 +193,7 @@ namespace Rentetra.Identity.Helper
             // failure.
             if (result.Status == UploadStatus.Fail)//刷脸识别 -----任然可以继续进行 提交人工认证  -----也可以取消---退出认证
             {
-                HUD.Instance.Show("刷脸认证失败失败，您还可以重试一次", hasCloseButton: false);
+                HUD.Instance.Show("刷脸认证失败失败，您还可以重试一次", false);
                 this.FaceLivenessDetection(mailAccount, identityInfo);
             }
             else
@@ -218,11 +218,11 @@ namespace Rentetra.Identity.Helper
 
                 if (uploadAfterFacelivenessSuccess)
                 {
-                    HUD.Instance.Show("刷脸认证成功", hasCloseButton: false);
+                    HUD.Instance.Show("刷脸认证成功", false);
                 }
                 else
                 {
-                    HUD.Instance.Show("刷脸认证失败", hasCloseButton: false);
+                    HUD.Instance.Show("刷脸认证失败", false);
                 }
 
                 this.GoToUpdateV2Page(identityInfo, uploadAfterFacelivenessSuccess);
