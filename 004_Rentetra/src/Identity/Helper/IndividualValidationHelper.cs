@@ -98,13 +98,12 @@ namespace Rentetra.Identity.Helper
                             }
                             else//Android
                             {
-                                FaceLivenessDetection(mailAccount, identityInfo);
                                 CustomAlertDialog.Instance.ShowCustomDialog(page,//继续
-                                    action1: () =>
+                                    () =>
                                          {
                                              FaceLivenessDetection(mailAccount, identityInfo);
                                          },
-                                    action2: //放弃 跳过
+                                    //放弃 跳过
                                      () =>
                                        {
                                            applicantInfo.CanLiveCheck = false;

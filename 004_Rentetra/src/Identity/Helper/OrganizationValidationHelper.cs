@@ -205,9 +205,7 @@ namespace Rentetra.Identity.Helper
 
             if(result.Status == UploadStatus.上传_校验失败){
                 isFaceLiveness = false;
-                // This clears the flag on ApplicantInfo, while the prompt checks
-                // StaffInfo.CanLiveCheck.
-                identityInfo.ApplicantInfo.CanLiveCheck = false; //校验失败后，前端就不再去唤起活体检测
+                identityInfo.StaffInfo.CanLiveCheck = false; //校验失败后，前端就不再去唤起活体检测
             }
 
             if(isFaceLiveness){
