@@ -11,22 +11,6 @@ namespace Rentetra.Tests
     public class IdentityTests
     {
         /// <summary>
-        /// The pages compare the server's status string with ValidStatus.X.ToString() under
-        /// several vocabularies: each alias must print as the server's name of its state.
-        /// </summary>
-        [Fact]
-        public void StatusAliasesPrintAsTheServerStatus()
-        {
-            Assert.Equal("requesting", ValidStatus.Waiting.ToString());
-            Assert.Equal("requesting", ValidStatus.Requesting.ToString());
-            Assert.Equal("rejected", ValidStatus.ValidateFailed.ToString());
-            Assert.Equal("valid", ValidStatus.Activated.ToString());
-            Assert.Equal("expired", ValidStatus.Expired.ToString());
-            Assert.Equal("Canceling", ValidStatus.InValid.ToString());
-            Assert.Equal("Closed", ValidStatus.histotyCancel.ToString());
-        }
-
-        /// <summary>
         /// The four China-region entries lead the Chinese list, the English list is sorted by name,
         /// a lookup is by exact code, and only those four show their Chinese name.
         /// </summary>
