@@ -42,7 +42,9 @@ namespace Rentetra.Tests
             Assert.Contains("listening", server.StandardOutput.ReadLine());
 
             Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, BaseAddress);
+            // As Client's static constructor and App.OnStart do, in case another test ran them first.
             Client.ApiServers = ApiServerPath.GetServers();
+            Client.ApiServersCDN = ApiServerPath.GetServers();
             Client.ApiBaseAddress = null;
             Client.ChangeServer();
             Runtime.Device = new DeviceModel { DeviceNo = "device-0001", Platform = Rentetra.SDK.Enum.Platform.Android, Brand = "test", Model = "test", Name = "test" };
@@ -121,9 +123,12 @@ namespace Rentetra.Tests
         [Fact]
         public void RandomIsFetchedAndUsedInTheNextSignedCall()
         {
-            var before = Runtime.randoms.Single(r => r.email == Email && r.Type == "UpLoadBlackMail").Sum;
+            Runtime.randoms.Clear();
             Assert.True(BlackListService.UpLoadBalckListByService(Email, new List<BlackModel> { new BlackModel { Key = "first@spam.test" } }));
-            Assert.Equal(before + 1, Runtime.randoms.Single(r => r.email == Email && r.Type == "UpLoadBlackMail").Sum);
+            var random = Runtime.randoms.Single(r => r.email == Email && r.deviceNo == Runtime.Device.DeviceNo && r.Type == "UpLoadBlackMail");
+            var used = random.Sum;
+            Assert.True(BlackListService.UpLoadBalckListByService(Email, new List<BlackModel> { new BlackModel { Key = "second@spam.test" } }));
+            Assert.Equal(used + 1, random.Sum);
         }
 
         [Fact]
