@@ -41,5 +41,5 @@ app.MapPost("/record", async (HttpRequest http) =>
     return Results.Content(handlers.Record(request).ToJsonString(), "application/json");
 });
 
-Console.WriteLine($"ApiServer stand-in listening on http://127.0.0.1:{port}");
+app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine($"ApiServer stand-in listening on http://127.0.0.1:{port}"));
 app.Run();
