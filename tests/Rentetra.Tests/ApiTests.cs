@@ -89,6 +89,7 @@ namespace Rentetra.Tests
         {
             server.Kill();
             server.WaitForExit();
+            Directory.Delete(DataDir, true);
         }
     }
 
