@@ -277,5 +277,16 @@ namespace Rentetra.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void ValidationResultsOfTheTrustDialogRoundTripThroughTheStoredLoginStatus()
+        {
+            // the user's answer is stored as a LoginStatus and read back on the next start
+            foreach (var result in new[] { ValidationResult.Good, ValidationResult.Untrusted, ValidationResult.Expired, ValidationResult.Undetermined })
+            {
+                var stored = Branenor.Portable.Helper.ValidateCertCashHelper.SwitchStatus(result);
+                Assert.Equal(result, Branenor.Portable.Helper.ValidateCertCashHelper.SwitchValidateResult(stored));
+            }
+        }
     }
 }
