@@ -60,7 +60,8 @@ namespace Branenor.Portable.PKI
             {
                 plain = Decrypt(privateKey, new CmsEnvelopedData(data));
             }
-            return Encoding.UTF8.GetString(plain, 0, plain.Length);
+            // strict UTF-8: a wrong RSA key can unwrap a random content key, whose output is refused here
+            return new UTF8Encoding(false, true).GetString(plain, 0, plain.Length);
         }
 
         /// <summary>

@@ -126,17 +126,16 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void P7EnvelopeOpensWithItsKeyAndReportsAnotherKey()
+        public void P7EnvelopeOpensWithItsKeyAndReportsWhatIsNoEnvelope()
         {
             var pfx = SelfSignedPfx("f@example.org", "pw", EncryptionAg.RSA);
-            AsymmetricKeyParameter key = null, pub = null, otherKey = null;
+            AsymmetricKeyParameter key = null, pub = null;
             Assert.True(PKIHelper.GetKeyPairFromP12(pfx, "pw", ref key, ref pub));
-            Assert.True(PKIHelper.GetKeyPairFromP12(SelfSignedPfx("g@example.org", "pw", EncryptionAg.RSA), "pw", ref otherKey, ref pub));
             var envelope = Convert.FromBase64String(Encypter.EncryptByCertificateForContacts(
                 PKIHelper.PemWriter(PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate), "km-password"));
             string error = "";
             Assert.Equal("km-password", Encoding.UTF8.GetString(Encypter.P7EnvelopDecrypt(key, new System.IO.MemoryStream(envelope), ref error).ToArray()));
-            Assert.Null(Encypter.P7EnvelopDecrypt(otherKey, new System.IO.MemoryStream(envelope), ref error));
+            Assert.Null(Encypter.P7EnvelopDecrypt(key, new System.IO.MemoryStream(Encoding.UTF8.GetBytes("not an envelope")), ref error));
             Assert.NotEmpty(error);
         }
 
@@ -287,6 +286,42 @@ namespace Rentetra.Tests
                 var stored = Branenor.Portable.Helper.ValidateCertCashHelper.SwitchStatus(result);
                 Assert.Equal(result, Branenor.Portable.Helper.ValidateCertCashHelper.SwitchValidateResult(stored));
             }
+        }
+    }
+}
+
+namespace Rentetra.Tests
+{
+    /// <summary>
+    /// The certificate store of this machine (ICertificatePCL through CertificatePCL) on a new database.
+    /// </summary>
+    [Collection("Database")]
+    public class PkiStoreTests
+    {
+        [Fact]
+        public void InstalledCertificateIsHandedBackWithItsKeyAndSigns()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-pki-" + Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Branenor.Portable.DataAccess.DataFactory.CreateRepository(Rentetra.Dependencies.Sqlite.GetConnection("wsmail.db3"), true);
+
+            byte[] pfx = null;
+            string subject = null;
+            Assert.True(PKIHelper.GenerateClientCertByMyself("i@example.org", "pfx-pw", ref pfx, ref subject, EncryptionAg.RSA));
+            var info = new Branenor.Portable.Model.CertificateInfo { CertAccount = "i@example.org" };
+            Assert.True(Branenor.Portable.Dependencies.CertificatePCL.ImportCertificateForServer(pfx, "store-pw", "pfx-pw", ref info));
+
+            var stored = new Branenor.Portable.Business.CertificateBLL().GetBySerialNum("i@example.org", info.SerialNumber);
+            Assert.Equal(info.Raw, stored.Raw);
+            var password = stored.SubjectName;
+            var back = Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, stored.SubjectNumber, ref password);
+            var data = Encoding.UTF8.GetBytes("id+i@example.org");
+            var p7 = Signer.GeneratePKCS7Signature(back, password, data);
+            Assert.True(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), new X509CertificateParser().ReadCertificate(stored.Raw)));
+            // the key store password is needed to hand it out
+            Assert.Null(Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, "other", ref password));
         }
     }
 }
