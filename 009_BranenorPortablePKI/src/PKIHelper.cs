@@ -122,7 +122,7 @@ namespace Branenor.Portable.PKI
                 error = GenerateCertificateError.GeneratePKCS12Fail;
                 return false;
             }
-            serialNumber = certificate.SerialNumber.ToString(16);
+            serialNumber = Hex.ToHexString(certificate.SerialNumber.ToByteArray()).ToUpperInvariant();
             error = GenerateCertificateError.None;
             return true;
         }

@@ -148,7 +148,7 @@ namespace Rentetra.Tests
             Assert.True(PKIHelper.GenerateDeviceCertificate("dev-1", "pw", ref pfx, ref serial, ref error, EncryptionAg.Sm2));
             Assert.Equal(GenerateCertificateError.None, error);
             var cert = PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate;
-            Assert.Equal(serial, cert.SerialNumber.ToString(16));
+            Assert.Equal(serial, Org.BouncyCastle.Utilities.Encoders.Hex.ToHexString(cert.SerialNumber.ToByteArray()).ToUpperInvariant());
             Assert.Equal("CN=dev-1", cert.SubjectDN.ToString());
             Assert.True(PKIHelper.ValidateUsingParent(cert, cert));
         }
