@@ -752,7 +752,7 @@ namespace Rentetra.Views
                         Account = accout,
                         MailId = mailId,
                         AttachmentName = value.AttachmentName,
-                        AttachmentHash = Branenor.Server.Common.HashHelper.GetMD5(value.Bytes),
+                        AttachmentHash = StringFormatHelper.GetMD5(value.Bytes),
                         CreteTime = DateTime.Now
                     };
                     attachmentsScanInfoList.Add(attachmentScanInfo);
