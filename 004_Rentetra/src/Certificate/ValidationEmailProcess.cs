@@ -10,6 +10,7 @@ using MailKit.Net.Imap;
 using MimeKit;
 
 using Branenor.Portable.Business;
+using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.MSModel;

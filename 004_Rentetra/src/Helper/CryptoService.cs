@@ -1,5 +1,6 @@
 using System;
 using Branenor.Portable.Business;
+using Branenor.Portable.ComConst;
 using Branenor.Portable.Common;
 using Branenor.Portable.Crypto;
 using Branenor.Portable.Dependencies;

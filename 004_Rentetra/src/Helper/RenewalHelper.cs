@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
 using Branenor.Portable.Business;
+using Common = Branenor.Portable.Common;
 using Branenor.Portable.Res;
 using Branenor.Server.Common;
 using Rentetra.Comm;
