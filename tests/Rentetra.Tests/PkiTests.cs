@@ -287,6 +287,20 @@ namespace Rentetra.Tests
                 Assert.Equal(result, Branenor.Portable.Helper.ValidateCertCashHelper.SwitchValidateResult(stored));
             }
         }
+
+        [Fact]
+        public void PgpSignedMailWithUnreadableSignatureHandsTheSignaturePartBack()
+        {
+            var signed = new MimeKit.Cryptography.MultipartSigned();
+            signed.Add(new MimeKit.TextPart("plain") { Text = "hello" });
+            signed.Add(new MimeKit.Cryptography.ApplicationPgpSignature(new System.IO.MemoryStream(Encoding.ASCII.GetBytes("not a signature"))));
+            var message = new MimeKit.MimeMessage { Body = signed };
+            MimeKit.MimeEntity original = null;
+            MimeKit.Cryptography.ApplicationPgpSignature signature = null;
+            Branenor.Portable.Helper.PgpResolveHelper.PgpMultipartSigned(message, ref original, ref signature);
+            Assert.Same(signed[0], original);
+            Assert.Same(signed[1], signature);
+        }
     }
 }
 

@@ -53,7 +53,7 @@ namespace Branenor.Portable.Helper
             }
         }
 
-        public class MyOpenPgpContext : OpenPgpContext
+        public class MyOpenPgpContext : GnuPGContext
         {
             protected override string GetPasswordForKey(PgpSecretKey key)
             {
