@@ -337,5 +337,16 @@ namespace Rentetra.Tests
             // the key store password is needed to hand it out
             Assert.Null(Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, "other", ref password));
         }
+
+        [Fact]
+        public void LocalDataIsEncryptedWithTheDeviceKeyAndReadBack()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            var crypto = Rentetra.Dependencies.Crypto.GetInstance();
+            var sealedText = crypto.AesEncrypt("pfx-password");
+            Assert.NotEqual("pfx-password", sealedText);
+            Assert.Equal("pfx-password", crypto.AesDecrypt(sealedText));
+        }
     }
 }
