@@ -345,7 +345,7 @@ namespace Rentetra.Certificate
                 List<X509CertificateEntry> entryList = null;
                 pfxRaw = Crypto.GetInstance().AesDecrypt(pfxRaw);
                 password = Crypto.GetInstance().AesDecrypt(password);
-                PKIHelper.GetKeyPairFromP12(pfxRaw, password, ref privateKeyParam, ref entryList);
+                PKIHelper.GetKeyPairFromP12(pfxRaw, password, out privateKeyParam, out entryList);
                 byte[] bytesMsg = null;
                 try
                 {
