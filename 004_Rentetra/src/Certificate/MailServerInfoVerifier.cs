@@ -125,7 +125,7 @@ namespace Rentetra.Certificate
                 // Only these headers are requested; they are all that the match and the log need.
                 var headers = new HashSet<string> { HeaderIdExtensions.ToHeaderName(HeaderId.Subject), HeaderIdExtensions.ToHeaderName(HeaderId.MessageId), HeaderIdExtensions.ToHeaderName(HeaderId.From), HeaderIdExtensions.ToHeaderName(HeaderId.To), HeaderIdExtensions.ToHeaderName(HeaderId.Cc), HeaderIdExtensions.ToHeaderName(HeaderId.Date) };
 
-                var fetchList = inbox.Fetch(uids, MessageSummaryItems.Envelope | MessageSummaryItems.InternalDate | MessageSummaryItems.MessageSize | MessageSummaryItems.ModSeq | MessageSummaryItems.GMailMessageId, headers);
+                var fetchList = inbox.Fetch(uids, new FetchRequest(MessageSummaryItems.Envelope | MessageSummaryItems.InternalDate | MessageSummaryItems.Size | MessageSummaryItems.ModSeq | MessageSummaryItems.GMailMessageId, headers));
 
                 bool result = false;
 
