@@ -12,9 +12,16 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
-            // App joins the build with the pages; until then the head has no app to start.
-            Console.Error.WriteLine("App is not in the build yet.");
-            return 1;
+            // App joins the build with the pages; it is found by name so that the head starts it
+            // as soon as it compiles.
+            var app = typeof(Setting).Assembly.GetType("Rentetra.App");
+            if (app == null)
+            {
+                Console.Error.WriteLine("Rentetra.App is not in the build yet.");
+                return 1;
+            }
+            Start(() => (Application)Activator.CreateInstance(app), Console.In, Console.Out);
+            return 0;
         }
 
         /// <summary>

@@ -7,14 +7,17 @@ using Rentetra.Dependencies;
 namespace Rentetra.Host.Platform
 {
     /// <summary>
-    /// IValidateRemoteCert of this machine: the app's web requests check the remote server's
-    /// certificate against the machine's trusted certificates, and refuse it on any error.
+    /// IValidateRemoteCert of this machine: remote servers' certificates are checked against the
+    /// machine's trusted certificates and refused on any error. HttpClient and SslStream do so by
+    /// themselves here; Run sets the same rule for the WebRequest family, as the phone head set it.
     /// </summary>
     public class ValidateRemoteCertPlatform : IValidateRemoteCert
     {
         public void Run()
         {
+#pragma warning disable SYSLIB0014
             ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => errors == SslPolicyErrors.None;
+#pragma warning restore SYSLIB0014
         }
     }
 }
