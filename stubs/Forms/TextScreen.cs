@@ -94,10 +94,15 @@ namespace FormsHost
         }
 
         /// <summary>Shows a dialog with the given buttons; the task ends with the button answered (or the text, for a prompt).</summary>
-        public static Task<string> Ask(string title, string message, params string[] buttons)
+        public static Task<string> Ask(string title, string message, params string[] buttons) => Ask(false, title, message, buttons);
+
+        /// <summary>As Ask, but any other text typed as the answer is the result (an entry dialog).</summary>
+        public static Task<string> AskText(string title, string message, params string[] buttons) => Ask(true, title, message, buttons);
+
+        static Task<string> Ask(bool takesText, string title, string message, string[] buttons)
         {
             var done = new TaskCompletionSource<string>();
-            var dialog = new Dialog(title, message, buttons, done.SetResult);
+            var dialog = new Dialog(title, message, buttons, done.SetResult) { TakesText = takesText };
             Host.Post(() =>
             {
                 if (current == null)
