@@ -1,6 +1,5 @@
 using Branenor.Portable;
 using Branenor.Portable.Business;
-using Branenor.Portable.Businesss;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.ComConst;
@@ -9,13 +8,10 @@ using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
-using Branenor.Portable.Service.Work.Mail.Crt;
-using Branenor.Portable.UserASAdmin;
 using Branenor.Portable.ViewModel;
 using Branenor.Server.Common;
 using Branenor.Server.Service;
 using Rentetra.Certificate;
-using Rentetra.ChatMail;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
 using Rentetra.DeviceLockHelper;
@@ -161,11 +157,11 @@ namespace Rentetra
                     listAccount.Remove(defaultAccount);
                     foreach (MailAccountInfo tempAccount in listAccount)
                     {
-                        mailAccountBLL.UpdateDefaultAccount(tempAccount.MailAccount);
+                        mailAccountBLL.UpdateDefaultAccount(tempAccount.MailAccount, false);
                     }
                 }
                 MailAccountModel mailAccountModel = new MailAccountModel(defaultAccount);
-                MainPage = new MailIndex(mailAccountModel);
+                MainPage = new MailIndex(mailAccountModel, null);
                 // The casts use null-conditionals, so the dialog gets null when the tab page or
                 // its list page is not built yet.
                 RenewalHelper.ShowRenewalDialog(((MailIndex)MainPage)?._bottomTabbedPage?.MailListPage);
@@ -183,7 +179,7 @@ namespace Rentetra
                     defaultAccount.IsDefault = true;
 
                     MailAccountModel mailAccountModel = new MailAccountModel(defaultAccount);
-                    MainPage = new MailIndex(mailAccountModel);
+                    MainPage = new MailIndex(mailAccountModel, null);
                     RenewalHelper.ShowRenewalDialog(((MailIndex)MainPage)?._bottomTabbedPage?.MailListPage);
                 }
                 else
