@@ -100,5 +100,19 @@ namespace Rentetra.Tests
                 "RunInBackgroundGuide.BackgroundGuide_huawei_en", "RunInBackgroundGuide.BackgroundGuide_xiaomi_zh", "RunInBackgroundGuide.BackgroundGuide_xiaomi_en" })
                 Assert.Contains("Rentetra.Files." + name + ".html", names);
         }
+
+        [Fact]
+        public void BusinessCardQrCodeReadsBackTheAddress()
+        {
+            FormsHost.Host.Init();
+            Program.RegisterPlatform();
+            var image = Rentetra.Helper.QRHelper.GenerateQRByPlatform(new Branenor.Portable.Model.ContactInfo { MailAddress = "ann@example.org", NickName = "Ann" }, 200, 200, out int width, out int height);
+
+            var bytes = new byte[width * height * 4];
+            image.Position = 54;
+            image.Read(bytes, 0, bytes.Length);
+            var result = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(bytes, width, height, ZXing.RGBLuminanceSource.BitmapFormat.BGRA32));
+            Assert.Contains("/BusinessCard/?E=ann@example.org", result.Text);
+        }
     }
 }
