@@ -491,16 +491,17 @@ namespace Rentetra
             // RSA cert for that address is already stored, so it runs once in effect.
             try
             {
-                var myEmail = "bug@vendor.example";
+                string certBase64 = "MIIEjjCCA3agAwIBAgIQLp9eatZfkYI224ZaJ6U6HDANBgkqhkiG9w0BAQsFADBTMQswCQYDVQQGEwJDTjEjMCEGA1UECgwaTWVTaW5jZSBUZWNobm9sb2d5IExpbWl0ZWQxHzAdBgNVBAMMFk1lU2luY2UgVjEgSWRlbnRpdHkgQ0EwHhcNMjAwNzMwMDg0MTE1WhcNMjMxMDI3MjA0MTE2WjA4MRcwFQYDVQQDDA5idWdAbWVzaWduLmNvbTEdMBsGCSqGSIb3DQEJARYOYnVnQG1lc2lnbi5jb20wggEiMA0GCSqGSIb3DQEBAQUAA4IBDwAwggEKAoIBAQDGFRAfeKig4jZRVi/MXydsGm/3eo+9bbqZ5yKe3xmfZ8HIHV9z+rTxvPVv1OW0kiLSVQrqh3VjPzBUxfL5U946J04lkmVwrKG+L5SydmLjiK7lQZ96kOXeca3Q6B1PSq+vyx4FfeRlsDgNAE8RajNEnSXUPg2YLcjvNz3gN3gakX3/2a0xTnfCnHc/Wc+X6KLk7FXpFNjdAYEujL9TCjkwhw6CFMSTP4rVPXipYWLxzAWmQbyPvyq+/3z63CvpuXL+6rgY6FmgZ7+xAibeuQfQyQ+telpWCMuInKlwdIn6VW60P0/2YshbdMcGMwrWs9GcfH0u4MWpw47Hb2kIAyrbAgMBAAGjggF3MIIBczAOBgNVHQ8BAf8EBAMCBSAwHQYDVR0lBBYwFAYIKwYBBQUHAwIGCCsGAQUFBwMEMAkGA1UdEwQCMAAwHQYDVR0OBBYEFBh16X8bIJQ1nWgTieUQr+3G47HFMB8GA1UdIwQYMBaAFBV0AJrWsx+nt0jS72FoZbsUgJUlMGEGCCsGAQUFBwEBBFUwUzAjBggrBgEFBQcwAYYXaHR0cDovL29jc3AubWVzaW5jZS5jb20wLAYIKwYBBQUHMAKGIGh0dHA6Ly9haWEubWVzaW5jZS5jb20vbXMtdjEuY2VyMDEGA1UdHwQqMCgwJqAkoCKGIGh0dHA6Ly9jcmwubWVzaW5jZS5jb20vbXMtdjEuY3JsMBkGA1UdEQQSMBCBDmJ1Z0BtZXNpZ24uY29tMEYGA1UdIAQ/MD0wOwYLKwYBBAGDjFcDAwEwLDAqBggrBgEFBQcCARYeaHR0cDovL3d3dy5tZXNpbmNlLmNvbS9wb2xpY3kvMA0GCSqGSIb3DQEBCwUAA4IBAQBZzaeSIA4CsTwmrRYLWniQyC4bZyx2Yuj5XExm0gM0gDy4lmHG6Mtopa0jLJHfu1ue1qBy17atj9YV81E9UPJ8L01cSC8zUq8tArItEEuQG/RIgTOPXaCRtfqEDVxCeqv5F8IJTiJ/1xALtMuIJvqxzJbtmNFVaDY2F46M72/eSs5+AzWzSTt82BRPwm0qHo4rwYZAijAjRnnc9G4sP1PMDSszxkGORptjsPrf5mvbltjRjv6mZEb818iC8chTYsXh1W6nNSSAldjbj60UGf2bWC6wdVPzGgrVQPW5NfHD+QQM2GeeKuXAecj7wDUPF2mnMj0H2xitJlmhTvhBA604";
+
+                byte[] cert = Convert.FromBase64String(certBase64);
+                // The certificate is stored under the address it was issued to.
+                var myEmail = CertificateHelper.ExtractEmailFromDN(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(cert).SubjectDN.ToString());
                 var result = BusinessFactory.GetInstance<CertPublicKeyBLL>().GetCertByEmail(myEmail, CertAlgType.RSA);
                 if (result != null)
                 {
                     return;
                 }
 
-                string certBase64 = "MIIEjjCCA3agAwIBAgIQLp9eatZfkYI224ZaJ6U6HDANBgkqhkiG9w0BAQsFADBTMQswCQYDVQQGEwJDTjEjMCEGA1UECgwaTWVTaW5jZSBUZWNobm9sb2d5IExpbWl0ZWQxHzAdBgNVBAMMFk1lU2luY2UgVjEgSWRlbnRpdHkgQ0EwHhcNMjAwNzMwMDg0MTE1WhcNMjMxMDI3MjA0MTE2WjA4MRcwFQYDVQQDDA5idWdAbWVzaWduLmNvbTEdMBsGCSqGSIb3DQEJARYOYnVnQG1lc2lnbi5jb20wggEiMA0GCSqGSIb3DQEBAQUAA4IBDwAwggEKAoIBAQDGFRAfeKig4jZRVi/MXydsGm/3eo+9bbqZ5yKe3xmfZ8HIHV9z+rTxvPVv1OW0kiLSVQrqh3VjPzBUxfL5U946J04lkmVwrKG+L5SydmLjiK7lQZ96kOXeca3Q6B1PSq+vyx4FfeRlsDgNAE8RajNEnSXUPg2YLcjvNz3gN3gakX3/2a0xTnfCnHc/Wc+X6KLk7FXpFNjdAYEujL9TCjkwhw6CFMSTP4rVPXipYWLxzAWmQbyPvyq+/3z63CvpuXL+6rgY6FmgZ7+xAibeuQfQyQ+telpWCMuInKlwdIn6VW60P0/2YshbdMcGMwrWs9GcfH0u4MWpw47Hb2kIAyrbAgMBAAGjggF3MIIBczAOBgNVHQ8BAf8EBAMCBSAwHQYDVR0lBBYwFAYIKwYBBQUHAwIGCCsGAQUFBwMEMAkGA1UdEwQCMAAwHQYDVR0OBBYEFBh16X8bIJQ1nWgTieUQr+3G47HFMB8GA1UdIwQYMBaAFBV0AJrWsx+nt0jS72FoZbsUgJUlMGEGCCsGAQUFBwEBBFUwUzAjBggrBgEFBQcwAYYXaHR0cDovL29jc3AubWVzaW5jZS5jb20wLAYIKwYBBQUHMAKGIGh0dHA6Ly9haWEubWVzaW5jZS5jb20vbXMtdjEuY2VyMDEGA1UdHwQqMCgwJqAkoCKGIGh0dHA6Ly9jcmwubWVzaW5jZS5jb20vbXMtdjEuY3JsMBkGA1UdEQQSMBCBDmJ1Z0BtZXNpZ24uY29tMEYGA1UdIAQ/MD0wOwYLKwYBBAGDjFcDAwEwLDAqBggrBgEFBQcCARYeaHR0cDovL3d3dy5tZXNpbmNlLmNvbS9wb2xpY3kvMA0GCSqGSIb3DQEBCwUAA4IBAQBZzaeSIA4CsTwmrRYLWniQyC4bZyx2Yuj5XExm0gM0gDy4lmHG6Mtopa0jLJHfu1ue1qBy17atj9YV81E9UPJ8L01cSC8zUq8tArItEEuQG/RIgTOPXaCRtfqEDVxCeqv5F8IJTiJ/1xALtMuIJvqxzJbtmNFVaDY2F46M72/eSs5+AzWzSTt82BRPwm0qHo4rwYZAijAjRnnc9G4sP1PMDSszxkGORptjsPrf5mvbltjRjv6mZEb818iC8chTYsXh1W6nNSSAldjbj60UGf2bWC6wdVPzGgrVQPW5NfHD+QQM2GeeKuXAecj7wDUPF2mnMj0H2xitJlmhTvhBA604";
-
-                byte[] cert = Convert.FromBase64String(certBase64);
                 // The install time is saved as the cert's date. Any parse or save failure is
                 // swallowed, so startup goes on without it.
                 MailCertHelper.SaveCertEncryptFromInstall(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(cert), DateTime.Now, myEmail, false);
