@@ -114,5 +114,31 @@ namespace Rentetra.Tests
             var result = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(bytes, width, height, ZXing.RGBLuminanceSource.BitmapFormat.BGRA32));
             Assert.Contains("/BusinessCard/?E=ann@example.org", result.Text);
         }
+
+        [Fact]
+        public void TheStoredLanguageIsTheOneTheStartShows()
+        {
+            FormsHost.Host.Init();
+            Program.RegisterPlatform();
+            System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-host-" + System.Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Rentetra.Helper.CommonHelper.InitDataBase();
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            try
+            {
+                new Branenor.Portable.Business.AppSettingsBLL().Add(new Branenor.Portable.Model.AppSettingsInfo { ItemText = Branenor.Portable.Common.Enum.AppSettingsType.CultureCode, ItemValue = "zh-CN" }, false);
+                Rentetra.Helper.CommonHelper.Setlanguage();
+                Assert.Equal("zh-CN", System.Globalization.CultureInfo.CurrentUICulture.Name);
+                Assert.Equal("登录", AppResource.登录);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
+                LanHelper.ChangeLanguage("en-US");
+            }
+        }
     }
 }
