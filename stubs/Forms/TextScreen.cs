@@ -324,7 +324,7 @@ namespace FormsHost
                 var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (toolbar.Count > 0)
                     Line("toolbar: " + string.Join("  ", toolbar.Select(item =>
-                        Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + item.Text + "]")));
+                        Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]")));
                 if (top is ContentPage content)
                     Walk(content.Content, "");
             }
@@ -397,6 +397,13 @@ namespace FormsHost
                 case Picker picker:
                     var items = picker.Items.ToList();
                     Add("type", "choose: " + picker.SelectedItem + " (" + string.Join(" | ", items) + ")", s => picker.SelectedIndex = items.IndexOf(s), indent);
+                    return;
+                case Image image:
+                    if (tap != null)
+                        Add("tap", "[" + ImageName(image.Source) + "]", _ => tap.SendTapped(view), indent);
+                    return;
+                case ImageButton imageButton:
+                    Add("tap", "[" + ImageName(imageButton.Source) + "]", _ => ((IButtonController)imageButton).SendClicked(), indent);
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
@@ -522,6 +529,9 @@ namespace FormsHost
 
         static string LabelText(Label label) =>
             Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
+
+        static string ImageName(ImageSource source) =>
+            source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri : "image";
 
         static string Field(string placeholder, string text) =>
             "<" + Flat(placeholder) + ">: " + text;
