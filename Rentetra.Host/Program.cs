@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Branenor.Portable.Common;
 using FormsHost;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rentetra.Host
@@ -12,9 +13,16 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
-            // App joins the build with the pages; until then the head has no app to start.
-            Console.Error.WriteLine("App is not in the build yet.");
-            return 1;
+            // App joins the build with the pages; it is found by name so that the head starts it
+            // as soon as it compiles.
+            var app = typeof(Setting).Assembly.GetType("Rentetra.App");
+            if (app == null)
+            {
+                Console.Error.WriteLine("Rentetra.App is not in the build yet.");
+                return 1;
+            }
+            Start(() => (Application)Activator.CreateInstance(app), Console.In, Console.Out);
+            return 0;
         }
 
         /// <summary>
@@ -24,6 +32,8 @@ namespace Rentetra.Host
         public static void Start(Func<Application> createApp, TextReader input, TextWriter output)
         {
             FormsHost.Host.Init();
+            FormsHost.Host.PopupTop = () => PopupNavigation.Instance.PopupStack.LastOrDefault();
+            FormsHost.Host.PopPopup = () => PopupNavigation.Instance.PopAsync();
             RegisterPlatform();
             Setting.IsEncryption = HostSettings.IsEncryption;
             new TextScreen(input, output).Run(() => createApp().SendStart());

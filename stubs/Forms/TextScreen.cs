@@ -94,10 +94,15 @@ namespace FormsHost
         }
 
         /// <summary>Shows a dialog with the given buttons; the task ends with the button answered (or the text, for a prompt).</summary>
-        public static Task<string> Ask(string title, string message, params string[] buttons)
+        public static Task<string> Ask(string title, string message, params string[] buttons) => Ask(false, title, message, buttons);
+
+        /// <summary>As Ask, but any other text typed as the answer is the result (an entry dialog).</summary>
+        public static Task<string> AskText(string title, string message, params string[] buttons) => Ask(true, title, message, buttons);
+
+        static Task<string> Ask(bool takesText, string title, string message, string[] buttons)
         {
             var done = new TaskCompletionSource<string>();
-            var dialog = new Dialog(title, message, buttons, done.SetResult);
+            var dialog = new Dialog(title, message, buttons, done.SetResult) { TakesText = takesText };
             Host.Post(() =>
             {
                 if (current == null)
@@ -319,7 +324,7 @@ namespace FormsHost
                 var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (toolbar.Count > 0)
                     Line("toolbar: " + string.Join("  ", toolbar.Select(item =>
-                        Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + item.Text + "]")));
+                        Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]")));
                 if (top is ContentPage content)
                     Walk(content.Content, "");
             }
@@ -392,6 +397,13 @@ namespace FormsHost
                 case Picker picker:
                     var items = picker.Items.ToList();
                     Add("type", "choose: " + picker.SelectedItem + " (" + string.Join(" | ", items) + ")", s => picker.SelectedIndex = items.IndexOf(s), indent);
+                    return;
+                case Image image:
+                    if (tap != null)
+                        Add("tap", "[" + ImageName(image.Source) + "]", _ => tap.SendTapped(view), indent);
+                    return;
+                case ImageButton imageButton:
+                    Add("tap", "[" + ImageName(imageButton.Source) + "]", _ => ((IButtonController)imageButton).SendClicked(), indent);
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
@@ -517,6 +529,9 @@ namespace FormsHost
 
         static string LabelText(Label label) =>
             Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
+
+        static string ImageName(ImageSource source) =>
+            source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri : "image";
 
         static string Field(string placeholder, string text) =>
             "<" + Flat(placeholder) + ">: " + text;

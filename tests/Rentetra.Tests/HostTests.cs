@@ -100,5 +100,45 @@ namespace Rentetra.Tests
                 "RunInBackgroundGuide.BackgroundGuide_huawei_en", "RunInBackgroundGuide.BackgroundGuide_xiaomi_zh", "RunInBackgroundGuide.BackgroundGuide_xiaomi_en" })
                 Assert.Contains("Rentetra.Files." + name + ".html", names);
         }
+
+        [Fact]
+        public void BusinessCardQrCodeReadsBackTheAddress()
+        {
+            FormsHost.Host.Init();
+            Program.RegisterPlatform();
+            var image = Rentetra.Helper.QRHelper.GenerateQRByPlatform(new Branenor.Portable.Model.ContactInfo { MailAddress = "ann@example.org", NickName = "Ann" }, 200, 200, out int width, out int height);
+
+            var bytes = new byte[width * height * 4];
+            image.Position = 54;
+            image.Read(bytes, 0, bytes.Length);
+            var result = new ZXing.BarcodeReaderGeneric().Decode(new ZXing.RGBLuminanceSource(bytes, width, height, ZXing.RGBLuminanceSource.BitmapFormat.BGRA32));
+            Assert.Contains("/BusinessCard/?E=ann@example.org", result.Text);
+        }
+
+        [Fact]
+        public void TheStoredLanguageIsTheOneTheStartShows()
+        {
+            FormsHost.Host.Init();
+            Program.RegisterPlatform();
+            System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-host-" + System.Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Rentetra.Helper.CommonHelper.InitDataBase();
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            try
+            {
+                new Branenor.Portable.Business.AppSettingsBLL().Add(new Branenor.Portable.Model.AppSettingsInfo { ItemText = Branenor.Portable.Common.Enum.AppSettingsType.CultureCode, ItemValue = "zh-CN" }, false);
+                Rentetra.Helper.CommonHelper.Setlanguage();
+                Assert.Equal("zh-CN", System.Globalization.CultureInfo.CurrentUICulture.Name);
+                Assert.Equal("登录", AppResource.登录);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
+                LanHelper.ChangeLanguage("en-US");
+            }
+        }
     }
 }
