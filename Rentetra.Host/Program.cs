@@ -1,6 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using Branenor.Portable.Common;
+using FormsHost;
 using Xamarin.Forms;
 
 namespace Rentetra.Host
@@ -9,19 +12,33 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
-            RegisterPlatform();
-            return 0;
+            // App joins the build with the pages; until then the head has no app to start.
+            Console.Error.WriteLine("App is not in the build yet.");
+            return 1;
         }
 
         /// <summary>
-        /// Registers every platform class of this assembly that carries [assembly: Dependency(typeof(X))],
-        /// as the phone heads' Forms.Init did.
+        /// Starts the app as the phone head did: the Forms host, the platform classes, the settings,
+        /// then (on the main thread) the app and its OnStart, and the text screen until quit or end of input.
+        /// </summary>
+        public static void Start(Func<Application> createApp, TextReader input, TextWriter output)
+        {
+            FormsHost.Host.Init();
+            RegisterPlatform();
+            Setting.IsEncryption = HostSettings.IsEncryption;
+            new TextScreen(input, output).Run(() => createApp().SendStart());
+        }
+
+        /// <summary>
+        /// Registers every platform class of this assembly and of the device stand-ins that carries
+        /// [assembly: Dependency(typeof(X))], as the phone heads' Forms.Init did.
         /// </summary>
         public static void RegisterPlatform()
         {
             var register = typeof(DependencyService).GetMethods(BindingFlags.Public | BindingFlags.Static)
                 .First(m => m.Name == nameof(DependencyService.Register) && m.GetGenericArguments().Length == 1 && m.GetParameters().Length == 0);
-            foreach (var attribute in typeof(Program).Assembly.GetCustomAttributesData().Where(a => a.AttributeType == typeof(DependencyAttribute)))
+            var assemblies = new[] { typeof(Program).Assembly, typeof(Rentetra.Devices.PermissionManager).Assembly };
+            foreach (var attribute in assemblies.SelectMany(a => a.GetCustomAttributesData()).Where(a => a.AttributeType == typeof(DependencyAttribute)))
             {
                 register.MakeGenericMethod((Type)attribute.ConstructorArguments[0].Value).Invoke(null, null);
             }
