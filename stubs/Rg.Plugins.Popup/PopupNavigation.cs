@@ -1,5 +1,5 @@
 // Stand-in for the Rg.Plugins.Popup package (served by no registry here): the popup stack
-// (read by the host's text screen) and the push/pop calls the app makes. Called members only.
+// (the host's text screen shows its top) and the push/pop calls the app makes. Called members only.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Pages;
@@ -9,10 +9,8 @@ namespace Rg.Plugins.Popup.Services
 {
     public interface IPopupNavigation
     {
-        IReadOnlyList<PopupPage> PopupStack { get; }
         Task PushAsync(PopupPage page, bool animate = true);
         Task PopAsync(bool animate = true);
-        Task RemovePageAsync(PopupPage page, bool animate = true);
     }
 
     public static class PopupNavigation
@@ -25,9 +23,15 @@ namespace Rg.Plugins.Popup.Services
         private readonly List<PopupPage> _stack = new List<PopupPage>();
         private readonly object _lock = new object();
 
-        public IReadOnlyList<PopupPage> PopupStack
+        /// <summary>The host's text screen shows the top popup and closes it on "back".</summary>
+        public PopupNavigationImpl()
         {
-            get { lock (_lock) return _stack.ToArray(); }
+            FormsHost.Host.PopupTop = () =>
+            {
+                lock (_lock)
+                    return _stack.Count == 0 ? null : _stack[_stack.Count - 1];
+            };
+            FormsHost.Host.PopPopup = () => PopAsync();
         }
 
         public async Task PushAsync(PopupPage page, bool animate = true)
@@ -49,10 +53,10 @@ namespace Rg.Plugins.Popup.Services
             PopupPage top;
             lock (_lock)
                 top = _stack.Count == 0 ? null : _stack[_stack.Count - 1];
-            return top == null ? Task.CompletedTask : RemovePageAsync(top, animate);
+            return top == null ? Task.CompletedTask : RemovePageAsync(top);
         }
 
-        public async Task RemovePageAsync(PopupPage page, bool animate = true)
+        private async Task RemovePageAsync(PopupPage page)
         {
             lock (_lock)
             {

@@ -29,12 +29,5 @@ namespace Rg.Plugins.Popup.Pages
         internal Task AppearingAnimationEnd() => OnAppearingAnimationEndAsync();
 
         internal Task DisappearingAnimationBegin() => OnDisappearingAnimationBeginAsync();
-
-        /// <summary>A tap outside the popup: closes it when OnBackgroundClicked says so.</summary>
-        public async Task SendBackgroundClick()
-        {
-            if (OnBackgroundClicked())
-                await Services.PopupNavigation.Instance.RemovePageAsync(this);
-        }
     }
 }
