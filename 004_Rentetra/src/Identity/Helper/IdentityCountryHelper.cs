@@ -7,7 +7,6 @@ using Branenor.Server.Service;
 using Rentetra.SDK.Model;
 
 using Rentetra.Dependencies;
-using Plugin.Connectivity;
 
 using Xamarin;
 using Xamarin.Forms;
