@@ -1,4 +1,5 @@
 using Branenor.Portable.Business;
+using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Model;
 using Branenor.Server.Service;
 using Rentetra.SDK.Model.Result;
