@@ -1,5 +1,6 @@
 using System;
 using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Res;
 using Xamarin.Forms;
@@ -7,8 +8,6 @@ using Rentetra.Renderers;
 using Branenor.Portable.ViewModel;
 using Rentetra.Helper;
 using Rg.Plugins.Popup.Services;
-using Branenor.Portable.Model.Mail;
-using Branenor.Portable.Business.Common;
 using Plugin.Connectivity;
 using Branenor.Portable.Helper;
 

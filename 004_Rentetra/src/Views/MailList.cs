@@ -531,7 +531,7 @@ namespace Rentetra.Views
                      // The payload is "sender|text". Fewer than two parts throws, and the
                      // notification is silently skipped.
                      var split = arg.Split('|');
-                     StringFormatHelper.GetNameAndEmailAddress_NotSplitEmail((split[0]).ToString(), out name, out address);
+                     StringFormatHelper.GetNameAndEmailAddress_NotSplitEmail((split[0]).ToString(), ref name, ref address);
                      Notifications.GetInstance().SendNotify(name, split[1]);
                  }
                  catch (Exception)
@@ -1656,7 +1656,7 @@ namespace Rentetra.Views
         /// </summary>
         private void MailInsertList(List<MailInfo> mailList, bool isLoadMore = false, bool isReslove = true, bool isFromMailDataBind = false)
         {
-            var mailModelList = mailList.ToMailListModels();
+            var mailModelList = ViewModelHelper.ToMailListModels(mailList);
             Device.BeginInvokeOnMainThread(() =>
             {
                 lock (_lockInsertMail)
@@ -1805,7 +1805,7 @@ namespace Rentetra.Views
                     }
                 }
                 else
-                if ((string.IsNullOrEmpty(mailListModel.MailSummary) || mailListModel.ResolveResult.IsNeedResove())
+                if ((string.IsNullOrEmpty(mailListModel.MailSummary) || MailHelper.IsNeedResove(mailListModel.ResolveResult))
                 && mailListModel.MimeMessagePath != null)
                 {
                     var mailBody = BusinessFactory.GetInstance<MailBodyBLL>().GetByMailId(mailListModel.Id);
