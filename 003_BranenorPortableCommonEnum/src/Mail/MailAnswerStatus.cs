@@ -11,6 +11,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         None = 0,
         Reply = 1,
         ReplyAll = 2,
-        Forward = 4
+        Forward = 4,
+        Unanswered = None,
+        Send = Reply
     }
 }

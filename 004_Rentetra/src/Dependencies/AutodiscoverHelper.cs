@@ -4,7 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Rentetra.DeviceLockHelper;
 using Rentetra.Helper;
-using Rentetra.Helper.XmlHelper;
+using static Rentetra.Helper.XmlHelper;
 using Rentetra.SDK.Model;
 using Xamarin.Forms;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Rentetra.Helper.XmlHelper;
+using static Rentetra.Helper.XmlHelper;
 using Xamarin.Forms;
 
 namespace Rentetra.Dependencies

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Rentetra.Console;
 using Rentetra.Dependencies;
 using Rentetra.Views;
 using Branenor.Portable.Business;

@@ -1,15 +1,12 @@
 using Branenor.Portable.Business;
-using Branenor.Portable.CompCommon;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Model;
-using Branenor.Portable.Resource;
 using Branenor.Portable.ViewModel;
 using Rentetra.Dependencies;
 using Rentetra.Helper;
 using Branenor.Portable.Common;
 using System;
 using System.Collections.Generic;
-using Branenor.Portable.MimeExt;
 using MimeKit;
 using Branenor.Portable.Helper;
 using System.Threading.Tasks;

@@ -7,9 +7,8 @@ using Rentetra.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Server.Service;
 using Branenor.Portable.Business;
-using Rentetra.Comm.Converters;
 using Rentetra.SDK.Model;
-using XmlHelper;
+using static Rentetra.Helper.XmlHelper;
 
 namespace Rentetra.Helper
 {

@@ -1,5 +1,4 @@
 using Branenor.Portable.Business;
-using Branenor.Portable.Enum;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.MSModel;
@@ -7,7 +6,6 @@ using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;
 using MimeKit;
 using MimeKit.Cryptography;
-using Portable.Text;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,10 +13,8 @@ using System.Linq;
 using System.Text;
 using Branenor.Portable.Dependencies;
 using Rentetra.Views;
-using Branenor.Portable.PKI.CMS;
 using Rentetra.Dependencies;
 using Xamarin.Forms;
-using Branenor.Server.Helper;
 using Rentetra.SDK.Enum;
 
 namespace Rentetra.Helper
@@ -116,11 +112,11 @@ namespace Rentetra.Helper
                     // Any entity that is not a MessagePart is cast to MimePart here; a multipart
                     // entity would throw instead of being skipped.
                     var mimePart = (MimePart)entity;
-                    if (mimePart != null && mimePart.ContentObject != null)
+                    if (mimePart != null && mimePart.Content != null)
                     {
                         using (MemoryStream stream = new MemoryStream())
                         {
-                            mimePart.ContentObject.DecodeTo(stream);
+                            mimePart.Content.DecodeTo(stream);
                             bytes = stream.ToArray();
                         }
                         // The file name from Content-Disposition wins over the Content-Type name
@@ -541,7 +537,7 @@ namespace Rentetra.Helper
             {
                 // The subject is re-decoded with the app's default charset; if that fails,
                 // MimeKit's own decoded subject is used.
-                var value = mimeMessage.Headers.GetHeader(HeaderId.Subject).GetValue(Portable.Text.Encoding.GetEncoding(CustomEncoding.GetDefault()));
+                var value = mimeMessage.Headers.GetHeader(HeaderId.Subject).GetValue(System.Text.Encoding.GetEncoding(CustomEncoding.GetDefault()));
                 mailDetailModel.Subject = value ?? string.Empty;
             }
             catch (Exception)
@@ -600,12 +596,12 @@ namespace Rentetra.Helper
             var mimePart = mimeEntity as MimePart;
             // Entities that are not MimeParts, or that have no content, show no dialog and give no
             // message.
-            if (mimePart != null && mimePart.ContentObject != null)
+            if (mimePart != null && mimePart.Content != null)
             {
                 byte[] bytes = null;
                 using (MemoryStream stream = new MemoryStream())
                 {
-                    mimePart.ContentObject.DecodeTo(stream);
+                    mimePart.Content.DecodeTo(stream);
                     bytes = stream.ToArray();
 
                     //获取下载解压数据

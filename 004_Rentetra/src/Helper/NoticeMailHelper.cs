@@ -3,7 +3,6 @@ using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.Res;
-using Branenor.Portable.Server;
 using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Rentetra.Dependencies;

@@ -1,14 +1,12 @@
 using Rentetra.Dependencies;
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Logger;
 using Branenor.Portable.Helper;
 using System;
 using System.IO;
 using System.Linq;
 using MimeKit.Cryptography;
 using Branenor.Portable.Model;
-using Rentetra.Dependencies.BindingModels;
 using Xamarin.Forms;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common;

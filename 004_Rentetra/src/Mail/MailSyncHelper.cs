@@ -327,7 +327,7 @@ namespace Rentetra.Mail
             if (mailProtocolType == MailProtocolType.ExchangeServer)
             {
                 List<UniqueId> serverAllUids = customImapClient.Search(serverFolder, query, customImapClient.TokenSource.Token).ToList();
-                var headers = new HashSet<string> { HeaderId.XMessageFlag.ToHeaderName() };
+                var headers = new HashSet<string> { "X-Message-Flag" };
                 // Fetches go in batches of 500. For example, 1234 UIDs give loopCount 2 and a
                 // remainder of 234.
                 int loopCount = serverAllUids.Count / 500;
@@ -421,7 +421,7 @@ namespace Rentetra.Mail
             if (messageSummaryList != null && messageSummaryList.Count > 0)
             {
                 // Any value in X-Message-Flag, whatever its content, counts as starred.
-                IEnumerable<IMessageSummary> starArray = messageSummaryList.Where(t => t.Headers[HeaderId.XMessageFlag.ToHeaderName()] != null);
+                IEnumerable<IMessageSummary> starArray = messageSummaryList.Where(t => t.Headers["X-Message-Flag"] != null);
                 if (starArray != null)
                 {
                     List<UniqueId> starIndexs = starArray.Select(t => t.UniqueId).ToList();

@@ -404,14 +404,14 @@ namespace Rentetra.Mail
                 {
                     message = Pop3Client.GetMessage(index);
                     mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
-                        mailDate, FolderAttributeType.Inbox);
+                        mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                     dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];//和服务器不一致
                     SetReadReceipt(headerList, mailInfo);
                 }
                 else
                 {
                     mailInfo = MailHelper.CreateMailInfo(headerList, AccountModel.MailAccount, folderId, size, uid,
-                mailDate, FolderAttributeType.Inbox);
+                mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                     dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];
                     SetReadReceipt(headerList, mailInfo);
                 }
@@ -421,7 +421,7 @@ namespace Rentetra.Mail
 
                 message = Pop3Client.GetMessage(index);
                 mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
-                    mailDate, FolderAttributeType.Inbox);
+                    mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                 dispositionNotificationTo = message.Headers[HeaderId.AcceptLanguage];//和服务器不一致
                 SetReadReceipt(headerList, mailInfo);
             }

@@ -1,7 +1,4 @@
-using Branenor.Portable.Common.Compress;
-using Branenor.Portable.Common.DataBase;
 using Branenor.Portable.Common.Enum.Mail;
-using Branenor.Portable.Common.Utils.Text;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
@@ -200,9 +197,9 @@ namespace Branenor.Portable.Helper
                             // This cast throws when the body is a multipart; the exception reaches
                             // CheckAppendEmail and ends the whole check.
                             MimePart mp = (MimePart)mm.Body;
-                            if (mp?.ContentObject!=null)
+                            if (mp?.Content!=null)
                             {
-                                mp.ContentObject.DecodeTo(ms);
+                                mp.Content.DecodeTo(ms);
                                 var base64ContentInner = Convert.ToBase64String(ms.ToArray());
                                 goEmailBody.bodyMD5 = PKIHelper.ComputeHash(base64ContentInner, "sha_256");
                             }

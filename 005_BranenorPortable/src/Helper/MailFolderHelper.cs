@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using MailKit;
+using MailKit.Net.Imap;
 using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Model;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MimeKit;
-using Portable.Text;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using MimeKit.Cryptography;
@@ -277,7 +276,7 @@ namespace Branenor.Portable.Helper
                 {
                     return string.Empty;
                 }
-                return header.GetValue(global::Portable.Text.Encoding.GetEncoding(CustomEncoding.GetDefault())) ?? string.Empty;
+                return header.GetValue(System.Text.Encoding.GetEncoding(CustomEncoding.GetDefault())) ?? string.Empty;
             }
             catch
             {

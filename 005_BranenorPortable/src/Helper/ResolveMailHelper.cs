@@ -19,7 +19,6 @@ using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.Cms;
 using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.X509;
-using Portable.Text;
 
 namespace Branenor.Portable.Helper
 {
@@ -1068,14 +1067,14 @@ namespace Branenor.Portable.Helper
 
         private static void ReplaceEmbedImage(MimePart mimePart, ref string mailContent)
         {
-            if (mimePart.ContentObject == null || mimePart.ContentId == null)
+            if (mimePart.Content == null || mimePart.ContentId == null)
             {
                 return;
             }
 
             string mailContentId = mimePart.ContentId;
 
-            IContentObject ctn = mimePart.ContentObject;
+            IMimeContent ctn = mimePart.Content;
             byte[] buffer = new byte[ctn.Stream.Length];
 
             int count = ctn.Stream.Read(buffer, 0, buffer.Count()); 
@@ -1116,7 +1115,7 @@ namespace Branenor.Portable.Helper
 
             try
             {
-                if (mimePart.ContentType.MimeType != "application/octet-stream" || mimePart.ContentObject == null
+                if (mimePart.ContentType.MimeType != "application/octet-stream" || mimePart.Content == null
                     || string.IsNullOrWhiteSpace(mimePart.ContentId) || mimePart.ContentDisposition == null
                     || ImageFormatHelper.CheckAbsoluteNotImage(mimePart.FileName))
                 {
@@ -1139,7 +1138,7 @@ namespace Branenor.Portable.Helper
                 {
                     if (isReplaceImage)
                     {
-                        IContentObject ctn = mimePart.ContentObject;
+                        IMimeContent ctn = mimePart.Content;
                         byte[] buffer = new byte[ctn.Stream.Length];
 
                         int count = ctn.Stream.Read(buffer, 0, buffer.Count());
@@ -1183,7 +1182,7 @@ namespace Branenor.Portable.Helper
                     MimeKit.Cryptography.ApplicationPkcs7Mime pkcs7 = msg as MimeKit.Cryptography.ApplicationPkcs7Mime;
                     using (MemoryBlockStream memoryBlockStream = new MemoryBlockStream())
                     {
-                        pkcs7.ContentObject.DecodeTo(memoryBlockStream);
+                        pkcs7.Content.DecodeTo(memoryBlockStream);
                         memoryBlockStream.Position = 0;
                         DerObjectIdentifier type = (DerObjectIdentifier)Asn1Sequence.GetInstance(memoryBlockStream.ToArray())[0];
                         if (type.Id == CmsObjectIdentifiers.EnvelopedData.Id)

@@ -453,6 +453,7 @@ namespace Branenor.Portable.Helper
 
                     ////发送邮件
                     client.Send(message, CancellationToken.None, new TransferProgress());
+                    smtpSendStatus = SmtpSendStatus.OK;
 
                     //断开连接
                     client.Disconnect(true);
@@ -522,7 +523,7 @@ namespace Branenor.Portable.Helper
                 MemoryStream ms = new MemoryStream(cerInfo.Raw);
                 recipients.Add(new CmsRecipient(ms, MimeKit.Cryptography.SubjectIdentifierType.IssuerAndSerialNumber)
                 {
-                    EncryptionAlgorithms = new EncryptionAlgorithm[] { encryptionAlgorithmType == EncryptionAlgorithmType.Rc2128Cbc ? EncryptionAlgorithm.Rc2128Cbc : TryParseEncryptionAlgorithmType(encryptionAlgorithmType) },
+                    EncryptionAlgorithms = new EncryptionAlgorithm[] { encryptionAlgorithmType == EncryptionAlgorithmType.Rc2128Cbc ? EncryptionAlgorithm.RC2128 : TryParseEncryptionAlgorithmType(encryptionAlgorithmType) },
                 });
             }
 

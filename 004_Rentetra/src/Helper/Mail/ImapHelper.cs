@@ -11,7 +11,6 @@ using Branenor.Portable.Model.Helper;
 using Branenor.Portable.MSModel;
 using Branenor.Portable.OAuth;
 using Branenor.Portable.Res;
-using Branenor.Portable.Task;
 using Branenor.Portable.ViewModel;
 using MimeKit;
 using Rentetra.Dependencies;
@@ -232,6 +231,49 @@ namespace Rentetra.Helper.Mail
                 }
             }
             return validateSuccess;
+        }
+
+        /// <summary>
+        /// The IMAP counterpart of MailPop3Helper.MatchVerificationCode: searches the inbox for a signed
+        /// welcome message of the last 7 days whose code matches the request, newest first, and returns
+        /// the account part of that code; an empty string when nothing matches or any step throws.
+        /// </summary>
+        public string MatchVerificationCode(string mailAccount, CertificateAppRequest Request, out string messageId, out string penCode)
+        {
+            string enRentetraAccount = string.Empty;
+            messageId = string.Empty;
+            penCode = string.Empty;
+            var imapClient = new ImapClient();
+            try
+            {
+                OAuthServerType oaServerType = new BaseOAuthHelper().GetOAuthServerType(mailAccount);
+                _msMailServer.ConnectServer(imapClient, AccountModel.ReceiveMailServer, oaServerType);
+                imapClient.Authenticate(AccountModel.UserName, AccountModel.Priority);
+                imapClient.Inbox.Open(FolderAccess.ReadOnly);
+                var uids = imapClient.Inbox.Search(SearchQuery.DeliveredAfter(DateTime.Now.AddDays(-8).Date).And(SearchQuery.SubjectContains("welcome")));
+                foreach (var uid in uids.Reverse())
+                {
+                    var message = imapClient.Inbox.GetMessage(uid);
+                    string signedcode = string.Empty;
+                    if (VerifySignatureHelper.VerifySignature(message, ref signedcode) && !String.IsNullOrEmpty(signedcode))
+                    {
+                        var pcodes = signedcode.Split('|');
+                        if (pcodes.Count() > 2 && Request.MessageId.Contains(pcodes[0]))
+                        {
+                            messageId = pcodes[0].Trim();
+                            enRentetraAccount = pcodes[1].Trim();
+                            penCode = pcodes[2].Trim();
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            if (imapClient.IsConnected)
+                imapClient.Disconnect(true);
+            return enRentetraAccount;
         }
 
         private bool Login(MailAccountModel accoutInfo, string userName, CancellationTokenSource cancellationTokenSource, ref LoginStatus loginStatus,bool isFromLogin=false)
@@ -1158,8 +1200,8 @@ namespace Rentetra.Helper.Mail
             headerFields.Add(HeaderId.DispositionNotificationTo.ToHeaderName());
             headerFields.Add(HeaderId.ReplyTo.ToHeaderName());
             headerFields.Add(HeaderId.References.ToHeaderName());
-            headerFields.Add(HeaderId.SecTFCEncrypt.ToHeaderName());
-            headerFields.Add(HeaderId.SecTFCSign.ToHeaderName());
+            headerFields.Add("Sec-TFC-Encrypt");
+            headerFields.Add("Sec-TFC-Sign");
             headerFields.Add("groupid");
             if (AccountModel.ReceiveMailServer.ServerType == MailProtocolType.POP)
             {
