@@ -9,6 +9,7 @@ namespace Branenor.Portable.Common.Enum
     {
         None = 0,
         MsgNotice =1,
+        Notice = MsgNotice,
         Signature = 2,
         已读标记 = Signature
     }

@@ -9,6 +9,11 @@ namespace Branenor.Portable.Common.Enum
     {
         Refresh = 0,
         PullNew = 1,
-        DownBody =2
+        DownBody =2,
+        CustomTimer = 3,
+        RefreshTimer = Refresh,
+        PullNewMailTimer = PullNew,
+        DefaultTimer = PullNew,
+        DownBodyTimer = DownBody
     }
 }

@@ -20,6 +20,7 @@ namespace Branenor.Portable.Common.Enum.Mail
         Sha384 = 9,
         Sha512 = 10,
         Sha224 = 11,
-        MD4 = 301
+        MD4 = 301,
+        SHA256 = Sha256
     }
 }

@@ -21,6 +21,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Twofish = 11,
         RC240 = 12,
         RC264 = 13,
-        RC2128 = 14
+        RC2128 = 14,
+        Rc2128Cbc = RC2128,
+        AES256 = Aes256
     }
 }

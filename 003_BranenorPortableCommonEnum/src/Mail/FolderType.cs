@@ -10,5 +10,11 @@ namespace Branenor.Portable.Common.Enum.Mail
         ServerFolder = 0,
         CustomFolder,
         CustomNeedSyncFolder,
+        ExchangeServer,
+        Imap = ServerFolder,
+        SentFolder = ServerFolder,
+        System = CustomFolder,
+        Personal = CustomNeedSyncFolder,
+        Custom = CustomNeedSyncFolder,
     }
 }

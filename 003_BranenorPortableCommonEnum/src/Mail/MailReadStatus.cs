@@ -10,6 +10,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Unread = 0,
         Read = 1,
         LocalMarkUnread = 2,
-        LocalMarkRead = 3
+        LocalMarkRead = 3,
+        UnRead = Unread,
+        Readed = Read
     }
 }

@@ -13,6 +13,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         TenMinute,
         OneHour,
         OneDay,
-        Manual
+        Manual,
+        Immediate = RealTime,
+        Minute = OneMinute,
+        Five = FiveMinute,
+        Ten = TenMinute,
+        Hour = OneHour,
+        Day = OneDay
     }
 }

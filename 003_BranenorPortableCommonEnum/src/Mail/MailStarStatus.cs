@@ -11,6 +11,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         None = 0,
         Star = 1,
         LocalMarkCancelStar = 2,
-        LocalMarkStar = 3
+        LocalMarkStar = 3,
+        Starred = Star,
+        UnStar = None
     }
 }

@@ -11,6 +11,10 @@ namespace Branenor.Portable.Common.Enum.Mail
         OneMonth,
         SixMonth,
         OneYear,
-        Unlimited
+        Unlimited,
+        Week = SevenDays,
+        Month = OneMonth,
+        ThreeMonth = SixMonth,
+        Always = Unlimited
     }
 }

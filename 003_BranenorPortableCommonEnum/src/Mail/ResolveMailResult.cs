@@ -3,7 +3,7 @@ using System;
 namespace Branenor.Portable.Common.Enum.Mail
 {
     /// <summary>
-    /// Values run from 0 to 12 with no gaps. Success (10) and Fail (11) are separate from the
+    /// Values run from 0 to 14 with no gaps. Success (10) and Fail (11) are separate from the
     /// combined decrypt and verify results.
     /// </summary>
     public enum ResolveMailResult
@@ -20,7 +20,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         DecryptVerifySuccess = 9,
         Success = 10,
         Fail = 11,
-        PgpSignResolve = 12
+        PgpSignResolve = 12,
+        Resolving = 13,
+        IsAllowDecrypt = 14,
+        UnResult = Default,
+        IsSigned = DefaultSign,
+        IsEncrypted = DefaultEncrypt
 
 
     }

@@ -12,6 +12,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         Sign = 1,
         Encrypt = 2,
         SignAndEncrypt = 3,
-        Unknown = 4
+        Unknown = 4,
+        HalfSignHalfEncrpt = 5,
+        TFCEncrypt = 6,
+        Tradition = None, NoSecurity = None, SEND_RECIEVE_PLAIN = None, 未签名加密 = None,
+        Signed = Sign, PSign = Sign, SEND_SIGN_PLAIN = Sign,
+        Encrypted = Encrypt, SEND_RECIEVE_ENYRYPT_SELF = Encrypt,
+        SignEncrypt = SignAndEncrypt, PSignEncrypt = SignAndEncrypt, SEND_RECIEVE_SIGN_SELF = SignAndEncrypt
     }
 }

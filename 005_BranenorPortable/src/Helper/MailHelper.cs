@@ -362,7 +362,7 @@ namespace Branenor.Portable.Helper
                         mailDate = DateTime.Now.AddMonths(-6);
                         break;
                     }
-                case PullMailDays.SixMonth:
+                case PullMailDays.OneYear:
                     {
                         mailDate = DateTime.Now.AddYears(-1);
                         break;

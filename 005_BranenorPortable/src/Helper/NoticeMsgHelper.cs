@@ -77,7 +77,7 @@ namespace Branenor.Portable.Helper
 
         private static SyncTimeInfo GetSyncTimeInfo(string mailAccount)
         {
-            SyncTimeInfo syncTimeInfo = _syncTimeBLL.GetSyncTimeInfo(mailAccount, SyncType.Notice);
+            SyncTimeInfo syncTimeInfo = _syncTimeBLL.GetSyncTimeInfo(mailAccount, (int)SyncType.Notice);
             if (syncTimeInfo == null)
             {
                 syncTimeInfo = new SyncTimeInfo()

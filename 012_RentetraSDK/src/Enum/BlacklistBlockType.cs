@@ -12,6 +12,7 @@ namespace Rentetra.SDK.Enum
         /// <para>邮箱在白名单中.</para>
         /// </summary>
         Allow = 0,
+        None = Allow,
         /// <summary>
         /// 拒绝发送
         /// <para>邮箱在黑名单中.</para>
