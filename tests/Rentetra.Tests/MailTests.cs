@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Branenor.Portable.Common.Enum;
+using Branenor.Portable.Dependencies;
+using Branenor.Portable.Model;
+using Branenor.Portable.Model.Helper;
+using Branenor.Portable.MSModel;
+using MailKit.Net.Smtp;
+using MailKit.Security;
+using MimeKit;
+using Rentetra.Dependencies;
+using Xunit;
+
+namespace Rentetra.Tests
+{
+    /// <summary>
+    /// The mail connection through the app's own clients against the local mail server that
+    /// .ci/mailserver starts (MAIL_TEST_HOST, default 127.0.0.1; its test mailboxes and passwords).
+    /// </summary>
+    public class MailTests
+    {
+        private static readonly string Host = Environment.GetEnvironmentVariable("MAIL_TEST_HOST") ?? "127.0.0.1";
+        private const string Alice = "alice@example.test", AlicePassword = "alice-pass-1";
+        private const string Bob = "bob@example.test", BobPassword = "bob-pass-2";
+
+        static MailTests()
+        {
+            FormsHost.Host.Init();
+            Rentetra.Host.Program.RegisterPlatform();
+        }
+
+        private static MailServerInfo Server(int port, SSLTypeEnum secOption)
+        {
+            return new MailServerInfo { ServerName = Host, ServerPort = port, SecOption = secOption };
+        }
+
+        [Fact]
+        public void ImapLoginOverSslAndStartTlsRecordsAGoodCertificate()
+        {
+            // The login page offers SSL and TSL; the app logs in with the full address, then the local part.
+            foreach (var (server, userName) in new[] { (Server(993, SSLTypeEnum.SSL), Alice), (Server(143, SSLTypeEnum.TSL), "alice") })
+            {
+                var client = new CustomImapClient();
+                client.ConnectServer(MSMailServer.GetInstance(), server, OAuthServerType.None, default, true);
+                client.Authenticate(userName, AlicePassword);
+                Assert.True(client.IsAuthenticated);
+                Assert.True(client.Client.IsSecure);
+                Assert.True(client.ValidaServerCertSuccess);
+                Assert.Equal("Good", client.ValidateResult);
+                client.Disconnect(true);
+            }
+        }
+
+        [Fact]
+        public void ImapWrongPasswordFailsWithTheMessageMailImapHelperReadsAsWrongPassword()
+        {
+            var client = new CustomImapClient();
+            client.ConnectServer(MSMailServer.GetInstance(), Server(993, SSLTypeEnum.SSL), OAuthServerType.None);
+            var error = Assert.Throws<AuthenticationException>(() => client.Authenticate(Alice, "wrong"));
+            Assert.Equal("Authentication failed.", error.Message);
+            client.Disconnect(true);
+        }
+
+        [Fact]
+        public void AServerCertificateNoTrustedRootSignedIsRefusedAndRecordedAsUntrust()
+        {
+            using var key = RSA.Create(2048);
+            var request = new CertificateRequest("CN=127.0.0.1", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var names = new SubjectAlternativeNameBuilder();
+            names.AddIpAddress(IPAddress.Loopback);
+            request.CertificateExtensions.Add(names.Build());
+            using var certificate = X509CertificateLoader.LoadPkcs12(request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1)).Export(X509ContentType.Pfx), null);
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var serverTask = Task.Run(async () =>
+            {
+                using var tcp = await listener.AcceptTcpClientAsync();
+                using var ssl = new SslStream(tcp.GetStream());
+                try
+                {
+                    await ssl.AuthenticateAsServerAsync(certificate);
+                    await ssl.WriteAsync(Encoding.ASCII.GetBytes("* OK ready\r\n"));
+                }
+                catch (Exception)
+                {
+                }
+            });
+
+            var client = new CustomImapClient();
+            Assert.ThrowsAny<Exception>(() => client.ConnectServer(MSMailServer.GetInstance(), Server(((IPEndPoint)listener.LocalEndpoint).Port, SSLTypeEnum.SSL), OAuthServerType.None, default, true));
+            Assert.False(client.ValidaServerCertSuccess);
+            Assert.Equal("Untrust", client.ValidateResult);
+            serverTask.Wait(5000);
+            listener.Stop();
+        }
+
+        [Fact]
+        public void Pop3DeletesOnlyTheMessagesNamedByUid()
+        {
+            var subjects = new[] { "delete me " + Guid.NewGuid(), "keep me " + Guid.NewGuid() };
+            using (var smtp = new SmtpClient())
+            {
+                MSMailServer.GetInstance().ConnectServer(smtp, Server(587, SSLTypeEnum.StartTLS), OAuthServerType.None);
+                smtp.Authenticate(Alice, AlicePassword);
+                foreach (var subject in subjects)
+                {
+                    var message = new MimeMessage();
+                    message.From.Add(MailboxAddress.Parse(Alice));
+                    message.To.Add(MailboxAddress.Parse(Bob));
+                    message.Subject = subject;
+                    message.Body = new TextPart("plain") { Text = subject };
+                    smtp.Send(message);
+                }
+                smtp.Disconnect(true);
+            }
+
+            Dictionary<string, string> UidsBySubject()
+            {
+                var client = new CustomPop3Client();
+                client.ConnectServer(MSMailServer.GetInstance(), Server(995, SSLTypeEnum.SSL), OAuthServerType.None);
+                client.Authenticate(Bob, BobPassword);
+                var uids = client.GetMessageUids();
+                var result = Enumerable.Range(0, uids.Count).ToDictionary(i => uids[i], i => client.GetMessage(i).Subject);
+                client.Disconnect(true);
+                return result;
+            }
+
+            var deadline = DateTime.Now.AddSeconds(20);
+            var before = UidsBySubject();
+            while (subjects.Any(s => !before.ContainsValue(s)) && DateTime.Now < deadline)
+            {
+                Thread.Sleep(300);
+                before = UidsBySubject();
+            }
+            var uid = before.First(pair => pair.Value == subjects[0]).Key;
+
+            var pop3 = new CustomPop3Client();
+            pop3.ConnectServer(MSMailServer.GetInstance(), Server(995, SSLTypeEnum.SSL), OAuthServerType.None);
+            pop3.Authenticate(Bob, BobPassword);
+            pop3.DeleteMessages(new List<string> { uid });
+            pop3.Disconnect(true);
+
+            var after = UidsBySubject();
+            Assert.DoesNotContain(subjects[0], after.Values);
+            Assert.Contains(subjects[1], after.Values);
+            Assert.Equal(before.Count - 1, after.Count);
+        }
+
+        [Fact]
+        public void EveryCallerGetsItsOwnTimerWithItsOwnInterval()
+        {
+            var fast = UserDefinedTimer.GetTimer();
+            var slow = UserDefinedTimer.GetTimer();
+            Assert.NotSame(fast, slow);
+            int fastTicks = 0, slowTicks = 0;
+            fast.TimerElapsed += () => Interlocked.Increment(ref fastTicks);
+            slow.TimerElapsed += () => Interlocked.Increment(ref slowTicks);
+            fast.Interval = 20;
+            slow.Interval = 60000;
+            fast.StartTimer();
+            slow.StartTimer();
+            Thread.Sleep(500);
+            fast.StopTimer();
+            slow.StopTimer();
+            Assert.True(fastTicks > 1);
+            Assert.Equal(0, slowTicks);
+        }
+
+        [Fact]
+        public void BodyQueueHandsOutTheNewestMailFirst()
+        {
+            var queue = PriorityQueueHelper.GetPriorityQueue();
+            foreach (var uid in new[] { 5, 9, 7 })
+            {
+                queue.AddQueue(uid, new MailInfo { Uid = uid.ToString() });
+            }
+            Assert.Equal(3, queue.Count);
+            Assert.Equal(new[] { "9", "7", "5" }, Enumerable.Range(0, 3).Select(_ => queue.POPQueue().Value.Uid));
+            Assert.Equal(0, queue.Count);
+        }
+    }
+}
