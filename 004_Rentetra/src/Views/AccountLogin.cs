@@ -11,7 +11,6 @@ using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
 using Branenor.Portable.PKI;
 using Branenor.Portable.Res;
-using Branenor.Portable.Server;
 using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Rentetra.Dependencies;
@@ -25,7 +24,6 @@ using Rentetra.SDK;
 using Branenor.Portable.Business;
 using Branenor.Portable.OAuth;
 using Branenor.Portable.OAuth.Google;
-using Branenor.Portable.OAuth.OAuthConstants;
 using Branenor.Portable.OAuth.Outlook;
 using MimeKit;
 
@@ -608,7 +606,7 @@ namespace Rentetra.Views
 			catch (Exception)
 			{
 				_isCilckLoginBtn = false;
-				HUD.Instance.Dismiss(isCleanCash: false);
+				HUD.Instance.Dismiss(false);
 				HUD.Instance.Show(AppResource.登录失败, false);
 			}
 		}

@@ -9,7 +9,6 @@ using Rentetra.Identity.Views;
 using Rentetra.SDK;
 using Rentetra.SDK.Enum;
 using Rentetra.SDK.Model;
-using Branenor.ViewModel.Identity;
 using Rentetra.SDK.Model.Identity;
 
 using Branenor.Server.Service.Identity;
@@ -206,9 +205,7 @@ namespace Rentetra.Identity.Helper
 
             if(result.Status == UploadStatus.上传_校验失败){
                 isFaceLiveness = false;
-                // This clears the flag on ApplicantInfo, while the prompt checks
-                // StaffInfo.CanLiveCheck.
-                identityInfo.ApplicantInfo.CanLiveCheck = false; //校验失败后，前端就不再去唤起活体检测
+                identityInfo.StaffInfo.CanLiveCheck = false; //校验失败后，前端就不再去唤起活体检测
             }
 
             if(isFaceLiveness){
