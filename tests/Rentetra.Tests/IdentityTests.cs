@@ -1,6 +1,8 @@
 using System.Linq;
+using Branenor.Portable.Res;
 using Rentetra.Identity.Helper;
 using Rentetra.SDK.Enum.Identity;
+using Rentetra.SDK.Model.Identity;
 using Xunit;
 
 namespace Rentetra.Tests
@@ -40,6 +42,47 @@ namespace Rentetra.Tests
             Assert.Null(IdentityCountryHelper.GetCountryInfo("cn"));
             Assert.Equal("中国", IdentityCountryHelper.GetChinaInfo().GetDisplayName(true));
             Assert.Equal("France", IdentityCountryHelper.GetCountryInfo("FR").GetDisplayName(true));
+        }
+
+        /// <summary>
+        /// A personal application in "requesting" asks first for payment, then for the material.
+        /// </summary>
+        [Fact]
+        public void PersonalRequestAsksForPaymentThenMaterial()
+        {
+            var info = new IdentityInfo { Level = 2, ApplicantInfo = new IdentityApplicant { Status = "requesting" } };
+            var unpaid = new IdentityDetailHelper(info);
+            Assert.Equal(AppResource.待支付, unpaid.GetV2StatusTip());
+            Assert.Equal(AppResource.请支付, unpaid.GetV2StatusLink());
+
+            info.IsPay = true;
+            var paid = new IdentityDetailHelper(info);
+            Assert.Equal(AppResource.待补充认证资料, paid.GetV2StatusTip());
+            Assert.Equal(AppResource.请补充认证资料, paid.GetV2StatusLink());
+        }
+
+        /// <summary>
+        /// A member of an organisation sees the staff status once the organisation application is
+        /// closed; while it is open, only its applicant sees its real status, others "under review".
+        /// </summary>
+        [Fact]
+        public void MemberViewOfAnOrganisation()
+        {
+            FormsHost.Host.Init();
+            var info = new IdentityInfo
+            {
+                Level = 3,
+                IsPay = true,
+                OrgInfo = new IdentityOrg { Status = "Closed" },
+                StaffInfo = new IdentityStaff { Status = "valid" }
+            };
+            var closed = new IdentityDetailHelper(info).GetV4HtmlString(false, true);
+            Assert.Contains(AppResource.单位员工认证 + " (" + AppResource.已审核 + ")", closed);
+
+            info.OrgInfo.Status = "rejected";
+            Assert.Contains(AppResource.单位认证 + " (" + AppResource.审核中 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.IsAdmin = true;
+            Assert.Contains(AppResource.单位认证 + " (" + AppResource.已驳回 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
         }
     }
 }
