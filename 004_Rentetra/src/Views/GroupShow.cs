@@ -13,8 +13,8 @@ using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Branenor.Portable.Helper;
 using System.Linq;
-using Rentetra.Views.History;
 using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
 
 namespace Rentetra.Views
 {
