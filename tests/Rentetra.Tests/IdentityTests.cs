@@ -23,6 +23,7 @@ namespace Rentetra.Tests
             Assert.Equal("requesting", ValidStatus.Requesting.ToString());
             Assert.Equal("rejected", ValidStatus.ValidateFailed.ToString());
             Assert.Equal("valid", ValidStatus.Activated.ToString());
+            Assert.Equal("valid", ValidStatus.Approved.ToString());
             Assert.Equal("expired", ValidStatus.Expired.ToString());
             Assert.Equal("Canceling", ValidStatus.InValid.ToString());
             Assert.Equal("Closed", ValidStatus.histotyCancel.ToString());

@@ -8,7 +8,7 @@ namespace Rentetra.SDK.Model.Identity
     public enum IdentityGetStatus
     {
         Success = 0,
-        NotExistOrg = 1,
-        Ok = Success
+        Ok = Success,
+        NotExistOrg = 1
     }
 }
