@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Branenor.Portable.Common;
 using FormsHost;
-using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rentetra.Host
@@ -32,8 +31,6 @@ namespace Rentetra.Host
         public static void Start(Func<Application> createApp, TextReader input, TextWriter output)
         {
             FormsHost.Host.Init();
-            FormsHost.Host.PopupTop = () => PopupNavigation.Instance.PopupStack.LastOrDefault();
-            FormsHost.Host.PopPopup = () => PopupNavigation.Instance.PopAsync();
             RegisterPlatform();
             Setting.IsEncryption = HostSettings.IsEncryption;
             new TextScreen(input, output).Run(() => createApp().SendStart());
