@@ -9,8 +9,12 @@ namespace Branenor.Portable.Common.Enum
     public enum PkValidateResult
     {
         None = 0,
+        WaitingSure = None,
         Good = 1,
+        Trust = Good,
         TrustExceptBranenor = 2,
-        Other = 3
+        Other = 3,
+        NoTrust = Other,
+        Fail = Other
     } 
 }

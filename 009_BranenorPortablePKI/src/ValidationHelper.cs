@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Branenor.Portable.Common.Enum;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Utilities.Encoders;
 using Org.BouncyCastle.X509;
@@ -186,13 +187,5 @@ namespace Branenor.Portable.PKI
             }
             return false;
         }
-    }
-
-    /// <summary>
-    /// 读卡器类型(证书来自智能卡时)；没有读卡器为 None
-    /// </summary>
-    public enum CardReaderType
-    {
-        None = 0
     }
 }

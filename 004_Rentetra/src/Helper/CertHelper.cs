@@ -22,6 +22,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading.Tasks.Dataflow;
+using PkValidateResult = Branenor.Portable.Common.Enum.PkValidateResult;
 
 namespace Rentetra.Helper
 {
@@ -358,7 +359,7 @@ namespace Rentetra.Helper
                         SerailNo = a.SerialNumber.ToUpperInvariant(),
                         ThumbPrint = a.ThumbPrint?.ToLowerInvariant(),
                         SubjectKeyId = a.SubjectKeyId?.ToLowerInvariant(),
-                        ValidateResult = a.ValidateResult
+                        ValidateResult = (Rentetra.SDK.Enum.PkValidateResult)a.ValidateResult
                     }).ToList();
 
                     if (CertService.AddPublicKey(CurrentApp.DefaultAccountModel.MailAccount, postMob))
@@ -988,14 +989,14 @@ namespace Rentetra.Helper
             foreach (ContactInfo contactInfo in contactInfos)
             {
                 ContactInfo tp = contactInfo;
-                if (contactInfo.Type == ContactType.Contact)
+                if (contactInfo.Type == (int)ContactType.Contact)
                 {
                     // Plain contacts are looked up in the address book to learn whether the
                     // address is actually a group. Other types are used as given.
                     tp = contactBLL.GetByMailAddress(CurrentApp.DefaultAccountModel.MailAccount, contactInfo.MailAddress.ToLower());
                 }
 
-                if (tp.Type == ContactType.ExchangeEmailGroup || tp.Type == ContactType.EnterpriseEmailGroup || tp.Type == ContactType.BranenorEmailGroup)
+                if (tp.Type == (int)ContactType.ExchangeEmailGroup || tp.Type == (int)ContactType.EnterpriseEmailGroup || tp.Type == (int)ContactType.BranenorEmailGroup)
                 {
                     // Groups are de-duplicated by address, ignoring case.
                     if (contactInfoList.FirstOrDefault(t => t.MailAddress.ToLower() == contactInfo.MailAddress.ToLower()) == null)
@@ -1011,13 +1012,13 @@ namespace Rentetra.Helper
                 {
                     if (!exchangeGroup.ContainsKey(groupInfo.MailAddress))
                     {
-                        if (groupInfo.Type == ContactType.ExchangeEmailGroup || groupInfo.Type == ContactType.EnterpriseEmailGroup)
+                        if (groupInfo.Type == (int)ContactType.ExchangeEmailGroup || groupInfo.Type == (int)ContactType.EnterpriseEmailGroup)
                         {
                             exchangeGroup.Add(groupInfo.MailAddress, groupInfo.MailAddress);
                         }
                     }
 
-                    if (!groups.ContainsKey(groupInfo.MailAddress) && groupInfo.Type == ContactType.BranenorEmailGroup)
+                    if (!groups.ContainsKey(groupInfo.MailAddress) && groupInfo.Type == (int)ContactType.BranenorEmailGroup)
                     {
                         groups.Add(groupInfo.MailAddress, groupInfo.RelationId);
                     }
