@@ -25,6 +25,7 @@ using Branenor.Server.Service;
 using Branenor.Server;
 using Branenor.Portable.ViewModel;
 using Branenor.Server.PKI;
+using LogHelper = Rentetra.Helper.LogHelper;
 
 namespace Rentetra.Certificate
 {

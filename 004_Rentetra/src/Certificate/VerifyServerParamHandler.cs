@@ -5,6 +5,7 @@ using Rentetra.SDK.Request.Cert;
 
 using Branenor.Portable.Model;
 using Branenor.Portable.Business;
+using Branenor.Portable.Common.Enum;
 using Branenor.Server.Service;
 using Branenor.Server.PKI;
 

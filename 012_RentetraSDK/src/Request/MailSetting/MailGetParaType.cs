@@ -6,6 +6,7 @@ namespace Rentetra.SDK.Request.MailSetting
         /// InApp is 0 and so is the default.
         /// </summary>
         InApp = 0,
-        UserConf =1
+        UserConf =1,
+        Auth = 2
     }
 }

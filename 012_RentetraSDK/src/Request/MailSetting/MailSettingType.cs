@@ -7,6 +7,7 @@ namespace Rentetra.SDK.Request.MailSetting
         /// </summary>
         Exchange = 0,
         IMAP =1,
-        POP3 =2
+        POP3 =2,
+        SMTP = 3
     }
 }
