@@ -327,7 +327,7 @@ namespace Rentetra.Tests
             var info = new Branenor.Portable.Model.CertificateInfo { CertAccount = "i@example.org" };
             Assert.True(Branenor.Portable.Dependencies.CertificatePCL.ImportCertificateForServer(pfx, "store-pw", "pfx-pw", ref info));
 
-            var stored = new Branenor.Portable.Business.CertificateBLL().GetBySerialNum("i@example.org", info.SerialNumber);
+            var stored = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.CertificateBLL>().GetBySerialNum("i@example.org", info.SerialNumber);
             Assert.Equal(info.Raw, stored.Raw);
             var password = stored.SubjectName;
             var back = Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, stored.SubjectNumber, ref password);
@@ -347,6 +347,35 @@ namespace Rentetra.Tests
             var sealedText = crypto.AesEncrypt("pfx-password");
             Assert.NotEqual("pfx-password", sealedText);
             Assert.Equal("pfx-password", crypto.AesDecrypt(sealedText));
+        }
+
+        [Fact]
+        public void DeviceCertificateIsMadeStoredAndSignsTheRequests()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-pki-" + Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Branenor.Portable.DataAccess.DataFactory.CreateRepository(Rentetra.Dependencies.Sqlite.GetConnection("wsmail.db3"), true);
+
+            // the device certificate is process-wide: the API tests' one is put back afterwards
+            var (oldRaw, oldPassword) = (Branenor.Portable.Common.DeviceCert.DeviceCertRaw, Branenor.Portable.Common.DeviceCert.DeviceCertPassword);
+            try
+            {
+                Assert.True(Rentetra.Certificate.DeviceCertManager.GenerateDeviceCertAndSave("device-7"));
+                var row = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.CertificateBLL>().GetDeviceCert("device-7");
+                Assert.Equal(Branenor.Portable.Common.DeviceCert.DeviceCertPassword, Rentetra.Dependencies.Crypto.GetInstance().AesDecrypt(row.SubjectName));
+                var data = Encoding.UTF8.GetBytes("request body");
+                var p7 = Signer.GeneratePKCS7Signature(Branenor.Portable.Common.DeviceCert.DeviceCertRaw, Branenor.Portable.Common.DeviceCert.DeviceCertPassword, data);
+                var certificate = PKIHelper.GetKeyPairFromP12(row.Raw, Branenor.Portable.Common.DeviceCert.DeviceCertPassword).Certificate;
+                Assert.Equal("CN=device-7", certificate.SubjectDN.ToString());
+                Assert.True(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), certificate));
+            }
+            finally
+            {
+                Branenor.Portable.Common.DeviceCert.DeviceCertRaw = oldRaw;
+                Branenor.Portable.Common.DeviceCert.DeviceCertPassword = oldPassword;
+            }
         }
     }
 }
