@@ -805,7 +805,7 @@ namespace Rentetra.Views
             // At least one of to, cc or bcc must be non-empty.
             if (RecipientList.Count == 0 && CcList.Count == 0 && BccList.Count == 0)
             {
-                HUD.Instance.ShowError(AppResource.收件人不能为空, false, 2.0f);
+                HUD.Instance.ShowError(AppResource.收件人不能为空, false, 2);
                 return false;
             }
             //The recipient mailbox format is incorrect
@@ -853,7 +853,7 @@ namespace Rentetra.Views
                 //If the attachment size exceeds the send button changes to clickable
                 IsNeedPopPage = false;
                 IsWriteMailBtnClicked = false;
-                HUD.Instance.ShowError(AppResource.附件大小不能超过 + size.ToString() + "M", false, 2.0f);
+                HUD.Instance.ShowError(AppResource.附件大小不能超过 + size.ToString() + "M", false, 2);
                 return false;
             }
             return true;
@@ -1312,7 +1312,7 @@ new string[] {
             // Group entries are not checked against the address format.
             if (contactList.Where(e => !StringFormatHelper.IsEmailAddress(e.MailAddress) && e.Type != (int)ContactType.group).FirstOrDefault() != null)
             {
-                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2.0f);
+                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2);
                 return false;
             }
             return true;
@@ -1332,7 +1332,7 @@ new string[] {
             // passed through unchanged.
             if (members != null && !members.Any(t => t.MailAddress == CurrentSender.MailAccount))
             {
-                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2.0f);
+                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2);
                 return null;
             }
             return members;

@@ -13,7 +13,6 @@ using Rentetra.Identity.Views;
 using Rentetra.SDK.Model;
 using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 using Rentetra.Dependencies;
-using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 
 
 namespace Rentetra.Identity.Helper

@@ -14,7 +14,6 @@ using Rentetra.SDK.Enum;
 using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 using Rentetra.Helper;
 using Rentetra.Identity.Views;
-using IdentityStandard = Rentetra.SDK.Enum.CertLevel;
 
 namespace Rentetra.Identity.Helper
 {
