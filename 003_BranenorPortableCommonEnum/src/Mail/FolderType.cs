@@ -10,5 +10,7 @@ namespace Branenor.Portable.Common.Enum.Mail
         ServerFolder = 0,
         CustomFolder,
         CustomNeedSyncFolder,
+        // The pages' name for the server's own folders.
+        System = ServerFolder,
     }
 }

@@ -10,6 +10,14 @@ namespace Branenor.Portable.Common.Enum.Mail
         Unread = 0,
         Read = 1,
         LocalMarkUnread = 2,
-        LocalMarkRead = 3
+        LocalMarkRead = 3,
+        // The pages' names: the list's read icon shows for the two unread states (Draft,
+        // AnsweredAndUnRead) and not for the read ones (Read, Answered).
+        Seen = Read,
+        Fresh = LocalMarkUnread,
+        RecvUnread = LocalMarkUnread,
+        Draft = Unread,
+        AnsweredAndUnRead = LocalMarkUnread,
+        Answered = LocalMarkRead
     }
 }

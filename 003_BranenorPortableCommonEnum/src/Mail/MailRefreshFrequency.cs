@@ -13,6 +13,17 @@ namespace Branenor.Portable.Common.Enum.Mail
         TenMinute,
         OneHour,
         OneDay,
-        Manual
+        Manual,
+        // The pages' names; TwoMinutes is only ever turned into ten minutes by the account page.
+        TwoMinutes = 8,
+        Realtime = RealTime,
+        REALTIME = RealTime,
+        Realtie = RealTime,
+        FiveMinutes = FiveMinute,
+        EveryFiveMinute = FiveMinute,
+        OneTenMinutes = TenMinute,
+        HalfHour = TenMinute,
+        OnePerDay = OneDay,
+        Artificial = Manual
     }
 }

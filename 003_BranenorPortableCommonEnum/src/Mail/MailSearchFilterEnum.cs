@@ -9,6 +9,9 @@ namespace Branenor.Portable.Common.Enum.Mail
     {
         Signed = 0,
         Attach = 1,
-        Star = 2
+        Star = 2,
+        SignedFilter = Signed,
+        AttachFilter = Attach,
+        FlagFilter = Star
     }
 }

@@ -11,6 +11,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         None = 0,
         Star = 1,
         LocalMarkCancelStar = 2,
-        LocalMarkStar = 3
+        LocalMarkStar = 3,
+        // The pages' names.
+        Normal = None,
+        unstarmail = None,
+        starmail = Star,
+        starmailLocal = LocalMarkStar,
+        WaitForTwins = LocalMarkStar
     }
 }

@@ -11,6 +11,9 @@ namespace Branenor.Portable.Common.Enum.Mail
         Encrypt = 1,
         Empty = 2,
         GreaterThenOneMB = 3,
-        ResolveFailed =4
+        ResolveFailed =4,
+        TooBig = GreaterThenOneMB,
+        NoContent = Empty,
+        BadFormat = ResolveFailed
     }
 }

@@ -11,6 +11,14 @@ namespace Branenor.Portable.Common.Enum.Mail
         OneMonth,
         SixMonth,
         OneYear,
-        Unlimited
+        Unlimited,
+        // The pages' names.
+        一周内 = SevenDays,
+        一个月内 = OneMonth,
+        SixMonths = SixMonth,
+        半年内 = SixMonth,
+        一年内 = OneYear,
+        AllMail = Unlimited,
+        无限制 = Unlimited
     }
 }

@@ -12,6 +12,16 @@ namespace Branenor.Portable.Common.Enum.Mail
         Sign = 1,
         Encrypt = 2,
         SignAndEncrypt = 3,
-        Unknown = 4
+        Unknown = 4,
+        // The pages' names; an opaque S/MIME body is of unknown kind until it is resolved.
+        NoSecure = None,
+        NoSecurity = None,
+        Signed = Sign,
+        Signature = Sign,
+        Encrypted = Encrypt,
+        EncAsBase64 = Encrypt,
+        EncAsBinary = Encrypt,
+        EncryptAndSign = SignAndEncrypt,
+        Opaque = Unknown
     }
 }

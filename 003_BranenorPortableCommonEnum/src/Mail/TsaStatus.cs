@@ -12,6 +12,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         ResolveFail = 2,
         ResolveSuccess = 3,
         TsaVerified = ResolveSuccess,
-        NoPassException = ResolveSuccess
+        NoPassException = ResolveSuccess,
+        VALID = ResolveSuccess,
+        VerifySuccess = ResolveSuccess
     }
 }
