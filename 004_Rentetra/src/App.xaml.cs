@@ -227,7 +227,7 @@ namespace Rentetra
                     {
                         foreach (var item in cCSPCertificateCaches)
                         {
-                            CommCasheHelper.AddCertCache(item.Hash, item.verifyCertCachResult);
+                            CommCasheHelper.AddCertCache(item.Hash, (ValidationResult)item.verifyCertCachResult);
                         }
                     }
                     //加载中级证书缓存数据

@@ -993,7 +993,7 @@ namespace Rentetra.Views
                 bool caStatus = true;
 
                 ValidationResult result = certValidation.ValidateClientCertificate(caStatus);
-                ResolveMailHelper.AddCCSPResult(result, certModel.Raw, caStatus);
+                ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)result, certModel.Raw, caStatus);
 
                 if (certModel.CertSoucreType == CertSourceType.离线导入)
                 {

@@ -227,11 +227,11 @@ namespace Rentetra.Views
                                     continue;
                                 }
                                 //公钥处理
-                                var md5 = HashHelper.GetMD5(data);
+                                var md5 = StringFormatHelper.GetMD5(data);
                                 string fingerPrint = cert.GetFingerprint();
                                 MailCertHelper.AddEncryptCert(md5, data, item.SerailNo?.ToLowerInvariant(), item.Email?.ToLowerInvariant(),
                                   item.NotAfter, item.MailDate, fingerPrint?.ToLowerInvariant(), 
-                                  item.SubjectKeyId?.ToLowerInvariant(), CertAlgType.RSA, false, item.certSourceType, item.KmMode.IsKM(), item.Enable.IsEnable());
+                                  item.SubjectKeyId?.ToLowerInvariant(), CertAlgType.RSA, false, item.certSourceType, PrivateKmCertHelper.IsKM(item.KmMode), PrivateKmCertHelper.IsEnable(item.Enable));
                                 
                             }
                             catch (Exception)

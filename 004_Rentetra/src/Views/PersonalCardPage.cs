@@ -16,6 +16,7 @@ using Rentetra.Renderers;
 using MimeKit.Cryptography;
 using Rentetra.Dependencies;
 using Org.BouncyCastle.Utilities;
+using CertLevel = Rentetra.SDK.Enum.CertLevel;
 
 namespace Rentetra.Views
 {

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Branenor.Portable.Model;
 using Branenor.Portable.Common.Enum;
+using Rentetra.Sectigo;
 using Branenor.Portable.Helper;
 using MimeKit;
 using Org.BouncyCastle.X509;
@@ -752,7 +753,7 @@ namespace Rentetra.Views
                         Account = accout,
                         MailId = mailId,
                         AttachmentName = value.AttachmentName,
-                        AttachmentHash = Branenor.Server.Common.HashHelper.GetMD5(value.Bytes),
+                        AttachmentHash = StringFormatHelper.GetMD5(value.Bytes),
                         CreteTime = DateTime.Now
                     };
                     attachmentsScanInfoList.Add(attachmentScanInfo);
@@ -1128,7 +1129,7 @@ new string[] {
                 // The original sender's encryption fingerprint is recorded only when that cert
                 // matches the reply address. Otherwise an empty string is stored.
                 if (OriginMailSenderEncryptCert != null && MailCertHelper.MatchCertEmail(OriginMailSenderEncryptCert, _replyAddress) == MatchCertEmailEnum.CertEmail)
-                    oriMailEncryptFingerPrint = MimeKit.Cryptography.X509CertificateExtensions.GetFingerprint(OriginMailSenderEncryptCert)?.ToLowerInvariant();
+                    oriMailEncryptFingerPrint = MimeKit.Cryptography.BouncyCastleCertificateExtensions.GetFingerprint(OriginMailSenderEncryptCert)?.ToLowerInvariant();
                 _awaitToSendMailInfo.OMThumbPrint = oriMailEncryptFingerPrint != null ? oriMailEncryptFingerPrint : string.Empty;
                 //Setting outgoing information
                 FolderAttributeType folderAttributeType = FolderAttributeType.outbox;

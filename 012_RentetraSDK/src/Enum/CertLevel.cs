@@ -8,6 +8,10 @@ namespace Rentetra.SDK.Enum
     public enum CertLevel
     {
         /// <summary>
+        /// 未签发 (below every level; the personal card reads subject fields only above it)
+        /// </summary>
+        Level_UnSign = 0,
+        /// <summary>
         /// 免费, 保密证书
         /// </summary>
         V1 = 1,
