@@ -231,7 +231,7 @@ namespace Rentetra.Views
                                 string fingerPrint = cert.GetFingerprint();
                                 MailCertHelper.AddEncryptCert(md5, data, item.SerailNo?.ToLowerInvariant(), item.Email?.ToLowerInvariant(),
                                   item.NotAfter, item.MailDate, fingerPrint?.ToLowerInvariant(), 
-                                  item.SubjectKeyId?.ToLowerInvariant(), CertAlgType.RSA, false, item.certSourceType, PrivateKmCertHelper.IsKM(item.KmMode), PrivateKmCertHelper.IsEnable(item.Enable));
+                                  item.SubjectKeyId?.ToLowerInvariant(), (int)CertUploadStatus.Uploaded, false, item.certSourceType, PrivateKmCertHelper.IsKM(item.KmMode), PrivateKmCertHelper.IsEnable(item.Enable));
                                 
                             }
                             catch (Exception)

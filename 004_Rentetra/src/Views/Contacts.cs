@@ -477,7 +477,7 @@ namespace Rentetra.Views
 	    {
 	        if (CurrentApp.IsDownloadContact)
 	            return;
-            var signCert = _bllCertificate.GetDefaultSignCert(CurrentApp.DefaultAccountModel?.MailAccount, CertAlgType.RSA);
+            var signCert = _bllCertificate.GetDefaultSignCert(CurrentApp.DefaultAccountModel?.MailAccount, Branenor.Portable.Common.Enum.CertAlgType.RSA);
             if (signCert == null) return;
 	        Task.Run(() =>
             {
