@@ -10,7 +10,11 @@ namespace Branenor.Portable.Common.Enum.Mail
         ServerFolder = 0,
         CustomFolder,
         CustomNeedSyncFolder,
-        // The pages' name for the server's own folders.
-        System = ServerFolder,
+        ExchangeServer,
+        Imap = ServerFolder,
+        SentFolder = ServerFolder,
+        System = CustomFolder,
+        Personal = CustomNeedSyncFolder,
+        Custom = CustomNeedSyncFolder,
     }
 }

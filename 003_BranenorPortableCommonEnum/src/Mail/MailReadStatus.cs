@@ -11,6 +11,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Read = 1,
         LocalMarkUnread = 2,
         LocalMarkRead = 3,
+        UnRead = Unread,
+        Readed = Read,
         // The pages' names: the list's read icon shows for the two unread states (Draft,
         // AnsweredAndUnRead) and not for the read ones (Read, Answered).
         Seen = Read,

@@ -14,6 +14,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         OneHour,
         OneDay,
         Manual,
+        Immediate = RealTime,
+        Minute = OneMinute,
+        Five = FiveMinute,
+        Ten = TenMinute,
+        Hour = OneHour,
+        Day = OneDay,
         // The pages' names; TwoMinutes is only ever turned into ten minutes by the account page.
         TwoMinutes = 8,
         Realtime = RealTime,

@@ -12,6 +12,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Star = 1,
         LocalMarkCancelStar = 2,
         LocalMarkStar = 3,
+        Starred = Star,
+        UnStar = None,
         // The pages' names.
         Normal = None,
         unstarmail = None,

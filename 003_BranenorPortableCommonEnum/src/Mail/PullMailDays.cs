@@ -12,6 +12,10 @@ namespace Branenor.Portable.Common.Enum.Mail
         SixMonth,
         OneYear,
         Unlimited,
+        Week = SevenDays,
+        Month = OneMonth,
+        ThreeMonth = SixMonth,
+        Always = Unlimited,
         // The pages' names.
         一周内 = SevenDays,
         一个月内 = OneMonth,
