@@ -16,5 +16,7 @@ namespace Branenor.Portable.Common.Enum.Mail
         System = CustomFolder,
         Personal = CustomNeedSyncFolder,
         Custom = CustomNeedSyncFolder,
+        // The encrypted list's name for the folders the mail list calls System.
+        FolderOfMail = System,
     }
 }

@@ -10,6 +10,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         All = 0,
         Encrypted = 1,
         Unread = 2,
-        Search = 3
+        Search = 3,
+        // The search helper's name for the encrypted tab.
+        Me = Encrypted
     }
 }

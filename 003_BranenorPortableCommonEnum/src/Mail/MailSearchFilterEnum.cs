@@ -12,6 +12,9 @@ namespace Branenor.Portable.Common.Enum.Mail
         Star = 2,
         SignedFilter = Signed,
         AttachFilter = Attach,
-        FlagFilter = Star
+        FlagFilter = Star,
+        // The search helper's names.
+        SecurityType = Signed,
+        HasAttachment = Attach
     }
 }

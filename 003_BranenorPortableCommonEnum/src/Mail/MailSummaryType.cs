@@ -14,6 +14,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         ResolveFailed =4,
         TooBig = GreaterThenOneMB,
         NoContent = Empty,
-        BadFormat = ResolveFailed
+        BadFormat = ResolveFailed,
+        // The list helpers' names.
+        NoText = Empty,
+        IS_EMPTY = Empty,
+        NEEDLARGE = GreaterThenOneMB,
+        ParseFailed = ResolveFailed,
+        IS_ERROR = ResolveFailed
     }
 }
