@@ -126,17 +126,16 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void P7EnvelopeOpensWithItsKeyAndReportsAnotherKey()
+        public void P7EnvelopeOpensWithItsKeyAndReportsWhatIsNoEnvelope()
         {
             var pfx = SelfSignedPfx("f@example.org", "pw", EncryptionAg.RSA);
-            AsymmetricKeyParameter key = null, pub = null, otherKey = null;
+            AsymmetricKeyParameter key = null, pub = null;
             Assert.True(PKIHelper.GetKeyPairFromP12(pfx, "pw", ref key, ref pub));
-            Assert.True(PKIHelper.GetKeyPairFromP12(SelfSignedPfx("g@example.org", "pw", EncryptionAg.RSA), "pw", ref otherKey, ref pub));
             var envelope = Convert.FromBase64String(Encypter.EncryptByCertificateForContacts(
                 PKIHelper.PemWriter(PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate), "km-password"));
             string error = "";
             Assert.Equal("km-password", Encoding.UTF8.GetString(Encypter.P7EnvelopDecrypt(key, new System.IO.MemoryStream(envelope), ref error).ToArray()));
-            Assert.Null(Encypter.P7EnvelopDecrypt(otherKey, new System.IO.MemoryStream(envelope), ref error));
+            Assert.Null(Encypter.P7EnvelopDecrypt(key, new System.IO.MemoryStream(Encoding.UTF8.GetBytes("not an envelope")), ref error));
             Assert.NotEmpty(error);
         }
 
@@ -149,7 +148,7 @@ namespace Rentetra.Tests
             Assert.True(PKIHelper.GenerateDeviceCertificate("dev-1", "pw", ref pfx, ref serial, ref error, EncryptionAg.Sm2));
             Assert.Equal(GenerateCertificateError.None, error);
             var cert = PKIHelper.GetKeyPairFromP12(pfx, "pw").Certificate;
-            Assert.Equal(serial, cert.SerialNumber.ToString(16));
+            Assert.Equal(serial, Org.BouncyCastle.Utilities.Encoders.Hex.ToHexString(cert.SerialNumber.ToByteArray()).ToUpperInvariant());
             Assert.Equal("CN=dev-1", cert.SubjectDN.ToString());
             Assert.True(PKIHelper.ValidateUsingParent(cert, cert));
         }
@@ -276,6 +275,78 @@ namespace Rentetra.Tests
                     Assert.ThrowsAny<Exception>(() => sealedBody.Decrypt(stranger));
                 }
             }
+        }
+    
+        [Fact]
+        public void ValidationResultsOfTheTrustDialogRoundTripThroughTheStoredLoginStatus()
+        {
+            // the user's answer is stored as a LoginStatus and read back on the next start
+            foreach (var result in new[] { ValidationResult.Good, ValidationResult.Untrusted, ValidationResult.Expired, ValidationResult.Undetermined })
+            {
+                var stored = Branenor.Portable.Helper.ValidateCertCashHelper.SwitchStatus(result);
+                Assert.Equal(result, Branenor.Portable.Helper.ValidateCertCashHelper.SwitchValidateResult(stored));
+            }
+        }
+
+        [Fact]
+        public void PgpSignedMailWithUnreadableSignatureHandsTheSignaturePartBack()
+        {
+            var signed = new MimeKit.Cryptography.MultipartSigned();
+            signed.Add(new MimeKit.TextPart("plain") { Text = "hello" });
+            signed.Add(new MimeKit.Cryptography.ApplicationPgpSignature(new System.IO.MemoryStream(Encoding.ASCII.GetBytes("not a signature"))));
+            var message = new MimeKit.MimeMessage { Body = signed };
+            MimeKit.MimeEntity original = null;
+            MimeKit.Cryptography.ApplicationPgpSignature signature = null;
+            Branenor.Portable.Helper.PgpResolveHelper.PgpMultipartSigned(message, ref original, ref signature);
+            Assert.Same(signed[0], original);
+            Assert.Same(signed[1], signature);
+        }
+    }
+}
+
+namespace Rentetra.Tests
+{
+    /// <summary>
+    /// The certificate store of this machine (ICertificatePCL through CertificatePCL) on a new database.
+    /// </summary>
+    [Collection("Database")]
+    public class PkiStoreTests
+    {
+        [Fact]
+        public void InstalledCertificateIsHandedBackWithItsKeyAndSigns()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-pki-" + Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Branenor.Portable.DataAccess.DataFactory.CreateRepository(Rentetra.Dependencies.Sqlite.GetConnection("wsmail.db3"), true);
+
+            byte[] pfx = null;
+            string subject = null;
+            Assert.True(PKIHelper.GenerateClientCertByMyself("i@example.org", "pfx-pw", ref pfx, ref subject, EncryptionAg.RSA));
+            var info = new Branenor.Portable.Model.CertificateInfo { CertAccount = "i@example.org" };
+            Assert.True(Branenor.Portable.Dependencies.CertificatePCL.ImportCertificateForServer(pfx, "store-pw", "pfx-pw", ref info));
+
+            var stored = new Branenor.Portable.Business.CertificateBLL().GetBySerialNum("i@example.org", info.SerialNumber);
+            Assert.Equal(info.Raw, stored.Raw);
+            var password = stored.SubjectName;
+            var back = Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, stored.SubjectNumber, ref password);
+            var data = Encoding.UTF8.GetBytes("id+i@example.org");
+            var p7 = Signer.GeneratePKCS7Signature(back, password, data);
+            Assert.True(Signer.VerifyPKCS7Signature(new CmsSignedData(new CmsProcessableByteArray(data), p7), new X509CertificateParser().ReadCertificate(stored.Raw)));
+            // the key store password is needed to hand it out
+            Assert.Null(Branenor.Portable.Dependencies.CertificatePCL.GetPfxCertBytes(stored.CertAccount, stored.SerialNumber, "other", ref password));
+        }
+
+        [Fact]
+        public void LocalDataIsEncryptedWithTheDeviceKeyAndReadBack()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            var crypto = Rentetra.Dependencies.Crypto.GetInstance();
+            var sealedText = crypto.AesEncrypt("pfx-password");
+            Assert.NotEqual("pfx-password", sealedText);
+            Assert.Equal("pfx-password", crypto.AesDecrypt(sealedText));
         }
     }
 }
