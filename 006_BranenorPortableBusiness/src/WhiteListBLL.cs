@@ -6,7 +6,7 @@ using System.Linq;
 namespace Branenor.Portable.Business
 {
     /// <summary>
-    /// 白名单。A row whose UploadTime is unset is not uploaded yet.
+    /// 白名单。A row whose isUpload is 0 is not uploaded yet.
     /// </summary>
     public class WhiteListBLL : BaseBLL<WhiteList>
     {
@@ -27,14 +27,12 @@ namespace Branenor.Portable.Business
 
         public List<WhiteList> GetAllNoUpload(string mailAccount)
         {
-            var unset = default(DateTime);
-            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.UploadTime == unset), "WhiteListBLL_GetAllNoUpload");
+            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.isUpload == 0), "WhiteListBLL_GetAllNoUpload");
         }
 
         public List<WhiteList> GetWhiteListByisUpload(string mailAccount)
         {
-            var unset = default(DateTime);
-            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.UploadTime != unset), "WhiteListBLL_GetWhiteListByisUpload");
+            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.isUpload != 0), "WhiteListBLL_GetWhiteListByisUpload");
         }
 
         public bool DeleteByAccount(string mailAccount)

@@ -24,6 +24,9 @@ namespace Branenor.Portable.Model
         /// </summary>
         public int isUpload { get; set; }
         public DateTime AddTime { get; set; }
-        public DateTime UploadTime { get; set; }
+        /// <summary>
+        /// The server's sync point (ticks) the entry was downloaded at.
+        /// </summary>
+        public long UploadTime { get; set; }
     }
 }

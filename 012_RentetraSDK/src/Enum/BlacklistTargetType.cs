@@ -25,6 +25,8 @@ namespace Rentetra.SDK.Enum
         /// <summary>
         /// 使用关键字匹配
         /// </summary>
-        Keywords = 4
+        Keywords = 4,
+
+        Emailaddress = Email
     }
 }

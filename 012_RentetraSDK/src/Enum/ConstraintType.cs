@@ -8,6 +8,8 @@ namespace Rentetra.SDK.Enum
     public enum ConstraintType
     {
         Rubbish = 0,
-        Delete = 1
+        Delete = 1,
+        SoftRecord = Rubbish,
+        HandleRecord = Delete
     }
 }
