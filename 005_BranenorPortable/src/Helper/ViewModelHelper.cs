@@ -13,11 +13,11 @@ namespace Branenor.Portable.Helper
     /// Converts between stored records and view models. Every list method returns an empty list for
     /// null input instead of throwing.
     /// </summary>
-    public static class ViewModelHelper
+    public class ViewModelHelper
     {
         #region MailBase, MailList, MailDetail, AttachmentList
 
-        public static List<MailListModel> ToMailListModels(this List<MailInfo> models)
+        public static List<MailListModel> ToMailListModels(List<MailInfo> models)
         {
             List<MailListModel> mailListModels = new List<MailListModel>();
             if (models == null)
@@ -35,7 +35,7 @@ namespace Branenor.Portable.Helper
 
         #region Contact
         // 将联系人 List<ContactInfo> 转 List<ContactModel>
-        public static List<ContactModel> ToViewModels(this List<ContactInfo> models)
+        public static List<ContactModel> ToViewModels(List<ContactInfo> models)
         {
             var viewModels = new List<ContactModel>();
             if (models == null)
@@ -49,7 +49,7 @@ namespace Branenor.Portable.Helper
             return viewModels;
         }
 
-        public static List<ContactModel> ToViewModels(this List<ContactGroup> models)
+        public static List<ContactModel> ToViewModels(List<ContactGroup> models)
         {
             var viewModels = new List<ContactModel>();
             if (models == null)
@@ -103,7 +103,7 @@ namespace Branenor.Portable.Helper
 
         #region AttachmentList
 
-        public static List<AttachmentListModel> ToViewModels(this List<AttachmentListInfo> models)
+        public static List<AttachmentListModel> ToViewModels(List<AttachmentListInfo> models)
         {
             var viewModels = new List<AttachmentListModel>();
             if (models == null)
