@@ -1,8 +1,18 @@
+using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Branenor.Portable.Business;
+using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
+using Branenor.Portable.DataAccess;
 using Branenor.Portable.Helper;
 using Branenor.Portable.Model;
+using Branenor.Portable.PKI;
+using Rentetra.Comm;
+using Rentetra.Dependencies;
 using Rentetra.Helper;
 using Xunit;
 
@@ -12,8 +22,22 @@ namespace Rentetra.Tests
     /// Rules of the shared helpers (address parsing and checks, sizes, hashes, safe XML) as the
     /// pages and mail helpers call them.
     /// </summary>
+    [Collection("Database")]
     public class CommonHelpersTests
     {
+        /// <summary>
+        /// The platform classes registered and a new database opened as CommonHelper.InitDataBase
+        /// opens it.
+        /// </summary>
+        private static void InitApp()
+        {
+            Rentetra.Host.Program.RegisterPlatform();
+            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-data-" + Guid.NewGuid().ToString("N")));
+            Setting.IsEncryption = false;
+            CommonHelper.InitDataBase();
+        }
+
         [Fact]
         public void SenderTextSplitsIntoDisplayNameAndLowerCaseAddress()
         {
@@ -78,8 +102,7 @@ namespace Rentetra.Tests
         [Fact]
         public void ContactCheckRefusesWhatTheLoginAndContactPagesRefuse()
         {
-            Rentetra.Host.Program.RegisterPlatform();
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
+            InitApp();
             var helper = new ContactCheckHelper();
             Assert.True(helper.CheckNameAndAddress("ann", "ann@mail.example.com", false));
             Assert.False(helper.CheckNameAndAddress("ann", "", false));
@@ -91,6 +114,87 @@ namespace Rentetra.Tests
             var contact = new ContactInfo { NickName = "ann", MailAddress = "ann@mail.example.com", PhoneNumber = "+86 (10) 1234-5678;010 8888" };
             Assert.True(helper.CheckFieldValue(contact, false));
             Assert.Equal("+861012345678;0108888", contact.PhoneNumber);
+        }
+
+        [Fact]
+        public void LoadConfigReadsTheSettingsAsTheSettingPageSavedThem()
+        {
+            InitApp();
+            var bll = new AppSettingsBLL();
+            bll.Add(new AppSettingsInfo { ItemText = AppSettingsType.Voice, ItemValue = "0" }, false);
+            bll.Add(new AppSettingsInfo { ItemText = AppSettingsType.Download, ItemValue = "1" }, false);
+            bll.Add(new AppSettingsInfo { ItemText = AppSettingsType.OpenDeviceLock, ItemValue = Crypto.GetInstance().AesEncrypt("1") }, false);
+
+            CurrentApp.LoadConfig();
+            Assert.False(CurrentApp.HasSound);
+            // A setting never saved takes its default.
+            Assert.True(CurrentApp.HasVibrate);
+            Assert.True(CurrentApp.Download);
+            Assert.True(Branenor.Portable.ComConst.GlobaVariable.Download);
+            Assert.True(CurrentApp.OpenedDeviceLock);
+            Assert.True(CurrentApp.IsDisableRemoteContent);
+        }
+
+        [Fact]
+        public void CertificateLevelFollowsTheValidationResult()
+        {
+            Assert.Equal((int)CertLevelType.Invalid_Revoked, CommonHelper.GetServerCertLevel(ValidationResult.Revoked, (int)CertLevelType.Valid));
+            Assert.Equal((int)CertLevelType.Valid, CommonHelper.GetServerCertLevel(ValidationResult.Good, (int)CertLevelType.Invalid_Expired));
+            // A good result keeps a weak certificate weak; an offline check changes nothing.
+            Assert.Equal((int)CertLevelType.Weak, CommonHelper.GetServerCertLevel(ValidationResult.Good, (int)CertLevelType.Weak));
+            Assert.Equal((int)CertLevelType.Invalid_Expired, CommonHelper.GetServerCertLevel(ValidationResult.NoNetWork, (int)CertLevelType.Invalid_Expired));
+        }
+
+        [Fact]
+        public void SavedFileTakesTheNextFreeNumberedName()
+        {
+            InitApp();
+            var dir = Path.Combine(Path.GetTempPath(), "rentetra-files-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var path = Path.Combine(dir, "a.txt");
+            Assert.Equal(path, CommonHelper.GetNewFullName(path));
+            File.WriteAllText(path, "");
+            File.WriteAllText(Path.Combine(dir, "a(1).txt"), "");
+            Assert.Equal(Path.Combine(dir, "a(2).txt"), CommonHelper.GetNewFullName(path));
+        }
+
+        [Fact]
+        public void AttachmentsStillScanningAreListedOnlyOnceSecured()
+        {
+            var list = ViewModelHelper.ToViewModels(new List<AttachmentListInfo>
+            {
+                new AttachmentListInfo { Id = 1, IsScanning = 1 },
+                new AttachmentListInfo { Id = 2, IsScanning = 1, IsSecured = true },
+                new AttachmentListInfo { Id = 3 }
+            });
+            Assert.Equal(new[] { 2, 3 }, list.Select(a => a.Id));
+        }
+
+        [Fact]
+        public void WhiteListEntryDeletedThenSavedAgainIsRevivedAsTheAccountsOwn()
+        {
+            InitApp();
+            Assert.True(AntiSpamHelper.SaveWhiteList("me@mail.example.com", "friend@mail.example.com", null));
+            var entry = new WhiteListBLL().GetLocalEmail("me@mail.example.com", "friend@mail.example.com");
+            Assert.Equal(1, entry.Status);
+            Assert.Equal(WhiteEnum.Email, entry.whiteEnum);
+            // Saved changes wait for the upload.
+            Assert.Single(new WhiteListBLL().GetAllNoUpload("me@mail.example.com"));
+
+            entry.IsGlobal = 1;
+            new WhiteListBLL().Update(entry);
+            Assert.True(AntiSpamHelper.DeltedWhiteList("me@mail.example.com", "friend@mail.example.com"));
+            Assert.Equal(-1, new WhiteListBLL().GetLocalEmail("me@mail.example.com", "friend@mail.example.com").Status);
+
+            Assert.True(AntiSpamHelper.SaveWhiteList("me@mail.example.com", "friend@mail.example.com", null));
+            var all = AntiSpamHelper.GetWhiteListByAccount("me@mail.example.com");
+            Assert.Single(all);
+            Assert.Equal(1, all[0].Status);
+            Assert.Equal(0, all[0].IsGlobal);
+
+            // A bare domain is stored as a domain entry.
+            Assert.True(AntiSpamHelper.SaveWhiteList("me@mail.example.com", "partner.example.com", null));
+            Assert.Equal(WhiteEnum.Domain, new WhiteListBLL().GetLocalEmail("me@mail.example.com", "@partner.example.com").whiteEnum);
         }
     }
 }
