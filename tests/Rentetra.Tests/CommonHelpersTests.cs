@@ -23,8 +23,22 @@ namespace Rentetra.Tests
     /// pages and mail helpers call them.
     /// </summary>
     [Collection("Database")]
-    public class CommonHelpersTests
+    public class CommonHelpersTests : IDisposable
     {
+        /// <summary>
+        /// BusinessFactory keeps one BLL per type, bound to the database open when it was made (as
+        /// on a phone, where the database is opened once): each test's database gets its own.
+        /// </summary>
+        private static void ForgetSharedBlls()
+        {
+            ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        public void Dispose()
+        {
+            ForgetSharedBlls();
+        }
+
         /// <summary>
         /// The platform classes registered and a new database opened as CommonHelper.InitDataBase
         /// opens it.
@@ -36,6 +50,7 @@ namespace Rentetra.Tests
             Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-data-" + Guid.NewGuid().ToString("N")));
             Setting.IsEncryption = false;
             CommonHelper.InitDataBase();
+            ForgetSharedBlls();
         }
 
         [Fact]
