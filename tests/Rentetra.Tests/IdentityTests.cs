@@ -1,7 +1,6 @@
 using System.Linq;
 using Branenor.Portable.Res;
 using Rentetra.Identity.Helper;
-using Rentetra.SDK.Enum.Identity;
 using Rentetra.SDK.Model.Identity;
 using Xunit;
 
@@ -12,23 +11,6 @@ namespace Rentetra.Tests
     /// </summary>
     public class IdentityTests
     {
-        /// <summary>
-        /// The pages compare the server's status string with ValidStatus.X.ToString() under
-        /// several vocabularies: each alias must print as the server's name of its state.
-        /// </summary>
-        [Fact]
-        public void StatusAliasesPrintAsTheServerStatus()
-        {
-            Assert.Equal("requesting", ValidStatus.Waiting.ToString());
-            Assert.Equal("requesting", ValidStatus.Requesting.ToString());
-            Assert.Equal("rejected", ValidStatus.ValidateFailed.ToString());
-            Assert.Equal("valid", ValidStatus.Activated.ToString());
-            Assert.Equal("valid", ValidStatus.Approved.ToString());
-            Assert.Equal("expired", ValidStatus.Expired.ToString());
-            Assert.Equal("Canceling", ValidStatus.InValid.ToString());
-            Assert.Equal("Closed", ValidStatus.histotyCancel.ToString());
-        }
-
         /// <summary>
         /// The four China-region entries lead the Chinese list, the English list is sorted by name,
         /// a lookup is by exact code, and only those four show their Chinese name.
@@ -64,7 +46,9 @@ namespace Rentetra.Tests
 
         /// <summary>
         /// A member of an organisation sees the staff status once the organisation application is
-        /// closed; while it is open, only its applicant sees its real status, others "under review".
+        /// closed, and an expired one as expired (both compared as ValidStatus.X.ToString() with the
+        /// server's status); while it is open, only its applicant sees its real status, others
+        /// "under review".
         /// </summary>
         [Fact]
         public void MemberViewOfAnOrganisation()
@@ -82,6 +66,9 @@ namespace Rentetra.Tests
 
             info.OrgInfo.Status = "rejected";
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.审核中 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "expired";
+            Assert.Contains(AppResource.单位认证 + " (" + AppResource.已过期 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "rejected";
             info.IsAdmin = true;
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.已驳回 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
         }

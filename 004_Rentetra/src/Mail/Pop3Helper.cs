@@ -404,14 +404,14 @@ namespace Rentetra.Mail
                 {
                     message = Pop3Client.GetMessage(index);
                     mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
-                        mailDate, FolderAttributeType.Inbox);
+                        mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                     dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];//和服务器不一致
                     SetReadReceipt(headerList, mailInfo);
                 }
                 else
                 {
                     mailInfo = MailHelper.CreateMailInfo(headerList, AccountModel.MailAccount, folderId, size, uid,
-                mailDate, FolderAttributeType.Inbox);
+                mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                     dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];
                     SetReadReceipt(headerList, mailInfo);
                 }
@@ -421,7 +421,7 @@ namespace Rentetra.Mail
 
                 message = Pop3Client.GetMessage(index);
                 mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
-                    mailDate, FolderAttributeType.Inbox);
+                    mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
                 dispositionNotificationTo = message.Headers[HeaderId.AcceptLanguage];//和服务器不一致
                 SetReadReceipt(headerList, mailInfo);
             }
@@ -702,8 +702,9 @@ namespace Rentetra.Mail
             var pop3Client = new MailKit.Net.Pop3.Pop3Client();
             _mailServer.ConnectServer(pop3Client,AccountModel.ReceiveMailServer, AccountModel.OAServerType,new CancellationToken(),false);
             pop3Client.Authenticate(AccountModel.UserName, AccountModel.Priority, new CancellationToken());
-            //指定邮件
-            pop3Client.DeleteMessages(uids, new CancellationToken());
+            //指定邮件（服务端按序号删除：每个UID换成它的序号）
+            var serverUids = pop3Client.GetMessageUids(new CancellationToken());
+            pop3Client.DeleteMessages(uids.Select(uid => serverUids.IndexOf(uid)).Where(index => index >= 0).ToList(), new CancellationToken());
             pop3Client.Disconnect(true, new CancellationToken());
             foreach (var item in mails)
             {
