@@ -8,7 +8,7 @@ namespace Rentetra.SDK.Model.Identity
     public enum IdentityGetStatus
     {
         Success = 0,
-        Ok = Success,
-        NotExistOrg = 1
+        NotExistOrg = 1,
+        Ok = Success
     }
 }
