@@ -58,6 +58,11 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateT(() => _repository.Get<CertPublicKeyInfo>(c => c.SerialNumber == serialNumber), "CertPublicKeyBLL_GetBySerialNum");
         }
 
+        public CertPublicKeyInfo GetBySerialNum(string mailAddress, string serialNumber)
+        {
+            return LogHelper.OperateT(() => _repository.Get<CertPublicKeyInfo>(c => c.CerEmail == mailAddress && c.SerialNumber == serialNumber), "CertPublicKeyBLL_GetBySerialNum");
+        }
+
         public CertPublicKeyInfo GetByThumbPrint(string thumbPrint)
         {
             return LogHelper.OperateT(() => _repository.Get<CertPublicKeyInfo>(c => c.ThumbPrint == thumbPrint), "CertPublicKeyBLL_GetByThumbPrint");

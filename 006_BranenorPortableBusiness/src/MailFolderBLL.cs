@@ -39,6 +39,14 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateT(() => _repository.Get<MailFolderInfo>(f => f.MailAccount == mailAccount && f.FullName == fullName), "MailFolderBLL_GetByFullName");
         }
 
+        /// <summary>
+        /// 账号下同名、同属性、同类型的文件夹条数
+        /// </summary>
+        public int GetFolder(string mailAccount, string fullName, FolderAttributeType folderAttribute, FolderType folderType)
+        {
+            return LogHelper.OperateInt(() => _repository.GetCount<MailFolderInfo>(f => f.MailAccount == mailAccount && f.FullName == fullName && f.FolderAttribute == folderAttribute && f.FolderType == folderType), "MailFolderBLL_GetFolder");
+        }
+
         public bool DeleteAllByMailAccount(string mailAccount, bool isRunInTransaction = false)
         {
             return LogHelper.OperateBool(() => _repository.Delete<MailFolderInfo>("MailAccount", mailAccount) > 0, "MailFolderBLL_DeleteAllByMailAccount", isRunInTransaction);

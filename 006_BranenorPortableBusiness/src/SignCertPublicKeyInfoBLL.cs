@@ -18,12 +18,12 @@ namespace Branenor.Portable.Business
 
         /// <summary>
         /// The address's unexpired signing certificate of the highest level, the latest ending
-        /// first. The rows carry no algorithm, so algType does not narrow the choice.
+        /// first, of the algorithm asked for.
         /// </summary>
         public SignCertPublicKeyInfo GetHighLevelCertByEmail(string mailAddress, CertAlgType algType)
         {
             var now = DateTime.Now;
-            return LogHelper.OperateT(() => _repository.GetList<SignCertPublicKeyInfo>(c => c.CerEmail == mailAddress && c.AfterDate > now)
+            return LogHelper.OperateT(() => _repository.GetList<SignCertPublicKeyInfo>(c => c.CerEmail == mailAddress && c.AfterDate > now && c.AlgType == algType)
                 .OrderByDescending(c => c.CertLevel).ThenByDescending(c => c.AfterDate).FirstOrDefault(), "SignCertPublicKeyInfoBLL_GetHighLevelCertByEmail");
         }
     }

@@ -37,5 +37,9 @@ namespace Branenor.Portable.Model
         public DateTime RegTime { get; set; }
         public bool IsDownload { get; set; }
         public bool IsNotified { get; set; }
+        /// <summary>
+        /// 对方支持的加密算法(EncryptionAlgorithm 名称,以 | 分隔)
+        /// </summary>
+        public string SupportEncryptionAlgorithmStrs { get; set; } = string.Empty;
     }
 }

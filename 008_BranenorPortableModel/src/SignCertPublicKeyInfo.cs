@@ -1,4 +1,5 @@
 using System;
+using Branenor.Portable.Common.Enum;
 
 namespace Branenor.Portable.Model
 {
@@ -20,5 +21,6 @@ namespace Branenor.Portable.Model
         public DateTime AfterDate { get; set; }
         public DateTime MailDate { get; set; }
         public int CertLevel { get; set; }
+        public CertAlgType AlgType { get; set; }
     }
 }

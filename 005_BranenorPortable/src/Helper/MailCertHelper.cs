@@ -294,7 +294,7 @@ namespace Branenor.Portable.Helper
                 lock (LockCertSignObj)
                 {
                     var bll = BusinessFactory.GetInstance<SignCertPublicKeyInfoBLL>();
-                    var info = bll.GetCertByMD5(cerEmail);
+                    var info = bll.GetCertByMD5(md5, cerEmail);
                     if (info == null)
                     {
                         info = new SignCertPublicKeyInfo
