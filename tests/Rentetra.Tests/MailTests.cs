@@ -10,10 +10,12 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Branenor.Portable.Common.Enum;
+using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Dependencies;
 using Branenor.Portable.Model;
 using Branenor.Portable.Model.Helper;
 using Branenor.Portable.MSModel;
+using Branenor.Portable.ViewModel;
 using MailKit.Net.Smtp;
 using MailKit.Security;
 using MimeKit;
@@ -186,6 +188,104 @@ namespace Rentetra.Tests
             Assert.Equal(3, queue.Count);
             Assert.Equal(new[] { "9", "7", "5" }, Enumerable.Range(0, 3).Select(_ => queue.POPQueue().Value.Uid));
             Assert.Equal(0, queue.Count);
+        }
+    }
+}
+
+namespace Rentetra.Tests
+{
+    /// <summary>
+    /// The mail helpers as the pages call them, on a new database, against the local mail server
+    /// (.ci/mailserver). The BLL factories keep a static default store, so these run in the
+    /// "Database" collection.
+    /// </summary>
+    [Collection("Database")]
+    public class MailHelperTests
+    {
+        private static readonly string Host = Environment.GetEnvironmentVariable("MAIL_TEST_HOST") ?? "127.0.0.1";
+
+        static MailHelperTests()
+        {
+            FormsHost.Host.Init();
+            Rentetra.Host.Program.RegisterPlatform();
+            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-mail-" + Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Rentetra.Helper.CommonHelper.InitDataBase();
+        }
+
+        private static MailAccountModel Account(string address, string password, int receivePort, MailProtocolType receiveType)
+        {
+            return new MailAccountModel
+            {
+                MailAccount = address,
+                UserName = address,
+                Priority = password,
+                SyncMailDatetime = DateTime.Now.AddDays(-1),
+                ReceiveMailServer = new MailServerInfo { ServerName = Host, ServerPort = receivePort, SecOption = SSLTypeEnum.SSL, ServerType = receiveType },
+                SmtpMailServer = new MailServerInfo { ServerName = Host, ServerPort = 465, SecOption = SSLTypeEnum.SSL, ServerType = MailProtocolType.Smtp },
+            };
+        }
+
+        /// <summary>
+        /// Sends from alice to bob as WriteEmailPage and MailSendHelper do: the message built by
+        /// SmtpHelper.CreateMimeMessage, sent by SmtpHelper.SendMail.
+        /// </summary>
+        private static string SendWithAttachment(string attachmentText)
+        {
+            var subject = "helper mail " + Guid.NewGuid().ToString("N");
+            var alice = Account("alice@example.test", "alice-pass-1", 993, MailProtocolType.Imap);
+            var attachments = new Dictionary<string, AttachmentViewModel>
+            {
+                ["report.txt"] = new AttachmentViewModel { AttachmentName = "report.txt", Bytes = Encoding.UTF8.GetBytes(attachmentText) }
+            };
+            var message = Branenor.Portable.Helper.SmtpHelper.CreateMimeMessage(subject, "<p>body</p>", alice,
+                new List<ContactInfo> { new ContactInfo { MailAddress = "bob@example.test", NickName = "Bob" } }, attachmentDic: attachments, isHtml: true);
+            var status = SmtpSendStatus.None;
+            Branenor.Portable.Helper.SmtpHelper.SendMail(alice, MSMailServer.GetInstance(), message, ref status, Crypto.GetInstance().AesDecrypt, Crypto.GetInstance().AesEncrypt);
+            var mailSendStatus = MailSendStatus.None;
+            Branenor.Portable.Helper.SmtpHelper.PromptSendError(status, ref mailSendStatus);
+            Assert.Equal(MailSendStatus.SendSucced, mailSendStatus);
+            return subject;
+        }
+
+        private static void AssertStoredWithSenderAndAttachment(MailInfo mail, string attachmentText)
+        {
+            Assert.Contains("alice@example.test", mail.MailFrom);
+            var body = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailBodyBLL>().GetByMailId(mail.Id);
+            var stored = MimeMessage.Load(new System.IO.MemoryStream(body.BodyContent));
+            var attachment = Assert.Single(stored.Attachments.OfType<MimePart>());
+            Assert.Equal("report.txt", attachment.FileName);
+            using var content = new System.IO.MemoryStream();
+            attachment.Content.DecodeTo(content);
+            Assert.Equal(attachmentText, Encoding.UTF8.GetString(content.ToArray()));
+        }
+
+        [Fact]
+        public void MailSentBySmtpHelperIsPulledByPop3HelperWithSubjectSenderAndAttachment()
+        {
+            var subject = SendWithAttachment("pop3 attachment");
+
+            var bob = Account("bob@example.test", "bob-pass-2", 995, MailProtocolType.Pop3);
+            var pop3 = new Rentetra.Mail.Pop3Helper(MSMailServer.GetInstance());
+            var loginStatus = LoginStatus.Default;
+            Assert.True(pop3.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
+            Assert.Equal(LoginStatus.Success, loginStatus);
+            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
+            foreach (var folder in pop3.GetMailFolder())
+            {
+                folders.Add(folder, false);
+            }
+            var inbox = new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox));
+
+            var mails = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailBLL>();
+            MailInfo mail = null;
+            for (var deadline = DateTime.Now.AddSeconds(20); mail == null && DateTime.Now < deadline; Thread.Sleep(300))
+            {
+                pop3.GetMail(inbox);
+                mail = mails.GetListByFolderId(inbox.Id).FirstOrDefault(m => m.Subject == subject);
+            }
+            Assert.NotNull(mail);
+            AssertStoredWithSenderAndAttachment(mail, "pop3 attachment");
         }
     }
 }
