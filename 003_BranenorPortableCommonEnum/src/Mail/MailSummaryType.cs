@@ -11,6 +11,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Encrypt = 1,
         Empty = 2,
         GreaterThenOneMB = 3,
-        ResolveFailed =4
+        ResolveFailed =4,
+        // The names ResolveMailHelper and MailSearchHelper use.
+        HasWaring = Encrypt, NoChar = Empty, IS_EMPTY = Empty, NEEDLARGE = GreaterThenOneMB, IS_ERROR = ResolveFailed
     }
 }

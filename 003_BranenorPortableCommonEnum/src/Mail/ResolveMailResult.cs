@@ -25,7 +25,19 @@ namespace Branenor.Portable.Common.Enum.Mail
         IsAllowDecrypt = 14,
         UnResult = Default,
         IsSigned = DefaultSign,
-        IsEncrypted = DefaultEncrypt
+        IsEncrypted = DefaultEncrypt,
+        // ResolveMailHelper's names for the same states.
+        None = Default, Signed = DefaultSign, Encrypted = DefaultEncrypt,
+        EncryptedCannotDecrypt = DecryptFail,
+        NormalNotSignedAndVerifyFailed = VerifyFail,
+        SignedCannotVerify = SignResolveFail,
+        EncryptedCannotVerify = DecryptSuccessVerifyFail,
+        EncryptedNotVerify = DecryptSuccess,
+        NormalSigned = VerifySuccess,
+        NormalEncrypted = DecryptVerifySuccess,
+        NormalNotEncryptedAndNotVerify = Success,
+        NormalNotEncryptedAndVerifyFailed = Fail,
+        PgpSigned = PgpSignResolve
 
 
     }

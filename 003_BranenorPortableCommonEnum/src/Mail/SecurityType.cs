@@ -18,6 +18,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         Tradition = None, NoSecurity = None, SEND_RECIEVE_PLAIN = None, 未签名加密 = None,
         Signed = Sign, PSign = Sign, SEND_SIGN_PLAIN = Sign,
         Encrypted = Encrypt, SEND_RECIEVE_ENYRYPT_SELF = Encrypt,
-        SignEncrypt = SignAndEncrypt, PSignEncrypt = SignAndEncrypt, SEND_RECIEVE_SIGN_SELF = SignAndEncrypt
+        SignEncrypt = SignAndEncrypt, PSignEncrypt = SignAndEncrypt, SEND_RECIEVE_SIGN_SELF = SignAndEncrypt,
+        // ResolveMailHelper names the S/MIME types by their smime-type.
+        SignedData = Sign, EncryptedData = Encrypt, EncryptedAndSigned = SignAndEncrypt, Unlimit = Unknown
     }
 }

@@ -12,6 +12,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         ResolveFail = 2,
         ResolveSuccess = 3,
         TsaVerified = ResolveSuccess,
-        NoPassException = ResolveSuccess
+        NoPassException = ResolveSuccess,
+        // ResolveMailHelper: Ok once the time-stamp token is read, Disable when the mail could not be opened.
+        Ok = ResolveSuccess, Disable = None
     }
 }
