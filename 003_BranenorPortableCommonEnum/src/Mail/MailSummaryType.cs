@@ -20,6 +20,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         IS_EMPTY = Empty,
         NEEDLARGE = GreaterThenOneMB,
         ParseFailed = ResolveFailed,
-        IS_ERROR = ResolveFailed
+        IS_ERROR = ResolveFailed,
+        // The names ResolveMailHelper and MailSearchHelper use.
+        HasWaring = Encrypt, NoChar = Empty
     }
 }
