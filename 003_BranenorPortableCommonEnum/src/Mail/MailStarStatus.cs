@@ -13,6 +13,12 @@ namespace Branenor.Portable.Common.Enum.Mail
         LocalMarkCancelStar = 2,
         LocalMarkStar = 3,
         Starred = Star,
-        UnStar = None
+        UnStar = None,
+        // The pages' names.
+        Normal = None,
+        unstarmail = None,
+        starmail = Star,
+        starmailLocal = LocalMarkStar,
+        WaitForTwins = LocalMarkStar
     }
 }

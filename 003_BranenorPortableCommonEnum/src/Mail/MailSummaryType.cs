@@ -11,6 +11,17 @@ namespace Branenor.Portable.Common.Enum.Mail
         Encrypt = 1,
         Empty = 2,
         GreaterThenOneMB = 3,
-        ResolveFailed =4
+        ResolveFailed =4,
+        TooBig = GreaterThenOneMB,
+        NoContent = Empty,
+        BadFormat = ResolveFailed,
+        // The list helpers' names.
+        NoText = Empty,
+        IS_EMPTY = Empty,
+        NEEDLARGE = GreaterThenOneMB,
+        ParseFailed = ResolveFailed,
+        IS_ERROR = ResolveFailed,
+        // The names ResolveMailHelper and MailSearchHelper use.
+        HasWaring = Encrypt, NoChar = Empty
     }
 }
