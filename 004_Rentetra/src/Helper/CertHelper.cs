@@ -272,7 +272,7 @@ namespace Rentetra.Helper
 
                                     string md5 = StringFormatHelper.GetMD5(filebyte);
                                     var thumbPrint = certificate.GetFingerprint();
-                                    MailCertHelper.AddEncryptCert(md5, filebyte, mod.SerailNo?.ToLowerInvariant(), mod.Email?.ToLowerInvariant(), mod.NotAfter, mod.MailDate, thumbPrint?.ToLowerInvariant(), mod.SubjectKeyId?.ToLowerInvariant(), PkValidateResult.WaitingSure, false, mod.certSourceType, PrivateKmCertHelper.IsKM(mod.KmMode), PrivateKmCertHelper.IsEnable(mod.Enable));                                   
+                                    MailCertHelper.AddEncryptCert(md5, filebyte, mod.SerailNo?.ToLowerInvariant(), mod.Email?.ToLowerInvariant(), mod.NotAfter, mod.MailDate, thumbPrint?.ToLowerInvariant(), mod.SubjectKeyId?.ToLowerInvariant(), (int)PkValidateResult.WaitingSure, false, mod.certSourceType, PrivateKmCertHelper.IsKM(mod.KmMode), PrivateKmCertHelper.IsEnable(mod.Enable));                                   
                                 }
                                 catch (Exception e)
                                 {
@@ -605,7 +605,7 @@ namespace Rentetra.Helper
                     return MailCertHelper.AddEncryptCert(md5, filebyte, certInfo.SerialNumber
                                                             , certInfo.CertAccount, certificate.NotAfter
                                                             , DateTime.Now, thumbPrint
-                                                            , subjectKeyId, PkValidateResult.WaitingSure, true, certSourceType, isKm, true);
+                                                            , subjectKeyId, (int)PkValidateResult.WaitingSure, true, certSourceType, isKm, true);
                 }
             }
             catch
@@ -669,7 +669,7 @@ namespace Rentetra.Helper
                 var thumbPrint = certificate.GetFingerprint();
                 MailCertHelper.AddEncryptCert(md5, filebyte, mod.SerialNo,
                                              mod.RequestEmail, certificate.NotAfter,
-                                             DateTime.Now, thumbPrint, subjectKeyId, PkValidateResult.WaitingSure, true, mod.IsPre ? CertSourceType.Pre : CertSourceType.External, mod.IsPrivateKM, mod.Enable);
+                                             DateTime.Now, thumbPrint, subjectKeyId, (int)PkValidateResult.WaitingSure, true, mod.IsPre ? CertSourceType.Pre : CertSourceType.External, mod.IsPrivateKM, mod.Enable);
             }
             catch (Exception e)
             {
@@ -1150,7 +1150,7 @@ namespace Rentetra.Helper
 
                         MailCertHelper.AddEncryptCert(StringFormatHelper.GetMD5(filebyte), filebyte, model.SerailNo?.ToLower(), model.Email?.ToLower(),
                                                       model.NotAfter, model.MailDate, model.ThumbPrint?.ToLower(), model.SubjectKeyId?.ToLower(),
-                                                      PkValidateResult.WaitingSure, false, model.certSourceType, PrivateKmCertHelper.IsKM(model.KmMode), PrivateKmCertHelper.IsEnable(model.Enable));
+                                                      (int)PkValidateResult.WaitingSure, false, model.certSourceType, PrivateKmCertHelper.IsKM(model.KmMode), PrivateKmCertHelper.IsEnable(model.Enable));
                     }
 
                     List<string> emails = publicKeyList.Select(a => a.Email).ToList().Distinct().ToList();
