@@ -6,6 +6,7 @@ namespace Rentetra.SDK.Model.Identity
     public enum IdentityCertCheckStatus
     {
         Success = 0,
+        有证书 = Success,
         ValidationRecordNotExist = 1,
         ValidationRecordExpired = 2, 
         OrgEmpty =3,

@@ -9,6 +9,7 @@ namespace Rentetra.SDK.Model.Identity
         /// Success is 0; every other value is an error reason.
         /// </summary>
         Success = 0,
+        获取成功 = Success,
         /// <summary>
         /// 未上传任何数据
         /// </summary>
