@@ -8,6 +8,8 @@ namespace Rentetra.SDK.Enum
     public enum Language
     {
         Chinese=1,
-        English=2
+        ZH_CN = Chinese,
+        English=2,
+        EN = English
     }
 }
