@@ -3,7 +3,7 @@
 using System;
 using System.Linq;
 using System.Threading;
-using Branenor.Portable.PKI;
+using Branenor.Portable.ComConst;
 using Branenor.Server.Service;
 using FormsHost;
 using Rentetra.Dependencies;
