@@ -37,7 +37,42 @@ namespace Branenor.Portable.Common.Enum.Mail
         NormalEncrypted = DecryptVerifySuccess,
         NormalNotEncryptedAndNotVerify = Success,
         NormalNotEncryptedAndVerifyFailed = Fail,
-        PgpSigned = PgpSignResolve
+        PgpSigned = PgpSignResolve,
+        // The pages' names. The mail detail page's encryption text keeps a separate case for
+        // each of its names, so the certificate problems and a plain mail's good signature that
+        // it tells apart, and no resolve step reports, have values of their own.
+        NotEncSigOk = 15,
+        EncCertInvalid = 16,
+        EncCertFetchFail = 17,
+        EncCertNoExists = 18,
+        NotEnc = NormalNotEncryptedAndNotVerify,
+        NotEncSigInvalid = SignedCannotVerify,
+        NotEncSigVerifyFail = NormalNotSignedAndVerifyFailed,
+        SigVerifyOk = NormalSigned,
+        SigVerifyFail = NormalNotEncryptedAndVerifyFailed,
+        EncFail = EncryptedCannotDecrypt,
+        EncAndSigInvalid = EncryptedCannotVerify,
+        EncAndSigOk = EncryptedNotVerify,
+        EncAndSigVerifyOk = NormalEncrypted,
+        // The list's icons.
+        DecryptFailure = EncryptedCannotDecrypt,
+        DecryptCertNotExist = EncCertNoExists,
+        DiscoverSignDigital = Signed,
+        VerifySignSuccess = NormalSigned,
+        VerifySignIdentityCheckCompleted = NormalEncrypted,
+        VerifySignNoticeted = EncryptedCannotVerify,
+        VerifySignFailure = NormalNotSignedAndVerifyFailed,
+        VerifySignSentByUndigitalizedUser = SignedCannotVerify,
+        // The failures the lists parse again once a certificate may have come.
+        NoSignCert = SignedCannotVerify,
+        NoEncryptCert = EncryptedCannotDecrypt,
+        DecryptError = EncryptedCannotDecrypt,
+        CERT_ERROR = EncryptedCannotDecrypt,
+        CERT_CHANGE = SignedCannotVerify,
+        UNKOWN_ERROR = NormalNotEncryptedAndVerifyFailed,
+        MD5_NOT_MATCH = EncryptedCannotVerify,
+        SigntureVerifyFailure = NormalNotSignedAndVerifyFailed,
+        PDF_CHECK_FAIL = NormalNotEncryptedAndVerifyFailed
 
 
     }
