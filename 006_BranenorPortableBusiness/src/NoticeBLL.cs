@@ -29,6 +29,14 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateList(() => _repository.GetList<NoticeInfo>(n => n.MailAccount == mailAccount && n.MsgType == noticeType && n.MsgReadStatus == NoticeReadStatus.UNREAD), "NoticeBLL_GetNoticeInfosUnread");
         }
 
+        /// <summary>
+        /// How many of the account's notices are in the given read state (the notice tab's badge).
+        /// </summary>
+        public int GetCount(string mailAccount, NoticeReadStatus readStatus)
+        {
+            return LogHelper.OperateInt(() => _repository.GetList<NoticeInfo>(n => n.MailAccount == mailAccount && n.MsgReadStatus == readStatus).Count, "NoticeBLL_GetCount");
+        }
+
         public bool UpdateALL(List<NoticeInfo> notices)
         {
             return LogHelper.OperateBool(() => _repository.UpdateAll(notices) > 0, "NoticeBLL_UpdateALL");
