@@ -37,9 +37,12 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateInt(() => _repository.GetList<NoticeInfo>(n => n.MailAccount == mailAccount && n.MsgReadStatus == readStatus).Count, "NoticeBLL_GetCount");
         }
 
-        public bool UpdateALL(List<NoticeInfo> notices)
+        /// <summary>
+        /// The number of notices updated (its caller logs a count of zero or less).
+        /// </summary>
+        public int UpdateALL(List<NoticeInfo> notices)
         {
-            return LogHelper.OperateBool(() => _repository.UpdateAll(notices) > 0, "NoticeBLL_UpdateALL");
+            return LogHelper.OperateInt(() => _repository.UpdateAll(notices), "NoticeBLL_UpdateALL");
         }
 
         public bool UpdateRead(int id, int readStatus)
