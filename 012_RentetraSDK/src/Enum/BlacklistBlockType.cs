@@ -33,6 +33,12 @@ namespace Rentetra.SDK.Enum
         /// <summary>
         /// 邮件不能使用当前环境(设备)发送
         /// </summary>
-        EmailCannotUseOnDevice = 4
+        EmailCannotUseOnDevice = 4,
+        // SecurityHelper's names.
+        NONE = Allow,
+        CERT_BLOCK = DenyOtherCert,
+        ACCOUNT_BLOCK = Deny,
+        DELETE_BLOCK = ClosedAccount,
+        DEVICE_BLOCK = EmailCannotUseOnDevice
     }
 }

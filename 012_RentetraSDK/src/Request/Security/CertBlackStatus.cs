@@ -31,7 +31,13 @@ namespace Rentetra.SDK.Request.Security
         /// 未提交
         /// </summary>
         [Description("未提交")]
-        Unsubmitted = 4
+        Unsubmitted = 4,
+        // SecurityHelper's names: approved and waiting for its serial, pending review, none submitted.
+        NORMAL = OK,
+        FORBIDDEN = Reject,
+        WAITING_SERIAL = Valid,
+        WAITING_VERIFY = Unvalid,
+        NOT_CERT = Unsubmitted
 
     }
 }
