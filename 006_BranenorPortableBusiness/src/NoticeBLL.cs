@@ -29,9 +29,20 @@ namespace Branenor.Portable.Business
             return LogHelper.OperateList(() => _repository.GetList<NoticeInfo>(n => n.MailAccount == mailAccount && n.MsgType == noticeType && n.MsgReadStatus == NoticeReadStatus.UNREAD), "NoticeBLL_GetNoticeInfosUnread");
         }
 
-        public bool UpdateALL(List<NoticeInfo> notices)
+        /// <summary>
+        /// How many of the account's notices are in the given read state (the notice tab's badge).
+        /// </summary>
+        public int GetCount(string mailAccount, NoticeReadStatus readStatus)
         {
-            return LogHelper.OperateBool(() => _repository.UpdateAll(notices) > 0, "NoticeBLL_UpdateALL");
+            return LogHelper.OperateInt(() => _repository.GetList<NoticeInfo>(n => n.MailAccount == mailAccount && n.MsgReadStatus == readStatus).Count, "NoticeBLL_GetCount");
+        }
+
+        /// <summary>
+        /// The number of notices updated (its caller logs a count of zero or less).
+        /// </summary>
+        public int UpdateALL(List<NoticeInfo> notices)
+        {
+            return LogHelper.OperateInt(() => _repository.UpdateAll(notices), "NoticeBLL_UpdateALL");
         }
 
         public bool UpdateRead(int id, int readStatus)
