@@ -29,7 +29,7 @@ namespace Rentetra.Tests
         /// BusinessFactory keeps one BLL per type, bound to the database open when it was made (as
         /// on a phone, where the database is opened once): each test's database gets its own.
         /// </summary>
-        private static void ForgetSharedBlls()
+        internal static void ForgetSharedBlls()
         {
             ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
@@ -43,7 +43,7 @@ namespace Rentetra.Tests
         /// The platform classes registered and a new database opened as CommonHelper.InitDataBase
         /// opens it.
         /// </summary>
-        private static void InitApp()
+        internal static void InitApp()
         {
             Rentetra.Host.Program.RegisterPlatform();
             typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
@@ -210,6 +210,41 @@ namespace Rentetra.Tests
             // A bare domain is stored as a domain entry.
             Assert.True(AntiSpamHelper.SaveWhiteList("me@mail.example.com", "partner.example.com", null));
             Assert.Equal(WhiteEnum.Domain, new WhiteListBLL().GetLocalEmail("me@mail.example.com", "@partner.example.com").whiteEnum);
+        }
+    }
+
+    /// <summary>
+    /// The black and white list sync (SyncBlackListTask) against the API stand-in.
+    /// </summary>
+    [Collection("Api")]
+    public class CommonSyncTests : IDisposable
+    {
+        const string Email = ApiServerFixture.Email;
+
+        public CommonSyncTests(ApiServerFixture fixture)
+        {
+        }
+
+        public void Dispose()
+        {
+            CommonHelpersTests.ForgetSharedBlls();
+        }
+
+        [Fact]
+        public void WhiteListEntryIsUploadedAndReachesTheAccountOnAnotherDevice()
+        {
+            CommonHelpersTests.InitApp();
+            Assert.True(AntiSpamHelper.SaveWhiteList(Email, "friend@mail.example.com", null));
+            new SyncBlackListTask().CreateBlackListTask(Email);
+            Assert.Equal(1, new WhiteListBLL().GetLocalEmail(Email, "friend@mail.example.com").isUpload);
+            Assert.Empty(new WhiteListBLL().GetAllNoUpload(Email));
+
+            // Another device: a new database.
+            CommonHelpersTests.InitApp();
+            new SyncBlackListTask().CreateBlackListTask(Email);
+            var entry = new WhiteListBLL().GetLocalEmail(Email, "friend@mail.example.com");
+            Assert.Equal(1, entry.Status);
+            Assert.Equal(WhiteEnum.Email, entry.whiteEnum);
         }
     }
 }
