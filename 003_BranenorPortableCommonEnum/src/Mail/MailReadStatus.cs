@@ -12,6 +12,14 @@ namespace Branenor.Portable.Common.Enum.Mail
         LocalMarkUnread = 2,
         LocalMarkRead = 3,
         UnRead = Unread,
-        Readed = Read
+        Readed = Read,
+        // The pages' names: the list's read icon shows for the two unread states (Draft,
+        // AnsweredAndUnRead) and not for the read ones (Read, Answered).
+        Seen = Read,
+        Fresh = LocalMarkUnread,
+        RecvUnread = LocalMarkUnread,
+        Draft = Unread,
+        AnsweredAndUnRead = LocalMarkUnread,
+        Answered = LocalMarkRead
     }
 }

@@ -19,6 +19,17 @@ namespace Branenor.Portable.Common.Enum.Mail
         Five = FiveMinute,
         Ten = TenMinute,
         Hour = OneHour,
-        Day = OneDay
+        Day = OneDay,
+        // The pages' names; TwoMinutes is only ever turned into ten minutes by the account page.
+        TwoMinutes = 8,
+        Realtime = RealTime,
+        REALTIME = RealTime,
+        Realtie = RealTime,
+        FiveMinutes = FiveMinute,
+        EveryFiveMinute = FiveMinute,
+        OneTenMinutes = TenMinute,
+        HalfHour = TenMinute,
+        OnePerDay = OneDay,
+        Artificial = Manual
     }
 }

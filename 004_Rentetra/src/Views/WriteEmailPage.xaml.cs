@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Branenor.Portable.Model;
 using Branenor.Portable.Common.Enum;
+using Rentetra.Sectigo;
 using Branenor.Portable.Helper;
 using MimeKit;
 using Org.BouncyCastle.X509;
@@ -805,7 +806,7 @@ namespace Rentetra.Views
             // At least one of to, cc or bcc must be non-empty.
             if (RecipientList.Count == 0 && CcList.Count == 0 && BccList.Count == 0)
             {
-                HUD.Instance.ShowError(AppResource.收件人不能为空, false, 2.0f);
+                HUD.Instance.ShowError(AppResource.收件人不能为空, false, 2);
                 return false;
             }
             //The recipient mailbox format is incorrect
@@ -853,7 +854,7 @@ namespace Rentetra.Views
                 //If the attachment size exceeds the send button changes to clickable
                 IsNeedPopPage = false;
                 IsWriteMailBtnClicked = false;
-                HUD.Instance.ShowError(AppResource.附件大小不能超过 + size.ToString() + "M", false, 2.0f);
+                HUD.Instance.ShowError(AppResource.附件大小不能超过 + size.ToString() + "M", false, 2);
                 return false;
             }
             return true;
@@ -1128,7 +1129,7 @@ new string[] {
                 // The original sender's encryption fingerprint is recorded only when that cert
                 // matches the reply address. Otherwise an empty string is stored.
                 if (OriginMailSenderEncryptCert != null && MailCertHelper.MatchCertEmail(OriginMailSenderEncryptCert, _replyAddress) == MatchCertEmailEnum.CertEmail)
-                    oriMailEncryptFingerPrint = MimeKit.Cryptography.X509CertificateExtensions.GetFingerprint(OriginMailSenderEncryptCert)?.ToLowerInvariant();
+                    oriMailEncryptFingerPrint = MimeKit.Cryptography.BouncyCastleCertificateExtensions.GetFingerprint(OriginMailSenderEncryptCert)?.ToLowerInvariant();
                 _awaitToSendMailInfo.OMThumbPrint = oriMailEncryptFingerPrint != null ? oriMailEncryptFingerPrint : string.Empty;
                 //Setting outgoing information
                 FolderAttributeType folderAttributeType = FolderAttributeType.outbox;
@@ -1312,7 +1313,7 @@ new string[] {
             // Group entries are not checked against the address format.
             if (contactList.Where(e => !StringFormatHelper.IsEmailAddress(e.MailAddress) && e.Type != (int)ContactType.group).FirstOrDefault() != null)
             {
-                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2.0f);
+                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2);
                 return false;
             }
             return true;
@@ -1332,7 +1333,7 @@ new string[] {
             // passed through unchanged.
             if (members != null && !members.Any(t => t.MailAddress == CurrentSender.MailAccount))
             {
-                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2.0f);
+                HUD.Instance.ShowError(name + AppResource.邮箱格式不正确, false, 2);
                 return null;
             }
             return members;
