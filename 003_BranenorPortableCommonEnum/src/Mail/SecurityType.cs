@@ -25,6 +25,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         EncAsBase64 = Encrypt,
         EncAsBinary = Encrypt,
         EncryptAndSign = SignAndEncrypt,
-        Opaque = Unknown
+        Opaque = Unknown,
+        // ResolveMailHelper names the S/MIME types by their smime-type.
+        SignedData = Sign, EncryptedData = Encrypt, EncryptedAndSigned = SignAndEncrypt, Unlimit = Unknown
     }
 }

@@ -14,6 +14,8 @@ namespace Branenor.Portable.Common.Enum.Mail
         TsaVerified = ResolveSuccess,
         NoPassException = ResolveSuccess,
         VALID = ResolveSuccess,
-        VerifySuccess = ResolveSuccess
+        VerifySuccess = ResolveSuccess,
+        // ResolveMailHelper: Ok once the time-stamp token is read, Disable when the mail could not be opened.
+        Ok = ResolveSuccess, Disable = None
     }
 }
