@@ -204,13 +204,17 @@ namespace Rentetra.Tests
     {
         private static readonly string Host = Environment.GetEnvironmentVariable("MAIL_TEST_HOST") ?? "127.0.0.1";
 
-        static MailHelperTests()
+        /// <summary>
+        /// A new database for each test; BusinessFactory's shared BLLs are made again on it.
+        /// </summary>
+        public MailHelperTests()
         {
             FormsHost.Host.Init();
             Rentetra.Host.Program.RegisterPlatform();
             Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-mail-" + Guid.NewGuid().ToString("N")));
             Branenor.Portable.Common.Setting.IsEncryption = false;
             Rentetra.Helper.CommonHelper.InitDataBase();
+            ((System.Collections.IDictionary)typeof(Branenor.Portable.Business.BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
         }
 
         private static MailAccountModel Account(string address, string password, int receivePort, MailProtocolType receiveType)
