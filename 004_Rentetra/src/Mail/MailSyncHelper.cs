@@ -204,8 +204,8 @@ namespace Rentetra.Mail
         }
 
         /// <summary>
-        /// Pushes locally changed read states to the server. Both lists go through SetMailFlag with
-        /// the Seen flag and isRemoveFlag set to true.
+        /// Pushes locally changed read states to the server: Seen is removed for mail marked unread
+        /// and added for mail marked read.
         /// </summary>
         static void MailReadMailSynchronous(CustomImapClient customImapClient, IMailFolder serverFolder, int folderId, int currentFolderId)
         {
@@ -222,7 +222,7 @@ namespace Rentetra.Mail
             if (readlist.Count > 0)
             {
                 List<uint> ReadUidList = readlist.Select(a => System.Convert.ToUInt32(a)).ToList();
-                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, ReadUidList, false, MessageFlags.Seen, true);
+                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, ReadUidList, false, MessageFlags.Seen, false);
             }
         }
 
@@ -305,14 +305,14 @@ namespace Rentetra.Mail
             if (liststarList.Count > 0)
             {
                 List<uint> starUidList = liststarList.Select(a => System.Convert.ToUInt32(a)).ToList();
-                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, starUidList, false, MessageFlags.Flagged, true);
+                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, starUidList, false, MessageFlags.Flagged, false);
             }
 
             List<string> listUnstarList = mailBLL.GetAllUidBySoftStarFlag(folderId, false);
             if (listUnstarList.Count > 0)
             {
                 List<uint> unStarUidList = listUnstarList.Select(a => System.Convert.ToUInt32(a)).ToList();
-                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, unStarUidList, false, MessageFlags.Flagged, false);
+                SetMailFlag(customImapClient, serverFolder, folderId, currentFolderId, unStarUidList, false, MessageFlags.Flagged, true);
             }
         }
 
