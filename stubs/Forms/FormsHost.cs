@@ -94,6 +94,7 @@ namespace FormsHost
         public static void Run(Func<bool> step, TimeSpan settle)
         {
             var previous = SynchronizationContext.Current;
+            QuitRequested = false;
             mainThread = Thread.CurrentThread;
             SynchronizationContext.SetSynchronizationContext(new MainContext());
             try

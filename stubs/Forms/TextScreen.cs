@@ -113,7 +113,8 @@ namespace FormsHost
             return done.Task;
         }
 
-        void Show(Dialog dialog) => dialogs.Add(dialog);
+        // Alerts may be raised from any thread; the list is the main thread's.
+        void Show(Dialog dialog) => Host.Post(() => dialogs.Add(dialog));
 
         bool Step()
         {
