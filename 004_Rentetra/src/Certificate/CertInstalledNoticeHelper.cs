@@ -157,12 +157,12 @@ namespace Rentetra.Certificate
         }
 
         /// <summary>
-        /// The initial Success value is always overwritten by the out parameter of SendEmail.
+        /// The initial Success value is always overwritten by the ref parameter of SendEmail.
         /// </summary>
         private bool SendMail(MailAccountModel mailAccountModel, MimeMessage message)
         {
             var sendResult = SmtpSendStatus.Success;
-            MailSendHelper.SendEmail(mailAccountModel, MSMailServer.GetInstance(), message, out sendResult);
+            MailSendHelper.SendEmail(mailAccountModel, MSMailServer.GetInstance(), message, ref sendResult);
             return sendResult == SmtpSendStatus.Success;
         }
 

@@ -125,7 +125,7 @@ namespace Rentetra.Helper
                     certValidationResult = validationHelper.ValidateClientCertificate(true);
                     // The revocation flag passed here is always false. Revocation is only
                     // reflected through the validation result.
-                    ResolveMailHelper.AddCCSPResult(certValidationResult, x509Cert.GetEncoded(),isRevoked);
+                    ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)certValidationResult, x509Cert.GetEncoded(),isRevoked);
                     switch (certValidationResult)
                     {
                         case ValidationResult.Revoked:
@@ -135,7 +135,7 @@ namespace Rentetra.Helper
                             certInfo.ValidateResult = PkValidateResult.Trust;
                             // Only a trusted certificate has its account value recalculated
                             // against the default mail account.
-                            certInfo.CertAccount = EncryptCommHelper.GetNewestContactType(certInfo.CertAccount, CurrentApp.DefaultAccountModel.MailAccount,certInfo.AlgType);
+                            certInfo.CerEmail = EncryptCommHelper.GetNewestContactType(certInfo.CerEmail, CurrentApp.DefaultAccountModel.MailAccount,certInfo.AlgType);
                             break;
                         default:
                             certInfo.ValidateResult = PkValidateResult.Fail;

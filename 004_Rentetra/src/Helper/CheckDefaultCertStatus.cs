@@ -81,7 +81,7 @@ namespace Rentetra.Helper
                     ValidationResult result = validatorHelper.ValidateClientCertificate(isNotAlongPath);
                     // Records the online result for this signing certificate before its level is
                     // worked out from it.
-                    Branenor.Portable.Helper.ResolveMailHelper.AddCCSPResult(result, signCert.Raw, isNotAlongPath);
+                    Branenor.Portable.Helper.ResolveMailHelper.AddCCSPResult((Branenor.Portable.Common.Enum.VerifyCertCachResult)result, signCert.Raw, isNotAlongPath);
 
                     // The new level comes from the validation result together with the stored
                     // level.

@@ -316,7 +316,7 @@ namespace Rentetra.Helper
             try
             {
                 var result = new ValidationHelper(certificateInfo.Raw, CurrentApp.IpAddress, false).ValidateClientCertificate(isFromCache);
-                ResolveMailHelper.AddCCSPResult(result, (byte[])certificateInfo.Raw, isFromCache);
+                ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)result, (byte[])certificateInfo.Raw, isFromCache);
                 certificateInfo.CertLevel = CommonHelper.GetServerCertLevel(result, certificateInfo.CertLevel);
                 return true;
             }
