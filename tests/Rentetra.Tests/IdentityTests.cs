@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Branenor.Portable.Res;
 using Rentetra.Identity.Helper;
@@ -66,6 +68,32 @@ namespace Rentetra.Tests
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.审核中 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
             info.IsAdmin = true;
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.已驳回 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+        }
+    }
+
+    /// <summary>
+    /// The free offers of identity verification, kept in the database.
+    /// </summary>
+    [Collection("Database")]
+    public class IdentityFreeTests : IDisposable
+    {
+        public void Dispose()
+        {
+            CommonHelpersTests.ForgetSharedBlls();
+        }
+
+        /// <summary>
+        /// An offer is prompted once per account: the first sight records it, later ones find it.
+        /// </summary>
+        [Fact]
+        public void EachFreeOfferIsPromptedOnce()
+        {
+            CommonHelpersTests.InitApp();
+            var offer = new IdentityGetResult { FreeID = "free-1", Levels = new List<FreeLevel> { new FreeLevel { Level = 2, Year = 1 } } };
+
+            Assert.False(IdentityFreeHelper.HasExist("ann@mail.example.com", offer));
+            Assert.True(IdentityFreeHelper.HasExist("ann@mail.example.com", offer));
+            Assert.False(IdentityFreeHelper.HasExist("bob@mail.example.com", offer));
         }
     }
 }
