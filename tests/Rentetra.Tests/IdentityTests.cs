@@ -48,7 +48,9 @@ namespace Rentetra.Tests
 
         /// <summary>
         /// A member of an organisation sees the staff status once the organisation application is
-        /// closed; while it is open, only its applicant sees its real status, others "under review".
+        /// closed, and an expired one as expired (both compared as ValidStatus.X.ToString() with the
+        /// server's status); while it is open, only its applicant sees its real status, others
+        /// "under review".
         /// </summary>
         [Fact]
         public void MemberViewOfAnOrganisation()
@@ -66,6 +68,9 @@ namespace Rentetra.Tests
 
             info.OrgInfo.Status = "rejected";
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.审核中 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "expired";
+            Assert.Contains(AppResource.单位认证 + " (" + AppResource.已过期 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "rejected";
             info.IsAdmin = true;
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.已驳回 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
         }

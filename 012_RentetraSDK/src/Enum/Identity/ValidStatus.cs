@@ -3,34 +3,23 @@ using System;
 namespace Rentetra.SDK.Enum.Identity
 {
     /// <summary>
-    /// Starts at 1; 0 names no status.
+    /// Starts at 1; 0 names no status. The first name of each value is the server's status
+    /// string (the pages compare ToString() with it), the names after it are aliases.
     /// </summary>
     public enum ValidStatus
     {
         requesting=1,
+        Requesting = requesting, Waiting = requesting, Paying = requesting, waitUploaded = requesting,
         pending =2,
         rejected=3, 
+        Rejected = rejected, ValidateFailed = rejected, unpass = rejected,
         valid =4, 
+        Activated = valid, Approved = valid, Success = valid,
         expired =5,
+        Expired = expired, identityTimeOut = expired,
         Canceling =6,
+        cancel = Canceling, InValid = Canceling,
         Closed = 7,
-        // The names the identity pages compare with the server's status text (by ToString), so
-        // each keeps a value of its own.
-        Requesting = 8,
-        Rejected = 9,
-        Expired = 10,
-        Approved = 11,
-        Activated = 12,
-        Canceled = 13,
-        InValid = 14,
-        Paying = 15,
-        Success = 16,
-        ValidateFailed = 17,
-        Waiting = 18,
-        cancel = 19,
-        histotyCancel = 20,
-        identityTimeOut = 21,
-        unpass = 22,
-        waitUploaded = 23
+        Canceled = Closed, histotyCancel = Closed
     }
 }
