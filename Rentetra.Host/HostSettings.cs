@@ -23,5 +23,15 @@ namespace Rentetra.Host
 
         /// <summary>RENTETRA_ENCRYPTION: "false" for the plain database store; else the encrypted one (Setting.IsEncryption).</summary>
         public static bool IsEncryption => !string.Equals(Environment.GetEnvironmentVariable("RENTETRA_ENCRYPTION"), "false", StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// RENTETRA_API_SERVERS (read by ApiServerPath): the API servers, comma-separated; unset, the
+        /// stand-in of stubs/ApiServer on this machine (its default port), never the hosts the code names.
+        /// </summary>
+        public static void PointApiServersHere()
+        {
+            if (string.IsNullOrWhiteSpace(Environment.GetEnvironmentVariable(Branenor.Server.Common.ApiServerPath.ApiServersVariable)))
+                Environment.SetEnvironmentVariable(Branenor.Server.Common.ApiServerPath.ApiServersVariable, "http://127.0.0.1:5080");
+        }
     }
 }

@@ -12,15 +12,7 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
-            // App joins the build with the pages; it is found by name so that the head starts it
-            // as soon as it compiles.
-            var app = typeof(Setting).Assembly.GetType("Rentetra.App");
-            if (app == null)
-            {
-                Console.Error.WriteLine("Rentetra.App is not in the build yet.");
-                return 1;
-            }
-            Start(() => (Application)Activator.CreateInstance(app), Console.In, Console.Out);
+            Start(() => new App(), Console.In, Console.Out);
             return 0;
         }
 
@@ -33,6 +25,7 @@ namespace Rentetra.Host
             FormsHost.Host.Init();
             RegisterPlatform();
             Setting.IsEncryption = HostSettings.IsEncryption;
+            HostSettings.PointApiServersHere();
             new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 

@@ -24,6 +24,9 @@ namespace FormsHost
         public static Func<Page> PopupTop { get; set; }
         public static Func<Task> PopPopup { get; set; }
 
+        /// <summary>The longest wait for the main thread to settle before the next command is taken.</summary>
+        static readonly TimeSpan BusyLimit = TimeSpan.FromSeconds(2);
+
         /// <summary>Set when the app asks to quit (Device/platform QuitApplication, text screen's quit).</summary>
         public static bool QuitRequested { get; set; }
 
@@ -100,15 +103,19 @@ namespace FormsHost
             try
             {
                 Volatile.Write(ref lastWork, DateTime.UtcNow.Ticks);
+                var lastStep = DateTime.UtcNow.Ticks;
                 while (true)
                 {
                     if (queue.TryTake(out var action, 20))
                         Run(action);
-                    if (Volatile.Read(ref pendingWork) > 0 || DateTime.UtcNow.Ticks - Volatile.Read(ref lastWork) < settle.Ticks)
+                    // An app that never stops posting work (a retry loop) still gets its next command
+                    // after BusyLimit, as a phone's screen still takes taps.
+                    if ((Volatile.Read(ref pendingWork) > 0 || DateTime.UtcNow.Ticks - Volatile.Read(ref lastWork) < settle.Ticks) && DateTime.UtcNow.Ticks - lastStep < BusyLimit.Ticks)
                         continue;
                     if (QuitRequested || !step())
                         break;
                     Volatile.Write(ref lastWork, DateTime.UtcNow.Ticks);
+                    lastStep = DateTime.UtcNow.Ticks;
                 }
             }
             finally

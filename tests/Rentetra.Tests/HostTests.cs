@@ -1,9 +1,16 @@
 using System.IO;
 using System.Linq;
+using Branenor.Portable.Business;
+using Branenor.Portable.Common;
+using Branenor.Portable.Common.Enum;
+using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Helper;
+using Branenor.Portable.Model;
 using Branenor.Portable.Res;
+using Branenor.Portable.ViewModel;
+using Rentetra;
+using Rentetra.Helper;
 using Rentetra.Host;
-using Xamarin.Forms;
 using Xunit;
 
 // The app keeps its state in statics (Application.Current, Setting, LanHelper, the caches), as on a
@@ -14,55 +21,77 @@ namespace Rentetra.Tests
 {
     public class HostTests
     {
-        static string Run(System.Func<Application> app, params string[] commands)
+        // The business objects keep the store (plain or encrypted) of their first use for the whole
+        // process, so the app started here takes the plain store, as the other tests do.
+        static HostTests() => System.Environment.SetEnvironmentVariable("RENTETRA_ENCRYPTION", "false");
+
+        /// <summary>Starts the app as Program does, on piped commands and the data folder CommonHelpersTests.InitApp made.</summary>
+        static string StartApp(params string[] commands)
         {
             var output = new StringWriter();
-            var encryption = Branenor.Portable.Common.Setting.IsEncryption;
-            try
-            {
-                Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
-            }
-            finally
-            {
-                Branenor.Portable.Common.Setting.IsEncryption = encryption;
-            }
+            Program.Start(() => new App(), new StringReader(string.Join("\n", commands) + "\n"), output);
             return output.ToString();
         }
 
-        [Fact]
-        public void TextScreenShowsTheTopPageAndTakesCommands()
+        /// <summary>
+        /// A mail server that takes connections and never answers: the app waits on it as on a hung
+        /// server (one that refuses would be retried at once, without end, as the app does).
+        /// </summary>
+        static readonly System.Net.Sockets.TcpListener SilentServer = new System.Func<System.Net.Sockets.TcpListener>(() =>
         {
-            var screen = Run(() =>
-            {
-                var answer = new Label { Text = "no answer" };
-                var name = new Entry { Placeholder = "name" };
-                var go = new Button { Text = "Go" };
-                var start = new ContentPage { Title = "Start", Content = new StackLayout { Children = { answer, name, go } } };
-                go.Clicked += async (s, e) => await start.Navigation.PushAsync(new ContentPage { Title = "Next", Content = new Label { Text = "Hi " + name.Text } });
-                start.ToolbarItems.Add(new ToolbarItem("Ask", null, async () => answer.Text = (await start.DisplayAlert("Q", "Sure?", "Yes", "No")) ? "yes" : "no"));
-                return new Application { MainPage = new NavigationPage(start) };
-            }, "type #2 Ann", "tap #3", "back", "tap #1", "answer Yes", "quit");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            return listener;
+        })();
 
-            Assert.Contains("== Start (ContentPage) ==\ntoolbar: #1 [Ask]\nno answer\n#2 <name>: \n#3 [Go]\n", screen);
-            Assert.Contains("== Next (ContentPage) ==\nHi Ann\n", screen);
-            Assert.Contains("-- alert: Q --\nSure?\nanswer: [Yes]  [No]\n", screen);
-            Assert.EndsWith("> answer Yes\n== Start (ContentPage) ==\ntoolbar: #1 [Ask]\nyes\n#2 <name>: Ann\n#3 [Go]\n> quit\n", screen);
+        /// <summary>An account stored as the login job stores it; its servers are the silent one.</summary>
+        static void StoreAccount(string address)
+        {
+            var port = ((System.Net.IPEndPoint)SilentServer.LocalEndpoint).Port;
+            var account = new MailAccountModel { MailAccount = address, NickName = address.Split('@')[0], Priority = "secret-1", IsDefault = true, AlgType = CertAlgType.CalcFromPwdToCipherSeed };
+            Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
+                new MailServerInfo { MailAccount = address, ServerType = MailProtocolType.IMAP, ServerName = "127.0.0.1", ServerPort = port, SecOption = SSLTypeEnum.SSLTls },
+                new MailServerInfo { MailAccount = address, ServerType = MailProtocolType.SMTP, ServerName = "127.0.0.1", ServerPort = port, SecOption = SSLTypeEnum.SSLTls }, null));
         }
 
         [Fact]
-        public void TabAndBackMoveBetweenThePagesOfAFlyout()
+        public void AFirstStartShowsTheLoginPageAndAnswersIt()
         {
-            var screen = Run(() =>
-            {
-                var mail = new ContentPage { Title = "Mail", Content = new Button { Text = "Open" } };
-                ((Button)mail.Content).Clicked += (s, e) => mail.Navigation.PushAsync(new ContentPage { Title = "Detail" });
-                var tabs = new TabbedPage { Children = { new NavigationPage(mail), new NavigationPage(new ContentPage { Title = "Contacts" }) } };
-                return new Application { MainPage = new FlyoutPage { Flyout = new ContentPage { Title = "Menu" }, Detail = tabs } };
-            }, "tab #3", "tab #2", "tap #4", "back", "quit");
+            CommonHelpersTests.InitApp();
+            var screen = StartApp("show", "tap #6", "type #2 ann", "tap #5", "quit");
 
-            Assert.Contains("> tab #3\n== Contacts (ContentPage) ==\n#1 [menu]\ntabs: #2 Mail  #3 Contacts*\n", screen);
-            Assert.Contains("> tap #4\n== Detail (ContentPage) ==\n", screen);
-            Assert.EndsWith("> back\n== Mail (ContentPage) ==\n#1 [menu]\ntabs: #2 Mail*  #3 Contacts\n#4 [Open]\n> quit\n", screen);
+            Assert.StartsWith("== New account settings (AccountLogin) ==\ntoolbar: #1 [Settings]\nEmail\n#2 <user@example.com>: \nMailbox password\n#3 <Required>: \n", screen);
+            Assert.Contains("#5 [Log in] (disabled)\n#6 [image unchecked.png]\n", screen);
+            Assert.Contains("> type #2 ann\n", screen);
+            Assert.EndsWith("> tap #5\n* Wrong mailbox format\n> quit\n", screen);
+        }
+
+        [Fact]
+        public void WithAStoredAccountTheStartShowsMailIndexWhoseSettingsSwitchTheLanguage()
+        {
+            CommonHelpersTests.InitApp();
+            StoreAccount("ann@example.test");
+            var culture = System.Globalization.CultureInfo.CurrentUICulture;
+            try
+            {
+                var screen = StartApp("tab #4", "tab #5", "tap #9", "tap #6", "back", "tap #6", "tap #6", "tap #6", "tab #5", "quit");
+
+                Assert.Matches("^(\\* .*\n)*== ann@example.test \\(MailList\\) ==\n#1 \\[menu\\]\ntabs: #2 ann@example.test\\*  #3 \\S+  #4 Contacts  #5 Me\n", screen);
+                Assert.Contains("> tab #4\n== Contacts (ann@example.test) (Contacts) ==\n", screen);
+                Assert.Contains("> tab #5\n== Me (Option) ==\n#1 [menu]\ntabs: #2 ann@example.test  #3 MailAttachPage  #4 Contacts (ann@example.test)  #5 Me*\ntoolbar: #6 [Scan]\n#7 ann@example.test Personalization\n#8 Add mailbox\n#9 Settings\n", screen);
+                Assert.Contains("> tap #9\n== Settings (Setting) ==\n", screen);
+                Assert.Contains("> back\n== Settings (Setting) ==\n", screen);
+                Assert.Contains("> tap #6\n== Languages (LanguageSetting) ==\n", screen);
+                Assert.Matches("> tab #5\n== Me \\(Option\\) ==\n.*\ntabs: .*  #4 通讯录 .*\n.*\n#7 ann@example.test 个性化\n#8 添加电子邮箱\n#9 设置\n", screen);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentUICulture = culture;
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
+                LanHelper.ChangeLanguage("en-US");
+            }
         }
 
         [Fact]
@@ -118,11 +147,7 @@ namespace Rentetra.Tests
         [Fact]
         public void TheStoredLanguageIsTheOneTheStartShows()
         {
-            FormsHost.Host.Init();
-            Program.RegisterPlatform();
-            System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-host-" + System.Guid.NewGuid().ToString("N")));
-            Branenor.Portable.Common.Setting.IsEncryption = false;
-            Rentetra.Helper.CommonHelper.InitDataBase();
+            CommonHelpersTests.InitApp();
             var culture = System.Globalization.CultureInfo.CurrentUICulture;
             try
             {
