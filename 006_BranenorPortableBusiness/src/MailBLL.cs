@@ -113,18 +113,18 @@ namespace Branenor.Portable.Business
         {
             return LogHelper.OperateList(() =>
             {
-                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} order by MailDate desc limit ?", folderId, folderId, syncDate, count);
+                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} order by MailDate desc, Uid desc limit ?", folderId, folderId, syncDate, count);
             }, "MailBLL_GetNewMails");
         }
 
         /// <summary>
-        /// The page after lastUid: mails not newer than lastMailDate.
+        /// The page after the mail (lastMailDate, lastUid), in the list's order (MailDate, then Uid, descending).
         /// </summary>
         public List<MailInfo> GetHistoryMails(int folderId, string lastUid, DateTime syncDate, DateTime lastMailDate, int count)
         {
             return LogHelper.OperateList(() =>
             {
-                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and MailDate <= ? and Uid <> ? order by MailDate desc limit ?", folderId, folderId, syncDate, lastMailDate, lastUid, count);
+                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and (MailDate < ? or (MailDate = ? and Uid < ?)) order by MailDate desc, Uid desc limit ?", folderId, folderId, syncDate, lastMailDate, lastMailDate, lastUid, count);
             }, "MailBLL_GetHistoryMails");
         }
 
@@ -132,7 +132,7 @@ namespace Branenor.Portable.Business
         {
             return LogHelper.OperateList(() =>
             {
-                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and SecurityType in (?, ?) order by MailDate desc limit ?", folderId, folderId, syncDate, SecurityType.Encrypt, SecurityType.SignAndEncrypt, count);
+                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and SecurityType in (?, ?) order by MailDate desc, Uid desc limit ?", folderId, folderId, syncDate, SecurityType.Encrypt, SecurityType.SignAndEncrypt, count);
             }, "MailBLL_GetNewEncryptMails");
         }
 
@@ -140,7 +140,7 @@ namespace Branenor.Portable.Business
         {
             return LogHelper.OperateList(() =>
             {
-                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and MailDate <= ? and Uid <> ? and SecurityType in (?, ?) order by MailDate desc limit ?", folderId, folderId, syncDate, lastMailDate, lastUid, SecurityType.Encrypt, SecurityType.SignAndEncrypt, count);
+                return _repository.GetList<MailInfo>($"select * from {_tableName} where {ListCondition} and (MailDate < ? or (MailDate = ? and Uid < ?)) and SecurityType in (?, ?) order by MailDate desc, Uid desc limit ?", folderId, folderId, syncDate, lastMailDate, lastMailDate, lastUid, SecurityType.Encrypt, SecurityType.SignAndEncrypt, count);
             }, "MailBLL_GetHistoryEncryptMails");
         }
 

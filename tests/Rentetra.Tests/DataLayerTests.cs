@@ -82,14 +82,17 @@ namespace Rentetra.Tests
             Assert.True(bll.Add(first));
             Assert.True(bll.Add(second));
             Assert.True(first.Id > 0 && second.Id > first.Id);
+            Assert.True(bll.Add(new MailInfo { MailAccount = "a@mail.example", MailFolderId = 1, Uid = "8", Subject = "same date", MailDate = second.MailDate }));
 
             Assert.Equal("first", bll.Get(first.Id).Subject);
             Assert.Equal(second.Id, bll.GetByUid(1, "9").Id);
-            Assert.Equal(new[] { "second", "first" }, bll.GetNewMails(1, sync, 40).Select(m => m.Subject));
-            Assert.Equal(new[] { "first" }, bll.GetHistoryMails(1, "9", sync, second.MailDate, 40).Select(m => m.Subject));
+            Assert.Equal(new[] { "second", "same date", "first" }, bll.GetNewMails(1, sync, 40).Select(m => m.Subject));
+            // The next page starts after the last mail shown, also among mails of one date.
+            Assert.Equal(new[] { "same date", "first" }, bll.GetHistoryMails(1, "9", sync, second.MailDate, 40).Select(m => m.Subject));
+            Assert.Equal(new[] { "first" }, bll.GetHistoryMails(1, "8", sync, second.MailDate, 40).Select(m => m.Subject));
             Assert.Equal("9", bll.GetMaxUidMail(1).Uid);
 
-            Assert.True(bll.UpdateReadStatusByUids(1, new List<string> { "7" }, MailReadStatus.Read));
+            Assert.True(bll.UpdateReadStatusByUids(1, new List<string> { "7", "8" }, MailReadStatus.Read));
             Assert.Equal(new[] { "9" }, bll.GetAllUnreadUid(1));
             first = bll.Get(first.Id);
             first.Subject = "first, again";
@@ -98,7 +101,7 @@ namespace Rentetra.Tests
 
             Assert.True(bll.DeleteById(second.Id));
             Assert.Null(bll.Get(second.Id));
-            Assert.Equal(1, bll.GetMailCount(1));
+            Assert.Equal(2, bll.GetMailCount(1));
         }
 
         [Fact]

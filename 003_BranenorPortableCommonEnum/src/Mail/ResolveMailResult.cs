@@ -3,7 +3,7 @@ using System;
 namespace Branenor.Portable.Common.Enum.Mail
 {
     /// <summary>
-    /// Values run from 0 to 14 with no gaps. Success (10) and Fail (11) are separate from the
+    /// Values run from 0 to 18 with no gaps. Success (10) and Fail (11) are separate from the
     /// combined decrypt and verify results.
     /// </summary>
     public enum ResolveMailResult

@@ -136,7 +136,7 @@ namespace Branenor.Portable.Helper
                 }
               
                 signCert = ((SecureMimeDigitalCertificate)sm.SignerCertificate).Certificate;
-                vString = sm.ChainException?.Message ?? string.Empty;
+                vString = sm.ValidationInfo;
             }
             return true;
         }

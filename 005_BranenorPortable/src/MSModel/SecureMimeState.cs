@@ -56,6 +56,11 @@ namespace MimeKit.Cryptography
             public byte[] HidedSignature => null;
 
             /// <summary>
+            /// 验证邮件签名中携带的 "messageId|account|code"：served MimeKit 不读出这个属性，恒为 null
+            /// </summary>
+            public string ValidationInfo => null;
+
+            /// <summary>
             /// V5 签名：served MimeKit 不读出这个属性，本程序（SM2EmailAdapter 只写一个签名者）也不写入，恒为 null
             /// </summary>
             public byte[] V5Signatrue => null;
