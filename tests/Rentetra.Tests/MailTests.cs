@@ -265,6 +265,25 @@ namespace Rentetra.Tests
         }
 
         [Fact]
+        public void ImapServerFoldersBecomeLocalFoldersWithTheirRoles()
+        {
+            // ImapHelper.GetMailFolder and MailSyncHelper.SyncFolders turn the LIST answer into
+            // local folders through MailFolderHelper.ConvertServerFolderToLocalFolder.
+            var client = new CustomImapClient();
+            client.ConnectServer(MSMailServer.GetInstance(), new MailServerInfo { ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSL }, OAuthServerType.None);
+            client.Authenticate("bob@example.test", "bob-pass-2");
+            var serverFolders = client.GetFolders(client.Client.PersonalNamespaces[0]).ToList();
+            var folders = Branenor.Portable.Helper.MailFolderHelper.ConvertServerFolderToLocalFolder(client, "bob@example.test", serverFolders, new List<MailFolderInfo>(), MailProtocolType.Imap);
+            client.Disconnect(true);
+
+            Assert.Equal(serverFolders.Count, folders.Count);
+            Assert.Equal(new[] { FolderAttributeType.Inbox, FolderAttributeType.Drafts, FolderAttributeType.Sent, FolderAttributeType.Trash, FolderAttributeType.Junk }.OrderBy(a => a),
+                folders.Select(f => f.FolderAttribute).OrderBy(a => a));
+            Assert.Equal("INBOX", folders.Single(f => f.FolderAttribute == FolderAttributeType.Inbox).FullName);
+            Assert.All(folders, f => Assert.Equal("bob@example.test", f.MailAccount));
+        }
+
+        [Fact]
         public void MailSentBySmtpHelperIsPulledByPop3HelperWithSubjectSenderAndAttachment()
         {
             var subject = SendWithAttachment("pop3 attachment");
