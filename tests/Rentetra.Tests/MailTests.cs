@@ -265,25 +265,6 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void ImapServerFoldersBecomeLocalFoldersWithTheirRoles()
-        {
-            // ImapHelper.GetMailFolder and MailSyncHelper.SyncFolders turn the LIST answer into
-            // local folders through MailFolderHelper.ConvertServerFolderToLocalFolder.
-            var client = new CustomImapClient();
-            client.ConnectServer(MSMailServer.GetInstance(), new MailServerInfo { ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSL }, OAuthServerType.None);
-            client.Authenticate("bob@example.test", "bob-pass-2");
-            var serverFolders = client.GetFolders(client.Client.PersonalNamespaces[0]).ToList();
-            var folders = Branenor.Portable.Helper.MailFolderHelper.ConvertServerFolderToLocalFolder(client, "bob@example.test", serverFolders, new List<MailFolderInfo>(), MailProtocolType.Imap);
-            client.Disconnect(true);
-
-            Assert.Equal(serverFolders.Count, folders.Count);
-            Assert.Equal(new[] { FolderAttributeType.Inbox, FolderAttributeType.Drafts, FolderAttributeType.Sent, FolderAttributeType.Trash, FolderAttributeType.Junk }.OrderBy(a => a),
-                folders.Select(f => f.FolderAttribute).OrderBy(a => a));
-            Assert.Equal("INBOX", folders.Single(f => f.FolderAttribute == FolderAttributeType.Inbox).FullName);
-            Assert.All(folders, f => Assert.Equal("bob@example.test", f.MailAccount));
-        }
-
-        [Fact]
         public void MailSentBySmtpHelperIsPulledByPop3HelperWithSubjectSenderAndAttachment()
         {
             var subject = SendWithAttachment("pop3 attachment");
@@ -309,6 +290,77 @@ namespace Rentetra.Tests
             }
             Assert.NotNull(mail);
             AssertStoredWithSenderAndAttachment(mail, "pop3 attachment");
+        }
+
+        /// <summary>
+        /// Bob's account logged in as AccountLogin does (MailImapHelper.ValidateAccount hands on to
+        /// ImapHelper.ValidateAccount from the login page), its folders pulled and stored.
+        /// </summary>
+        private static (Rentetra.Helper.Mail.ImapHelper imap, MailAccountModel bob, MailFolderModel inbox) ImapLogin()
+        {
+            var bob = Account("bob@example.test", "bob-pass-2", 993, MailProtocolType.Imap);
+            var imap = new Rentetra.Helper.Mail.ImapHelper(MSMailServer.GetInstance(), Notifications.GetInstance(), NetworkStatus.GetInstance());
+            var loginStatus = LoginStatus.Default;
+            Assert.True(imap.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
+            Assert.Equal(LoginStatus.Success, loginStatus);
+            imap.InitServerConfiguration(bob);
+            imap.MailQueue = PriorityQueueHelper.GetPriorityQueue();
+            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
+            foreach (var folder in imap.GetMailFolder())
+            {
+                folders.Add(folder, false);
+            }
+            return (imap, bob, new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox)));
+        }
+
+        [Fact]
+        public void ImapLoginWithAWrongPasswordIsWhatTheLoginPageCountsAsAWrongPassword()
+        {
+            var imap = new Rentetra.Helper.Mail.ImapHelper(MSMailServer.GetInstance(), Notifications.GetInstance(), NetworkStatus.GetInstance());
+            var loginStatus = LoginStatus.Default;
+            Assert.False(imap.ValidateAccount(Account("bob@example.test", "wrong", 993, MailProtocolType.Imap), new CancellationTokenSource(), ref loginStatus, true));
+            Assert.Equal(LoginStatus.ErrorPwd, loginStatus);
+        }
+
+        [Fact]
+        public void ImapFolderListHoldsTheServerFoldersWithTheirRolesAndTheLocalOutbox()
+        {
+            var (imap, bob, inbox) = ImapLogin();
+            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>().GetAllByMailAccount(bob.MailAccount);
+            Assert.Equal(new[] { FolderAttributeType.Inbox, FolderAttributeType.Drafts, FolderAttributeType.Outbox, FolderAttributeType.Sent, FolderAttributeType.Trash, FolderAttributeType.Junk }.OrderBy(a => a),
+                folders.Select(f => f.FolderAttribute).OrderBy(a => a));
+            Assert.Equal("INBOX", inbox.FullName);
+            Assert.Equal(FolderType.System, folders.Single(f => f.FolderAttribute == FolderAttributeType.Outbox).FolderType);
+        }
+
+        [Fact]
+        public void MailSentBySmtpHelperIsPulledByImapHelperAndAStarSetHereReachesTheServer()
+        {
+            var subject = SendWithAttachment("imap attachment");
+            var (imap, bob, inbox) = ImapLogin();
+            Branenor.Portable.Helper.NetWorkHelper.CheckNetWork(NetworkStatus.GetInstance());
+
+            var mails = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailBLL>();
+            MailInfo mail = null;
+            for (var deadline = DateTime.Now.AddSeconds(20); mail == null && DateTime.Now < deadline; Thread.Sleep(300))
+            {
+                imap.GetLatestMailHeaders(imap.RefreshImapClient, inbox, TimerType.RefreshTimer);
+                mail = mails.GetListByFolderId(inbox.Id).FirstOrDefault(m => m.Subject == subject);
+            }
+            Assert.NotNull(mail);
+            imap.DownloadMimeMessage(inbox.FullName);
+            AssertStoredWithSenderAndAttachment(mail, "imap attachment");
+
+            // The list page marks the star locally; the next refresh pushes it to the server.
+            mails.UpdateStarStatusByUids(inbox.Id, new List<string> { mail.Uid }, MailStarStatus.LocalMarkStar);
+            imap.GetMailHeaders(imap.RefreshImapClient, inbox, TimerType.RefreshTimer, true);
+            using var client = new MailKit.Net.Imap.ImapClient();
+            MSMailServer.GetInstance().ConnectServer(client, bob.ReceiveMailServer, OAuthServerType.None);
+            client.Authenticate(bob.MailAccount, "bob-pass-2");
+            client.Inbox.Open(MailKit.FolderAccess.ReadOnly);
+            var flags = client.Inbox.Fetch(new[] { new MailKit.UniqueId(uint.Parse(mail.Uid)) }, new MailKit.FetchRequest(MailKit.MessageSummaryItems.Flags)).Single().Flags;
+            Assert.True(flags.Value.HasFlag(MailKit.MessageFlags.Flagged));
+            client.Disconnect(true);
         }
     }
 }
