@@ -334,7 +334,7 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void MailSentBySmtpHelperIsPulledByImapHelperAndAStarSetHereReachesTheServer()
+        public void MailSentBySmtpHelperIsPulledByImapHelperAndReadAndStarSetHereReachTheServer()
         {
             var subject = SendWithAttachment("imap attachment");
             var (imap, bob, inbox) = ImapLogin();
@@ -351,7 +351,8 @@ namespace Rentetra.Tests
             imap.DownloadMimeMessage(inbox.FullName);
             AssertStoredWithSenderAndAttachment(mail, "imap attachment");
 
-            // The list page marks the star locally; the next refresh pushes it to the server.
+            // The list page marks read and star locally; the next refresh pushes both to the server.
+            mails.UpdateReadStatusByUids(inbox.Id, new List<string> { mail.Uid }, MailReadStatus.LocalMarkRead);
             mails.UpdateStarStatusByUids(inbox.Id, new List<string> { mail.Uid }, MailStarStatus.LocalMarkStar);
             imap.GetMailHeaders(imap.RefreshImapClient, inbox, TimerType.RefreshTimer, true);
             using var client = new MailKit.Net.Imap.ImapClient();
@@ -359,7 +360,7 @@ namespace Rentetra.Tests
             client.Authenticate(bob.MailAccount, "bob-pass-2");
             client.Inbox.Open(MailKit.FolderAccess.ReadOnly);
             var flags = client.Inbox.Fetch(new[] { new MailKit.UniqueId(uint.Parse(mail.Uid)) }, new MailKit.FetchRequest(MailKit.MessageSummaryItems.Flags)).Single().Flags;
-            Assert.True(flags.Value.HasFlag(MailKit.MessageFlags.Flagged));
+            Assert.True(flags.Value.HasFlag(MailKit.MessageFlags.Seen | MailKit.MessageFlags.Flagged));
             client.Disconnect(true);
         }
     }
