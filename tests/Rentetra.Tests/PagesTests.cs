@@ -1,7 +1,16 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Branenor.Portable.Business;
+using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Helper;
+using Branenor.Portable.Model;
+using Branenor.Portable.Res;
+using Branenor.Portable.ViewModel;
+using Rentetra.Comm;
 using Rentetra.Host;
 using Rentetra.PopupPage;
+using Rentetra.Views;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
@@ -15,6 +24,88 @@ namespace Rentetra.Tests
             var output = new StringWriter();
             Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
             return output.ToString();
+        }
+
+        /// <summary>
+        /// A new data folder and database; BusinessFactory's shared BLLs and the app's account
+        /// caches start again on it. Runs on the main thread, after the platform classes are registered.
+        /// </summary>
+        static void NewDataFolder()
+        {
+            System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-pages-" + System.Guid.NewGuid().ToString("N")));
+            Branenor.Portable.Common.Setting.IsEncryption = false;
+            Rentetra.Helper.CommonHelper.InitDataBase();
+            ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+            CurrentApp.MailHelperDic.Clear();
+            CurrentApp.MailAccountModelCollection.Clear();
+        }
+
+        /// <summary>
+        /// A new data folder with one stored account whose IMAP and SMTP servers sit on a closed
+        /// local port (so no mail is fetched), as the login job stores them.
+        /// </summary>
+        static MailAccountInfo NewAccount(string address)
+        {
+            NewDataFolder();
+            var account = new MailAccountInfo { MailAccount = address, NickName = address.Split('@')[0], IsDefault = true };
+            BusinessFactory.GetInstance<MailAccountBLL>().Add(account);
+            foreach (var type in new[] { MailProtocolType.IMAP, MailProtocolType.SMTP })
+                BusinessFactory.GetInstance<MailServerBLL>().Add(new MailServerInfo { MailAccount = address, ServerType = type, ServerName = "127.0.0.1", ServerPort = 9 });
+            return account;
+        }
+
+        [Fact]
+        public void LoginPageRefusesAMalformedAddressAndAMissingPassword()
+        {
+            var screen = Run(() =>
+            {
+                NewDataFolder();
+                return new Application { MainPage = new NavigationPage(new AccountLogin()) };
+            }, "tap #6", "type #2 bob", "type #3 secret", "tap #5", "type #2 bob@example.test", "type #3 ", "tap #5", "quit");
+
+            Assert.Contains("> tap #6\n== " + AppResource.新建账户设置 + " (AccountLogin) ==\n", screen);
+            Assert.Contains("> tap #5\n* " + AppResource.邮箱格式不正确 + "\n> type #2 bob@example.test", screen);
+            Assert.Contains("> tap #5\n* " + AppResource.密码不能为空 + "\n> quit", screen);
+            Assert.Equal(0, BusinessFactory.GetInstance<MailAccountBLL>().GetCount());
+        }
+
+        [Fact]
+        public void MailIndexHoldsItsFourTabsAndLocksTheSideMenuOffTheMailTab()
+        {
+            MailIndex index = null;
+            var gestures = new List<bool>();
+            var screen = Run(() =>
+            {
+                index = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null);
+                index.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(FlyoutPage.IsGestureEnabled)) gestures.Add(index.IsGestureEnabled); };
+                return new Application { MainPage = index };
+            }, "tab #4", "tab #2", "quit");
+
+            var tabs = index._bottomTabbedPage.Children.Select(t => ((NavigationPage)t).RootPage.GetType()).ToList();
+            Assert.Equal(new[] { typeof(MailList), typeof(MailAttachPage), typeof(Contacts), typeof(Option) }, tabs);
+            Assert.Contains("== ann@example.test (MailList) ==\n#1 [menu]\ntabs: #2 ann@example.test*  #3 ", screen);
+            Assert.Equal(new[] { false, true }, gestures);
+        }
+
+        [Fact]
+        public void WriteEmailPageRefusesToSendWithoutRecipients()
+        {
+            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) }, "tap #6", "tap #6", "show", "quit");
+
+            Assert.Contains("> tap #6\n* error: " + AppResource.收件人不能为空 + "\n> show\n== " + AppResource.写邮件 + " (WriteEmailPage) ==\n", screen);
+        }
+
+        [Fact]
+        public void ContactEditSavesANewContactUnderItsLowerCasedAddress()
+        {
+            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) },
+                "tab #4", "tap #6", "type #9 Bob", "type #11 Bob@Example.Test", "tap #7", "quit");
+
+            Assert.Contains("> tap #6\n== " + AppResource.新建联系人 + " (ContactEdit) ==\n", screen);
+            Assert.Matches("> tap #7\n(\\* .*\n)*== " + AppResource.通讯录 + " \\(ann@example.test\\) \\(Contacts\\) ==\n(.*\n)*.*#\\d+ Bob \\| bob@example.test\n> quit", screen);
+            var contact = Assert.Single(BusinessFactory.GetInstance<ContactBLL>().GetList(c => c.MailAccount == "ann@example.test"));
+            Assert.Equal("bob@example.test", contact.MailAddress);
+            Assert.Equal("Bob", contact.NickName);
         }
 
         [Fact]
