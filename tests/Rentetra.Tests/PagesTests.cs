@@ -55,15 +55,16 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void LoginPageRefusesAMalformedAddressAndAMissingPassword()
+        public void LoginPageRefusesAnEmptyOrMalformedAddressAndAMissingPassword()
         {
             var screen = Run(() =>
             {
                 NewDataFolder();
                 return new Application { MainPage = new NavigationPage(new AccountLogin()) };
-            }, "tap #6", "type #2 bob", "type #3 secret", "tap #5", "type #2 bob@example.test", "type #3 ", "tap #5", "quit");
+            }, "tap #6", "tap #5", "type #2 bob", "type #3 secret", "tap #5", "type #2 bob@example.test", "type #3 ", "tap #5", "quit");
 
-            Assert.Contains("> tap #6\n== " + AppResource.新建账户设置 + " (AccountLogin) ==\n", screen);
+            // An untouched address box (no text yet) is refused by the same check as a typed one.
+            Assert.Contains("> tap #5\n* " + AppResource.请输入正确的姓名 + "\n> type #2 bob\n", screen);
             Assert.Contains("> tap #5\n* " + AppResource.邮箱格式不正确 + "\n> type #2 bob@example.test", screen);
             Assert.Contains("> tap #5\n* " + AppResource.密码不能为空 + "\n> quit", screen);
             Assert.Equal(0, BusinessFactory.GetInstance<MailAccountBLL>().GetCount());

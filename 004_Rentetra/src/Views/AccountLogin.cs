@@ -563,7 +563,7 @@ namespace Rentetra.Views
 				}
 				// Gmail and Outlook addresses take the OAuth route and skip the password checks.
 				// The limit, duplicate and network checks are repeated inside LoginByOAuth.
-				_entryMailAccount.OAServerType = GetOAuthServerType(txtUserName.Text.Trim().ToLowerInvariant());
+				_entryMailAccount.OAServerType = GetOAuthServerType(txtUserName.Text?.Trim().ToLowerInvariant() ?? string.Empty);
 
 				switch (_entryMailAccount.OAServerType)
 				{
