@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Branenor.Portable.Res;
 using Rentetra.Identity.Helper;
@@ -46,7 +48,9 @@ namespace Rentetra.Tests
 
         /// <summary>
         /// A member of an organisation sees the staff status once the organisation application is
-        /// closed; while it is open, only its applicant sees its real status, others "under review".
+        /// closed, and an expired one as expired (both compared as ValidStatus.X.ToString() with the
+        /// server's status); while it is open, only its applicant sees its real status, others
+        /// "under review".
         /// </summary>
         [Fact]
         public void MemberViewOfAnOrganisation()
@@ -64,8 +68,37 @@ namespace Rentetra.Tests
 
             info.OrgInfo.Status = "rejected";
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.审核中 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "expired";
+            Assert.Contains(AppResource.单位认证 + " (" + AppResource.已过期 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+            info.OrgInfo.Status = "rejected";
             info.IsAdmin = true;
             Assert.Contains(AppResource.单位认证 + " (" + AppResource.已驳回 + ")", new IdentityDetailHelper(info).GetV4HtmlString(false, true));
+        }
+    }
+
+    /// <summary>
+    /// The free offers of identity verification, kept in the database.
+    /// </summary>
+    [Collection("Database")]
+    public class IdentityFreeTests : IDisposable
+    {
+        public void Dispose()
+        {
+            CommonHelpersTests.ForgetSharedBlls();
+        }
+
+        /// <summary>
+        /// An offer is prompted once per account: the first sight records it, later ones find it.
+        /// </summary>
+        [Fact]
+        public void EachFreeOfferIsPromptedOnce()
+        {
+            CommonHelpersTests.InitApp();
+            var offer = new IdentityGetResult { FreeID = "free-1", Levels = new List<FreeLevel> { new FreeLevel { Level = 2, Year = 1 } } };
+
+            Assert.False(IdentityFreeHelper.HasExist("ann@mail.example.com", offer));
+            Assert.True(IdentityFreeHelper.HasExist("ann@mail.example.com", offer));
+            Assert.False(IdentityFreeHelper.HasExist("bob@mail.example.com", offer));
         }
     }
 }
