@@ -17,8 +17,14 @@ using Xunit;
 
 namespace Rentetra.Tests
 {
-    public class PagesTests
+    public class PagesTests : System.IDisposable
     {
+        /// <summary>The shared BLLs made on this test's database are dropped, so a later test does not read it.</summary>
+        public void Dispose() => ClearBusinessFactory();
+
+        static void ClearBusinessFactory() =>
+            ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+
         static string Run(System.Func<Application> app, params string[] commands)
         {
             var output = new StringWriter();
@@ -35,7 +41,7 @@ namespace Rentetra.Tests
             System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-pages-" + System.Guid.NewGuid().ToString("N")));
             Branenor.Portable.Common.Setting.IsEncryption = false;
             Rentetra.Helper.CommonHelper.InitDataBase();
-            ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+            ClearBusinessFactory();
             CurrentApp.MailHelperDic.Clear();
             CurrentApp.MailAccountModelCollection.Clear();
         }
