@@ -12,6 +12,9 @@ namespace Rentetra.Host
     {
         public static int Main(string[] args)
         {
+            // The phone heads set the screen size in device-independent units; here, a phone's.
+            App.ScreenDipWidth = 360;
+            App.ScreenDipHeight = 640;
             Start(() => new App(), Console.In, Console.Out);
             return 0;
         }
