@@ -9,7 +9,7 @@ namespace Branenor.Server.Common
     {
         private static readonly Dictionary<string, ActionUser> Users = new Dictionary<string, ActionUser>();
 
-        public string Account { get; set; }
+        public string Email { get; set; }
 
         public string SerialNumber { get; set; }
 
@@ -21,7 +21,7 @@ namespace Branenor.Server.Common
         {
             lock (Users)
             {
-                Users[account.ToLowerInvariant()] = new ActionUser { Account = account, SerialNumber = serialNumber, PublicKey = publicKey, PrivateKey = privateKey };
+                Users[account.ToLowerInvariant()] = new ActionUser { Email = account, SerialNumber = serialNumber, PublicKey = publicKey, PrivateKey = privateKey };
             }
         }
 

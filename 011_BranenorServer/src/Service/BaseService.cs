@@ -198,7 +198,7 @@ namespace Branenor.Server.Service
                 if (responseSigned != null)
                 {
                     bool flag = false;
-                    if (baseResponse.Connect.Email.Equals(user.Account) && baseResponse.Connect.SerialNumber.Equals(user.SerialNumber))
+                    if (baseResponse.Connect.Email.Equals(user.Email) && baseResponse.Connect.SerialNumber.Equals(user.SerialNumber))
                     {
                         byte[] signBytes = Convert.FromBase64String(responseSigned);
                         flag = Signer.VerifySignature(Runtime.ServerSignPublicKey, signBytes, baseResponse.Connect.Random, "SHA256WITHRSA");
