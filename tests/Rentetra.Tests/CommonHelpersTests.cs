@@ -45,8 +45,8 @@ namespace Rentetra.Tests
         /// </summary>
         internal static void InitApp()
         {
+            FormsHost.Host.Init();
             Rentetra.Host.Program.RegisterPlatform();
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
             Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-data-" + Guid.NewGuid().ToString("N")));
             Setting.IsEncryption = false;
             CommonHelper.InitDataBase();

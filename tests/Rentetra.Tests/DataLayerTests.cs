@@ -25,10 +25,8 @@ namespace Rentetra.Tests
         /// </summary>
         private static void InitDataBase(bool isEncryption)
         {
+            FormsHost.Host.Init();
             Rentetra.Host.Program.RegisterPlatform();
-            // Until the Forms host (FormsHost.Host.Init) is in main, mark DependencyService ready so
-            // that Get finds the registered classes without Forms.Init.
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
             Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-data-" + Guid.NewGuid().ToString("N")));
             Setting.IsEncryption = isEncryption;
             if (Setting.IsEncryption)

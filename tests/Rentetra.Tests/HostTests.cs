@@ -86,11 +86,7 @@ namespace Rentetra.Tests
             }
             finally
             {
-                System.Globalization.CultureInfo.CurrentUICulture = culture;
-                System.Globalization.CultureInfo.CurrentCulture = culture;
-                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
-                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
-                LanHelper.ChangeLanguage("en-US");
+                RestoreLanguage(culture);
             }
         }
 
@@ -158,12 +154,18 @@ namespace Rentetra.Tests
             }
             finally
             {
-                System.Globalization.CultureInfo.CurrentUICulture = culture;
-                System.Globalization.CultureInfo.CurrentCulture = culture;
-                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
-                System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
-                LanHelper.ChangeLanguage("en-US");
+                RestoreLanguage(culture);
             }
+        }
+
+        /// <summary>The culture and language a test found, back for the tests after it.</summary>
+        private static void RestoreLanguage(System.Globalization.CultureInfo culture)
+        {
+            System.Globalization.CultureInfo.CurrentUICulture = culture;
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+            System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = null;
+            LanHelper.ChangeLanguage("en-US");
         }
     }
 }

@@ -209,12 +209,7 @@ namespace Rentetra.Tests
         /// </summary>
         public MailHelperTests()
         {
-            FormsHost.Host.Init();
-            Rentetra.Host.Program.RegisterPlatform();
-            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-mail-" + Guid.NewGuid().ToString("N")));
-            Branenor.Portable.Common.Setting.IsEncryption = false;
-            Rentetra.Helper.CommonHelper.InitDataBase();
-            ((System.Collections.IDictionary)typeof(Branenor.Portable.Business.BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+            CommonHelpersTests.InitApp();
         }
 
         private static MailAccountModel Account(string address, string password, int receivePort, MailProtocolType receiveType)

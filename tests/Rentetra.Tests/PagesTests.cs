@@ -20,10 +20,7 @@ namespace Rentetra.Tests
     public class PagesTests : System.IDisposable
     {
         /// <summary>The shared BLLs made on this test's database are dropped, so a later test does not read it.</summary>
-        public void Dispose() => ClearBusinessFactory();
-
-        static void ClearBusinessFactory() =>
-            ((System.Collections.IDictionary)typeof(BusinessFactory).GetField("_dictInstance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
+        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
 
         static string Run(System.Func<Application> app, params string[] commands)
         {
@@ -41,7 +38,7 @@ namespace Rentetra.Tests
             System.Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-pages-" + System.Guid.NewGuid().ToString("N")));
             Branenor.Portable.Common.Setting.IsEncryption = false;
             Rentetra.Helper.CommonHelper.InitDataBase();
-            ClearBusinessFactory();
+            CommonHelpersTests.ForgetSharedBlls();
             CurrentApp.MailHelperDic.Clear();
             CurrentApp.MailAccountModelCollection.Clear();
         }

@@ -315,11 +315,7 @@ namespace Rentetra.Tests
         [Fact]
         public void InstalledCertificateIsHandedBackWithItsKeyAndSigns()
         {
-            Rentetra.Host.Program.RegisterPlatform();
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
-            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-pki-" + Guid.NewGuid().ToString("N")));
-            Branenor.Portable.Common.Setting.IsEncryption = false;
-            Branenor.Portable.DataAccess.DataFactory.CreateRepository(Rentetra.Dependencies.Sqlite.GetConnection("wsmail.db3"), true);
+            CommonHelpersTests.InitApp();
 
             byte[] pfx = null;
             string subject = null;
@@ -341,8 +337,8 @@ namespace Rentetra.Tests
         [Fact]
         public void LocalDataIsEncryptedWithTheDeviceKeyAndReadBack()
         {
+            FormsHost.Host.Init();
             Rentetra.Host.Program.RegisterPlatform();
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
             var crypto = Rentetra.Dependencies.Crypto.GetInstance();
             var sealedText = crypto.AesEncrypt("pfx-password");
             Assert.NotEqual("pfx-password", sealedText);
@@ -352,11 +348,7 @@ namespace Rentetra.Tests
         [Fact]
         public void DeviceCertificateIsMadeStoredAndSignsTheRequests()
         {
-            Rentetra.Host.Program.RegisterPlatform();
-            typeof(Xamarin.Forms.DependencyService).GetField("s_initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, true);
-            Environment.SetEnvironmentVariable("RENTETRA_DATA", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "rentetra-pki-" + Guid.NewGuid().ToString("N")));
-            Branenor.Portable.Common.Setting.IsEncryption = false;
-            Branenor.Portable.DataAccess.DataFactory.CreateRepository(Rentetra.Dependencies.Sqlite.GetConnection("wsmail.db3"), true);
+            CommonHelpersTests.InitApp();
 
             // the device certificate is process-wide: the API tests' one is put back afterwards
             var (oldRaw, oldPassword) = (Branenor.Portable.Common.DeviceCert.DeviceCertRaw, Branenor.Portable.Common.DeviceCert.DeviceCertPassword);
