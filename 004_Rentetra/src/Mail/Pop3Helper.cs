@@ -702,9 +702,8 @@ namespace Rentetra.Mail
             var pop3Client = new MailKit.Net.Pop3.Pop3Client();
             _mailServer.ConnectServer(pop3Client,AccountModel.ReceiveMailServer, AccountModel.OAServerType,new CancellationToken(),false);
             pop3Client.Authenticate(AccountModel.UserName, AccountModel.Priority, new CancellationToken());
-            //指定邮件（服务端按序号删除：每个UID换成它的序号）
-            var serverUids = pop3Client.GetMessageUids(new CancellationToken());
-            pop3Client.DeleteMessages(uids.Select(uid => serverUids.IndexOf(uid)).Where(index => index >= 0).ToList(), new CancellationToken());
+            //指定邮件
+            pop3Client.DeleteMessages(uids, new CancellationToken());
             pop3Client.Disconnect(true, new CancellationToken());
             foreach (var item in mails)
             {

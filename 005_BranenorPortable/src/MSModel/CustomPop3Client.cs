@@ -5,7 +5,6 @@ using MailKit;
 using MailKit.Net.Pop3;
 using MimeKit;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 
 namespace Branenor.Portable.MSModel
@@ -172,11 +171,10 @@ namespace Branenor.Portable.MSModel
         public void DeleteMessages(List<string> uids, CancellationToken cancellationToken = default(CancellationToken))
         {
             // Deletions are only marked on the server; POP3 commits them when the session ends
-            // with QUIT. The served Pop3Client deletes by index: each UID maps to its index.
+            // with QUIT.
             lock (Client.SyncRoot)
             {
-                var serverUids = Client.GetMessageUids(cancellationToken);
-                Client.DeleteMessages(uids.Select(uid => serverUids.IndexOf(uid)).Where(index => index >= 0).ToList(), cancellationToken);
+                Client.DeleteMessages(uids, cancellationToken);
             }
         }
 

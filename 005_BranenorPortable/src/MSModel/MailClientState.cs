@@ -1,5 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using MailKit;
+using MailKit.Net.Pop3;
 
 namespace Branenor.Portable.MSModel
 {
@@ -51,6 +55,15 @@ namespace Branenor.Portable.MSModel
                 get { return Of(client).ValidateResult; }
                 set { Of(client).ValidateResult = value; }
             }
+        }
+
+        /// <summary>
+        /// 按UID删除邮件：服务端按序号删除，每个UID换成它的序号
+        /// </summary>
+        public static void DeleteMessages(this Pop3Client client, List<string> uids, CancellationToken cancellationToken)
+        {
+            var serverUids = client.GetMessageUids(cancellationToken);
+            client.DeleteMessages(uids.Select(uid => serverUids.IndexOf(uid)).Where(index => index >= 0).ToList(), cancellationToken);
         }
     }
 }
