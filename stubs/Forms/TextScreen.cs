@@ -3,12 +3,16 @@
 // shows the alerts and action sheets the pages raise, and takes commands from a reader:
 //   tap #n, type #n TEXT, item #n, tab #n, back, answer TEXT, show, quit.
 // Pages shown get Appearing/Disappearing and IsPlatformEnabled, as a renderer gives them.
+// Where a phone's page renderer drew a page (no Forms views in the shared code), the head
+// registers its stand-in (AddRenderer): made once per page before it first appears, its view is
+// printed and numbered after the page's own.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -21,6 +25,8 @@ namespace FormsHost
     public class TextScreen
     {
         static TextScreen current;
+        static readonly Dictionary<Type, Func<Page, View>> renderers = new Dictionary<Type, Func<Page, View>>();
+        static readonly ConditionalWeakTable<Page, View> rendered = new ConditionalWeakTable<Page, View>();
         static readonly MethodInfo cellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
 
         readonly TextReader input;
@@ -79,6 +85,10 @@ namespace FormsHost
                 current = null;
             }
         }
+
+        /// <summary>The renderer part of a page type: what the phone's renderer drew and did, as Forms views.</summary>
+        public static void AddRenderer<TPage>(Func<TPage, View> render) where TPage : Page =>
+            renderers[typeof(TPage)] = page => render((TPage)page);
 
         /// <summary>A line from the app or a device stand-in (a toast, an opened address...).</summary>
         public static void Notice(string text)
@@ -296,6 +306,8 @@ namespace FormsHost
             foreach (var page in chain.Where(p => !shown.Contains(p)).ToList())
             {
                 page.IsPlatformEnabled = true;
+                if (renderers.TryGetValue(page.GetType(), out var render) && !rendered.TryGetValue(page, out _))
+                    rendered.Add(page, render(page));
                 page.SendAppearing();
                 changed = true;
             }
@@ -328,6 +340,8 @@ namespace FormsHost
                         Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]")));
                 if (top is ContentPage content)
                     Walk(content.Content, "");
+                if (rendered.TryGetValue(top, out var drawn))
+                    Walk(drawn, "");
             }
             foreach (var dialog in dialogs)
             {
