@@ -8,7 +8,7 @@ using MimeKit;
 
 namespace ApiServer;
 
-public class Handlers
+public partial class Handlers
 {
     readonly ServerState state;
     readonly Dictionary<string, Func<JsonObject, JsonObject>> routes;
