@@ -26,7 +26,7 @@ namespace Rentetra.Controls
             };
             // The title bar's visibility depends on CertItemTitle through the converter, so a row
             // can show content only.
-            label_right_hor.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertItemTitle", BindingMode.TwoWay, new CerItemShowConverter()));
+            label_right_hor.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertItemTitle", BindingMode.OneWay, new CerItemShowConverter()));
 
             var label_left = new Label()
             {

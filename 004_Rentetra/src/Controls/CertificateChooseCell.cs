@@ -43,10 +43,10 @@ namespace Rentetra.Controls
             };
             // The converter returns an empty image source for level 0, so the button stays blank
             // rather than hidden when there is no level.
-            certLevelBtn.SetBinding(Button.ImageProperty, new Binding("CertLevel", BindingMode.TwoWay, new CertManagerLevelConverter()));
+            certLevelBtn.SetBinding(Button.ImageProperty, new Binding("CertLevel", BindingMode.OneWay, new CertManagerLevelConverter()));
             // Visibility comes from CertOptionUseType, so the level button only appears in the
             // modes that converter allows.
-            certLevelBtn.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.TwoWay, new CertImageVisibleConverter()));
+            certLevelBtn.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new CertImageVisibleConverter()));
             certLevelBtn.Clicked += CertLevelBtn_Clicked;
 
             var zhuxiao_Img = new Image
@@ -54,7 +54,7 @@ namespace Rentetra.Controls
                 HorizontalOptions = LayoutOptions.EndAndExpand,
                 WidthRequest = 40,
             };
-            zhuxiao_Img.SetBinding(Image.SourceProperty, new Binding("KmImage", BindingMode.TwoWay, new CertKMTypeIconConverter()));
+            zhuxiao_Img.SetBinding(Image.SourceProperty, new Binding("KmImage", BindingMode.OneWay, new CertKMTypeIconConverter()));
 
             var verlay_img = new StackLayout
             {
@@ -87,8 +87,8 @@ namespace Rentetra.Controls
             };
             // Sign and encrypt checkboxes both read CertUse; each converter picks out its own part
             // of that value.
-            CertUse_Img.SetBinding(Image.SourceProperty, new Binding("CertUse", BindingMode.TwoWay, new CertSignSlectConverter()));
-            CertUse_Img.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.TwoWay, new SelectedSignImgVisibleConvert()));
+            CertUse_Img.SetBinding(Image.SourceProperty, new Binding("CertUse", BindingMode.OneWay, new CertSignSlectConverter()));
+            CertUse_Img.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new SelectedSignImgVisibleConvert()));
 
             var encryptUse_Img = new Image
             {
@@ -96,8 +96,8 @@ namespace Rentetra.Controls
                 HorizontalOptions = LayoutOptions.Center,
                 Source = Helper.CommonHelper.GetImageSource("unchecked.png"),
             };
-            encryptUse_Img.SetBinding(Image.SourceProperty, new Binding("CertUse", BindingMode.TwoWay, new CertEncryptSlectConverter()));
-            encryptUse_Img.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.TwoWay, new SelectedEncryptImgVisibleConvert()));
+            encryptUse_Img.SetBinding(Image.SourceProperty, new Binding("CertUse", BindingMode.OneWay, new CertEncryptSlectConverter()));
+            encryptUse_Img.SetBinding(VisualElement.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new SelectedEncryptImgVisibleConvert()));
 
 
 
@@ -110,7 +110,7 @@ namespace Rentetra.Controls
             };
             // The icon shares the sign checkbox's visibility converter, so icon and checkbox
             // appear and disappear together.
-            zhengshu_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.TwoWay, new SelectedSignImgVisibleConvert()));
+            zhengshu_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new SelectedSignImgVisibleConvert()));
 
             var xiaofei_Img = new Image
             {
@@ -121,7 +121,7 @@ namespace Rentetra.Controls
             };
             // Encrypt icon uses EncryptImgVisibleConvert while the encrypt checkbox uses
             // SelectedEncryptImgVisibleConvert.
-            xiaofei_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.TwoWay, new EncryptImgVisibleConvert()));
+            xiaofei_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new EncryptImgVisibleConvert()));
 
             var UsageHung_S = new StackLayout()
             {

@@ -28,7 +28,7 @@ namespace Rentetra.Controls
             };             
             // Column 0 is Auto width, so whatever MailFullNameFolderConverter produces from Space
             // pushes the icons right.
-            _text.SetBinding(Label.TextProperty, new Binding("Space", BindingMode.TwoWay, new MailFullNameFolderConverter()));
+            _text.SetBinding(Label.TextProperty, new Binding("Space", BindingMode.OneWay, new MailFullNameFolderConverter()));
 
             var chilrenImg = new Image()
             {
@@ -41,8 +41,8 @@ namespace Rentetra.Controls
             };
             // Visibility and image of the expand arrow come from two separate properties; both
             // must be kept in sync by the model.
-            chilrenImg.SetBinding(Image.IsVisibleProperty, new Binding("IsHaveChilren", BindingMode.TwoWay, new MailHaveChilrenFolderConverter()));
-            chilrenImg.SetBinding(Image.SourceProperty, new Binding("ChilrensIsVisible", BindingMode.TwoWay, new MailChilrenFolderVisibleConverter()));
+            chilrenImg.SetBinding(Image.IsVisibleProperty, new Binding("IsHaveChilren", BindingMode.OneWay, new MailHaveChilrenFolderConverter()));
+            chilrenImg.SetBinding(Image.SourceProperty, new Binding("ChilrensIsVisible", BindingMode.OneWay, new MailChilrenFolderVisibleConverter()));
 
             var folderImg = new Image()
             {
@@ -51,7 +51,7 @@ namespace Rentetra.Controls
                 HeightRequest = 22,
                 WidthRequest = 22,
             };
-            folderImg.SetBinding(Image.SourceProperty, new Binding("FolderAttribute", BindingMode.TwoWay, new MailFolderImgaeConverter()));
+            folderImg.SetBinding(Image.SourceProperty, new Binding("FolderAttribute", BindingMode.OneWay, new MailFolderImgaeConverter()));
 
             var imgContent = new StackLayout()
             {
@@ -89,7 +89,7 @@ namespace Rentetra.Controls
                 HorizontalOptions = LayoutOptions.End,            		
 	        	TextColor = Color.Black
             };
-            _text2.SetBinding(Label.TextProperty, new Binding("MailCount", BindingMode.TwoWay, new MailFolderMailCountConverter()));
+            _text2.SetBinding(Label.TextProperty, new Binding("MailCount", BindingMode.OneWay, new MailFolderMailCountConverter()));
 
             // Columns: indent text (auto), 42 for the icons, name fills the rest, 30 for the
             // count.
@@ -116,7 +116,7 @@ namespace Rentetra.Controls
             };
 
             // The whole row's background follows the folder's IsSelected flag.
-            View.SetBinding(VisualElement.BackgroundColorProperty, new Binding("IsSelected", BindingMode.TwoWay, new BackgroundColorConverter()));
+            View.SetBinding(VisualElement.BackgroundColorProperty, new Binding("IsSelected", BindingMode.OneWay, new BackgroundColorConverter()));
 
             var tap = new TapGestureRecognizer();
             tap.Tapped += (s, e) =>

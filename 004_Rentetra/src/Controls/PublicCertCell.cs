@@ -20,7 +20,7 @@ namespace Rentetra.Controls
             };
             // The key-type icon comes from KmImage through CertKMTypeIconConverter. EndAndExpand
             // pushes it to the right end of the expiry line.
-            iconImg.SetBinding(Image.SourceProperty, new Binding("KmImage", BindingMode.TwoWay, new CertKMTypeIconConverter()));
+            iconImg.SetBinding(Image.SourceProperty, new Binding("KmImage", BindingMode.OneWay, new CertKMTypeIconConverter()));
 
             // All four text lines use middle truncation, so long thumbprints and subject names
             // keep both their start and end visible.
