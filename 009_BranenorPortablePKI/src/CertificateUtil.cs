@@ -73,8 +73,8 @@ namespace Branenor.Portable.PKI
         public static bool IsSM2(X509Certificate cert)
         {
             // The comparison is an exact match on the signature algorithm OID string, so the key
-            // type is not inspected.
-            return cert.SigAlgOid == "1.2.156.10197.1.501";
+            // type is not inspected; no certificate (a mail not signed) is not SM2.
+            return cert?.SigAlgOid == "1.2.156.10197.1.501";
         }
 
         public static bool IsVP(byte[] certRaw)

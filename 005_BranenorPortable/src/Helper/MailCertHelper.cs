@@ -389,9 +389,9 @@ namespace Branenor.Portable.Helper
                 case -4:
                     return AppResource.邮箱已验证;
                 case -3:
-                    return AppResource.证书不可信;
-                case -2:
                     return AppResource.证书已吊销;
+                case -2:
+                    return AppResource.证书不可信;
                 case -1:
                     return AppResource.证书已过期;
                 case 1:

@@ -648,9 +648,10 @@ namespace Branenor.Portable.Helper
                         V5Verify(secureMimeDigitalSignature, resolveMailModel);
                     }
 
+                    //// Verify(true) checks the content against the signature only: the signer's trust is the level's (ValidationSign)
                     if ((resolveMailModel.CertLevel == -3 || resolveMailModel.CertLevel == -2 || resolveMailModel.CertLevel == -1))
                     {
-                        flag = secureMimeDigitalSignature.Verify();
+                        flag = secureMimeDigitalSignature.Verify(true);
                     }
                     else
                     {
@@ -674,7 +675,7 @@ namespace Branenor.Portable.Helper
                             }
                         }
 
-                        flag = secureMimeDigitalSignature.Verify();
+                        flag = secureMimeDigitalSignature.Verify(true);
                     }
                 }
             }
