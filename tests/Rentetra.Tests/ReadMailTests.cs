@@ -26,7 +26,13 @@ namespace Rentetra.Tests
     [Collection("Database")]
     public class ReadMailTests : IDisposable
     {
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        /// <summary>The shared BLLs and the app's account caches made here are dropped, so a later test does not read them.</summary>
+        public void Dispose()
+        {
+            CommonHelpersTests.ForgetSharedBlls();
+            CurrentApp.MailHelperDic.Clear();
+            CurrentApp.MailAccountModelCollection.Clear();
+        }
 
         /// <summary>
         /// Commands made from the screen as it stands: each step waits for its text on the screen
@@ -43,6 +49,14 @@ namespace Rentetra.Tests
                 this.steps = new Queue<(string, Func<string, string>)>(steps);
             }
 
+            /// <summary>The screen once it has not changed for a second (a list may still be filling).</summary>
+            string Settled()
+            {
+                Thread.Sleep(1000);
+                lock (output)
+                    return output.ToString();
+            }
+
             public override string ReadLine()
             {
                 if (steps.Count == 0)
@@ -53,7 +67,7 @@ namespace Rentetra.Tests
                     string screen;
                     lock (output)
                         screen = output.ToString();
-                    if (screen.Contains(wait))
+                    if (screen.Contains(wait) && screen == Settled())
                         return command(screen);
                 }
                 return "quit";
@@ -89,6 +103,7 @@ namespace Rentetra.Tests
                 smtp.Disconnect(true);
             }
             CommonHelpersTests.InitApp();
+            Dispose();
             var account = new MailAccountModel { MailAccount = "grace@example.test", UserName = "grace@example.test", NickName = "Grace", Priority = "grace-pass-7", IsDefault = true, AlgType = CertAlgType.RSA };
             Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
                 new MailServerInfo { MailAccount = account.MailAccount, ServerType = MailProtocolType.IMAP, ServerName = "127.0.0.1", ServerPort = 993, SecOption = SSLTypeEnum.SSL },
