@@ -30,7 +30,7 @@ namespace Rentetra.Host.Renderers
             layout.Children.Add(details);
             details.Children.Add(new Label { Text = AppResource.收件人 + ": " + page.GetRecipientAndCcDetailsStr() });
             details.Children.Add(new Label { Text = AppResource.主题 + ": " + page.GetSubject() });
-            details.Children.Add(new Label { Text = AppResource.发送时间 + ": " + page.MailDetailModel.MailDate.ToLocalTime().ToString("yyyy-MM-dd HH:mm") });
+            details.Children.Add(new Label { Text = AppResource.发送时间 + ": " + page.MailDetailModel.MailDate.ToString("yyyy-MM-dd HH:mm") });
             details.Children.Add(security);
             layout.Children.Add(progress);
             layout.Children.Add(body);
