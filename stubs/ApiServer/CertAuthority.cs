@@ -1,8 +1,10 @@
 // Stand-in for the vendor's certificate authority, not the real one: a local CA made at first
 // start (kept in the data folder as ca.pfx, its certificate also as ca.pem) that signs the
-// client's CSRs.
+// client's CSRs and issues the accounts' encryption certificates with keys it makes (public KM).
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Pkcs;
 
 namespace ApiServer;
 
@@ -34,12 +36,34 @@ public class CertAuthority
     public X509Certificate2 Sign(string csr, string email)
     {
         var pem = csr.Contains("-----BEGIN") ? csr : "-----BEGIN CERTIFICATE REQUEST-----\n" + csr + "\n-----END CERTIFICATE REQUEST-----";
-        var request = CertificateRequest.LoadSigningRequestPem(pem, HashAlgorithmName.SHA256,
-            CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions, RSASignaturePadding.Pkcs1);
+        // Read by BouncyCastle: the client's CSR (its PKIHelper) leaves out the attributes field that .NET's reader demands.
+        var csrRead = (Pkcs10CertificationRequest)new PemReader(new StringReader(pem)).ReadObject();
+        if (!csrRead.Verify())
+        {
+            throw new CryptographicException("the CSR's signature does not verify");
+        }
+        var info = csrRead.GetCertificationRequestInfo();
+        var request = new CertificateRequest(new X500DistinguishedName(info.Subject.GetEncoded()),
+            PublicKey.CreateFromSubjectPublicKeyInfo(info.SubjectPublicKeyInfo.GetEncoded(), out _), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        return Issue(request, email, X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation);
+    }
+
+    /// <summary>An encryption certificate for the account on a key made here, with its private key.</summary>
+    public X509Certificate2 IssueEncryptCert(string email)
+    {
+        using var key = RSA.Create(2048);
+        var request = new CertificateRequest("CN=" + email, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        using var cert = Issue(request, email, X509KeyUsageFlags.KeyEncipherment | X509KeyUsageFlags.DataEncipherment);
+        return cert.CopyWithPrivateKey(key);
+    }
+
+    X509Certificate2 Issue(CertificateRequest request, string email, X509KeyUsageFlags usage)
+    {
         var san = new SubjectAlternativeNameBuilder();
         san.AddEmailAddress(email);
         request.CertificateExtensions.Add(san.Build());
-        request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
+        request.CertificateExtensions.Add(new X509KeyUsageExtension(usage, true));
+        request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
         var serial = RandomNumberGenerator.GetBytes(16);
         serial[0] &= 0x7F;
         var notAfter = DateTimeOffset.UtcNow.AddYears(1);

@@ -22,15 +22,11 @@ public partial class Handlers
             ["RequestRandom/GetRandoms"] = r => new JsonObject { ["Result"] = new JsonObject { ["Randoms"] = state.IssueRandoms(Email(r), DeviceNo(r)) } },
             ["RequestRandom/GetRandom"] = r => new JsonObject { ["Randoms"] = new JsonArray(Enumerable.Range(0, Math.Max(1, Int(r, "Sum"))).Select(_ => (JsonNode)Guid.NewGuid().ToString("N")).ToArray()) },
             ["Cert/GetV1SignRSA"] = SignCsr,
-            ["Cert/CertCheckStatus"] = r => new JsonObject
-            {
-                ["HasNeedSignCert"] = state.List(Email(r), "keys").All(k => k["certSourceType"]?.GetValue<int>() != -1),
-                ["CertList"] = r["CertList"]?.DeepClone()
-            },
-            ["Cert/GetV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
+            ["Cert/CertCheckStatus"] = CertCheckStatus,
+            ["Cert/GetV1Cert"] = GetV1Cert,
             ["Cert/GetPrivateV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
-            ["Cert/GetV5Cert"] = ok,
-            ["Cert/GetEncryptCertKey"] = ok,
+            ["Cert/GetV5Cert"] = GetV5Cert,
+            ["Cert/GetEncryptCertKey"] = GetEncryptCertKey,
             ["Cert/GetCertPublicKey"] = GetPublicKeys,
             ["Cert/GetPublicKeys"] = GetPublicKeys,
             ["Cert/AddCertPublicKeys"] = r =>
@@ -41,8 +37,8 @@ public partial class Handlers
                 }
                 return new JsonObject();
             },
-            ["KM/GetKmInfo"] = ok,
-            ["User/VerifyCertPassword"] = ok,
+            ["KM/GetKmInfo"] = GetKmInfo,
+            ["User/VerifyCertPassword"] = VerifyCertPassword,
             ["User/SaveContactAndGroup"] = r =>
             {
                 var email = Str(r, "Email") ?? Email(r);
@@ -74,14 +70,14 @@ public partial class Handlers
             ["Email/EmailSendPKI"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["PKIEmail"], "Email"), Str(r["PKIEmail"], "MessageId")) },
             ["Email/EmailSendNotice"] = ok,
             ["MailSetting/GetNotice"] = ok,
-            ["MailSetting/SaveMailSetting"] = ok,
-            ["MailSetting/GetMailConfigAudit"] = ok,
-            ["MailSetting/GetMailConfig"] = ok,
-            ["MailSetting/GetMailRule"] = ok,
-            ["MailSetting/SaveMailRule"] = ok,
-            ["MailSetting/GetDomainIP"] = ok,
-            ["MailSetting/IPVerify"] = ok,
-            ["MailSetting/GetIPs"] = ok,
+            ["MailSetting/SaveMailSetting"] = SaveMailSetting,
+            ["MailSetting/GetMailConfigAudit"] = GetMailConfigAudit,
+            ["MailSetting/GetMailConfig"] = GetMailConfig,
+            ["MailSetting/GetMailRule"] = GetMailRule,
+            ["MailSetting/SaveMailRule"] = SaveMailRule,
+            ["MailSetting/GetDomainIP"] = GetDomainIP,
+            ["MailSetting/IPVerify"] = IPVerify,
+            ["MailSetting/GetIPs"] = GetIPs,
             ["Security/Allow"] = r => new JsonObject { ["Status"] = 0, ["CanUseIdentity"] = false },
             ["Security/Check"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
             ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },

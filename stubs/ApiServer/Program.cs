@@ -1,6 +1,7 @@
 // Stand-in for the vendor's API server, not the real one: a small working replacement written
 // from the client's requests (POST of JSON to /{Controller}/{Action}), keeping its state in
-// memory while it runs. Start: dotnet run --project stubs/ApiServer -- [port] (default 5080).
+// the data folder (APISERVER_DATA) across restarts.
+// Start: dotnet run --project stubs/ApiServer -- [port] (default 5080).
 using System.Text.Json.Nodes;
 using ApiServer;
 
@@ -19,6 +20,7 @@ app.MapPost("/{controller}/{action}", async (string controller, string action, H
     var request = (await JsonNode.ParseAsync(http.Body))?.AsObject() ?? new JsonObject();
     var route = controller + "/" + action;
     var response = handlers.Handle(route, request);
+    state.Save();
     if (response == null)
     {
         // Not "404 Not Found": the client takes that for a dead server and changes server.
@@ -38,7 +40,9 @@ app.MapPost("/{controller}/{action}", async (string controller, string action, H
 app.MapPost("/record", async (HttpRequest http) =>
 {
     var request = (await JsonNode.ParseAsync(http.Body))?.AsObject() ?? new JsonObject();
-    return Results.Content(handlers.Record(request).ToJsonString(), "application/json");
+    var response = handlers.Record(request);
+    state.Save();
+    return Results.Content(response.ToJsonString(), "application/json");
 });
 
 app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine($"ApiServer stand-in listening on http://127.0.0.1:{port}"));

@@ -1,5 +1,6 @@
 // Stand-in for the vendor's API server, not the real one: the state it keeps while it runs
-// (randoms, issued certificates, public keys, contacts, lists) and its checks of Connect.
+// (randoms, issued certificates, public keys, contacts, lists, mail settings and rules, kept in
+// the data folder's state.json so a restart keeps them) and its checks of Connect.
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -43,10 +44,62 @@ public class ServerState
     /// <summary>Validation codes sent, by message id.</summary>
     public Dictionary<string, string> Codes { get; } = new();
 
+    /// <summary>The verification system's own RSA key (GetEncryptCertKey), made at first start as vs-key.pem.</summary>
+    public RSA VsKey { get; } = RSA.Create(2048);
+    public DateTime VsKeyDate { get; }
+
     public ServerState(string dataDir)
     {
         DataDir = dataDir;
         Ca = new CertAuthority(dataDir);
+        var vsPath = Path.Combine(dataDir, "vs-key.pem");
+        if (!File.Exists(vsPath))
+        {
+            File.WriteAllText(vsPath, VsKey.ExportPkcs8PrivateKeyPem());
+        }
+        VsKey.ImportFromPem(File.ReadAllText(vsPath));
+        VsKeyDate = File.GetLastWriteTimeUtc(vsPath);
+        var statePath = Path.Combine(dataDir, "state.json");
+        if (File.Exists(statePath))
+        {
+            var saved = JsonNode.Parse(File.ReadAllText(statePath)).AsObject();
+            foreach (var (email, lists) in saved["Accounts"].AsObject())
+            {
+                Accounts[email] = lists.AsObject().ToDictionary(l => l.Key, l => l.Value.AsArray().Select(i => i.DeepClone().AsObject()).ToList());
+            }
+            foreach (var (serial, pem) in saved["Issued"].AsObject())
+            {
+                Issued[serial] = X509Certificate2.CreateFromPem(pem.GetValue<string>());
+            }
+            foreach (var (key, code) in saved["Codes"].AsObject())
+            {
+                Codes[key] = code.GetValue<string>();
+            }
+        }
+    }
+
+    /// <summary>Writes accounts, issued certificates and codes to state.json (after each request).</summary>
+    public void Save()
+    {
+        lock (sync)
+        {
+            var accounts = new JsonObject();
+            foreach (var (email, lists) in Accounts)
+            {
+                var saved = new JsonObject();
+                foreach (var (name, list) in lists)
+                {
+                    lock (list) saved[name] = new JsonArray(list.Select(i => (JsonNode)i.DeepClone()).ToArray());
+                }
+                accounts[email] = saved;
+            }
+            JsonObject issued, codes;
+            lock (Issued) issued = new JsonObject(Issued.Select(i => KeyValuePair.Create(i.Key, (JsonNode)i.Value.ExportCertificatePem())));
+            lock (Codes) codes = new JsonObject(Codes.Select(c => KeyValuePair.Create(c.Key, (JsonNode)c.Value)));
+            var path = Path.Combine(DataDir, "state.json");
+            File.WriteAllText(path + ".new", new JsonObject { ["Accounts"] = accounts, ["Issued"] = issued, ["Codes"] = codes }.ToJsonString());
+            File.Move(path + ".new", path, true);
+        }
     }
 
     public List<JsonObject> List(string email, string name)
@@ -64,6 +117,11 @@ public class ServerState
             }
             return list;
         }
+    }
+
+    public List<string> AccountNames()
+    {
+        lock (sync) return Accounts.Keys.ToList();
     }
 
     /// <summary>One counter per request type for this e-mail and device; the client sends deviceNo + (Sum + n).</summary>
