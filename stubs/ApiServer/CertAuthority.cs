@@ -32,7 +32,7 @@ public class CertAuthority
 
     public string CaPem => ca.ExportCertificatePem();
 
-    /// <summary>Signs a PEM (or base64 DER) CSR for the account: one year, e-mail in the SAN.</summary>
+    /// <summary>Signs a PEM (or base64 DER) CSR's key for the account: one year, the e-mail as CN, E and in the SAN.</summary>
     public X509Certificate2 Sign(string csr, string email)
     {
         var pem = csr.Contains("-----BEGIN") ? csr : "-----BEGIN CERTIFICATE REQUEST-----\n" + csr + "\n-----END CERTIFICATE REQUEST-----";
@@ -43,7 +43,7 @@ public class CertAuthority
             throw new CryptographicException("the CSR's signature does not verify");
         }
         var info = csrRead.GetCertificationRequestInfo();
-        var request = new CertificateRequest(new X500DistinguishedName(info.Subject.GetEncoded()),
+        var request = new CertificateRequest(Subject(email),
             PublicKey.CreateFromSubjectPublicKeyInfo(info.SubjectPublicKeyInfo.GetEncoded(), out _), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         return Issue(request, email, X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation);
     }
@@ -52,9 +52,17 @@ public class CertAuthority
     public X509Certificate2 IssueEncryptCert(string email)
     {
         using var key = RSA.Create(2048);
-        var request = new CertificateRequest("CN=" + email, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        var request = new CertificateRequest(Subject(email), key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
         using var cert = Issue(request, email, X509KeyUsageFlags.KeyEncipherment | X509KeyUsageFlags.DataEncipherment);
         return cert.CopyWithPrivateKey(key);
+    }
+
+    static X500DistinguishedName Subject(string email)
+    {
+        var subject = new X500DistinguishedNameBuilder();
+        subject.AddEmailAddress(email);
+        subject.AddCommonName(email);
+        return subject.Build();
     }
 
     X509Certificate2 Issue(CertificateRequest request, string email, X509KeyUsageFlags usage)

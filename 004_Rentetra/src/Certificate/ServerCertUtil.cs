@@ -179,7 +179,11 @@ namespace Rentetra.Certificate
 			{
 				return CertStatusType.V2ECC;
 			}
-			// Any status other than V2RSA or V2ECC maps to None.
+			if (status == SDK.Enum.CertStatus.正常)
+			{
+				return CertStatusType.正常;
+			}
+			// Any other status maps to None.
 			return CertStatusType.None;
 		}
 

@@ -104,6 +104,7 @@ namespace Rentetra.Helper
                 IsDelaultServerCert = false,
                 CertSoucreType = CertSourceType.Local,
                 CertUse = CertUsableType.AllUse,
+                Status = CertStatusType.Normal,
                 PfxRaw = Dependencies.Crypto.GetInstance().AesEncrypt(bytes)
             };
             // ValidatePfxCert also fills certificateInfo1 with AlgType, IsMatchMail and
