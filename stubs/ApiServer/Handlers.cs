@@ -83,15 +83,8 @@ public partial class Handlers
             ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
             ["Login/SaveLoginKeyToNext"] = ok,
             ["Bug/UploadBugReport"] = ok,
-            // Billing: not verified, unpaid.
-            ["Identity/GetIdentity"] = r => new JsonObject
-            {
-                ["IdentityResult"] = new JsonObject
-                {
-                    ["Status"] = 0,
-                    ["IdentityInfo"] = new JsonObject { ["IsPay"] = false, ["IsActive"] = false, ["Level"] = 0, ["ApplicantInfo"] = new JsonObject { ["Status"] = "requesting" } }
-                }
-            },
+            // Billing: not verified (no identity applied for), nothing paid.
+            ["Identity/GetIdentity"] = r => new JsonObject { ["IdentityResult"] = new JsonObject { ["Status"] = 0 } },
             ["Identity/CheckIdentityCert"] = r => new JsonObject { ["Result"] = new JsonObject() },
         };
     }

@@ -188,7 +188,7 @@ namespace Rentetra.Tests
         public void IdentityIsAnsweredUnpaid()
         {
             var identity = IdentityService.GetIdentity(Email);
-            Assert.False(identity.IdentityInfo.IsPay);
+            Assert.Null(identity.IdentityInfo);
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Branenor.Portable.Business;
 using Branenor.Portable.Common.Enum;
 using Branenor.Portable.Common.Enum.Mail;
 using Branenor.Portable.Model;
+using Branenor.Portable.Res;
 using Branenor.Portable.ViewModel;
 using Rentetra.Comm;
 using Rentetra.Helper;
@@ -80,6 +81,12 @@ namespace Rentetra.Tests
             var certs = ServerCerts();
             Assert.Contains(certs, c => c.CertOptionUseType == CertUsableType.Signion);
             Assert.Contains(certs, c => c.CertOptionUseType == CertUsableType.Encryption);
+            // IdentityDetailPage as QRCodeScanPage opens it (a V2Request code): its query is signed by the account's certificate.
+            var identity = new Rentetra.Identity.Views.IdentityDetailPage(0, false);
+            ((IPageController)identity).SendAppearing();
+            for (var until = DateTime.Now.AddSeconds(30); !Descendants(identity).OfType<Label>().Any(l => l.Text?.Contains(AppResource.身份未认证) == true) && DateTime.Now < until;)
+                Thread.Sleep(300);
+            Assert.Contains(Descendants(identity).OfType<Label>(), l => l.Text?.Contains(AppResource.身份未认证) == true);
             var ca = X509Certificate2.CreateFromPem(File.ReadAllText(Path.Combine(fixture.DataDir, "ca.pem")));
             foreach (var cert in certs.Select(c => X509CertificateLoader.LoadCertificate(c.Raw)))
             {
