@@ -29,6 +29,14 @@ namespace Rentetra.Host
             RegisterPlatform();
             Setting.IsEncryption = HostSettings.IsEncryption;
             HostSettings.PointApiServersHere();
+            TextScreen.AddLongPress<Rentetra.Renderers.MyListView>((list, position) => list.OnLongPress(position));
+            TextScreen.AddLongPress<Rentetra.Renderers.MyAttachmentsListView>((list, position) => list.OnLongPress(position));
+            // The phone's tab renderer showed and hid the bottom tab bar; the screen prints the tabs always.
+            TextScreen.AddRenderer<Rentetra.Views.BottomTabbedPage>(page =>
+            {
+                page.ShowBottomTab = page.HideBottomTab = () => { };
+                return null;
+            });
             new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 

@@ -1,3 +1,5 @@
+using System.Threading.Tasks;
+using Rentetra.Comm;
 using Rentetra.Dependencies;
 
 [assembly: Xamarin.Forms.Dependency(typeof(Rentetra.Host.Platform.CustomServicePlatform))]
@@ -5,13 +7,22 @@ using Rentetra.Dependencies;
 namespace Rentetra.Host.Platform
 {
     /// <summary>
-    /// ICustomService of this machine: a stand-in. The phone started a background service to keep the
-    /// app alive; here the process itself stays alive, so there is nothing to start.
+    /// ICustomService of this machine: the phone's background service kept the app alive and pulled
+    /// new mail. The process stays alive here; the pull is the code's own, as MailIndex runs it on iOS:
+    /// the default account's new-mail timer, at the account's pull frequency.
     /// </summary>
     public class CustomServicePlatform : ICustomService
     {
         public void StartService()
         {
+            var mailAccount = CurrentApp.DefaultAccountModel?.MailAccount;
+            if (mailAccount == null || !CurrentApp.MailHelperDic.TryGetValue(mailAccount, out var helper))
+                return;
+            Task.Run(() =>
+            {
+                helper.PullMailSwitch = false;
+                helper.GetNewMailForTimer();
+            });
         }
     }
 }

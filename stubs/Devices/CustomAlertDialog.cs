@@ -96,7 +96,7 @@ namespace Rentetra.Devices
             if (answer == cancelMsg || answer == null)
                 Cancel?.Invoke();
             else
-                Confirm?.Invoke(answer == confirmMsg ? string.Empty : answer, content);
+                Confirm?.Invoke(answer == confirmMsg ? string.Empty : answer, subtitle);
         }
     }
 }

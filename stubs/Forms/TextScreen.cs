@@ -1,8 +1,11 @@
 // The Forms host: the text screen. It prints the top page (MainPage -> flyout Detail -> tab
 // CurrentPage -> navigation top -> modal top -> popup top) with its actionable parts numbered,
 // shows the alerts and action sheets the pages raise, and takes commands from a reader:
-//   tap #n, type #n TEXT, item #n, tab #n, back, answer TEXT, show, quit.
-// Pages shown get Appearing/Disappearing and IsPlatformEnabled, as a renderer gives them.
+//   tap #n, type #n TEXT, item #n, tab #n, back, answer TEXT, show, quit, and the renderers'
+//   gestures: press #n (long press on a list row), refresh (pull the list), arrow (the navigation
+//   bar's back arrow), scan FILE (a PNG/JPEG as the scanner's camera frame).
+// Pages shown get Appearing/Disappearing and IsPlatformEnabled, as a renderer gives them; list
+// rows printed report ItemAppearing once, as rows scrolled into view.
 // Where a phone's page renderer drew a page (no Forms views in the shared code), the head
 // registers its stand-in (AddRenderer): made once per page before it first appears, its view is
 // printed and numbered after the page's own.
@@ -27,6 +30,8 @@ namespace FormsHost
         static TextScreen current;
         static readonly Dictionary<Type, Func<Page, View>> renderers = new Dictionary<Type, Func<Page, View>>();
         static readonly ConditionalWeakTable<Page, View> rendered = new ConditionalWeakTable<Page, View>();
+        static readonly Dictionary<Type, Action<ListView, int>> longPresses = new Dictionary<Type, Action<ListView, int>>();
+        static readonly ConditionalWeakTable<ListView, HashSet<object>> appeared = new ConditionalWeakTable<ListView, HashSet<object>>();
         static readonly MethodInfo cellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
 
         readonly TextReader input;
@@ -34,6 +39,8 @@ namespace FormsHost
         readonly BlockingCollection<string> lines = new BlockingCollection<string>();
         readonly List<Dialog> dialogs = new List<Dialog>();
         readonly List<Target> targets = new List<Target>();
+        readonly List<ListView> lists = new List<ListView>();
+        readonly List<Tuple<ListView, Cell>> appearing = new List<Tuple<ListView, Cell>>();
         List<Page> shown = new List<Page>();
         StringBuilder screen;
         string printed;
@@ -89,6 +96,10 @@ namespace FormsHost
         /// <summary>The renderer part of a page type: what the phone's renderer drew and did, as Forms views.</summary>
         public static void AddRenderer<TPage>(Func<TPage, View> render) where TPage : Page =>
             renderers[typeof(TPage)] = page => render((TPage)page);
+
+        /// <summary>The long press on a row of a list type, as its renderer reported it (the row's position).</summary>
+        public static void AddLongPress<TList>(Action<TList, int> press) where TList : ListView =>
+            longPresses[typeof(TList)] = (list, position) => press((TList)list, position);
 
         /// <summary>A line from the app or a device stand-in (a toast, an opened address...).</summary>
         public static void Notice(string text)
@@ -160,6 +171,12 @@ namespace FormsHost
                 prompt = false;
                 printed = text;
             }
+            if (appearing.Count > 0)
+            {
+                foreach (var row in appearing)
+                    row.Item1.SendCellAppearing(row.Item2);
+                return true;
+            }
             if (!lines.TryTake(out var line))
                 return true;
             if (line == null)
@@ -196,6 +213,19 @@ namespace FormsHost
                 case "back":
                     Back();
                     return;
+                case "arrow":
+                    Arrow();
+                    return;
+                case "refresh":
+                    var pullable = lists.FirstOrDefault(l => l.IsPullToRefreshEnabled);
+                    if (pullable == null)
+                        Notice("refresh: no list here pulls to refresh");
+                    else
+                        pullable.SendRefreshing();
+                    return;
+                case "scan":
+                    Scan(line.Substring(4).Trim());
+                    return;
                 case "answer":
                     Answer(number > 0 && rest == "" ? "#" + number : line.Substring(6).Trim());
                     return;
@@ -203,16 +233,24 @@ namespace FormsHost
                 case "item":
                 case "tab":
                 case "type":
+                case "press":
                     var target = targets.FirstOrDefault(t => t.Number == number);
                     if (target == null)
                         Notice("no #" + number + " on this screen");
+                    else if (verb == "press")
+                    {
+                        if (target.Press == null)
+                            Notice("#" + number + " takes no long press");
+                        else
+                            target.Press();
+                    }
                     else if ((verb == "type") != target.TakesText)
                         Notice("#" + number + (target.TakesText ? " takes: type #n TEXT" : " takes: tap #n"));
                     else
                         target.Act(rest);
                     return;
                 default:
-                    Notice("commands: tap #n, type #n TEXT, item #n, tab #n, back, answer TEXT, show, quit");
+                    Notice("commands: tap #n, type #n TEXT, item #n, tab #n, back, answer TEXT, show, quit, press #n, refresh, arrow, scan FILE");
                     return;
             }
         }
@@ -256,6 +294,42 @@ namespace FormsHost
             if (!page.SendBackButtonPressed())
                 Notice("back: nothing to go back to (on a phone the app would go to the background)");
         }
+
+        /// <summary>The navigation bar's back arrow: as the phone's bar, it pops the innermost navigation page (no back button press).</summary>
+        void Arrow()
+        {
+            var navigation = Chain().OfType<NavigationPage>().LastOrDefault();
+            if (!HasArrow(navigation))
+                Notice("arrow: this page's bar has no back arrow");
+            else
+                navigation.PopAsync();
+        }
+
+        static bool HasArrow(NavigationPage navigation) =>
+            navigation != null && ((INavigationPageController)navigation).StackDepth > 1
+            && NavigationPage.GetHasNavigationBar(navigation.CurrentPage) && NavigationPage.GetHasBackButton(navigation.CurrentPage);
+
+        /// <summary>A picture file as the camera's frame: its luminance goes to the scanner view on screen.</summary>
+        void Scan(string file)
+        {
+            var top = Chain().LastOrDefault();
+            var scanner = top is ContentPage content ? Views(content.Content).OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault() : null;
+            if (scanner == null)
+            {
+                Notice("scan: no scanner on this screen");
+                return;
+            }
+            using (var image = SixLabors.ImageSharp.Image.Load<SixLabors.ImageSharp.PixelFormats.L8>(file))
+            {
+                var luminance = new byte[image.Width * image.Height];
+                image.CopyPixelDataTo(luminance);
+                if (scanner.AnalyzeFrame(new ZXing.RGBLuminanceSource(luminance, image.Width, image.Height, ZXing.RGBLuminanceSource.BitmapFormat.Gray8)) == null)
+                    Notice("scan: no code read" + (scanner.IsScanning && scanner.IsAnalyzing ? "" : " (the scanner is not scanning)"));
+            }
+        }
+
+        static IEnumerable<Element> Views(Element element) =>
+            element == null ? Enumerable.Empty<Element>() : new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Views));
 
         /// <summary>The pages on screen, outermost first.</summary>
         List<Page> Chain()
@@ -318,6 +392,8 @@ namespace FormsHost
         string Render()
         {
             targets.Clear();
+            lists.Clear();
+            appearing.Clear();
             screen = new StringBuilder();
             var chain = Chain();
             var top = chain.LastOrDefault();
@@ -453,6 +529,9 @@ namespace FormsHost
 
         void WalkList(ListView list, string indent)
         {
+            lists.Add(list);
+            longPresses.TryGetValue(list.GetType(), out var press);
+            var shown = appeared.GetOrCreateValue(list);
             if (list.Header is View header)
                 Walk(header, indent);
             var items = list.TemplatedItems;
@@ -477,6 +556,10 @@ namespace FormsHost
                     int ii = i;
                     var cell = items[i];
                     Add("tap", CellText(cell), _ => list.NotifyRowTapped(ii, cell), indent + "  ");
+                    if (press != null)
+                        targets.Last().Press = () => press(list, ii);
+                    if (shown.Add(cell.BindingContext ?? cell))
+                        appearing.Add(Tuple.Create(list, cell));
                 }
             }
             if (list.Footer is View footer)
@@ -561,6 +644,7 @@ namespace FormsHost
             public int Number;
             public bool TakesText;
             public Action<string> Act;
+            public Action Press;
         }
 
         class Dialog
