@@ -23,7 +23,8 @@ namespace ZXing.Net.Mobile.Forms
 
         public bool IsScanning { get; set; }
 
-        public bool IsAnalyzing { get; set; }
+        /// <summary>On by default, as the package's; IsScanning starts off.</summary>
+        public bool IsAnalyzing { get; set; } = true;
 
         public MobileBarcodeScanningOptions Options { get; set; } = new MobileBarcodeScanningOptions();
 
