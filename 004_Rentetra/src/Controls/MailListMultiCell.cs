@@ -17,10 +17,10 @@ namespace Rentetra.Controls
         {
             Image select_Img = new Image { VerticalOptions = LayoutOptions.Center };
             // A null or non-boolean IsSelected shows the unchecked image, per MailSelectConverter.
-            select_Img.SetBinding(Image.SourceProperty, new Binding("IsSelected", BindingMode.TwoWay, new MailSelectConverter()));
+            select_Img.SetBinding(Image.SourceProperty, new Binding("IsSelected", BindingMode.OneWay, new MailSelectConverter()));
             //邮件是否已读状态
             Image readStatusImg = new Image { VerticalOptions = LayoutOptions.Center, WidthRequest = 14 };
-            readStatusImg.SetBinding(Image.SourceProperty, new Binding("ReadStatus", BindingMode.TwoWay, new MailReadStatusConverter()));
+            readStatusImg.SetBinding(Image.SourceProperty, new Binding("ReadStatus", BindingMode.OneWay, new MailReadStatusConverter()));
             //邮件发件人昵称
             Label _from_Lb = new Label
             {
@@ -30,20 +30,20 @@ namespace Rentetra.Controls
                 LineBreakMode = LineBreakMode.TailTruncation,
                 FontAttributes = FontAttributes.Bold
             };
-            _from_Lb.SetBinding(Label.TextProperty, new Binding("MailNickName", BindingMode.TwoWay, new MailFromConverter()));
+            _from_Lb.SetBinding(Label.TextProperty, new Binding("MailNickName", BindingMode.OneWay, new MailFromConverter()));
             //签名验证状态图标
             Image mail_Encrypt_Img = new Image { VerticalOptions = LayoutOptions.Center, HeightRequest = 16, Source = CommonHelper.GetImageSource("encrypt.png") };
             // The fixed encrypt.png source is only the initial image; the binding replaces it with
             // whatever the converter returns.
-            mail_Encrypt_Img.SetBinding(Image.SourceProperty, new Binding("ResolveResult", BindingMode.TwoWay, new MailResolveResultDecryptConverter()));
+            mail_Encrypt_Img.SetBinding(Image.SourceProperty, new Binding("ResolveResult", BindingMode.OneWay, new MailResolveResultDecryptConverter()));
             Image mail_Signature_Img = new Image { VerticalOptions = LayoutOptions.Center, HeightRequest = 16, Source = CommonHelper.GetImageSource("signature.png") };
-            mail_Signature_Img.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult", BindingMode.TwoWay, new MailResolveResultSignConverter()));
+            mail_Signature_Img.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult", BindingMode.OneWay, new MailResolveResultSignConverter()));
             Image mail_TimeStamp_Img = new Image { VerticalOptions = LayoutOptions.Center, HeightRequest = 16, Source = CommonHelper.GetImageSource("T.png") };
             // Unlike its neighbours, the timestamp mark binds visibility, so its image stays T.png
             // and only shows or hides.
-            mail_TimeStamp_Img.SetBinding(Image.IsVisibleProperty, new Binding("TsaStatus", BindingMode.TwoWay, new MailTimeStampTokenConverter()));
+            mail_TimeStamp_Img.SetBinding(Image.IsVisibleProperty, new Binding("TsaStatus", BindingMode.OneWay, new MailTimeStampTokenConverter()));
             Image cloudImg = new Image { VerticalOptions = LayoutOptions.Center, HeightRequest = 16 };
-            cloudImg.SetBinding(Image.SourceProperty, new Binding("BingCertLevel", BindingMode.TwoWay, new CertLevelConverter()));
+            cloudImg.SetBinding(Image.SourceProperty, new Binding("BingCertLevel", BindingMode.OneWay, new CertLevelConverter()));
 
             StackLayout mail_State = new StackLayout
             {
@@ -69,11 +69,11 @@ namespace Rentetra.Controls
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.End
             };
-            _sendUpDateTime_Lb.SetBinding(Label.TextProperty, new Binding("MailDate", BindingMode.TwoWay, new MailDateConverter()));
+            _sendUpDateTime_Lb.SetBinding(Label.TextProperty, new Binding("MailDate", BindingMode.OneWay, new MailDateConverter()));
 
             //邮件是否已回复状态
             Image answerStatusImg = new Image { VerticalOptions = LayoutOptions.Center, WidthRequest = 14 };
-            answerStatusImg.SetBinding(Image.SourceProperty, new Binding("AnswerStatus", BindingMode.TwoWay, new MailAnswerStatusConverter()));
+            answerStatusImg.SetBinding(Image.SourceProperty, new Binding("AnswerStatus", BindingMode.OneWay, new MailAnswerStatusConverter()));
 
             //邮件主题
             Label _subject_Lb = new Label
@@ -91,7 +91,7 @@ namespace Rentetra.Controls
             asseccory_Img.SetBinding(Image.IsVisibleProperty, "HasAttachment");
 
             Image emailStar_Img = new Image { VerticalOptions = LayoutOptions.Center, Source = CommonHelper.GetImageSource("star.png"), HeightRequest = 16 };
-            emailStar_Img.SetBinding(Image.IsVisibleProperty, new Binding("StarMail", BindingMode.TwoWay, new MailImportanceConverter()));
+            emailStar_Img.SetBinding(Image.IsVisibleProperty, new Binding("StarMail", BindingMode.OneWay, new MailImportanceConverter()));
             StackLayout mail_Star_StackLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
@@ -112,7 +112,7 @@ namespace Rentetra.Controls
             };
             // MailListLabel is built for two lines, matching the 46-unit third row, twice the
             // 23-unit rows above it.
-            mail_Detail_Lb.SetBinding(Label.TextProperty, new Binding("MailSummary", BindingMode.TwoWay, new MailDetailConverter()));
+            mail_Detail_Lb.SetBinding(Label.TextProperty, new Binding("MailSummary", BindingMode.OneWay, new MailDetailConverter()));
 
             // Row heights total 92 plus 24 of vertical padding, so each cell is about 116 units
             // tall.

@@ -18,7 +18,7 @@ namespace Rentetra.Controls
             // Selection state is shown only as an image swapped by MailSelectConverter from
             // IsSelected.
             selectImg.SetBinding(Image.SourceProperty, new Binding("IsSelected",
-                 BindingMode.TwoWay, new MailSelectConverter()));
+                 BindingMode.OneWay, new MailSelectConverter()));
 
             var attrachImg = new Image()
             {
@@ -26,7 +26,7 @@ namespace Rentetra.Controls
                 WidthRequest = 14,
             };
             attrachImg.SetBinding(Image.SourceProperty, new Binding("ReadStatus",
-                 BindingMode.TwoWay, new MailReadStatusConverter()));
+                 BindingMode.OneWay, new MailReadStatusConverter()));
 
             var fromLab = new Label()
             {
@@ -38,7 +38,7 @@ namespace Rentetra.Controls
 
             };
             fromLab.SetBinding(Label.TextProperty, new Binding("MailNickName",
-                BindingMode.TwoWay, new MailFromConverter()));
+                BindingMode.OneWay, new MailFromConverter()));
 
             var encImg = new Image()
             {
@@ -49,7 +49,7 @@ namespace Rentetra.Controls
             // The fixed source set above is replaced by whatever the converter returns for
             // ResolveResult, so the converter alone decides the shown icon.
             encImg.SetBinding(Image.SourceProperty, new Binding("ResolveResult",
-                               BindingMode.TwoWay, new MailResolveResultDecryptConverter()));
+                               BindingMode.OneWay, new MailResolveResultDecryptConverter()));
 
 
             var signImg = new Image()
@@ -61,7 +61,7 @@ namespace Rentetra.Controls
             // The signature icon binds to BindingResolveResult, not ResolveResult, so the two
             // markers can come from different values.
             signImg.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult",
-                  BindingMode.TwoWay, new MailResolveResultSignConverter()));
+                  BindingMode.OneWay, new MailResolveResultSignConverter()));
 
             var passerImg = new Image()
             {
@@ -71,7 +71,7 @@ namespace Rentetra.Controls
             };
             // The timestamp marker keeps its fixed image. Only its visibility follows TsaStatus.
             passerImg.SetBinding(VisualElement.IsVisibleProperty, new Binding("TsaStatus",
-                BindingMode.TwoWay, new MailTimeStampTokenConverter()));
+                BindingMode.OneWay, new MailTimeStampTokenConverter()));
 
             var certImg = new Image()
             {
@@ -79,7 +79,7 @@ namespace Rentetra.Controls
                 HeightRequest = 16,
             };
             certImg.SetBinding(Image.SourceProperty, new Binding("BingCertLevel",
-                BindingMode.TwoWay, new CertLevelConverter()));
+                BindingMode.OneWay, new CertLevelConverter()));
 
             //第一行图标
             var img1Layout = new StackLayout()
@@ -109,7 +109,7 @@ namespace Rentetra.Controls
                 HorizontalTextAlignment = TextAlignment.End,
             };
             dateLabel.SetBinding(Label.TextProperty, new Binding("MailDate",
-                   BindingMode.TwoWay, new MailDateConverter()));
+                   BindingMode.OneWay, new MailDateConverter()));
 
             var AnswerImg = new Image()
             {
@@ -117,7 +117,7 @@ namespace Rentetra.Controls
                 WidthRequest = 14,
             };
             AnswerImg.SetBinding(Image.SourceProperty, new Binding("AnswerStatus",
-                   BindingMode.TwoWay, new MailAnswerStatusConverter()));
+                   BindingMode.OneWay, new MailAnswerStatusConverter()));
 
             var subjectLab = new Label()
             {
@@ -143,7 +143,7 @@ namespace Rentetra.Controls
                 Source = Helper.CommonHelper.GetImageSource("star.png"),
             };
             collectImg.SetBinding(VisualElement.IsVisibleProperty, new Binding("StarMail",
-             BindingMode.TwoWay, new MailImportanceConverter()));
+             BindingMode.OneWay, new MailImportanceConverter()));
 
             var acImgStackLayout = new StackLayout()
             {
@@ -164,7 +164,7 @@ namespace Rentetra.Controls
                 WidthRequest = 14,
             };
             SendStatusImg.SetBinding(Image.SourceProperty, new Binding("SendStatus",
-                                BindingMode.TwoWay, new MailSendStatusImgConverter()));
+                                BindingMode.OneWay, new MailSendStatusImgConverter()));
 
             var statusTextLab = new Label
             {
@@ -176,9 +176,9 @@ namespace Rentetra.Controls
             // Colour and text of the status label both derive from SendStatus through separate
             // converters, so the two must agree on the same status values.
             statusTextLab.SetBinding(Label.TextColorProperty, new Binding("SendStatus",
-                             BindingMode.TwoWay, new MailSendStatusColorConverter()));
+                             BindingMode.OneWay, new MailSendStatusColorConverter()));
             statusTextLab.SetBinding(Label.TextProperty, new Binding("SendStatus",
-                           BindingMode.TwoWay, new MailSendStatusTextConverter()));
+                           BindingMode.OneWay, new MailSendStatusTextConverter()));
 
             var sendStatusView = new StackLayout()
             {
@@ -197,7 +197,7 @@ namespace Rentetra.Controls
             // The whole status line (icon and text) is hidden or shown as one unit from
             // SendStatus.
             sendStatusView.SetBinding(VisualElement.IsVisibleProperty, new Binding("SendStatus",
-                BindingMode.TwoWay, new MailSendStatusTipVisibleConverter()));
+                BindingMode.OneWay, new MailSendStatusTipVisibleConverter()));
 
             // The summary label is built with the argument 2 and placed in the 46-unit last row,
             // which is twice the 23-unit height of the other rows.
@@ -208,7 +208,7 @@ namespace Rentetra.Controls
                 VerticalTextAlignment = TextAlignment.Center,
             };
             summary1Label.SetBinding(Label.TextProperty, new Binding("MailSummary",
-                  BindingMode.TwoWay, new MailDetailConverter()));
+                  BindingMode.OneWay, new MailDetailConverter()));
             // Columns: 24 for the select marker, 15 for the small status icons, star width for
             // text, and auto width for the date and the flag icons. Rows 23+23+23+46 give 115 of
             // content plus 24 of vertical padding.
