@@ -50,6 +50,8 @@ namespace Rentetra.Tests
         {
             if (CurrentApp.DefaultAccountModel != null)
                 CurrentApp.DefaultAccountModel.IsAllowPull = false;
+            CurrentApp.MailHelperDic.Clear();
+            CurrentApp.MailAccountModelCollection.Clear();
             using var imap = Imap();
             var inbox = imap.Inbox;
             inbox.Open(FolderAccess.ReadWrite);
