@@ -203,7 +203,7 @@ namespace Rentetra.Mail
             {
                 var display = AppResource.收件箱;
                 currentFolders.Add(MailFolderHelper.CreateMailFolderInfo(AccountModel.MailAccount, FolderAttributeType.Inbox,
-                    display, display, FolderType.System));
+                    display, display, FolderType.ServerFolder));
             }
             if (folders.FirstOrDefault(t => t.FolderAttribute == FolderAttributeType.Draft) == null)
             {
