@@ -120,9 +120,11 @@ namespace Rentetra.Helper
             {
                 _isOneTimeLoadFinish = false;
                 List<MailInfo> mailInfos = SearchDataBase();
-                // With no rows the UI callback is never queued, so the empty-result action is not
-                // invoked on this path.
-                if (mailInfos.Count > 0)
+                if (mailInfos.Count == 0)
+                {
+                    Device.BeginInvokeOnMainThread(() => callBackAction?.Invoke());
+                }
+                else
                 {
                     MailInfo tempMailInfo = mailInfos.Last();
                     // Paging anchor rule: the last row of the page becomes the anchor for the next
