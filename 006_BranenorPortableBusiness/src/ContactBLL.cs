@@ -61,14 +61,11 @@ namespace Branenor.Portable.Business
         }
 
         /// <summary>
-        /// The contacts of the account that are members of the group groupId.
+        /// The account's contact rows of the group groupId (RelationId), not its members' contacts.
         /// </summary>
         public List<ContactInfo> GetListByGroupId(string mailAccount, string groupId)
         {
-            return LogHelper.OperateList(() =>
-            {
-                return _repository.GetList<ContactInfo>($"select * from {_tableName} where MailAccount = ? and MailAddress in (select MailAddress from BranenorGroupMemberInfo where MailGroupId = ?)", mailAccount, groupId);
-            }, "ContactBLL_GetListByGroupId");
+            return GetList(c => c.MailAccount == mailAccount && c.RelationId == groupId);
         }
 
         public List<ContactGroup> GetContactJoinGroup(string mailAccount)
