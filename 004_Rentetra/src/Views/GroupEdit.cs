@@ -641,6 +641,7 @@ namespace Rentetra.Views
 					    _contactInfo.NameFirstLetter =HanziToPinyinHelper.GetFirstPinyin(txtVal).ToUpperInvariant();
 					    _contactInfo.RelationId = _branenorGroupInfo.Id;
 					    _contactInfo.IsModify = true;
+					    _contactInfo.Status = (int)Branenor.Portable.Common.Enum.BranenorGroupAllowStatus.ALLOW;
 					    _contactInfo.Type = 4;
 					    _contactInfo.IsDisplay = true;
 					    _contactInfo.ServerData = PKIHelper.ComputeHash(_contactInfo.MailAddress, "sha_256");
