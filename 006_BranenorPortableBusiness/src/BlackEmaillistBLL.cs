@@ -18,22 +18,25 @@ namespace Branenor.Portable.Business
 
         public List<BlackEmaillist> GetLocalEmails(string mailAccount)
         {
-            return GetLocal(mailAccount, BlackKeyType.EmailAddress, BlackKeyType.Domain);
+            return GetLocal(mailAccount, BlackKeyType.EmailAddress, BlackKeyType.Domain)?.Where(b => b.Status != -1).ToList();
         }
 
+        /// <summary>
+        /// Deleted rows (Status -1) included: adding a deleted entry again brings its row back.
+        /// </summary>
         public BlackEmaillist GetLocalEmail(string mailAccount, string key)
         {
-            return GetLocalEmails(mailAccount)?.FirstOrDefault(b => b.Key == key);
+            return GetLocal(mailAccount, BlackKeyType.EmailAddress, BlackKeyType.Domain)?.FirstOrDefault(b => b.Key == key);
         }
 
         public List<BlackEmaillist> GetLocalKeywords(string mailAccount)
         {
-            return GetLocal(mailAccount, BlackKeyType.Keyword);
+            return GetLocal(mailAccount, BlackKeyType.Keyword)?.Where(b => b.Status != -1).ToList();
         }
 
         public BlackEmaillist GetLocalKeyword(string mailAccount, string key)
         {
-            return GetLocalKeywords(mailAccount)?.FirstOrDefault(b => b.Key == key);
+            return GetLocal(mailAccount, BlackKeyType.Keyword)?.FirstOrDefault(b => b.Key == key);
         }
 
         public List<BlackEmaillist> GetCloudBlackList(string mailAccount)

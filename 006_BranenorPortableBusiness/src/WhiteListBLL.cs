@@ -22,7 +22,7 @@ namespace Branenor.Portable.Business
 
         public List<WhiteList> GetLocalEmails(string mailAccount)
         {
-            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount), "WhiteListBLL_GetLocalEmails");
+            return LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.Status != -1), "WhiteListBLL_GetLocalEmails");
         }
 
         public List<WhiteList> GetAllNoUpload(string mailAccount)
