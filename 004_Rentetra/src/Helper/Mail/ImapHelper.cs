@@ -1200,6 +1200,7 @@ namespace Rentetra.Helper.Mail
             headerFields.Add(HeaderId.DispositionNotificationTo.ToHeaderName());
             headerFields.Add(HeaderId.ReplyTo.ToHeaderName());
             headerFields.Add(HeaderId.References.ToHeaderName());
+            headerFields.Add(HeaderId.Received.ToHeaderName());
             headerFields.Add("Sec-TFC-Encrypt");
             headerFields.Add("Sec-TFC-Sign");
             headerFields.Add("groupid");
