@@ -116,7 +116,7 @@ namespace Rentetra.Tests
         }
 
         private static Page Top(Page page) =>
-            page is FlyoutPage flyout ? Top(flyout.Detail) : page is MasterDetailPage index ? Top(index.Detail) : page is TabbedPage tabs ? Top(tabs.CurrentPage) : page is NavigationPage navigation ? Top(navigation.CurrentPage) : page;
+            page is MasterDetailPage index ? Top(index.Detail) : page is TabbedPage tabs ? Top(tabs.CurrentPage) : page is NavigationPage navigation ? Top(navigation.CurrentPage) : page;
 
         [Fact]
         public void APop3AccountListsItsMailAtTheFirstStart()
