@@ -83,7 +83,7 @@ namespace Branenor.Portable.Business
             {
                 type = 3;
             }
-            else if (!string.IsNullOrEmpty(keyword) && rows.Any(b => b.KeyType == BlackKeyType.Keyword && !string.IsNullOrEmpty(b.Key) && keyword.Contains(b.Key)))
+            else if (!string.IsNullOrEmpty(keyword) && rows.Any(b => b.KeyType == BlackKeyType.Keyword && !string.IsNullOrEmpty(b.Key) && keyword.ToLowerInvariant().Contains(b.Key.ToLowerInvariant())))
             {
                 type = 2;
             }

@@ -199,7 +199,8 @@ namespace Rentetra.Tests
             foreach (var folder in imap.GetMailFolder())
                 folders.Add(folder, false);
             var inbox = new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox));
-            // An IP row as the black list sync stores it, a keyword row as the keywords page stores it.
+            // An IP row as the black list sync stores it, a keyword row as the keywords page stores it (lower-cased;
+            // the header may write it in capitals).
             var keyword = "relay" + Guid.NewGuid().ToString("N");
             BusinessFactory.GetInstance<BlackEmaillistBLL>().Add(new BlackEmaillist { MailAccount = bob.MailAccount, Key = "10.17.0.7", KeyType = BlackKeyType.IP, IsGlobal = 1, Status = 1 });
             BusinessFactory.GetInstance<BlackEmaillistBLL>().Add(new BlackEmaillist { MailAccount = bob.MailAccount, Key = keyword, KeyType = BlackKeyType.Keyword, Status = 1 });
@@ -208,7 +209,7 @@ namespace Rentetra.Tests
             using var client = new ImapClient();
             MSMailServer.GetInstance().ConnectServer(client, bob.ReceiveMailServer, OAuthServerType.None);
             client.Authenticate(bob.MailAccount, "bob-pass-2");
-            foreach (var (subject, received) in new[] { (subjects[0], "from mx.example.net (mx.example.net [10.17.0.7]) by mail.example.test (Postfix)"), (subjects[1], "from mx.example.net (mx.example.net [10.17.0.9]) by mail.example.test (" + keyword + ")") })
+            foreach (var (subject, received) in new[] { (subjects[0], "from mx.example.net (mx.example.net [10.17.0.7]) by mail.example.test (Postfix)"), (subjects[1], "from mx.example.net (mx.example.net [10.17.0.9]) by mail.example.test (" + keyword.ToUpperInvariant() + ")") })
             {
                 var message = new MimeMessage(new[] { MailboxAddress.Parse("carl@example.net") }, new[] { MailboxAddress.Parse(bob.MailAccount) }, subject, new TextPart("plain") { Text = subject });
                 message.Headers.Add(HeaderId.Received, received + "; " + DateTime.Now.ToString("R"));
