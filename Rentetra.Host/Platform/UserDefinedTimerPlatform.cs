@@ -16,10 +16,24 @@ namespace Rentetra.Host.Platform
 
         public event Action TimerElapsed;
 
+        private double _interval = 1000;
+
         /// <summary>
-        /// The default setting: one second, for the timers whose callers set no interval.
+        /// The default setting: one second, for the timers whose callers set no interval. Set while
+        /// running, the next tick comes after the new interval (as System.Timers.Timer does).
         /// </summary>
-        public double Interval { get; set; } = 1000;
+        public double Interval
+        {
+            get { return _interval; }
+            set
+            {
+                lock (_lock)
+                {
+                    _interval = value;
+                    _timer?.Change((long)value, (long)value);
+                }
+            }
+        }
 
         public void StartTimer()
         {

@@ -43,37 +43,19 @@ public partial class Handlers
             },
             ["KM/GetKmInfo"] = ok,
             ["User/VerifyCertPassword"] = ok,
-            ["User/SaveContactAndGroup"] = r =>
-            {
-                var email = Str(r, "Email") ?? Email(r);
-                foreach (var c in Array(r, "ListContact")) Upsert(state.List(email, "contacts"), c, "MailAddress");
-                foreach (var g in Array(r, "ListGroup")) Upsert(state.List(email, "groups"), g, "_id");
-                foreach (var m in Array(r, "ListGroupMember")) state.List(email, "members").Add(m.DeepClone().AsObject());
-                return new JsonObject { ["OperationResult"] = true, ["DownloadTime"] = DateTime.Now };
-            },
-            ["User/GetContactInfos"] = r =>
-            {
-                var email = Str(r, "Email") ?? Email(r);
-                var take = Int(r, "TakeNum");
-                var contacts = state.List(email, "contacts").Skip(Int(r, "SkipNum")).Take(take > 0 ? take : int.MaxValue);
-                return new JsonObject
-                {
-                    ["ContactInfos"] = new JsonArray(contacts.Select(c => c.DeepClone()).ToArray()),
-                    ["GroupInfos"] = new JsonArray(state.List(email, "groups").Select(c => c.DeepClone()).ToArray()),
-                    ["GroupMemberInfos"] = new JsonArray(state.List(email, "members").Select(c => c.DeepClone()).ToArray())
-                };
-            },
-            ["User/ModifyGroup"] = r => new JsonObject { ["ResultType"] = 1 },
-            ["User/GetGroups"] = r => new JsonObject { ["Result"] = new JsonObject { ["ListGroupModel"] = new JsonArray() } },
+            ["User/SaveContactAndGroup"] = SaveContactAndGroup,
+            ["User/GetContactInfos"] = GetContactInfos,
+            ["User/ModifyGroup"] = ModifyGroup,
+            ["User/GetGroups"] = GetGroups,
             ["User/SaveClientUsedCount"] = r => new JsonObject { ["IsSaved"] = true },
             ["Email/AddBlackMailAndIP"] = r => AddToList(r, "black", "blocklist"),
-            ["Email/DownLoadBlack"] = r => GetList(r, "black", "blocklist", "LocalTime"),
+            ["Email/DownLoadBlack"] = DownLoadBlack,
             ["Email/AddWhiteMailAndIP"] = r => AddToList(r, "white", "allowlist"),
             ["Email/GetWhiteList"] = r => GetList(r, "white", "allowlist", "LastUpdateTime"),
             ["Email/EmailSendNew"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["RequestModel"], "Email"), Str(r["RequestModel"], "MessageId")) },
             ["Email/EmailSendPKI"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["PKIEmail"], "Email"), Str(r["PKIEmail"], "MessageId")) },
-            ["Email/EmailSendNotice"] = ok,
-            ["MailSetting/GetNotice"] = ok,
+            ["Email/EmailSendNotice"] = SendNotice,
+            ["MailSetting/GetNotice"] = GetNotice,
             ["MailSetting/SaveMailSetting"] = ok,
             ["MailSetting/GetMailConfigAudit"] = ok,
             ["MailSetting/GetMailConfig"] = ok,
@@ -85,7 +67,7 @@ public partial class Handlers
             ["Security/Allow"] = r => new JsonObject { ["Status"] = 0, ["CanUseIdentity"] = false },
             ["Security/Check"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
             ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
-            ["Login/SaveLoginKeyToNext"] = ok,
+            ["Login/SaveLoginKeyToNext"] = SaveLoginKey,
             ["Bug/UploadBugReport"] = ok,
             // Billing: not verified, unpaid.
             ["Identity/GetIdentity"] = r => new JsonObject

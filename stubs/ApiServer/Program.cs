@@ -41,5 +41,8 @@ app.MapPost("/record", async (HttpRequest http) =>
     return Results.Content(handlers.Record(request).ToJsonString(), "application/json");
 });
 
+// The web page's side of QR login: a new QR content, or the state of the one given (?content=KEY).
+app.MapGet("/qrlogin", (HttpRequest http) => handlers.QrLogin(http.Query["content"], $"{http.Scheme}://{http.Host}"));
+
 app.Lifetime.ApplicationStarted.Register(() => Console.WriteLine($"ApiServer stand-in listening on http://127.0.0.1:{port}"));
 app.Run();
