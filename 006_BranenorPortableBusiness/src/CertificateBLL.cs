@@ -90,11 +90,12 @@ namespace Branenor.Portable.Business
         }
 
         /// <summary>
-        /// An encryption-capable certificate that is no longer the default, the latest ending first.
+        /// The latest installed server-issued (BD) encryption-capable certificate, default or not: the
+        /// key the contacts and groups kept on the server are encrypted to (ContactServiceHelper).
         /// </summary>
         public CertificateInfo GetOldDefaultEncryCert(string mailAccount)
         {
-            return LogHelper.OperateT(() => GetAllByMailAccount(mailAccount).Where(c => CanEncrypt(c.CertOptionUseType) && !CanEncrypt(c.CertUse))
+            return LogHelper.OperateT(() => GetAllByMailAccount(mailAccount).Where(c => c.IsDelaultServerCert && CanEncrypt(c.CertOptionUseType))
                 .OrderByDescending(c => c.AfterDate).FirstOrDefault(), "CertificateBLL_GetOldDefaultEncryCert");
         }
 
