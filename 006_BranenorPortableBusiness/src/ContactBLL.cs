@@ -136,13 +136,14 @@ namespace Branenor.Portable.Business
 
         /// <summary>
         /// Adds the contact, or updates the account's row whose address (or, for a group or a
-        /// company member, RelationId) is key.
+        /// company member, RelationId) is key, stamped with the time of the change (what the contact upload sends).
         /// </summary>
         public bool SaveContactsInfo(ContactInfo contact, string mailAccount, string key, bool isGroup)
         {
             return LogHelper.OperateBool(() =>
             {
                 contact.MailAccount = mailAccount;
+                contact.UpdateTime = DateTime.Now;
                 var old = isGroup
                     ? Get(c => c.MailAccount == mailAccount && c.RelationId == key)
                     : Get(c => c.MailAccount == mailAccount && (c.MailAddress == key || c.RelationId == key));
