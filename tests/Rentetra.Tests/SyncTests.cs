@@ -103,7 +103,9 @@ namespace Rentetra.Tests
             NewDataFolder(Ivan, pfx);
             new SyncBlackListTask().CreateBlackListTask(Ivan);
             Assert.Contains(AntiSpamHelper.GetBlackEmailListByAccount(Ivan), b => b.Key == address && b.Status == 1);
-            Assert.Contains(AntiSpamHelper.GetCloudBlackEmailListByAccount(Ivan), b => b.Key == "@global-spam.test");
+            var cloudList = ((Xamarin.Forms.StackLayout)new Rentetra.Views.CloudBlackListPage(new Branenor.Portable.ViewModel.MailAccountModel { MailAccount = Ivan }).Content).Children.OfType<Xamarin.Forms.ListView>().Single();
+            Assert.True(cloudList.IsVisible);
+            Assert.Contains(cloudList.ItemsSource.Cast<BlackEmaillist>(), b => b.Key == "@global-spam.test");
         }
 
         [Fact]

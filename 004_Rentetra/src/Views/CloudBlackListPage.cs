@@ -103,12 +103,13 @@ namespace Rentetra.Views
         private void ReloadData()
         {
             // The toolbar is cleared first so repeated reloads do not pile up items. The toolbar
-            // is rebuilt only for a non-empty list, and a null list counts as empty.
+            // is rebuilt, and the list shown, only for a non-empty list; a null list counts as empty.
             ToolbarItems.Clear();
             var list = AntiSpamHelper.GetCloudBlackEmailListByAccount(_mailAccountModel.MailAccount);
             _listView.ItemsSource = list;
             if (list != null && list.Count > 0)
             {
+                _listView.IsVisible = true;
                 InitAllToolBar();
             }
         }
