@@ -137,11 +137,12 @@ namespace Rentetra.Controls
         }
 
         /// <summary>
-        /// Selection changes come from the item, not from the image, so a write-back would throw.
+        /// Selection changes come from the item, not from the image: the write-back Forms makes when a
+        /// recycled cell gets its item (a new image each time) changes nothing.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return Binding.DoNothing;
         }
     }
 }
