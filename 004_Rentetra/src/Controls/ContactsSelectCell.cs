@@ -137,12 +137,11 @@ namespace Rentetra.Controls
         }
 
         /// <summary>
-        /// Selection changes come from the item, not from the image: the write-back Forms makes when a
-        /// recycled cell gets its item (a new image each time) changes nothing.
+        /// Selection changes come from the item, not from the image, so a write-back would throw.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return Binding.DoNothing;
+            throw new NotImplementedException();
         }
     }
 }
