@@ -56,10 +56,10 @@ namespace Rentetra.Controls
 
             StackLayout labelsLayout = GetLabels();
             //下面两个绑定是为了触发列表的数据修改，当数据修改时，通过这里来修改选择框的状态
-            image.SetBinding(Image.SourceProperty, new Binding("IsSelected", BindingMode.TwoWay, new ContactsSelectStatusConverter()));
+            image.SetBinding(Image.SourceProperty, new Binding("IsSelected", BindingMode.OneWay, new ContactsSelectStatusConverter()));
             // IsOriginalMember controls whether the checkbox appears at all, through
             // ContactsGroupCreaterShowConverter.
-            image.SetBinding(Image.IsVisibleProperty, new Binding("IsOriginalMember", BindingMode.TwoWay, new ContactsGroupCreaterShowConverter()));
+            image.SetBinding(Image.IsVisibleProperty, new Binding("IsOriginalMember", BindingMode.OneWay, new ContactsGroupCreaterShowConverter()));
             StackLayout horLayouts = new StackLayout
             {
                 VerticalOptions = LayoutOptions.Center,
