@@ -230,7 +230,14 @@ public partial class Handlers
     {
         var message = NewMail(owner, member, "Group invitation: " + groupName, $"{owner} invites you to the group \"{groupName}\".");
         message.Headers.Add("groupid", groupId);
-        Deliver(message);
+        try
+        {
+            Deliver(message);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine($"stand-in: the invitation to {member} was not delivered: {e.Message}");
+        }
     }
 
     static MimeMessage NewMail(string from, string to, string subject, string text)
