@@ -169,5 +169,35 @@ namespace Rentetra.Tests
                 Assert.Equal("confirmed " + Ivan, http.GetStringAsync(content).Result);
             }
         }
+        [Fact]
+        public void CorrespondentsCertificateFromTheStandInEncryptsTheMail()
+        {
+            const string Grace = "grace@example.test", Heidi = "heidi@example.test";
+            // heidi's certificate, kept by the stand-in as her app's request leaves it
+            var heidiPfx = SignIn(Heidi);
+            NewDataFolder(Grace, SignIn(Grace));
+            var account = new Branenor.Portable.ViewModel.MailAccountModel { MailAccount = Grace };
+            var saved = Rentetra.Comm.CurrentApp.DefaultAccountModel;
+            Rentetra.Comm.CurrentApp.DefaultAccountModel = account;
+            try
+            {
+                var recipients = new Dictionary<string, string> { { Heidi, "Heidi" } };
+                var certs = CertHelper.GetServerRecipientsCers(recipients, out var missing);
+                var message = new MimeMessage();
+                message.From.Add(MailboxAddress.Parse(Grace));
+                message.To.Add(MailboxAddress.Parse(Heidi));
+                message.Body = new TextPart("plain") { Text = "for heidi only" };
+                Assert.True(SmtpHelper.HandleMail(account, message, recipients, null, Branenor.Portable.Common.Enum.Mail.SecurityType.Encrypt, cerList: certs));
+                using (var heidi = new MimeKit.Cryptography.TemporarySecureMimeContext())
+                {
+                    heidi.Import(new MemoryStream(Convert.FromBase64String(heidiPfx)), "pfx-pass");
+                    Assert.Equal("for heidi only", ((TextPart)((MimeKit.Cryptography.ApplicationPkcs7Mime)message.Body).Decrypt(heidi)).Text);
+                }
+            }
+            finally
+            {
+                Rentetra.Comm.CurrentApp.DefaultAccountModel = saved;
+            }
+        }
     }
 }
