@@ -443,6 +443,9 @@ namespace FormsHost
             if (tap != null)
             {
                 Add("tap", string.Join(" ", Texts(element)), _ => tap.SendTapped(view), indent);
+                // an image inside it with a tap of its own (the side menu header's bell) stays reachable
+                foreach (var image in TappedImages(element))
+                    Walk(image, indent + "  ");
                 return;
             }
             if (element is ListView || element is ItemsView)
@@ -518,6 +521,9 @@ namespace FormsHost
                     return cell?.ToString();
             }
         }
+
+        static IEnumerable<Image> TappedImages(Element element) =>
+            ((IElementController)element).LogicalChildren.SelectMany(c => c is Image image && image.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? new[] { image } : TappedImages(c));
 
         /// <summary>The texts shown inside an element, in order.</summary>
         static IEnumerable<string> Texts(Element element)
