@@ -27,8 +27,8 @@ public partial class Handlers
             ["Cert/GetPrivateV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
             ["Cert/GetV5Cert"] = GetV5Cert,
             ["Cert/GetEncryptCertKey"] = GetEncryptCertKey,
-            ["Cert/GetCertPublicKey"] = GetPublicKeys,
-            ["Cert/GetPublicKeys"] = GetPublicKeys,
+            ["Cert/GetCertPublicKey"] = GetPublicAndEncryptionKeys,
+            ["Cert/GetPublicKeys"] = GetPublicAndEncryptionKeys,
             ["Cert/AddCertPublicKeys"] = r =>
             {
                 foreach (var key in Array(r, "PublicKeys"))

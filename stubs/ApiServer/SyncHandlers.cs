@@ -224,6 +224,24 @@ public partial class Handlers
         return found == null ? "unknown" : Str(found, "State") + " " + Str(found, "Email");
     }
 
+    /// <summary>Cert/GetPublicKeys and GetCertPublicKey: the keys kept, and the encryption certificates the public KM issued (what a sender encrypts to).</summary>
+    JsonObject GetPublicAndEncryptionKeys(JsonObject r)
+    {
+        var result = GetPublicKeys(r);
+        foreach (var email in Array(r, "Emails").Select(e => e.GetValue<string>()))
+        {
+            foreach (var cert in state.List(email, "enckeys").Select(k => IssuedCert(Str(k, "SerialNo"))).Where(c => c != null))
+            {
+                result["PublicKeys"].AsArray().Add(new JsonObject
+                {
+                    ["Email"] = email.Trim().ToLowerInvariant(), ["Algorithm"] = "RSA", ["SerailNo"] = cert.SerialNumber, ["PublicKey"] = cert.ExportCertificatePem(),
+                    ["NotBefore"] = cert.NotBefore, ["NotAfter"] = cert.NotAfter, ["UpdateTime"] = cert.NotBefore, ["certSourceType"] = 0
+                });
+            }
+        }
+        return result;
+    }
+
     JsonObject FindGroup(string id) => id == null ? null : state.List(Groups, "groups").FirstOrDefault(g => Str(g, "_id") == id);
 
     void SendGroupInvitation(string owner, string member, string groupId, string groupName)

@@ -173,8 +173,11 @@ namespace Rentetra.Tests
         public void CorrespondentsCertificateFromTheStandInEncryptsTheMail()
         {
             const string Grace = "grace@example.test", Heidi = "heidi@example.test";
-            // heidi's certificate, kept by the stand-in as her app's request leaves it
-            var heidiPfx = SignIn(Heidi);
+            // heidi's encryption certificate, issued by the stand-in's public KM as her app asks for it
+            NewDataFolder(Heidi, SignIn(Heidi));
+            var heidiSign = BusinessFactory.GetInstance<CertificateBLL>().GetAllByMailAccount(Heidi).Single();
+            Assert.True(ServerCertUtil.GenerateSignData(Heidi, heidiSign, out string sign, out string mergeSign));
+            var heidiPfx = CertNewService.GetBraneNorV1Cert(Heidi, new V1CertGetRequest { sign = sign, mergeSign = mergeSign, signsn = heidiSign.SerialNumber, pfxPassword = "pfx-pass", algorithm = "rsa" }).CertModels.Single().PFX;
             NewDataFolder(Grace, SignIn(Grace));
             var account = new Branenor.Portable.ViewModel.MailAccountModel { MailAccount = Grace };
             var saved = Rentetra.Comm.CurrentApp.DefaultAccountModel;
