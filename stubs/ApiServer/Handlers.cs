@@ -27,8 +27,8 @@ public partial class Handlers
             ["Cert/GetPrivateV1Cert"] = r => new JsonObject { ["Status"] = 0, ["Certs"] = new JsonArray() },
             ["Cert/GetV5Cert"] = GetV5Cert,
             ["Cert/GetEncryptCertKey"] = GetEncryptCertKey,
-            ["Cert/GetCertPublicKey"] = GetPublicKeys,
-            ["Cert/GetPublicKeys"] = GetPublicKeys,
+            ["Cert/GetCertPublicKey"] = GetPublicAndEncryptionKeys,
+            ["Cert/GetPublicKeys"] = GetPublicAndEncryptionKeys,
             ["Cert/AddCertPublicKeys"] = r =>
             {
                 foreach (var key in Array(r, "PublicKeys"))
@@ -39,37 +39,19 @@ public partial class Handlers
             },
             ["KM/GetKmInfo"] = GetKmInfo,
             ["User/VerifyCertPassword"] = VerifyCertPassword,
-            ["User/SaveContactAndGroup"] = r =>
-            {
-                var email = Str(r, "Email") ?? Email(r);
-                foreach (var c in Array(r, "ListContact")) Upsert(state.List(email, "contacts"), c, "MailAddress");
-                foreach (var g in Array(r, "ListGroup")) Upsert(state.List(email, "groups"), g, "_id");
-                foreach (var m in Array(r, "ListGroupMember")) state.List(email, "members").Add(m.DeepClone().AsObject());
-                return new JsonObject { ["OperationResult"] = true, ["DownloadTime"] = DateTime.Now };
-            },
-            ["User/GetContactInfos"] = r =>
-            {
-                var email = Str(r, "Email") ?? Email(r);
-                var take = Int(r, "TakeNum");
-                var contacts = state.List(email, "contacts").Skip(Int(r, "SkipNum")).Take(take > 0 ? take : int.MaxValue);
-                return new JsonObject
-                {
-                    ["ContactInfos"] = new JsonArray(contacts.Select(c => c.DeepClone()).ToArray()),
-                    ["GroupInfos"] = new JsonArray(state.List(email, "groups").Select(c => c.DeepClone()).ToArray()),
-                    ["GroupMemberInfos"] = new JsonArray(state.List(email, "members").Select(c => c.DeepClone()).ToArray())
-                };
-            },
-            ["User/ModifyGroup"] = r => new JsonObject { ["ResultType"] = 1 },
-            ["User/GetGroups"] = r => new JsonObject { ["Result"] = new JsonObject { ["ListGroupModel"] = new JsonArray() } },
+            ["User/SaveContactAndGroup"] = SaveContactAndGroup,
+            ["User/GetContactInfos"] = GetContactInfos,
+            ["User/ModifyGroup"] = ModifyGroup,
+            ["User/GetGroups"] = GetGroups,
             ["User/SaveClientUsedCount"] = r => new JsonObject { ["IsSaved"] = true },
             ["Email/AddBlackMailAndIP"] = r => AddToList(r, "black", "blocklist"),
-            ["Email/DownLoadBlack"] = r => GetList(r, "black", "blocklist", "LocalTime"),
+            ["Email/DownLoadBlack"] = DownLoadBlack,
             ["Email/AddWhiteMailAndIP"] = r => AddToList(r, "white", "allowlist"),
             ["Email/GetWhiteList"] = r => GetList(r, "white", "allowlist", "LastUpdateTime"),
             ["Email/EmailSendNew"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["RequestModel"], "Email"), Str(r["RequestModel"], "MessageId")) },
             ["Email/EmailSendPKI"] = r => new JsonObject { ["IsSend"] = SendValidationMail(Str(r["PKIEmail"], "Email"), Str(r["PKIEmail"], "MessageId")) },
-            ["Email/EmailSendNotice"] = ok,
-            ["MailSetting/GetNotice"] = ok,
+            ["Email/EmailSendNotice"] = SendNotice,
+            ["MailSetting/GetNotice"] = GetNotice,
             ["MailSetting/SaveMailSetting"] = SaveMailSetting,
             ["MailSetting/GetMailConfigAudit"] = GetMailConfigAudit,
             ["MailSetting/GetMailConfig"] = GetMailConfig,
@@ -81,7 +63,7 @@ public partial class Handlers
             ["Security/Allow"] = r => new JsonObject { ["Status"] = 0, ["CanUseIdentity"] = false },
             ["Security/Check"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
             ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
-            ["Login/SaveLoginKeyToNext"] = ok,
+            ["Login/SaveLoginKeyToNext"] = SaveLoginKey,
             ["Bug/UploadBugReport"] = ok,
             // Billing: not verified (no identity applied for), nothing paid.
             ["Identity/GetIdentity"] = r => new JsonObject { ["IdentityResult"] = new JsonObject { ["Status"] = 0 } },
