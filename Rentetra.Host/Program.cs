@@ -29,6 +29,7 @@ namespace Rentetra.Host
             RegisterPlatform();
             Setting.IsEncryption = HostSettings.IsEncryption;
             HostSettings.PointApiServersHere();
+            TextScreen.AddRenderer<Rentetra.Views.WriteEmailPage>(Renderers.WriteEmailRenderer.Render);
             new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 
