@@ -63,6 +63,9 @@ namespace Rentetra.Host.Renderers
             page.ChangeEncryptIcon += ShowSecurity;
             page.OnSelectAttachmentCompleted += ShowAttachment;
             Fill();
+            // The draft/outbox mail is resolved on a worker from the constructor: its event may have gone before this part was made.
+            if ((page.WriteMailType == WriteMailType.Drafts || page.WriteMailType == WriteMailType.Outbox) && page.OriginMailDetailModel.MailDetail != null)
+                FillFromMail();
             foreach (var entry in new[] { to, cc, bcc, subject })
                 entry.TextChanged += Edited;
             body.TextChanged += Edited;
