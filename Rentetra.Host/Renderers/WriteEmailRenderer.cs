@@ -183,18 +183,22 @@ namespace Rentetra.Host.Renderers
         /// <summary>OnToolbarClicked (send or back): the fields go to the page; back goes on as the page leaves it to this part.</summary>
         void HandFields()
         {
-            SetList(page.RecipientList, groupRecipients.Concat(page.GenerateRecipientList(to.Text)));
-            SetList(page.CcList, page.GenerateRecipientList(cc.Text));
-            SetList(page.BccList, page.GenerateRecipientList(bcc.Text));
+            SetList(page.RecipientList, groupRecipients.Concat(Recipients(to)));
+            SetList(page.CcList, Recipients(cc));
+            SetList(page.BccList, Recipients(bcc));
             page.Subject = subject.Text;
             page.EmailContent = Content();
             if (page.backClick && page.IsHtml)
                 page.Back();
         }
 
+        /// <summary>A field's "nick &lt;a&gt;; b" as the page parses it; an empty part (a trailing ';') is no recipient.</summary>
+        List<ContactInfo> Recipients(Entry field) =>
+            page.GenerateRecipientList(string.Join(";", (field.Text ?? string.Empty).Split(';').Where(s => !string.IsNullOrWhiteSpace(s))));
+
         static void SetList(List<ContactInfo> list, IEnumerable<ContactInfo> contacts)
         {
-            var items = contacts.Where(c => !string.IsNullOrWhiteSpace(c.MailAddress)).ToList();
+            var items = contacts.ToList();
             list.Clear();
             list.AddRange(items);
         }
@@ -222,7 +226,7 @@ namespace Rentetra.Host.Renderers
             var typed = body.Text ?? string.Empty;
             if (!page.IsHtml)
                 return typed + tail;
-            typed = WebUtility.HtmlEncode(typed).Replace("\n", "<br>");
+            typed = WebUtility.HtmlEncode(typed).Replace("\n", "<br>") + (typed.Length > 0 && !tail.StartsWith("<br>") ? "<br>" : "");
             var bodyTag = Regex.Match(tail, "<body[^>]*>", RegexOptions.IgnoreCase);
             return bodyTag.Success ? tail.Insert(bodyTag.Index + bodyTag.Length, typed) : typed + tail;
         }
