@@ -118,9 +118,9 @@ namespace Rentetra.Host.Renderers
                     break;
                 case WriteMailType.Reply:
                 case WriteMailType.ReplyAll:
-                    to.Text = page.GetRecipientStr(origin) + (page.WriteMailType == WriteMailType.ReplyAll ? ";" + origin.MailTo : "");
+                    to.Text = page.GetRecipientStr(origin) + (page.WriteMailType == WriteMailType.ReplyAll ? ";" + Listed(origin.MailTo) : "");
                     if (page.WriteMailType == WriteMailType.ReplyAll)
-                        cc.Text = origin.MailCc;
+                        cc.Text = Listed(origin.MailCc);
                     subject.Text = page.GetInternationalOptionsReply(origin.Subject);
                     tail = page.GenerateEmailBody(page.SignatrueText, origin.MailDetail);
                     break;
@@ -159,6 +159,10 @@ namespace Rentetra.Host.Renderers
             ShowTail();
             filling = false;
         }
+
+        /// <summary>A received mail's address header ("a, b") in the field's form ("a; b").</summary>
+        static string Listed(string header) =>
+            MimeKit.InternetAddressList.TryParse(header ?? string.Empty, out var list) ? string.Join("; ", list.Mailboxes.Select(m => m.ToString())) : header;
 
         void Edited(object sender, System.EventArgs e)
         {
