@@ -38,6 +38,7 @@ namespace Rentetra.Host
                 page.ShowBottomTab = page.HideBottomTab = () => { };
                 return null;
             });
+            TextScreen.AddRenderer<Rentetra.Views.WriteEmailPage>(Renderers.WriteEmailRenderer.Render);
             new TextScreen(input, output).Run(() => createApp().SendStart());
         }
 
