@@ -61,8 +61,8 @@ public partial class Handlers
             ["MailSetting/IPVerify"] = IPVerify,
             ["MailSetting/GetIPs"] = GetIPs,
             ["Security/Allow"] = r => new JsonObject { ["Status"] = 0, ["CanUseIdentity"] = false },
-            ["Security/Check"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
-            ["Security/CheckUrl"] = r => new JsonObject { ["Resources"] = r["Resources"]?.DeepClone() },
+            ["Security/Check"] = CheckResources,
+            ["Security/CheckUrl"] = CheckResources,
             ["Login/SaveLoginKeyToNext"] = SaveLoginKey,
             ["Bug/UploadBugReport"] = ok,
             // Billing: not verified (no identity applied for), nothing paid.
@@ -229,6 +229,26 @@ public partial class Handlers
             list.RemoveAll(i => key != null && Str(i, keyField) == key);
             list.Add(item.DeepClone().AsObject());
         }
+    }
+
+    /// <summary>
+    /// Security/Check and CheckUrl: the stand-in has no virus or URL engine. A resource is unsafe when its
+    /// link, name (ID), hash or the SHA-256 of its file is a line of unsafe.txt in the data folder; else safe.
+    /// </summary>
+    JsonObject CheckResources(JsonObject r)
+    {
+        var file = Path.Combine(state.DataDir, "unsafe.txt");
+        var listed = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToHashSet(StringComparer.OrdinalIgnoreCase) : new HashSet<string>();
+        var resources = new JsonArray();
+        foreach (var resource in Array(r, "Resources"))
+        {
+            var item = resource.DeepClone().AsObject();
+            var bytes = Str(item, "File") is string data ? Convert.FromBase64String(data) : null;
+            var keys = new[] { Str(item, "Link"), Str(item, "ID"), Str(item, "Hash"), bytes == null ? null : Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(bytes)) };
+            item["IsSecure"] = !keys.Any(k => k != null && listed.Contains(k));
+            resources.Add(item);
+        }
+        return new JsonObject { ["Resources"] = resources };
     }
 
     static IEnumerable<JsonNode> Array(JsonNode r, string field) => (r?[field] as JsonArray)?.Where(n => n != null) ?? Enumerable.Empty<JsonNode>();

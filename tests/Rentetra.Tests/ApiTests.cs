@@ -8,6 +8,8 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Branenor.Portable.Common;
+using Branenor.Portable.Helper;
+using Branenor.Portable.ViewModel;
 using Branenor.Server.PKI;
 using Branenor.Server.Common;
 using Branenor.Server.Service;
@@ -182,6 +184,15 @@ namespace Rentetra.Tests
             var list = BlackListService.GetBlackType(Email, ref local, ref global);
             Assert.Contains(list, b => b.Key == "spammer@spam.test");
             Assert.True(local > 0);
+        }
+
+        [Fact]
+        public void AnAttachmentListedUnsafeIsAnsweredUnsafeAndTheOthersSafe()
+        {
+            File.WriteAllText(Path.Combine(fixture.DataDir, "unsafe.txt"), "bad.exe\n");
+            var attachments = new List<AttachmentViewModel> { new AttachmentViewModel { AttachmentName = "bad.exe", Bytes = new byte[] { 1 } }, new AttachmentViewModel { AttachmentName = "notes.txt", Bytes = new byte[] { 2 } } };
+            Assert.True(SecurityScanHelper.ScanAttachments(Email, attachments, out var unsecured));
+            Assert.Equal(new[] { "bad.exe" }, unsecured);
         }
 
         [Fact]
