@@ -11,10 +11,10 @@ namespace Branenor.Portable.Common.Enum
         CertEmail = Match,
         Equal = Match,
         校验成功 = Match,
+        OkAlready = Match,
         NoMatch = 2,
         No = NoMatch,
         校验不匹配 = NoMatch,
-        OkAlready = 3,
-        已经校验过了 = OkAlready
+        已经校验过了 = 3
     }
 }
