@@ -119,6 +119,7 @@ namespace Rentetra.Tests
                 request.CertificateExtensions.Add(san.Build());
                 request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.KeyEncipherment, true));
                 request.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.4") }, false));
+                request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
                 File.WriteAllBytes(path, request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)).Export(X509ContentType.Pkcs12, "p12-pass"));
             }
 
@@ -135,6 +136,8 @@ namespace Rentetra.Tests
             var imported = Assert.Single(list);
             Assert.Equal(CertSourceType.Imported, imported.CertSoucreType);
             Assert.Equal(CertUsableType.SignionAndEncryption, imported.CertUse);
+            // and its public certificate is the one a mail encrypted to oneself is looked up by
+            Assert.Equal(imported.SerialNumber, BusinessFactory.GetInstance<CertPublicKeyBLL>().GetCertByEmail(Email, CertAlgType.RSA)?.SerialNumber);
         }
 
         static IEnumerable<Element> Descendants(Element element) =>

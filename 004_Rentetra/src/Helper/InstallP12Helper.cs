@@ -135,6 +135,9 @@ namespace Rentetra.Helper
             }
             if (succ)
             {
+                // As ServerCertInstaller does: the own public certificate, which encrypting to oneself looks up.
+                var cert = PKIHelper.GetKeyPairFromP12(bytes, cerPassWord);
+                MailCertHelper.SaveCertEncryptFromInstall(new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded()), DateTime.Now, emailAccount, false);
                 HUD.Instance.Dismiss(false);
 
                 Device.BeginInvokeOnMainThread(() =>
