@@ -38,7 +38,7 @@ namespace Rentetra.Tests
             this.fixture = fixture;
         }
 
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
         /// <summary>Piped commands; the last one waits (two minutes at most) until done says so.</summary>
         class WaitingReader : TextReader

@@ -40,13 +40,34 @@ namespace Rentetra.Tests
         }
 
         /// <summary>
-        /// The platform classes registered and a new database opened as CommonHelper.InitDataBase
-        /// opens it.
+        /// What an app started in this process leaves in statics, dropped as a new process starts
+        /// without it: its mail helpers' pulls (stopped as the app stops an account's), its accounts,
+        /// the background pull's flag, its pages' MessagingCenter subscriptions (they would take the
+        /// next app's messages) and the shared BLLs. Not while a text screen runs (its alerts subscribe).
+        /// </summary>
+        internal static void ForgetApp()
+        {
+            foreach (var account in CurrentApp.MailAccountModelCollection.Append(CurrentApp.DefaultAccountModel).Where(a => a != null))
+                account.IsAllowPull = false;
+            foreach (var helper in CurrentApp.MailHelperDic.Values)
+                helper.Disconnect();
+            CurrentApp.MailHelperDic.Clear();
+            CurrentApp.MailAccountModelCollection.Clear();
+            CurrentApp.DefaultAccountModel = null;
+            CurrentApp.IsStartServie = false;
+            typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            ForgetSharedBlls();
+        }
+
+        /// <summary>
+        /// The platform classes registered, what an earlier app left forgotten (ForgetApp) and a new
+        /// database opened as CommonHelper.InitDataBase opens it.
         /// </summary>
         internal static void InitApp()
         {
             FormsHost.Host.Init();
             Rentetra.Host.Program.RegisterPlatform();
+            ForgetApp();
             Environment.SetEnvironmentVariable("RENTETRA_DATA", Path.Combine(Path.GetTempPath(), "rentetra-data-" + Guid.NewGuid().ToString("N")));
             Setting.IsEncryption = false;
             CommonHelper.InitDataBase();

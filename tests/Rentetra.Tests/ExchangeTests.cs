@@ -10,7 +10,7 @@ namespace Rentetra.Tests
     {
         static ExchangeTests() => System.Environment.SetEnvironmentVariable("RENTETRA_ENCRYPTION", "false");
 
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
         [Fact]
         public void ExchangeSaveOnTheServerPageEndsInLoginFailedAndCanBeTriedAgain()

@@ -19,19 +19,19 @@ namespace Rentetra.Tests
 {
     public class PagesTests : System.IDisposable
     {
-        /// <summary>The shared BLLs made on this test's database are dropped, so a later test does not read it.</summary>
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
         static string Run(System.Func<Application> app, params string[] commands)
         {
+            CommonHelpersTests.ForgetApp();
             var output = new StringWriter();
             Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
             return output.ToString();
         }
 
         /// <summary>
-        /// A new data folder and database; BusinessFactory's shared BLLs and the app's account
-        /// caches start again on it. Runs on the main thread, after the platform classes are registered.
+        /// A new data folder and database; BusinessFactory's shared BLLs start again on it (Run
+        /// forgot the earlier app). Runs on the main thread, after the platform classes are registered.
         /// </summary>
         static void NewDataFolder()
         {
@@ -39,8 +39,6 @@ namespace Rentetra.Tests
             Branenor.Portable.Common.Setting.IsEncryption = false;
             Rentetra.Helper.CommonHelper.InitDataBase();
             CommonHelpersTests.ForgetSharedBlls();
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
         }
 
         /// <summary>

@@ -26,13 +26,7 @@ namespace Rentetra.Tests
     [Collection("Database")]
     public class ReadMailTests : IDisposable
     {
-        /// <summary>The shared BLLs and the app's account caches made here are dropped, so a later test does not read them.</summary>
-        public void Dispose()
-        {
-            CommonHelpersTests.ForgetSharedBlls();
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
-        }
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
         /// <summary>
         /// Commands made from the screen as it stands: each step waits for its text on the screen
@@ -103,7 +97,6 @@ namespace Rentetra.Tests
                 smtp.Disconnect(true);
             }
             CommonHelpersTests.InitApp();
-            Dispose();
             var account = new MailAccountModel { MailAccount = "grace@example.test", UserName = "grace@example.test", NickName = "Grace", Priority = "grace-pass-7", IsDefault = true, AlgType = CertAlgType.RSA };
             Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
                 new MailServerInfo { MailAccount = account.MailAccount, ServerType = MailProtocolType.IMAP, ServerName = "127.0.0.1", ServerPort = 993, SecOption = SSLTypeEnum.SSL },

@@ -37,27 +37,18 @@ namespace Rentetra.Tests
         public ScreenGestureTests()
         {
             CommonHelpersTests.InitApp();
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
-            CurrentApp.IsStartServie = false;
-            // The pages of earlier tests would still take the app's messages (a folder list stored twice).
-            typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
             App.ScreenDipWidth = 360;
             App.ScreenDipHeight = 640;
         }
 
         public void Dispose()
         {
-            if (CurrentApp.DefaultAccountModel != null)
-                CurrentApp.DefaultAccountModel.IsAllowPull = false;
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
+            CommonHelpersTests.ForgetApp();
             using var imap = Imap();
             var inbox = imap.Inbox;
             inbox.Open(FolderAccess.ReadWrite);
             inbox.AddFlags(inbox.Search(SearchQuery.SubjectContains(tag.Trim())), MessageFlags.Deleted, true);
             inbox.Expunge();
-            CommonHelpersTests.ForgetSharedBlls();
         }
 
         static ImapClient Imap()

@@ -35,7 +35,7 @@ namespace Rentetra.Tests
     {
         private static readonly string Host = Environment.GetEnvironmentVariable("MAIL_TEST_HOST") ?? "127.0.0.1";
 
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
         /// <summary>
         /// Screen commands read one by one: "?TEXT" waits (up to 30 s) until TEXT is on the screen;
@@ -99,8 +99,6 @@ namespace Rentetra.Tests
         private static string Start(string address, string password, MailProtocolType receiveType, Action prepare, Script script)
         {
             CommonHelpersTests.InitApp();
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
             var port = receiveType == MailProtocolType.POP3 ? 995 : ((System.Net.IPEndPoint)SilentServer.LocalEndpoint).Port;
             var account = new MailAccountModel { MailAccount = address, NickName = address, UserName = address, Priority = password, IsDefault = true, AlgType = CertAlgType.CalcFromPwdToCipherSeed };
             Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
@@ -138,7 +136,7 @@ namespace Rentetra.Tests
         [Fact]
         public void ASearchWithNoMatchShowsTheNoResultsLine()
         {
-            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, null, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 nothing like this", "show", "quit"));
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, null, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 nothing like this", "?" + AppResource.没有搜索结果, "show", "quit"));
 
             Assert.Matches("> type #7 nothing like this\n(.*\n)*" + AppResource.没有搜索结果 + "\n> show", screen);
         }
