@@ -21,12 +21,28 @@ namespace Rentetra.Tests
     {
         public void Dispose() => CommonHelpersTests.ForgetApp();
 
-        static string Run(System.Func<Application> app, params string[] commands)
+        static string Run(System.Func<Application> app, params string[] commands) => Run(app, () => true, commands);
+
+        /// <summary>The app started on piped commands, taken once ready says so (30 s at most).</summary>
+        static string Run(System.Func<Application> app, System.Func<bool> ready, params string[] commands)
         {
             CommonHelpersTests.ForgetApp();
             var output = new StringWriter();
-            Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
+            Program.Start(app, new Commands(ready, commands), output);
             return output.ToString();
+        }
+
+        class Commands : StringReader
+        {
+            readonly System.Func<bool> ready;
+
+            public Commands(System.Func<bool> ready, string[] commands) : base(string.Join("\n", commands) + "\n") => this.ready = ready;
+
+            public override string ReadLine()
+            {
+                System.Threading.SpinWait.SpinUntil(ready, 30000);
+                return base.ReadLine();
+            }
         }
 
         /// <summary>
@@ -92,7 +108,9 @@ namespace Rentetra.Tests
         [Fact]
         public void WriteEmailPageRefusesToSendWithoutRecipients()
         {
-            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) }, "tap #6", "tap #6", "show", "quit");
+            // New mail once MailIndex made the account's mail helper (its Loading done), as WriteEmailPage needs it.
+            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) },
+                () => CurrentApp.MailHelperDic.ContainsKey("ann@example.test"), "tap #6", "tap #6", "show", "quit");
 
             Assert.Contains("> tap #6\n* error: " + AppResource.收件人不能为空 + "\n> show\n== " + AppResource.写邮件 + " (WriteEmailPage) ==\n", screen);
         }
