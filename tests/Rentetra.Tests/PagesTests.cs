@@ -19,19 +19,35 @@ namespace Rentetra.Tests
 {
     public class PagesTests : System.IDisposable
     {
-        /// <summary>The shared BLLs made on this test's database are dropped, so a later test does not read it.</summary>
-        public void Dispose() => CommonHelpersTests.ForgetSharedBlls();
+        public void Dispose() => CommonHelpersTests.ForgetApp();
 
-        static string Run(System.Func<Application> app, params string[] commands)
+        static string Run(System.Func<Application> app, params string[] commands) => Run(app, () => true, commands);
+
+        /// <summary>The app started on piped commands, taken once ready says so (30 s at most).</summary>
+        static string Run(System.Func<Application> app, System.Func<bool> ready, params string[] commands)
         {
+            CommonHelpersTests.ForgetApp();
             var output = new StringWriter();
-            Program.Start(app, new StringReader(string.Join("\n", commands) + "\n"), output);
+            Program.Start(app, new Commands(ready, commands), output);
             return output.ToString();
         }
 
+        class Commands : StringReader
+        {
+            readonly System.Func<bool> ready;
+
+            public Commands(System.Func<bool> ready, string[] commands) : base(string.Join("\n", commands) + "\n") => this.ready = ready;
+
+            public override string ReadLine()
+            {
+                System.Threading.SpinWait.SpinUntil(ready, 30000);
+                return base.ReadLine();
+            }
+        }
+
         /// <summary>
-        /// A new data folder and database; BusinessFactory's shared BLLs and the app's account
-        /// caches start again on it. Runs on the main thread, after the platform classes are registered.
+        /// A new data folder and database; BusinessFactory's shared BLLs start again on it (Run
+        /// forgot the earlier app). Runs on the main thread, after the platform classes are registered.
         /// </summary>
         static void NewDataFolder()
         {
@@ -39,8 +55,6 @@ namespace Rentetra.Tests
             Branenor.Portable.Common.Setting.IsEncryption = false;
             Rentetra.Helper.CommonHelper.InitDataBase();
             CommonHelpersTests.ForgetSharedBlls();
-            CurrentApp.MailHelperDic.Clear();
-            CurrentApp.MailAccountModelCollection.Clear();
         }
 
         /// <summary>
@@ -94,7 +108,9 @@ namespace Rentetra.Tests
         [Fact]
         public void WriteEmailPageRefusesToSendWithoutRecipients()
         {
-            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) }, "tap #6", "tap #6", "show", "quit");
+            // New mail once MailIndex made the account's mail helper (its Loading done), as WriteEmailPage needs it.
+            var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) },
+                () => CurrentApp.MailHelperDic.ContainsKey("ann@example.test"), "tap #6", "tap #6", "show", "quit");
 
             Assert.Contains("> tap #6\n* error: " + AppResource.收件人不能为空 + "\n> show\n== " + AppResource.写邮件 + " (WriteEmailPage) ==\n", screen);
         }
