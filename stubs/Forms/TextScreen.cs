@@ -632,7 +632,7 @@ namespace FormsHost
         }
 
         static string LabelText(Label label) =>
-            Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
+            Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.TextType == TextType.Html ? Plain(label.Text) : label.Text);
 
         static string ImageName(ImageSource source) =>
             source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri : "image";
