@@ -205,20 +205,7 @@ public partial class Handlers
         message.Subject = "Validation code " + code;
         message.Headers.Add("X-Validation-Code", code);
         message.Body = new TextPart("plain") { Text = "Your validation code: " + code };
-        var smtp = Environment.GetEnvironmentVariable("APISERVER_SMTP");
-        if (string.IsNullOrEmpty(smtp))
-        {
-            var dir = Path.Combine(state.DataDir, "mail");
-            Directory.CreateDirectory(dir);
-            message.WriteTo(Path.Combine(dir, Guid.NewGuid().ToString("N") + ".eml"));
-            return true;
-        }
-        using var client = new SmtpClient();
-        var parts = smtp.Split(':');
-        client.Connect(parts[0], parts.Length > 1 ? int.Parse(parts[1]) : 25, MailKit.Security.SecureSocketOptions.None);
-        client.Send(message);
-        client.Disconnect(true);
-        return true;
+        return Deliver(message);
     }
 
     static void Upsert(List<JsonObject> list, JsonNode item, string keyField)
