@@ -3,8 +3,6 @@
 // and the client page flag are billing: they answer unpaid / not verified / refused.
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json.Nodes;
-using MailKit.Net.Smtp;
-using MimeKit;
 
 namespace ApiServer;
 
@@ -184,8 +182,7 @@ public partial class Handlers
     }
 
     /// <summary>
-    /// The validation mail: a code under the message id, sent over SMTP when APISERVER_SMTP
-    /// (host:port) is set, else written as .eml into the data folder's mail directory.
+    /// The validation mail: a code under the message id, delivered as the other mails (Deliver).
     /// </summary>
     bool SendValidationMail(string email, string messageId)
     {
@@ -198,13 +195,9 @@ public partial class Handlers
         {
             state.Codes[messageId] = code;
         }
-        var message = new MimeMessage();
-        message.From.Add(MailboxAddress.Parse("validation@apiserver.localhost"));
-        message.To.Add(MailboxAddress.Parse(email));
+        var message = NewMail("validation@apiserver.localhost", email, "Validation code " + code, "Your validation code: " + code);
         message.MessageId = messageId;
-        message.Subject = "Validation code " + code;
         message.Headers.Add("X-Validation-Code", code);
-        message.Body = new TextPart("plain") { Text = "Your validation code: " + code };
         return Deliver(message);
     }
 
@@ -224,8 +217,7 @@ public partial class Handlers
     /// </summary>
     JsonObject CheckResources(JsonObject r)
     {
-        var file = Path.Combine(state.DataDir, "unsafe.txt");
-        var listed = File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0).ToHashSet(StringComparer.OrdinalIgnoreCase) : new HashSet<string>();
+        var listed = DataFileLines("unsafe.txt").ToHashSet(StringComparer.OrdinalIgnoreCase);
         var resources = new JsonArray();
         foreach (var resource in Array(r, "Resources"))
         {
@@ -236,6 +228,13 @@ public partial class Handlers
             resources.Add(item);
         }
         return new JsonObject { ["Resources"] = resources };
+    }
+
+    /// <summary>The non-empty lines of a file kept in the data folder; none when it is missing.</summary>
+    IEnumerable<string> DataFileLines(string name)
+    {
+        var file = Path.Combine(state.DataDir, name);
+        return File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0) : Enumerable.Empty<string>();
     }
 
     static IEnumerable<JsonNode> Array(JsonNode r, string field) => (r?[field] as JsonArray)?.Where(n => n != null) ?? Enumerable.Empty<JsonNode>();

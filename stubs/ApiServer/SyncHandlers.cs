@@ -182,7 +182,7 @@ public partial class Handlers
         result["GlobalTime"] = Math.Max(changed, r["GlobalTime"]?.GetValue<long>() ?? 0);
         if (changed > (r["GlobalTime"]?.GetValue<long>() ?? 0))
         {
-            foreach (var key in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0))
+            foreach (var key in DataFileLines("global-black.txt"))
             {
                 result["blocklist"].AsArray().Add(new JsonObject { ["Key"] = key, ["IsGlobal"] = true, ["BlackType"] = key.Contains('@') && !key.StartsWith("@") ? 1 : 3, ["Type"] = 1, ["Status"] = 1 });
             }

@@ -520,7 +520,7 @@ namespace FormsHost
             {
                 Add("tap", string.Join(" ", Texts(element)), _ => tap.SendTapped(view), indent);
                 // an image inside it with a tap of its own (the side menu header's bell) stays reachable
-                foreach (var image in TappedImages(element))
+                foreach (var image in Views(element).OfType<Image>().Where(i => i.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
                     Walk(image, indent + "  ");
                 return;
             }
@@ -604,9 +604,6 @@ namespace FormsHost
                     return cell?.ToString();
             }
         }
-
-        static IEnumerable<Image> TappedImages(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(c => c is Image image && image.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? new[] { image } : TappedImages(c));
 
         /// <summary>The texts shown inside an element, in order.</summary>
         static IEnumerable<string> Texts(Element element)
