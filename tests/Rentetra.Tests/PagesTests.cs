@@ -32,15 +32,21 @@ namespace Rentetra.Tests
             return output.ToString();
         }
 
-        class Commands : StringReader
+        /// <summary>Piped commands, each taken once ready says so (at most milliseconds).</summary>
+        internal class Commands : StringReader
         {
             readonly System.Func<bool> ready;
+            readonly int milliseconds;
 
-            public Commands(System.Func<bool> ready, string[] commands) : base(string.Join("\n", commands) + "\n") => this.ready = ready;
+            public Commands(System.Func<bool> ready, string[] commands, int milliseconds = 30000) : base(string.Join("\n", commands) + "\n")
+            {
+                this.ready = ready;
+                this.milliseconds = milliseconds;
+            }
 
             public override string ReadLine()
             {
-                System.Threading.SpinWait.SpinUntil(ready, 30000);
+                System.Threading.SpinWait.SpinUntil(ready, milliseconds);
                 return base.ReadLine();
             }
         }

@@ -29,7 +29,7 @@ namespace Rentetra.Tests
         {
             Environment.SetEnvironmentVariable("RENTETRA_ENCRYPTION", "false");
             CommonHelpersTests.InitApp();
-            // As at a phone's launch: no account loaded before the app loads it (AfterStart waits on it).
+            // As at a phone's launch: no account loaded before the app loads it (the commands wait on it).
             Comm.CurrentApp.DefaultAccountModel = null;
             var account = new MailAccountModel { MailAccount = "heidi@example.test", UserName = "heidi@example.test", NickName = "heidi", Priority = "heidi-pass-8", IsDefault = true, AlgType = CertAlgType.RSA };
             Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
@@ -41,19 +41,8 @@ namespace Rentetra.Tests
         static string StartApp(params string[] commands)
         {
             var output = new StringWriter();
-            Program.Start(() => new App(), new AfterStart(string.Join("\n", commands) + "\n"), output);
+            Program.Start(() => new App(), new PagesTests.Commands(() => Comm.CurrentApp.DefaultAccountModel?.ReceiveMailServer != null, commands, 20000), output);
             return output.ToString();
-        }
-
-        class AfterStart : StringReader
-        {
-            public AfterStart(string text) : base(text) { }
-
-            public override string ReadLine()
-            {
-                SpinWait.SpinUntil(() => Comm.CurrentApp.DefaultAccountModel?.ReceiveMailServer != null, 20000);
-                return base.ReadLine();
-            }
         }
 
         static MimeKit.MimeMessage WaitInInbox(string user, string password, string subject)
