@@ -1,12 +1,13 @@
 namespace Branenor.Portable.Common.Enum
 {
     /// <summary>
-    /// Why a received certificate is not trusted.
+    /// Why a received certificate is not trusted: the levels of CertLevelType's
+    /// Invalid_Untrustworthy, Invalid_Revoked and Invalid_Expired.
     /// </summary>
     public enum RecLevelType
     {
-        NotTrust = 0,
-        Rovoke = 1,
-        ValidityEnd = 2
+        NotTrust = -2,
+        Rovoke = -3,
+        ValidityEnd = -1
     }
 }
