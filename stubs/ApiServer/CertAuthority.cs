@@ -1,6 +1,7 @@
-// Stand-in for the vendor's certificate authority, not the real one: a local CA made at first
-// start (kept in the data folder as ca.pfx, its certificate also as ca.pem) that signs the
-// client's CSRs and issues the accounts' encryption certificates with keys it makes (public KM).
+// Stand-in for the vendor's certificate authority, not the real one: a local CA, the one this
+// machine trusts (.ci/apica, APISERVER_CA) or else one made at first start (kept in the data
+// folder as ca.pfx, its certificate also as ca.pem), that signs the client's CSRs and issues the
+// accounts' encryption certificates with keys it makes (public KM).
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using Org.BouncyCastle.OpenSsl;
@@ -15,6 +16,14 @@ public class CertAuthority
     public CertAuthority(string dataDir)
     {
         var pfxPath = Path.Combine(dataDir, "ca.pfx");
+        // A new data folder takes the CA this machine trusts (.ci/apica), when it was made.
+        var trusted = Environment.GetEnvironmentVariable("APISERVER_CA") ?? "/etc/apiserver-ci/ca.pfx";
+        if (!File.Exists(pfxPath) && File.Exists(trusted))
+        {
+            Directory.CreateDirectory(dataDir);
+            File.Copy(trusted, pfxPath);
+            File.WriteAllText(Path.Combine(dataDir, "ca.pem"), X509CertificateLoader.LoadPkcs12FromFile(pfxPath, null).ExportCertificatePem());
+        }
         if (File.Exists(pfxPath))
         {
             ca = X509CertificateLoader.LoadPkcs12FromFile(pfxPath, null, X509KeyStorageFlags.Exportable);
@@ -74,7 +83,8 @@ public class CertAuthority
         request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
         var serial = RandomNumberGenerator.GetBytes(16);
         serial[0] &= 0x7F;
+        var notBefore = DateTimeOffset.UtcNow.AddMinutes(-5);
         var notAfter = DateTimeOffset.UtcNow.AddYears(1);
-        return request.Create(ca, DateTimeOffset.UtcNow.AddMinutes(-5), notAfter < ca.NotAfter ? notAfter : ca.NotAfter, serial);
+        return request.Create(ca, notBefore > ca.NotBefore ? notBefore : ca.NotBefore, notAfter < ca.NotAfter ? notAfter : ca.NotAfter, serial);
     }
 }
