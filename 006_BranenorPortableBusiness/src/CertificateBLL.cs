@@ -37,6 +37,17 @@ namespace Branenor.Portable.Business
                 .OrderByDescending(c => c.CertLevel).ThenByDescending(c => c.AfterDate).FirstOrDefault(), errorMessage);
         }
 
+        /// <summary>
+        /// The account's certificate of algType that holds the use the test asks for. An import takes
+        /// both uses (InstallP12Helper) and a newer server certificate its use (ServerCertInstaller.IsSetDefault)
+        /// without taking them from the one before, so the one installed last is the default.
+        /// </summary>
+        private CertificateInfo GetDefault(string mailAccount, CertAlgType algType, Func<CertificateInfo, bool> test, string errorMessage)
+        {
+            return LogHelper.OperateT(() => GetAllByMailAccount(mailAccount).Where(c => IsAlg(c, algType) && test(c))
+                .OrderByDescending(c => c.InstallDate).FirstOrDefault(), errorMessage);
+        }
+
         public List<CertificateInfo> GetAllByMailAccount(string mailAccount)
         {
             return LogHelper.OperateList(() => _repository.GetList<CertificateInfo>(c => c.CertAccount == mailAccount), "CertificateBLL_GetAllByMailAccount") ?? new List<CertificateInfo>();
@@ -54,12 +65,12 @@ namespace Branenor.Portable.Business
 
         public CertificateInfo GetDefaultSignCert(string mailAccount, CertAlgType algType)
         {
-            return GetFirst(mailAccount, algType, c => CanSign(c.CertUse), "CertificateBLL_GetDefaultSignCert");
+            return GetDefault(mailAccount, algType, c => CanSign(c.CertUse), "CertificateBLL_GetDefaultSignCert");
         }
 
         public CertificateInfo GetDefaultEncryCert(string mailAccount, CertAlgType algType)
         {
-            return GetFirst(mailAccount, algType, c => CanEncrypt(c.CertUse), "CertificateBLL_GetDefaultEncryCert");
+            return GetDefault(mailAccount, algType, c => CanEncrypt(c.CertUse), "CertificateBLL_GetDefaultEncryCert");
         }
 
         /// <summary>
@@ -67,12 +78,12 @@ namespace Branenor.Portable.Business
         /// </summary>
         public CertificateInfo GetLocalDefaultSignCert(string mailAccount, CertAlgType algType)
         {
-            return GetFirst(mailAccount, algType, c => CanSign(c.CertUse) && c.PfxRaw != null, "CertificateBLL_GetLocalDefaultSignCert");
+            return GetDefault(mailAccount, algType, c => CanSign(c.CertUse) && c.PfxRaw != null, "CertificateBLL_GetLocalDefaultSignCert");
         }
 
         public CertificateInfo GetLocalDefaultEncryCert(string mailAccount, CertAlgType algType)
         {
-            return GetFirst(mailAccount, algType, c => CanEncrypt(c.CertUse) && c.PfxRaw != null, "CertificateBLL_GetLocalDefaultEncryCert");
+            return GetDefault(mailAccount, algType, c => CanEncrypt(c.CertUse) && c.PfxRaw != null, "CertificateBLL_GetLocalDefaultEncryCert");
         }
 
         public CertificateInfo GetDefaultSignCertForNewsletter(string mailAccount)
