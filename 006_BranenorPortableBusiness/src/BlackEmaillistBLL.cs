@@ -66,7 +66,8 @@ namespace Branenor.Portable.Business
 
         /// <summary>
         /// Whether a mail from mailAddress (sent from ip, with keyword) is blocked by a row in force
-        /// (Status 1): type 1 by its address or domain, 3 by its IP, 2 by a keyword; 0 when not.
+        /// (Status 1): type 1 by its address or domain, 3 by its IP, 2 by a keyword; 0 when not, and
+        /// 0 for a sender (address or its @domain) in force in the account's white list.
         /// </summary>
         public bool IsBlackList(string mailAccount, string mailAddress, string ip, string keyword, out int type)
         {
@@ -74,6 +75,11 @@ namespace Branenor.Portable.Business
             var rows = LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.Status == 1), "BlackEmaillistBLL_IsBlackList") ?? new List<BlackEmaillist>();
             var address = (mailAddress ?? string.Empty).ToLowerInvariant();
             var domain = address.Contains("@") ? address.Substring(address.IndexOf('@')) : null;
+            var white = LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.Status == 1), "BlackEmaillistBLL_IsBlackList") ?? new List<WhiteList>();
+            if (white.Any(w => w.WhiteName?.ToLowerInvariant() == address || (domain != null && (w.WhiteName?.ToLowerInvariant() == domain || "@" + w.WhiteName?.ToLowerInvariant() == domain))))
+            {
+                return false;
+            }
             if (rows.Any(b => (b.KeyType == BlackKeyType.EmailAddress && b.Key?.ToLowerInvariant() == address)
                 || (b.KeyType == BlackKeyType.Domain && domain != null && (b.Key?.ToLowerInvariant() == domain || "@" + b.Key?.ToLowerInvariant() == domain))))
             {
