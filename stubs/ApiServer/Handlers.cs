@@ -14,7 +14,6 @@ public partial class Handlers
     public Handlers(ServerState state)
     {
         this.state = state;
-        var ok = (Func<JsonObject, JsonObject>)(r => new JsonObject());
         routes = new()
         {
             ["RequestRandom/GetRandoms"] = r => new JsonObject { ["Result"] = new JsonObject { ["Randoms"] = state.IssueRandoms(Email(r), DeviceNo(r)) } },
@@ -62,7 +61,7 @@ public partial class Handlers
             ["Security/Check"] = CheckResources,
             ["Security/CheckUrl"] = CheckResources,
             ["Login/SaveLoginKeyToNext"] = SaveLoginKey,
-            ["Bug/UploadBugReport"] = ok,
+            ["Bug/UploadBugReport"] = UploadBugReport,
             // Billing: not verified (no identity applied for), nothing paid.
             ["Identity/GetIdentity"] = r => new JsonObject { ["IdentityResult"] = new JsonObject { ["Status"] = 0 } },
             ["Identity/CheckIdentityCert"] = r => new JsonObject { ["Result"] = new JsonObject() },
@@ -179,6 +178,18 @@ public partial class Handlers
         result[timeField] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         if (timeField == "LocalTime") result["GlobalTime"] = result[timeField].DeepClone();
         return result;
+    }
+
+    /// <summary>
+    /// Bug/UploadBugReport: the report (BugModel, with the account it came from) kept as a line of
+    /// bug-reports.jsonl in the data folder; each BugList entry received is answered "delete".
+    /// </summary>
+    JsonObject UploadBugReport(JsonObject r)
+    {
+        var report = r["BugModel"]?.DeepClone().AsObject() ?? new JsonObject();
+        report["Email"] = Email(r);
+        lock (state) File.AppendAllText(Path.Combine(state.DataDir, "bug-reports.jsonl"), report.ToJsonString() + "\n");
+        return new JsonObject { ["Result"] = new JsonArray(Array(report, "BugList").Select(b => (JsonNode)new JsonObject { ["BugTime"] = b["BugTime"]?.DeepClone(), ["Status"] = "delete" }).ToArray()) };
     }
 
     /// <summary>

@@ -156,11 +156,11 @@ public partial class Handlers
         return new JsonObject();
     }
 
-    /// <summary>The settings the account uploaded, else the newest uploaded for its domain.</summary>
+    /// <summary>The settings the account uploaded, else its domain's (DomainSettings).</summary>
     JsonObject GetMailConfigAudit(JsonObject r)
     {
         var email = (Str(r, "MailAccount") ?? Email(r) ?? "").Trim().ToLowerInvariant();
-        var setting = state.List(email, "mailsetting").FirstOrDefault() ?? UploadedSettings().Where(s => Domain(Str(s, "Email")) == Domain(email)).LastOrDefault();
+        var setting = state.List(email, "mailsetting").FirstOrDefault() ?? DomainSettings(Domain(email));
         var model = setting?.DeepClone().AsObject();
         if (model != null)
         {
@@ -170,12 +170,12 @@ public partial class Handlers
         return new JsonObject { ["mailServerSettingModel"] = model };
     }
 
-    /// <summary>Per domain, the newest uploaded settings changed after ConfigLastUpdate; no MX-keyed configs here.</summary>
+    /// <summary>Per domain, its settings (DomainSettings) changed after ConfigLastUpdate; no MX-keyed configs here.</summary>
     JsonObject GetMailConfig(JsonObject r)
     {
         var since = r["ConfigLastUpdate"]?.GetValue<DateTime>() ?? DateTime.MinValue;
         var configs = new JsonArray();
-        foreach (var setting in UploadedSettings().GroupBy(s => Domain(Str(s, "Email"))).Select(g => g.Last()).Where(s => s["UpdateTime"].GetValue<DateTime>() > since.ToUniversalTime()))
+        foreach (var setting in UploadedSettings().Select(s => Domain(Str(s, "Email"))).Distinct().Select(DomainSettings).Where(s => s["UpdateTime"].GetValue<DateTime>() > since.ToUniversalTime()))
         {
             var config = new JsonObject { ["Domain"] = Domain(Str(setting, "Email")), ["UpdateTime"] = setting["UpdateTime"].DeepClone(), ["ExchangeServer"] = Str(setting["EXCHANGE"], "Server") };
             foreach (var (protocol, prefix) in new[] { ("POP3", "Pop"), ("IMAP", "Imap"), ("SMTP", "Smtp") })
@@ -219,6 +219,22 @@ public partial class Handlers
         {
             return new JsonObject { ["Result"] = new JsonObject { ["ListRule"] = new JsonArray(rules.Select(k => (JsonNode)k.DeepClone()).ToArray()) } };
         }
+    }
+
+    /// <summary>
+    /// A domain's servers: for each protocol the newest entry any account of the domain uploaded
+    /// for it (one account's choice of protocol is not the domain's); null when none uploaded.
+    /// </summary>
+    JsonObject DomainSettings(string domain)
+    {
+        var uploaded = UploadedSettings().Where(s => Domain(Str(s, "Email")) == domain).ToList();
+        if (uploaded.Count == 0) return null;
+        var setting = new JsonObject { ["Email"] = Str(uploaded.Last(), "Email"), ["UpdateTime"] = uploaded.Last()["UpdateTime"].DeepClone() };
+        foreach (var protocol in new[] { "IMAP", "POP3", "EXCHANGE", "SMTP" })
+        {
+            setting[protocol] = uploaded.LastOrDefault(s => s[protocol] != null)?[protocol].DeepClone();
+        }
+        return setting;
     }
 
     List<JsonObject> UploadedSettings() =>

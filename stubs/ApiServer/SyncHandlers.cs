@@ -104,7 +104,27 @@ public partial class Handlers
             else if (type == 4)
             {
                 if (group == null || Str(group, "Owner") != email) return new JsonObject { ["ResultType"] = 0 };
+                // Dissolved as the owner's app marks it (GroupShow.DeleteGroup): the group's contact -1
+                // and hidden, its version raised, its members -1; kept so for the owner and each one
+                // invited, whose contact sync (GetContactInfos) then serves it.
                 group["ContactMod"]["Status"] = -1;
+                group["ContactMod"]["IsDisplay"] = false;
+                group["GroupMod"]["GroupVersion"] = Int(group["GroupMod"], "GroupVersion") + 1;
+                foreach (var m in group["Members"].AsArray()) m["Status"] = -1;
+                foreach (var account in group["Invites"].AsObject().Select(i => i.Key).Append(email))
+                {
+                    var contacts = state.List(account, "contacts");
+                    var contact = contacts.FirstOrDefault(c => Str(c, "Key") == id)?.DeepClone().AsObject() ?? new JsonObject { ["Key"] = id, ["Type"] = GroupType, ["RelationId"] = id };
+                    contact["Status"] = -1;
+                    contact["IsDisplay"] = false;
+                    contact["UpdateTime"] = DateTimeOffset.Now;
+                    Upsert(contacts, contact, "Key");
+                    Upsert(state.List(account, "groups"), group["GroupMod"], "_id");
+                    foreach (var m in group["Members"].AsArray())
+                    {
+                        Upsert(state.List(account, "members"), new JsonObject { ["Key"] = id + "|" + Str(m, "MailAddress"), ["MailGroupId"] = id, ["MailAddress"] = Str(m, "MailAddress") }, "Key");
+                    }
+                }
             }
             else
             {
