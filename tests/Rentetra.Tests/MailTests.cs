@@ -212,7 +212,7 @@ namespace Rentetra.Tests
             CommonHelpersTests.InitApp();
         }
 
-        private static MailAccountModel Account(string address, string password, int receivePort, MailProtocolType receiveType)
+        internal static MailAccountModel Account(string address, string password, int receivePort, MailProtocolType receiveType)
         {
             return new MailAccountModel
             {
@@ -288,12 +288,12 @@ namespace Rentetra.Tests
         }
 
         /// <summary>
-        /// Bob's account logged in as AccountLogin does (MailImapHelper.ValidateAccount hands on to
-        /// ImapHelper.ValidateAccount from the login page), its folders pulled and stored.
+        /// Bob's account (or the one given) logged in as AccountLogin does (MailImapHelper.ValidateAccount
+        /// hands on to ImapHelper.ValidateAccount from the login page), its folders pulled and stored.
         /// </summary>
-        private static (Rentetra.Helper.Mail.ImapHelper imap, MailAccountModel bob, MailFolderModel inbox) ImapLogin()
+        internal static (Rentetra.Helper.Mail.ImapHelper imap, MailAccountModel bob, MailFolderModel inbox) ImapLogin(string address = "bob@example.test", string password = "bob-pass-2")
         {
-            var bob = Account("bob@example.test", "bob-pass-2", 993, MailProtocolType.Imap);
+            var bob = Account(address, password, 993, MailProtocolType.Imap);
             var imap = new Rentetra.Helper.Mail.ImapHelper(MSMailServer.GetInstance(), Notifications.GetInstance(), NetworkStatus.GetInstance());
             var loginStatus = LoginStatus.Default;
             Assert.True(imap.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
