@@ -62,6 +62,12 @@ namespace Rentetra.Renderers
             _noticeCancel = noticeCancel;
             _upOrDown = upOrDown;
             ItemAppearing += (s, e) => RowShown(e.ItemIndex);
+            // Rows swapped (a tab's filtered list) are counted from their start again.
+            PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(ItemsSource))
+                    _firstVisibleIndex = _lastVisibleIndex = -1;
+            };
         }
 
         private void RowShown(int index)
