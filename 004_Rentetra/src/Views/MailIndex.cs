@@ -227,6 +227,7 @@ namespace Rentetra.Views
                 }
                 if (!mIndex.IsPresented)
                 {
+                    isAccountListShow = false;
                     if (_accountListView.IsVisible)
                     {
                         _accountListView.IsVisible = false;
