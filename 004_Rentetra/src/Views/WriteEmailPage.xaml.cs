@@ -1656,7 +1656,7 @@ new string[] {
             signatrueTxt = GetSignatrueTxtWithDiv(signatrueTxt);
             // Layout is signature, a blank line, the quoted header, a blank line, and then the
             // original content.
-            var replyText = signatrueTxt + "<br><br>" + SetReferenceMailDetail() + "<br><br>";
+            var replyText = signatrueTxt + (IsHtml ? "<br><br>" : "\n\n") + SetReferenceMailDetail() + (IsHtml ? "<br><br>" : "\n");
             if (!string.IsNullOrEmpty(originMailContent))
             {
                 try
