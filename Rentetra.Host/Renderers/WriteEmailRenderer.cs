@@ -229,7 +229,7 @@ namespace Rentetra.Host.Renderers
         {
             var typed = body.Text ?? string.Empty;
             if (!page.IsHtml)
-                return typed + tail;
+                return typed + (typed.Length > 0 && !tail.StartsWith("\n") ? "\n" : "") + tail;
             typed = WebUtility.HtmlEncode(typed).Replace("\n", "<br>") + (typed.Length > 0 && !tail.StartsWith("<br>") ? "<br>" : "");
             var bodyTag = Regex.Match(tail, "<body[^>]*>", RegexOptions.IgnoreCase);
             return bodyTag.Success ? tail.Insert(bodyTag.Index + bodyTag.Length, typed) : typed + tail;
