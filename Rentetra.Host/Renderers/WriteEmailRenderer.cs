@@ -62,6 +62,9 @@ namespace Rentetra.Host.Renderers
             page.DraftsOutboxContentEvent += FillFromMail;
             page.ChangeEncryptIcon += ShowSecurity;
             page.OnSelectAttachmentCompleted += ShowAttachment;
+            // A reopened draft/outbox mail's attachments are read on the same worker: their events may have gone before this part was made.
+            foreach (var attachment in page.AttachmentDict.Values.ToList())
+                ShowAttachment(attachment);
             Fill();
             // The draft/outbox mail is resolved on a worker from the constructor: its event may have gone before this part was made.
             if ((page.WriteMailType == WriteMailType.Drafts || page.WriteMailType == WriteMailType.Outbox) && page.OriginMailDetailModel.MailDetail != null)
@@ -253,9 +256,13 @@ namespace Rentetra.Host.Renderers
         /// <summary>OnSelectAttachmentCompleted: the attachment is listed with its remove button.</summary>
         void ShowAttachment(AttachmentModel attachment)
         {
+            // Listed once: the catch-up in Form and an event still queued then may both bring it.
+            if (attachments.Children.Any(r => r.BindingContext == attachment))
+                return;
             var remove = new Button { Text = AppResource.删除 };
             var row = new StackLayout
             {
+                BindingContext = attachment,
                 Orientation = StackOrientation.Horizontal,
                 Children = { new Label { Text = attachment.AttachmentName + " (" + StringFormatHelper.GetFileSize(attachment.Size) + ")" }, remove }
             };
