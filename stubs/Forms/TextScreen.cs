@@ -7,8 +7,8 @@
 // Pages shown get Appearing/Disappearing and IsPlatformEnabled, as a renderer gives them; list
 // rows printed report ItemAppearing once, as rows scrolled into view.
 // Where a phone's page renderer drew a page (no Forms views in the shared code), the head
-// registers its stand-in (AddRenderer): made once per page before it first appears, its view is
-// printed and numbered after the page's own.
+// registers its stand-in (AddRenderer): made once per page as it is pushed (else before it first
+// appears), its view is printed and numbered after the page's own.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -146,6 +146,8 @@ namespace FormsHost
                 try
                 {
                     launch();
+                    // A phone's platform makes a page's renderer as the page is pushed, before work the page posted runs.
+                    Application.Current.DescendantAdded += (s, e) => { if (e.Element is Page page) MakeRenderer(page); };
                 }
                 catch (Exception e)
                 {
@@ -367,6 +369,12 @@ namespace FormsHost
             }
         }
 
+        static void MakeRenderer(Page page)
+        {
+            if (renderers.TryGetValue(page.GetType(), out var render) && !rendered.TryGetValue(page, out _))
+                rendered.Add(page, render(page));
+        }
+
         /// <summary>Sends Disappearing/Appearing as pages leave and come on screen; true if any did.</summary>
         bool UpdateShown()
         {
@@ -380,8 +388,7 @@ namespace FormsHost
             foreach (var page in chain.Where(p => !shown.Contains(p)).ToList())
             {
                 page.IsPlatformEnabled = true;
-                if (renderers.TryGetValue(page.GetType(), out var render) && !rendered.TryGetValue(page, out _))
-                    rendered.Add(page, render(page));
+                MakeRenderer(page);
                 page.SendAppearing();
                 changed = true;
             }
