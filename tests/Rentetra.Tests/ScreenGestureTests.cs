@@ -51,11 +51,11 @@ namespace Rentetra.Tests
             inbox.Expunge();
         }
 
-        static ImapClient Imap()
+        internal static ImapClient Imap(string address = Address, string password = Password)
         {
             var imap = new ImapClient { CheckCertificateRevocation = false };
             imap.Connect(Host, 993, true);
-            imap.Authenticate(Address, Password);
+            imap.Authenticate(address, password);
             return imap;
         }
 
@@ -75,20 +75,20 @@ namespace Rentetra.Tests
             smtp.Disconnect(true);
         }
 
-        /// <summary>Frank stored as the login job stores him; his servers are the local ones.</summary>
-        static void StoreAccount(MailRefreshFrequency frequency = default)
+        /// <summary>Frank (or the account given, the default in place of oldAccount) stored as the login job stores him; his servers are the local ones.</summary>
+        internal static void StoreAccount(MailRefreshFrequency frequency = default, string address = Address, string password = Password, string oldAccount = null)
         {
-            var account = new MailAccountModel { MailAccount = Address, UserName = Address, NickName = "frank", Priority = Password, IsDefault = true, MailPullFrequency = frequency };
+            var account = new MailAccountModel { MailAccount = address, UserName = address, NickName = address.Split('@')[0], Priority = password, IsDefault = true, MailPullFrequency = frequency };
             Assert.True(AccountHelper.SaveAccountAndMailServerInfo(account,
-                new MailServerInfo { MailAccount = Address, ServerType = MailProtocolType.IMAP, ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSLTls },
-                new MailServerInfo { MailAccount = Address, ServerType = MailProtocolType.SMTP, ServerName = Host, ServerPort = 465, SecOption = SSLTypeEnum.SSLTls }, null));
+                new MailServerInfo { MailAccount = address, ServerType = MailProtocolType.IMAP, ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSLTls },
+                new MailServerInfo { MailAccount = address, ServerType = MailProtocolType.SMTP, ServerName = Host, ServerPort = 465, SecOption = SSLTypeEnum.SSLTls }, oldAccount));
         }
 
         /// <summary>
         /// Starts the app as Program does on a script: a command, "expect TEXT" (waits until the screen
         /// printed TEXT since the last command), or a function of the output so far giving the command.
         /// </summary>
-        static string Run(params object[] script)
+        internal static string Run(params object[] script)
         {
             var output = new StringWriter();
             Program.Start(() => new App(), new Script(script, output), output);
@@ -96,7 +96,7 @@ namespace Rentetra.Tests
         }
 
         /// <summary>The number the screen last gave the row showing text.</summary>
-        static string Row(string screen, string text) =>
+        internal static string Row(string screen, string text) =>
             Regex.Matches(screen, @"(#\d+) [^#\n]*" + Regex.Escape(text)).Last().Groups[1].Value;
 
         class Script : TextReader

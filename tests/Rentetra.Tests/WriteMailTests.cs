@@ -45,7 +45,7 @@ namespace Rentetra.Tests
             return output.ToString();
         }
 
-        static MimeKit.MimeMessage WaitInInbox(string user, string password, string subject)
+        internal static MimeKit.MimeMessage WaitInInbox(string user, string password, string subject)
         {
             using var client = new MailKit.Net.Imap.ImapClient();
             Rentetra.Dependencies.MSMailServer.GetInstance().ConnectServer(client, new MailServerInfo { ServerName = MailHost, ServerPort = 993, SecOption = SSLTypeEnum.SSL, ServerType = MailProtocolType.IMAP }, OAuthServerType.None);
