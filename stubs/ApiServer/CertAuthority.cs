@@ -16,24 +16,25 @@ public class CertAuthority
     public CertAuthority(string dataDir)
     {
         var pfxPath = Path.Combine(dataDir, "ca.pfx");
-        // A new data folder takes the CA this machine trusts (.ci/apica), when it was made.
-        var trusted = Environment.GetEnvironmentVariable("APISERVER_CA") ?? "/etc/apiserver-ci/ca.pfx";
-        if (!File.Exists(pfxPath) && File.Exists(trusted))
-        {
-            Directory.CreateDirectory(dataDir);
-            File.Copy(trusted, pfxPath);
-            File.WriteAllText(Path.Combine(dataDir, "ca.pem"), X509CertificateLoader.LoadPkcs12FromFile(pfxPath, null).ExportCertificatePem());
-        }
         if (File.Exists(pfxPath))
         {
             ca = X509CertificateLoader.LoadPkcs12FromFile(pfxPath, null, X509KeyStorageFlags.Exportable);
             return;
         }
-        using var key = RSA.Create(2048);
-        var request = new CertificateRequest("CN=Rentetra API stand-in CA", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-        request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
-        request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
-        ca = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(10));
+        // A new data folder takes the CA this machine trusts (.ci/apica), when it was made.
+        var trusted = Environment.GetEnvironmentVariable("APISERVER_CA") ?? "/etc/apiserver-ci/ca.pfx";
+        if (File.Exists(trusted))
+        {
+            ca = X509CertificateLoader.LoadPkcs12FromFile(trusted, null, X509KeyStorageFlags.Exportable);
+        }
+        else
+        {
+            using var key = RSA.Create(2048);
+            var request = new CertificateRequest("CN=Rentetra API stand-in CA", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            request.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+            request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.KeyCertSign | X509KeyUsageFlags.CrlSign, true));
+            ca = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(10));
+        }
         Directory.CreateDirectory(dataDir);
         File.WriteAllBytes(pfxPath, ca.Export(X509ContentType.Pkcs12));
         File.WriteAllText(Path.Combine(dataDir, "ca.pem"), ca.ExportCertificatePem());
