@@ -160,7 +160,7 @@ public partial class Handlers
     JsonObject GetMailConfigAudit(JsonObject r)
     {
         var email = (Str(r, "MailAccount") ?? Email(r) ?? "").Trim().ToLowerInvariant();
-        var setting = state.List(email, "mailsetting").FirstOrDefault() ?? DomainSettings(Domain(email));
+        var setting = state.List(email, "mailsetting").FirstOrDefault() ?? DomainSettings(UploadedSettings().Where(s => Domain(Str(s, "Email")) == Domain(email)).ToList());
         var model = setting?.DeepClone().AsObject();
         if (model != null)
         {
@@ -175,7 +175,7 @@ public partial class Handlers
     {
         var since = r["ConfigLastUpdate"]?.GetValue<DateTime>() ?? DateTime.MinValue;
         var configs = new JsonArray();
-        foreach (var setting in UploadedSettings().Select(s => Domain(Str(s, "Email"))).Distinct().Select(DomainSettings).Where(s => s["UpdateTime"].GetValue<DateTime>() > since.ToUniversalTime()))
+        foreach (var setting in UploadedSettings().GroupBy(s => Domain(Str(s, "Email"))).Select(g => DomainSettings(g.ToList())).Where(s => s["UpdateTime"].GetValue<DateTime>() > since.ToUniversalTime()))
         {
             var config = new JsonObject { ["Domain"] = Domain(Str(setting, "Email")), ["UpdateTime"] = setting["UpdateTime"].DeepClone(), ["ExchangeServer"] = Str(setting["EXCHANGE"], "Server") };
             foreach (var (protocol, prefix) in new[] { ("POP3", "Pop"), ("IMAP", "Imap"), ("SMTP", "Smtp") })
@@ -222,12 +222,11 @@ public partial class Handlers
     }
 
     /// <summary>
-    /// A domain's servers: for each protocol the newest entry any account of the domain uploaded
-    /// for it (one account's choice of protocol is not the domain's); null when none uploaded.
+    /// A domain's servers from the settings its accounts uploaded (oldest first): for each protocol
+    /// the newest entry for it (one account's choice of protocol is not the domain's); null when none.
     /// </summary>
-    JsonObject DomainSettings(string domain)
+    static JsonObject DomainSettings(List<JsonObject> uploaded)
     {
-        var uploaded = UploadedSettings().Where(s => Domain(Str(s, "Email")) == domain).ToList();
         if (uploaded.Count == 0) return null;
         var setting = new JsonObject { ["Email"] = Str(uploaded.Last(), "Email"), ["UpdateTime"] = uploaded.Last()["UpdateTime"].DeepClone() };
         foreach (var protocol in new[] { "IMAP", "POP3", "EXCHANGE", "SMTP" })
