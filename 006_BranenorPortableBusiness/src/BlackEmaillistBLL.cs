@@ -75,13 +75,14 @@ namespace Branenor.Portable.Business
             var rows = LogHelper.OperateList(() => _repository.GetList<BlackEmaillist>(b => b.MailAccount == mailAccount && b.Status == 1), "BlackEmaillistBLL_IsBlackList") ?? new List<BlackEmaillist>();
             var address = (mailAddress ?? string.Empty).ToLowerInvariant();
             var domain = address.Contains("@") ? address.Substring(address.IndexOf('@')) : null;
+            bool IsDomain(string key) => domain != null && (key?.ToLowerInvariant() == domain || "@" + key?.ToLowerInvariant() == domain);
             var white = LogHelper.OperateList(() => _repository.GetList<WhiteList>(w => w.MailAccount == mailAccount && w.Status == 1), "BlackEmaillistBLL_IsBlackList") ?? new List<WhiteList>();
-            if (white.Any(w => w.WhiteName?.ToLowerInvariant() == address || (domain != null && (w.WhiteName?.ToLowerInvariant() == domain || "@" + w.WhiteName?.ToLowerInvariant() == domain))))
+            if (white.Any(w => w.WhiteName?.ToLowerInvariant() == address || IsDomain(w.WhiteName)))
             {
                 return false;
             }
             if (rows.Any(b => (b.KeyType == BlackKeyType.EmailAddress && b.Key?.ToLowerInvariant() == address)
-                || (b.KeyType == BlackKeyType.Domain && domain != null && (b.Key?.ToLowerInvariant() == domain || "@" + b.Key?.ToLowerInvariant() == domain))))
+                || (b.KeyType == BlackKeyType.Domain && IsDomain(b.Key))))
             {
                 type = 1;
             }
