@@ -16,8 +16,10 @@ namespace Rentetra.Tests
     /// <summary>
     /// The mail list's filtered tabs, a reopened draft's attachments, a plain-text reply and the side
     /// menu's accounts, from the app's start with mia's (and nina's) account on the local mail server;
-    /// each test's mails carry its own tag and are deleted after it.
+    /// each test's mails carry its own tag and are deleted after it. The app talks to the API
+    /// stand-in, as at its start.
     /// </summary>
+    [Collection("Api")]
     public class ListWriteMenuTests : IDisposable
     {
         const string Mia = "mia@example.test", MiaPassword = "mia-pass-13", Nina = "nina@example.test", NinaPassword = "nina-pass-14";
@@ -25,7 +27,7 @@ namespace Rentetra.Tests
 
         static ListWriteMenuTests() => Environment.SetEnvironmentVariable("RENTETRA_ENCRYPTION", "false");
 
-        public ListWriteMenuTests()
+        public ListWriteMenuTests(ApiServerFixture fixture)
         {
             CommonHelpersTests.InitApp();
             App.ScreenDipWidth = 360;
