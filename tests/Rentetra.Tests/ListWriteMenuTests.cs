@@ -66,8 +66,8 @@ namespace Rentetra.Tests
         {
             Send(Enumerable.Range(0, 45).Select(i => i.ToString("00")).ToArray());
             StoreAccount(default, Mia, MiaPassword);
-            // All reaches the oldest (its rows shown load its next page); Unread is the same list with its rows swapped.
-            var screen = Run("expect " + tag + "00", "tap #9", "expect " + tag + "00 | preview 00", "quit");
+            // All reaches the oldest (its rows shown load its next page) and resolves it; Unread is the same list with its rows swapped.
+            var screen = Run("expect " + tag + "00", "expect " + tag + "00 | preview 00", "tap #9", "expect " + tag + "00 | preview 00", "quit");
 
             Assert.Contains(tag + "00 | preview 00", screen.Substring(screen.LastIndexOf("> tap #9")));
         }
