@@ -156,11 +156,11 @@ namespace Branenor.Portable.Business
             }, "MailBLL_SearchByFilterAndText");
         }
 
-        public List<MailInfo> SearchHistoryByFilterAndText(string sql, DateTime syncDate, DateTime lastMailDate, string text, int textCount)
+        public List<MailInfo> SearchHistoryByFilterAndText(string sql, DateTime syncDate, DateTime lastMailDate, string lastUid, string text, int textCount)
         {
             return LogHelper.OperateList(() =>
             {
-                return _repository.GetList<MailInfo>(sql, new object[] { syncDate, lastMailDate }.Concat(Enumerable.Repeat<object>(text, textCount)).ToArray());
+                return _repository.GetList<MailInfo>(sql, new object[] { syncDate, lastMailDate, lastMailDate, lastUid }.Concat(Enumerable.Repeat<object>(text, textCount)).ToArray());
             }, "MailBLL_SearchHistoryByFilterAndText");
         }
 

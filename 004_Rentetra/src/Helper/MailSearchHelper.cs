@@ -208,8 +208,8 @@ namespace Rentetra.Helper
 
         /// <summary>
         /// Returns at most 40 rows, newest first. The first page only needs MailDate &gt;= the
-        /// account sync time. Later pages also need MailDate &lt;= the anchor's date and a
-        /// different Uid, so rows sharing the anchor's date stay in range.
+        /// account sync time. Later pages come after the anchor in the list's order (MailDate,
+        /// then Uid, descending), as the mail list's own paging does.
         /// </summary>
         private List<MailInfo> SearchDataBase()
         {
@@ -225,10 +225,7 @@ namespace Rentetra.Helper
             //翻页条件
             if (_lastMailInfo != null)
             {
-                // The Uid is put into the SQL text directly, so single quotes are doubled to keep
-                // the string literal intact.
-                var lastUid = $"{_lastMailInfo.Uid}".Replace("'", "''");
-                sql += $"  and MailDate <= ? and Uid != '{lastUid}' ";
+                sql += "  and (MailDate < ? or (MailDate = ? and Uid < ?)) ";
             }
             //搜索文字条件
             var textStastus = 0;
@@ -250,18 +247,18 @@ namespace Rentetra.Helper
             //加工处理filter|Unread|me
             sql = StitchMailListCondition(sql);
             //翻页条件
-            sql += $" order by MailDate desc limit {pageSize} offset 0 ";
+            sql += $" order by MailDate desc, Uid desc limit {pageSize} offset 0 ";
             //查询数据
             if (_lastMailInfo == null)
             {
-                // The placeholder order matches the SQL: sync date, then the anchor date on later
-                // pages, then the pattern repeated textStastus times. Example: "abc" becomes
+                // The placeholder order matches the SQL: sync date, then the anchor (date, date, Uid) on
+                // later pages, then the pattern repeated textStastus times. Example: "abc" becomes
                 // "%ABC%".
                 mailInfos = _mailBLL.SearchByFilterAndText(sql, syncMailDatetime, "%" + searchText + "%", textStastus);
             }
             else
             {
-                mailInfos = _mailBLL.SearchHistoryByFilterAndText(sql, syncMailDatetime, _lastMailInfo.MailDate, "%" + searchText + "%", textStastus);
+                mailInfos = _mailBLL.SearchHistoryByFilterAndText(sql, syncMailDatetime, _lastMailInfo.MailDate, _lastMailInfo.Uid, "%" + searchText + "%", textStastus);
             }
             return mailInfos;
         }
