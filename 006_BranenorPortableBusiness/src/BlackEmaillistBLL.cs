@@ -81,8 +81,8 @@ namespace Branenor.Portable.Business
             {
                 return false;
             }
-            if (rows.Any(b => (b.KeyType == BlackKeyType.EmailAddress && b.Key?.ToLowerInvariant() == address)
-                || (b.KeyType == BlackKeyType.Domain && IsDomain(b.Key))))
+            if (rows.Any(b => (b.KeyType == BlackKeyType.EmailAddress || b.KeyType == BlackKeyType.Domain)
+                && (b.Key?.ToLowerInvariant() == address || IsDomain(b.Key))))
             {
                 type = 1;
             }
