@@ -386,9 +386,8 @@ namespace Rentetra.Views
             string value = AppResource.十分钟;
             switch (syncMailPullFrequency)
             {
-                case MailRefreshFrequency.OneMinute:
-                    // OneMinute is labelled "实时" and TwoMinutes "一分钟". The label text does not
-                    // follow the enum names.
+                case MailRefreshFrequency.RealTime:
+                    // TwoMinutes is labelled "一分钟"; that label does not follow the enum name.
                     value = AppResource.实时;
                     break;
                 case MailRefreshFrequency.TwoMinutes:
