@@ -31,6 +31,7 @@ namespace FormsHost
         static readonly Dictionary<Type, Func<Page, View>> renderers = new Dictionary<Type, Func<Page, View>>();
         static readonly ConditionalWeakTable<Page, View> rendered = new ConditionalWeakTable<Page, View>();
         static readonly Dictionary<Type, Action<ListView, int>> longPresses = new Dictionary<Type, Action<ListView, int>>();
+        static readonly ConditionalWeakTable<StreamImageSource, string> written = new ConditionalWeakTable<StreamImageSource, string>();
         static readonly ConditionalWeakTable<ListView, HashSet<object>> appeared = new ConditionalWeakTable<ListView, HashSet<object>>();
         static readonly MethodInfo cellTapped = typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic);
 
@@ -462,7 +463,11 @@ namespace FormsHost
                 case Label label:
                     var text = LabelText(label);
                     if (tap != null)
-                        Add("tap", text, _ => tap.SendTapped(view), indent);
+                        Add("tap", text + (label.IsEnabled ? "" : " (disabled)"), _ =>
+                        {
+                            if (label.IsEnabled)
+                                tap.SendTapped(view);
+                        }, indent);
                     else if (!string.IsNullOrWhiteSpace(text))
                         Line(indent + text);
                     return;
@@ -498,7 +503,13 @@ namespace FormsHost
                     return;
                 case Image image:
                     if (tap != null)
-                        Add("tap", "[" + ImageName(image.Source) + "]", _ => tap.SendTapped(view), indent);
+                        Add("tap", "[" + ImageName(image.Source) + "]" + (image.IsEnabled ? "" : " (disabled)"), _ =>
+                        {
+                            if (image.IsEnabled)
+                                tap.SendTapped(view);
+                        }, indent);
+                    else
+                        Line(indent + "[" + ImageName(image.Source) + "]");
                     return;
                 case ImageButton imageButton:
                     Add("tap", "[" + ImageName(imageButton.Source) + "]", _ => ((IButtonController)imageButton).SendClicked(), indent);
@@ -639,7 +650,18 @@ namespace FormsHost
             Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.TextType == TextType.Html ? Plain(label.Text) : label.Text);
 
         static string ImageName(ImageSource source) =>
-            source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri : "image";
+            source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri
+            : source is StreamImageSource stream ? "image " + written.GetValue(stream, Write) : "image";
+
+        /// <summary>An image drawn from a stream (a business card's QR code), written once as a PNG file in the temporary folder.</summary>
+        static string Write(StreamImageSource source)
+        {
+            var path = Path.Combine(Path.GetTempPath(), "image-" + Guid.NewGuid().ToString("N") + ".png");
+            using (var stream = source.Stream(CancellationToken.None).Result)
+            using (var image = SixLabors.ImageSharp.Image.Load(stream))
+                SixLabors.ImageSharp.ImageExtensions.SaveAsPng(image, path);
+            return path;
+        }
 
         static string Field(string placeholder, string text) =>
             "<" + Flat(placeholder) + ">: " + text;

@@ -40,7 +40,7 @@ namespace Rentetra.Helper
                 {
                     cultureCode = "zh-cn";
                 }
-                var diyUrl = $"{"https://www.telnelia.com"}/{cultureCode}/BusinessCard/?";
+                var diyUrl = $"{"https://www.signhost.example"}/{cultureCode}/BusinessCard/?";
 
                 return DependencyService.Get<IBarcodeService>().ConvertImageStream(diyUrl + strDataPre, width, height,
                     out realWidth, out realHeight, margin);
