@@ -28,7 +28,7 @@ using Xunit;
 namespace Rentetra.Tests
 {
     /// <summary>
-    /// Slips seen in use (issue 17), each through the pages or mail helpers as the app joins them.
+    /// Slips seen in use (issues 17 and 26), each through the pages or mail helpers as the app joins them.
     /// </summary>
     [Collection("Database")]
     public class SlipsTests : IDisposable
@@ -139,6 +139,32 @@ namespace Rentetra.Tests
             var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, null, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 nothing like this", "?" + AppResource.没有搜索结果, "show", "quit"));
 
             Assert.Matches("> type #7 nothing like this\n(.*\n)*" + AppResource.没有搜索结果 + "\n> show", screen);
+        }
+
+        [Fact]
+        public void ASearchListsEachOfManyMailsOfOneSecondOnceAndStops()
+        {
+            var date = DateTime.Now.AddMinutes(-5);
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
+            {
+                var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
+                for (int i = 0; i < 46; i++)
+                    BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date });
+            }, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", 8000, "show", "quit"));
+
+            var rows = Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(46, rows.Count);
+            Assert.Equal(46, rows.Distinct().Count());
+        }
+
+        [Fact]
+        public void RealTimeSyncReadsRealTimeOnTheAccountPage()
+        {
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP,
+                () => BusinessFactory.GetInstance<MailAccountBLL>().UpdateMailPullFrequency("ann@example.test", MailRefreshFrequency.Realtime),
+                new Script("tab #5", "tap @ann@example.test Personalization", "?" + AppResource.同步邮件频率, "quit"));
+
+            Assert.Matches(@"#\d+ " + Regex.Escape(AppResource.同步邮件频率 + " " + AppResource.实时) + "\n", screen);
         }
 
         [Fact]

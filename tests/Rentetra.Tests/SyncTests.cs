@@ -91,7 +91,7 @@ namespace Rentetra.Tests
         }
 
         [Fact]
-        public void BlackListedAddressComesBackInANewDataFolderAndTheGlobalListFillsTheCloudPage()
+        public void BlackListedAddressComesBackInANewDataFolderBlockingItsSenderAndTheGlobalListFillsTheCloudPage()
         {
             var pfx = SignIn(Ivan);
             File.WriteAllText(Path.Combine(fixture.DataDir, "global-black.txt"), "@global-spam.test\n");
@@ -103,6 +103,8 @@ namespace Rentetra.Tests
             NewDataFolder(Ivan, pfx);
             new SyncBlackListTask().CreateBlackListTask(Ivan);
             Assert.Contains(AntiSpamHelper.GetBlackEmailListByAccount(Ivan), b => b.Key == address && b.Status == 1);
+            Assert.True(BusinessFactory.GetInstance<BlackEmaillistBLL>().IsBlackList(Ivan, address, null, null, out int type));
+            Assert.Equal(1, type);
             var cloudList = ((Xamarin.Forms.StackLayout)new Rentetra.Views.CloudBlackListPage(new Branenor.Portable.ViewModel.MailAccountModel { MailAccount = Ivan }).Content).Children.OfType<Xamarin.Forms.ListView>().Single();
             Assert.True(cloudList.IsVisible);
             Assert.Contains(cloudList.ItemsSource.Cast<BlackEmaillist>(), b => b.Key == "@global-spam.test");
