@@ -452,6 +452,14 @@ namespace FormsHost
             return "#" + target.Number;
         }
 
+        /// <summary>A tap on a view, as a phone gives it: a disabled view reads "(disabled)" and takes none.</summary>
+        void AddTap(VisualElement view, string text, Action tap, string indent) =>
+            Add("tap", text + (view.IsEnabled ? "" : " (disabled)"), _ =>
+            {
+                if (view.IsEnabled)
+                    tap();
+            }, indent);
+
         void Walk(Element element, string indent)
         {
             if (element == null || element is VisualElement visual && !visual.IsVisible)
@@ -463,20 +471,12 @@ namespace FormsHost
                 case Label label:
                     var text = LabelText(label);
                     if (tap != null)
-                        Add("tap", text + (label.IsEnabled ? "" : " (disabled)"), _ =>
-                        {
-                            if (label.IsEnabled)
-                                tap.SendTapped(view);
-                        }, indent);
+                        AddTap(label, text, () => tap.SendTapped(view), indent);
                     else if (!string.IsNullOrWhiteSpace(text))
                         Line(indent + text);
                     return;
                 case Button button:
-                    Add("tap", "[" + button.Text + "]" + (button.IsEnabled ? "" : " (disabled)"), _ =>
-                    {
-                        if (button.IsEnabled)
-                            button.SendClicked();
-                    }, indent);
+                    AddTap(button, "[" + button.Text + "]", button.SendClicked, indent);
                     return;
                 case Entry entry:
                     Add("type", Field(entry.Placeholder, entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text), s => entry.Text = s, indent);
@@ -502,14 +502,11 @@ namespace FormsHost
                     Add("type", "choose: " + picker.SelectedItem + " (" + string.Join(" | ", items) + ")", s => picker.SelectedIndex = items.IndexOf(s), indent);
                     return;
                 case Image image:
+                    var name = "[" + ImageName(image.Source) + "]";
                     if (tap != null)
-                        Add("tap", "[" + ImageName(image.Source) + "]" + (image.IsEnabled ? "" : " (disabled)"), _ =>
-                        {
-                            if (image.IsEnabled)
-                                tap.SendTapped(view);
-                        }, indent);
+                        AddTap(image, name, () => tap.SendTapped(view), indent);
                     else
-                        Line(indent + "[" + ImageName(image.Source) + "]");
+                        Line(indent + name);
                     return;
                 case ImageButton imageButton:
                     Add("tap", "[" + ImageName(imageButton.Source) + "]", _ => ((IButtonController)imageButton).SendClicked(), indent);
