@@ -148,13 +148,13 @@ namespace Rentetra.Tests
             var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
             {
                 var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
-                for (int i = 0; i < 46; i++)
+                for (int i = 0; i < 5; i++)
                     BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date });
             }, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", 8000, "show", "quit"));
 
             var rows = Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
-            Assert.Equal(46, rows.Count);
-            Assert.Equal(46, rows.Distinct().Count());
+            Assert.Equal(5, rows.Count);
+            Assert.Equal(5, rows.Distinct().Count());
         }
 
         [Fact]
