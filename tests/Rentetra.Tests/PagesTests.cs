@@ -124,8 +124,9 @@ namespace Rentetra.Tests
         [Fact]
         public void ContactEditSavesANewContactUnderItsLowerCasedAddress()
         {
+            // Each command a second apart, so ContactEdit's delayed fill (200 ms) comes before the typing.
             var screen = Run(() => new Application { MainPage = new MailIndex(new MailAccountModel(NewAccount("ann@example.test")), null) },
-                "tab #4", "tap #6", "type #9 Bob", "type #11 Bob@Example.Test", "tap #7", "quit");
+                () => { System.Threading.Thread.Sleep(1000); return true; }, "tab #4", "tap #6", "type #9 Bob", "type #11 Bob@Example.Test", "tap #7", "quit");
 
             Assert.Contains("> tap #6\n== " + AppResource.新建联系人 + " (ContactEdit) ==\n", screen);
             Assert.Matches("> tap #7\n(\\* .*\n)*== " + AppResource.通讯录 + " \\(ann@example.test\\) \\(Contacts\\) ==\n(.*\n)*.*#\\d+ Bob \\| bob@example.test\n> quit", screen);

@@ -171,6 +171,7 @@ namespace Rentetra.Tests
         public void TheOwnerOfANewGroupMayWriteToItAndDissolvingItKeepsTheMembersContacts()
         {
             var contacts = new[] { "bob@example.test", "carl@example.test" };
+            // The name is typed once GroupEdit's delayed fill (200 ms) has set its box.
             // What the member picker hands back (ContactMultiSelect.OnSelectCompleted in GroupEdit).
             Action pickMembers = () =>
             {
@@ -183,7 +184,7 @@ namespace Rentetra.Tests
             {
                 foreach (var address in contacts)
                     BusinessFactory.GetInstance<ContactBLL>().Add(new ContactInfo { MailAccount = "ann@example.test", MailAddress = address, NickName = address, Type = 1, IsDisplay = true });
-            }, new Script("tab #4", "tap #7", "type #8 Team", "?Add group members", pickMembers, "tap #6", "item @Team |", "?Group owner:", "show", "tap @[Delete group]", "answer Yes", "quit"));
+            }, new Script("tab #4", "tap #7", "?Add group members", 1000, "type #8 Team", pickMembers, "tap #6", "item @Team |", "?Group owner:", "show", "tap @[Delete group]", "answer Yes", "quit"));
 
             Assert.Matches("> show\n== Team \\(GroupShow\\) ==\n(.*\n)*#\\d+ \\[" + AppResource.发送邮件 + "\\]\n#\\d+ \\[" + AppResource.删除群 + "\\]\n> tap", screen);
             var rows = BusinessFactory.GetInstance<ContactBLL>().GetList(c => c.MailAccount == "ann@example.test");
