@@ -77,7 +77,7 @@ namespace Rentetra.Tests
             Program.Start(() => new App(), new WaitingReader(() => Shown(output, "(MailList) ==") && ServerCerts().Count >= 2,
                 "type #2 " + Email, "type #3 grace-pass-7", "tap #6", "tap #5", "quit"), output);
 
-            Assert.True(Shown(output, "(MailList) =="));
+            Assert.True(Shown(output, "(MailList) =="), output.ToString());
             var certs = ServerCerts();
             Assert.Contains(certs, c => c.CertOptionUseType == CertUsableType.Signion);
             Assert.Contains(certs, c => c.CertOptionUseType == CertUsableType.Encryption);
@@ -120,7 +120,10 @@ namespace Rentetra.Tests
                 request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.KeyEncipherment, true));
                 request.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.4") }, false));
                 request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
-                File.WriteAllBytes(path, request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)).Export(X509ContentType.Pkcs12, "p12-pass"));
+                // Issued by the stand-in's CA: the check MailIndex runs 3 s after the start disables an untrusted one.
+                using var ca = X509CertificateLoader.LoadPkcs12FromFile(Path.Combine(fixture.DataDir, "ca.pfx"), null);
+                using var cert = request.Create(ca, DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddYears(1), RandomNumberGenerator.GetBytes(16)).CopyWithPrivateKey(key);
+                File.WriteAllBytes(path, cert.Export(X509ContentType.Pkcs12, "p12-pass"));
             }
 
             // As CertificateDialog installs the file tapped, then Certificate management shows its list.

@@ -170,10 +170,10 @@ namespace Rentetra.Tests
             slow.Interval = 60000;
             fast.StartTimer();
             slow.StartTimer();
-            Thread.Sleep(500);
+            // Waits for ticks of the fast timer (the thread pool may be busy with other tests' apps).
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref fastTicks) > 1, 10000));
             fast.StopTimer();
             slow.StopTimer();
-            Assert.True(fastTicks > 1);
             Assert.Equal(0, slowTicks);
         }
 

@@ -194,10 +194,10 @@ namespace Rentetra.Tests
         {
             StoreAccount();
             string card = QrFile("https://www.cardhost.example/BusinessCard?E=heidi@example.test&N=Heidi Card"), text = QrFile("plain " + tag);
-            var screen = Run("expect (MailList)", "tab #4", "tap #6", "tap #6", "expect (QRCodeScanPage)", "scan " + card, "expect (ContactEdit)",
+            var screen = Run("expect (MailList)", "tab #4", "tap #6", "tap #6", "expect (QRCodeScanPage)", "scan " + card, "expect (ContactEdit)", "expect <>: Heidi Card",
                 "tab #5", "tap #6", "expect (QRCodeScanPage)", "scan " + text, "expect (QRCodeContentPage)", "quit");
 
-            Assert.Matches(@"> scan .*\n== Edit \(ContactEdit\) ==\n(.*\n){3}Name:\n#\d+ <>: Heidi Card\n", screen);
+            Assert.Matches(@"> scan .*\n(.*\n)*== Edit \(ContactEdit\) ==\n(.*\n){3}Name:\n#\d+ <>: Heidi Card\n", screen);
             Assert.Contains("(QRCodeContentPage) ==\n" + "#1 [menu]\n", screen);
             Assert.Contains("<>: plain " + tag + "\n", screen);
         }
