@@ -84,7 +84,7 @@ namespace Rentetra.Tests
             try
             {
                 StoreAccount(default, Mia, MiaPassword);
-                screen = Run("expect (MailList)", "tap #6", "type #7 oscar@example.test", "type #10 " + tag + "draft", "type #12 None", "tap #14", "answer Add file", "item #6",
+                screen = Run("expect (MailList)", "tap #6", "expect (WriteEmailPage)", "type #7 oscar@example.test", "type #10 " + tag + "draft", "type #12 None", "tap #14", "answer Add file", "item #6",
                     "back", "answer Save draft", (Func<string, string>)(s => SpinWait.SpinUntil(() => IsDraft(tag + "draft"), 30000) ? "tap #1" : "show"), "item #6", "expect " + tag + "draft", (Func<string, string>)(s => "item " + Row(s, tag + "draft")),
                     "expect note.txt (", "tap #6", "expect Mail sent", "quit");
             }
@@ -110,10 +110,12 @@ namespace Rentetra.Tests
         {
             Send("plain");
             StoreAccount(default, Mia, MiaPassword);
-            Run("expect " + tag + "plain", (Func<string, string>)(s => "item " + Row(s, tag + "plain")), "expect (MailDetailPage)", "tap #7", "answer Reply",
+            var screen = Run("expect " + tag + "plain", (Func<string, string>)(s => "item " + Row(s, tag + "plain")), "expect (MailDetailPage)", "tap #7", "answer Reply", "expect (WriteEmailPage)",
                 "type #11 Thanks Nina", "type #12 None", "tap #6", "expect Mail sent", "quit");
 
-            var body = WriteMailTests.WaitInInbox(Nina, NinaPassword, "RE: " + tag + "plain").TextBody;
+            var reply = WriteMailTests.WaitInInbox(Nina, NinaPassword, "RE: " + tag + "plain");
+            Assert.True(reply != null, screen);
+            var body = reply.TextBody;
             Assert.DoesNotContain("<br>", body);
             // The typed text, the signature, a blank line, the quote header, a blank line, the quoted text.
             Assert.Matches(@"^Thanks Nina\r?\n.+\r?\n\r?\n-------- .*(\r?\n.*)*\r?\n\r?\npreview plain\r?\nsecond line", body);
