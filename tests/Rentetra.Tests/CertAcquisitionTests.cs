@@ -121,7 +121,7 @@ namespace Rentetra.Tests
                 request.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.4") }, false));
                 request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
                 // Issued by the stand-in's CA: the check MailIndex runs 3 s after the start disables an untrusted one.
-                using var ca = X509CertificateLoader.LoadPkcs12FromFile(Path.Combine(fixture.DataDir, "ca.pfx"), null);
+                using var ca = CertLevelTests.StandInCa(fixture);
                 using var cert = request.Create(ca, DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddYears(1), RandomNumberGenerator.GetBytes(16)).CopyWithPrivateKey(key);
                 File.WriteAllBytes(path, cert.Export(X509ContentType.Pkcs12, "p12-pass"));
             }

@@ -68,7 +68,7 @@ namespace Rentetra.Tests
             return info;
         }
 
-        static X509Certificate2 StandInCa(ApiServerFixture fixture) => X509CertificateLoader.LoadPkcs12FromFile(Path.Combine(fixture.DataDir, "ca.pfx"), null);
+        internal static X509Certificate2 StandInCa(ApiServerFixture fixture) => X509CertificateLoader.LoadPkcs12FromFile(Path.Combine(fixture.DataDir, "ca.pfx"), null);
 
         static void SaveAccount()
         {

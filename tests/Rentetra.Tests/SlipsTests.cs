@@ -171,7 +171,6 @@ namespace Rentetra.Tests
         public void TheOwnerOfANewGroupMayWriteToItAndDissolvingItKeepsTheMembersContacts()
         {
             var contacts = new[] { "bob@example.test", "carl@example.test" };
-            // The name is typed once GroupEdit's delayed fill (200 ms) has set its box.
             // What the member picker hands back (ContactMultiSelect.OnSelectCompleted in GroupEdit).
             Action pickMembers = () =>
             {
@@ -180,6 +179,7 @@ namespace Rentetra.Tests
                     members.Add(new BranenorGroupMemberModel { ShowName = address, NickName = address, MailAddress = address, MailGroupId = members[0].MailGroupId });
             };
 
+            // The name is typed once GroupEdit's delayed fill (200 ms) has set its box.
             var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
             {
                 foreach (var address in contacts)
