@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using Xamarin.Forms;
 
 namespace Rentetra.Renderers
@@ -62,12 +63,26 @@ namespace Rentetra.Renderers
             _noticeCancel = noticeCancel;
             _upOrDown = upOrDown;
             ItemAppearing += (s, e) => RowShown(e.ItemIndex);
-            // Rows swapped (a tab's filtered list) are counted from their start again.
+            // Rows swapped (a tab's filtered list) or cleared (a new search, another folder) are counted from their start again.
+            PropertyChanging += (s, e) =>
+            {
+                if (e.PropertyName == nameof(ItemsSource) && ItemsSource is INotifyCollectionChanged rows)
+                    rows.CollectionChanged -= RowsChanged;
+            };
             PropertyChanged += (s, e) =>
             {
-                if (e.PropertyName == nameof(ItemsSource))
-                    _firstVisibleIndex = _lastVisibleIndex = -1;
+                if (e.PropertyName != nameof(ItemsSource))
+                    return;
+                _firstVisibleIndex = _lastVisibleIndex = -1;
+                if (ItemsSource is INotifyCollectionChanged rows)
+                    rows.CollectionChanged += RowsChanged;
             };
+        }
+
+        private void RowsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+                _firstVisibleIndex = _lastVisibleIndex = -1;
         }
 
         private void RowShown(int index)
