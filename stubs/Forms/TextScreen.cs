@@ -421,7 +421,11 @@ namespace FormsHost
                 var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (toolbar.Count > 0)
                     Line("toolbar: " + string.Join("  ", toolbar.Select(item =>
-                        Add(null, null, _ => ((IMenuItemController)item).Activate()) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]")));
+                        Add(null, null, _ =>
+                        {
+                            if (item.IsEnabled)
+                                ((IMenuItemController)item).Activate();
+                        }) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]" + (item.IsEnabled ? "" : " (disabled)"))));
                 if (top is ContentPage content)
                     Walk(content.Content, "");
                 if (rendered.TryGetValue(top, out var drawn))
@@ -476,7 +480,7 @@ namespace FormsHost
                         Line(indent + text);
                     return;
                 case Button button:
-                    AddTap(button, "[" + button.Text + "]", button.SendClicked, indent);
+                    AddTap(button, ButtonText(button), button.SendClicked, indent);
                     return;
                 case Entry entry:
                     Add("type", Field(entry.Placeholder, entry.IsPassword && !string.IsNullOrEmpty(entry.Text) ? new string('*', entry.Text.Length) : entry.Text), s => entry.Text = s, indent);
@@ -629,7 +633,9 @@ namespace FormsHost
             switch (element)
             {
                 case Label label: text = LabelText(label); break;
-                case Button button: text = "[" + button.Text + "]"; break;
+                case Button button: text = ButtonText(button); break;
+                case Image image: text = ImageText(image.Source); break;
+                case ImageButton imageButton: text = ImageText(imageButton.Source); break;
                 case InputView input: text = (input as Entry)?.Text ?? (input as Editor)?.Text; break;
                 case Switch toggle: text = toggle.IsToggled ? "[on]" : "[off]"; break;
                 case CheckBox check: text = check.IsChecked ? "[x]" : "[ ]"; break;
@@ -645,6 +651,14 @@ namespace FormsHost
 
         static string LabelText(Label label) =>
             Flat(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.TextType == TextType.Html ? Plain(label.Text) : label.Text);
+
+        /// <summary>A button's text, or for one drawn by its image alone, the image's name.</summary>
+        static string ButtonText(Button button) =>
+            (string.IsNullOrEmpty(button.Text) ? ImageText(button.ImageSource) : null) ?? "[" + button.Text + "]";
+
+        /// <summary>An image as "[image NAME]"; none where it has no source.</summary>
+        static string ImageText(ImageSource source) =>
+            source == null || source is FileImageSource file && string.IsNullOrEmpty(file.File) ? null : "[" + ImageName(source) + "]";
 
         static string ImageName(ImageSource source) =>
             source is FileImageSource file ? "image " + file.File : source is UriImageSource uri ? "image " + uri.Uri

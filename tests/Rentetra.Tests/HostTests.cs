@@ -60,7 +60,7 @@ namespace Rentetra.Tests
             CommonHelpersTests.InitApp();
             var screen = StartApp("show", "tap #6", "type #2 ann", "tap #5", "quit");
 
-            Assert.StartsWith("== New account settings (AccountLogin) ==\ntoolbar: #1 [Settings]\nEmail\n#2 <user@example.com>: \nMailbox password\n#3 <Required>: \n", screen);
+            Assert.StartsWith("== New account settings (AccountLogin) ==\ntoolbar: #1 [Settings] (disabled)\nEmail\n#2 <user@example.com>: \nMailbox password\n#3 <Required>: \n", screen);
             Assert.Contains("#5 [Log in] (disabled)\n#6 [image unchecked.png]\n", screen);
             Assert.Contains("> type #2 ann\n", screen);
             Assert.EndsWith("> tap #5\n* Wrong mailbox format\n> quit\n", screen);
@@ -78,11 +78,11 @@ namespace Rentetra.Tests
 
                 Assert.Matches("^(\\* .*\n)*== ann@example.test \\(MailList\\) ==\n#1 \\[menu\\]\ntabs: #2 ann@example.test\\*  #3 \\S+  #4 Contacts  #5 Me\n", screen);
                 Assert.Contains("> tab #4\n== Contacts (ann@example.test) (Contacts) ==\n", screen);
-                Assert.Contains("> tab #5\n== Me (Option) ==\n#1 [menu]\ntabs: #2 ann@example.test  #3 MailAttachPage  #4 Contacts (ann@example.test)  #5 Me*\ntoolbar: #6 [Scan]\n#7 ann@example.test Personalization\n#8 Add mailbox\n#9 Settings\n", screen);
+                Assert.Contains("> tab #5\n== Me (Option) ==\n#1 [menu]\ntabs: #2 ann@example.test  #3 MailAttachPage  #4 Contacts (ann@example.test)  #5 Me*\ntoolbar: #6 [Scan]\n#7 ann@example.test Personalization [image nexti.png]\n#8 [image adduser.png] Add mailbox\n#9 Settings [image nexti.png]\n", screen);
                 Assert.Contains("> tap #9\n== Settings (Setting) ==\n", screen);
                 Assert.Contains("> back\n== Settings (Setting) ==\n", screen);
                 Assert.Contains("> tap #6\n== Languages (LanguageSetting) ==\n", screen);
-                Assert.Matches("> tab #5\n== Me \\(Option\\) ==\n.*\ntabs: .*  #4 通讯录 .*\n.*\n#7 ann@example.test 个性化\n#8 添加电子邮箱\n#9 设置\n", screen);
+                Assert.Matches("> tab #5\n== Me \\(Option\\) ==\n.*\ntabs: .*  #4 通讯录 .*\n.*\n#7 ann@example.test 个性化 \\[image nexti.png\\]\n#8 \\[image adduser.png\\] 添加电子邮箱\n#9 设置 \\[image nexti.png\\]\n", screen);
             }
             finally
             {

@@ -126,10 +126,10 @@ namespace Rentetra.Tests
         {
             StoreAccount(default, Nina, NinaPassword);
             StoreAccount(default, Mia, MiaPassword, Nina);
-            var screen = Run("expect (MailList)", "tap #1", "tap #2", "expect " + Nina + "\n", (Func<string, string>)(s => "item " + Row(s, Nina)), "expect (" + Nina + ") (MailList)",
+            var screen = Run("expect (MailList)", "tap #1", "tap #2", "expect " + Nina + " | [image unchecked.png]\n", (Func<string, string>)(s => "item " + Row(s, Nina)), "expect (" + Nina + ") (MailList)",
                 "tap #1", "tap #2", "quit");
 
-            Assert.Matches(@"#\d+ " + Mia + "\n", screen.Substring(screen.LastIndexOf("> tap #2")));
+            Assert.Matches(@"#\d+ " + Mia + @" \| \[image unchecked\.png\]\n", screen.Substring(screen.LastIndexOf("> tap #2")));
         }
     }
 }

@@ -157,6 +157,22 @@ namespace Rentetra.Tests
             Assert.Equal(5, rows.Distinct().Count());
         }
 
+        /// <summary>The search page clears its rows for a new search; the list counts the new rows from their start (it stopped at 40).</summary>
+        [Fact]
+        public void ASecondSearchOnThePageListsAllOfItsMatches()
+        {
+            var date = DateTime.Now.AddMinutes(-5);
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
+            {
+                var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
+                for (int i = 0; i < 45; i++)
+                    BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date.AddSeconds(i) });
+            }, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", "?Seed 00 note", "type #7 note", 8000, "show", "quit"));
+
+            var rows = Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(45, rows.Distinct().Count());
+        }
+
         [Fact]
         public void RealTimeSyncReadsRealTimeOnTheAccountPage()
         {
@@ -164,7 +180,7 @@ namespace Rentetra.Tests
                 () => BusinessFactory.GetInstance<MailAccountBLL>().UpdateMailPullFrequency("ann@example.test", MailRefreshFrequency.Realtime),
                 new Script("tab #5", "tap @ann@example.test Personalization", "?" + AppResource.同步邮件频率, "quit"));
 
-            Assert.Matches(@"#\d+ " + Regex.Escape(AppResource.同步邮件频率 + " " + AppResource.实时) + "\n", screen);
+            Assert.Matches(@"#\d+ " + Regex.Escape(AppResource.同步邮件频率 + " " + AppResource.实时 + " [image nexti.png]") + "\n", screen);
         }
 
         [Fact]
