@@ -421,11 +421,8 @@ namespace FormsHost
                 var toolbar = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (toolbar.Count > 0)
                     Line("toolbar: " + string.Join("  ", toolbar.Select(item =>
-                        Add(null, null, _ =>
-                        {
-                            if (item.IsEnabled)
-                                ((IMenuItemController)item).Activate();
-                        }) + " [" + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]" + (item.IsEnabled ? "" : " (disabled)"))));
+                        Add(null, null, WhenEnabled(() => item.IsEnabled, ((IMenuItemController)item).Activate)) + " ["
+                        + (string.IsNullOrEmpty(item.Text) ? ImageName(item.IconImageSource) : item.Text) + "]" + Disabled(item.IsEnabled))));
                 if (top is ContentPage content)
                     Walk(content.Content, "");
                 if (rendered.TryGetValue(top, out var drawn))
@@ -458,11 +455,16 @@ namespace FormsHost
 
         /// <summary>A tap on a view, as a phone gives it: a disabled view reads "(disabled)" and takes none.</summary>
         void AddTap(VisualElement view, string text, Action tap, string indent) =>
-            Add("tap", text + (view.IsEnabled ? "" : " (disabled)"), _ =>
-            {
-                if (view.IsEnabled)
-                    tap();
-            }, indent);
+            Add("tap", text + Disabled(view.IsEnabled), WhenEnabled(() => view.IsEnabled, tap), indent);
+
+        static string Disabled(bool enabled) => enabled ? "" : " (disabled)";
+
+        /// <summary>An act that does nothing while its part (a view, a toolbar item) is disabled.</summary>
+        static Action<string> WhenEnabled(Func<bool> enabled, Action act) => _ =>
+        {
+            if (enabled())
+                act();
+        };
 
         void Walk(Element element, string indent)
         {
