@@ -145,14 +145,10 @@ namespace Rentetra.Tests
         public void ASearchListsEachOfManyMailsOfOneSecondOnceAndStops()
         {
             var date = DateTime.Now.AddMinutes(-5);
-            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
-            {
-                var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
-                for (int i = 0; i < 5; i++)
-                    BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date });
-            }, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", 8000, "show", "quit"));
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () => SeedNotes(5, i => date),
+                new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", 8000, "show", "quit"));
 
-            var rows = Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
+            var rows = ShownNotes(screen);
             Assert.Equal(5, rows.Count);
             Assert.Equal(5, rows.Distinct().Count());
         }
@@ -162,16 +158,23 @@ namespace Rentetra.Tests
         public void ASecondSearchOnThePageListsAllOfItsMatches()
         {
             var date = DateTime.Now.AddMinutes(-5);
-            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () =>
-            {
-                var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
-                for (int i = 0; i < 45; i++)
-                    BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date.AddSeconds(i) });
-            }, new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", "?Seed 00 note", "type #7 note", 8000, "show", "quit"));
+            var screen = Start("ann@example.test", "x", MailProtocolType.IMAP, () => SeedNotes(45, i => date.AddSeconds(i)),
+                new Script("?Inbox (ann@example.test) (MailList)", 2000, "tap #10", "type #7 Xena", "?Seed 00 note", "type #7 note", 8000, "show", "quit"));
 
-            var rows = Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
-            Assert.Equal(45, rows.Distinct().Count());
+            Assert.Equal(45, ShownNotes(screen).Distinct().Count());
         }
+
+        /// <summary>Mails "Seed NN note" from Xena stored in ann's Inbox, as a sync stores them.</summary>
+        private static void SeedNotes(int count, Func<int, DateTime> date)
+        {
+            var inbox = BusinessFactory.GetInstance<MailFolderBLL>().GetByFolderAttribute("ann@example.test", FolderAttributeType.Inbox);
+            for (int i = 0; i < count; i++)
+                BusinessFactory.GetInstance<MailBLL>().Add(new MailInfo { MailAccount = "ann@example.test", MailFolderId = inbox.Id, Uid = (100 + i).ToString(), Subject = $"Seed {i:00} note", MailNickName = "Xena", MailFrom = "xena@example.org", MailDate = date(i) });
+        }
+
+        /// <summary>The seeded mails' rows on the last screen shown.</summary>
+        private static List<string> ShownNotes(string screen) =>
+            Regex.Matches(screen.Substring(screen.LastIndexOf("> show")), @"\| (Seed \d\d note)").Select(m => m.Groups[1].Value).ToList();
 
         [Fact]
         public void RealTimeSyncReadsRealTimeOnTheAccountPage()
