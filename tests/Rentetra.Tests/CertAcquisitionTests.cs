@@ -86,7 +86,8 @@ namespace Rentetra.Tests
             ((IPageController)identity).SendAppearing();
             for (var until = DateTime.Now.AddSeconds(30); !Descendants(identity).OfType<Label>().Any(l => l.Text?.Contains(AppResource.身份未认证) == true) && DateTime.Now < until;)
                 Thread.Sleep(300);
-            Assert.Contains(Descendants(identity).OfType<Label>(), l => l.Text?.Contains(AppResource.身份未认证) == true);
+            var texts = Descendants(identity).OfType<Label>().Select(l => l.Text).ToList();
+            Assert.True(texts.Any(t => t?.Contains(AppResource.身份未认证) == true), string.Join("\n", texts));
             var ca = X509Certificate2.CreateFromPem(File.ReadAllText(Path.Combine(fixture.DataDir, "ca.pem")));
             foreach (var cert in certs.Select(c => X509CertificateLoader.LoadCertificate(c.Raw)))
             {

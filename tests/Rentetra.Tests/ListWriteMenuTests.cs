@@ -110,7 +110,7 @@ namespace Rentetra.Tests
         {
             Send("plain");
             StoreAccount(default, Mia, MiaPassword);
-            var screen = Run("expect " + tag + "plain", (Func<string, string>)(s => "item " + Row(s, tag + "plain")), "expect (MailDetailPage)", "tap #7", "answer Reply", "expect (WriteEmailPage)",
+            var screen = Run("expect " + tag + "plain", (Func<string, string>)(s => "item " + Row(s, tag + "plain")), "expect (MailDetailPage)", "expect second line", "tap #7", "answer Reply", "expect (WriteEmailPage)",
                 "type #11 Thanks Nina", "type #12 None", "tap #6", "expect Mail sent", "quit");
 
             var reply = WriteMailTests.WaitInInbox(Nina, NinaPassword, "RE: " + tag + "plain");
