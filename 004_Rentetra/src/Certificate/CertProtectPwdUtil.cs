@@ -61,7 +61,7 @@ namespace Rentetra.Certificate
         {
             RemoveFromDialogEventDict(mailAccount);
             var loginHelper = new LoginWebsiteHelper();
-            if (loginHelper.ResetCertPassword())
+            if (!loginHelper.ResetCertPassword())
             {
                 HUD.Instance.Show(AppResource.设置失败, false);
             }
