@@ -63,9 +63,9 @@ namespace Rentetra.Certificate
         /// </summary>
         public bool VerifyImap(string userName, string password, MailServerInfo receivedMailServer, OAuthServerType oAuthServerType)
         {
+            ImapClient client = new ImapClient();
             try
             {
-                ImapClient client = new ImapClient();
                 IMailServer imailServer = MSMailServer.GetInstance();
                 imailServer.SimulatedLoginIP = SimulatedLoginIP;
                 imailServer.ConnectServer(client, receivedMailServer, oAuthServerType, new System.Threading.CancellationToken(), false);
@@ -86,6 +86,20 @@ namespace Rentetra.Certificate
             catch (Exception ex)
             {
                 return false;
+            }
+            finally
+            {
+                try
+                {
+                    if (client.IsConnected)
+                    {
+                        client.Disconnect(true);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                client.Dispose();
             }
             return true;
         }
@@ -111,15 +125,15 @@ namespace Rentetra.Certificate
 
                 var limitSearch = SearchQuery.DeliveredAfter(DateTime.UtcNow.AddMonths(-1));
                 // Combined with the lower bound, this limits the search to messages delivered
-                // between one month ago and now, in UTC.
-                var uidOnly = SearchQuery.DeliveredBefore(DateTime.UtcNow);
+                // between one month ago and the end of today, in UTC.
+                var uidOnly = SearchQuery.DeliveredBefore(DateTime.UtcNow.AddDays(1));
                 BinarySearchQuery filters = SearchQuery.And(limitSearch, uidOnly);
                 var uids = inbox.Search(filters).ToList();
-                // Only the first ten UIDs in the order Search returns them are kept. This bounds
+                // Only the last ten UIDs in the order Search returns them are kept. This bounds
                 // the size of the fetch.
                 if (uids.Count > 10)
                 {
-                    uids = uids.GetRange(0, 10);
+                    uids = uids.GetRange(uids.Count - 10, 10);
                 }
 
                 // Only these headers are requested; they are all that the match and the log need.
@@ -156,9 +170,9 @@ namespace Rentetra.Certificate
         /// </summary>
         public bool VerifyPop3(string userName, string password, MailServerInfo receivedMailServer, OAuthServerType oAuthServerType)
         {
+            Pop3Client client = new Pop3Client();
             try
             {
-                Pop3Client client = new Pop3Client();
                 IMailServer imailServer = MSMailServer.GetInstance();
                 imailServer.SimulatedLoginIP = SimulatedLoginIP;
                 imailServer.ConnectServer(client, receivedMailServer, oAuthServerType, new System.Threading.CancellationToken(), false);
@@ -176,11 +190,25 @@ namespace Rentetra.Certificate
             {
                 return false;
             }
+            finally
+            {
+                try
+                {
+                    if (client.IsConnected)
+                    {
+                        client.Disconnect(true);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                client.Dispose();
+            }
             return true;
         }
 
         /// <summary>
-        /// Checks the first ten messages by index. An empty mailbox returns false before any header
+        /// Checks the last ten messages by index. An empty mailbox returns false before any header
         /// is fetched.
         /// </summary>
         private bool VerifyPop3Mail(Pop3Client client, string mailAccount)
@@ -190,10 +218,10 @@ namespace Rentetra.Certificate
             {
                 bool result = false;
 
-                // Caps the scan at ten messages. For example, Count 25 reads indexes 0 to 9, and
-                // Count 3 reads 0 to 2.
+                // Caps the scan at the last ten messages. For example, Count 25 reads indexes 15 to
+                // 24, and Count 3 reads 0 to 2.
                 var len = client.Count > 10 ? 10 : client.Count;
-                for (int i = 0; i < len; i++)
+                for (int i = client.Count - len; i < client.Count; i++)
                 {
                     var headers = client.GetMessageHeaders(i);
                     var to = MailHelper.GetEncodingText(headers.GetHeader(HeaderId.To)).Replace(",", ";");
