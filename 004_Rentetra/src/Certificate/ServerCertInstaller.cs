@@ -106,7 +106,11 @@ namespace Rentetra.Certificate
             };
 
             //如果证书是当前账户下最新签发的证书, 则修改证书使用情况为默认使用证书
-
+            var newCert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);
+            if (newCert != null)
+            {
+                certificateInfo.BeginDate = newCert.Certificate.NotBefore.ToLocalTime();
+            }
             if (isDefault)
             {
                 isDefault = IsSetDefault(preInfo, certificateInfo);
@@ -125,9 +129,15 @@ namespace Rentetra.Certificate
 
             if (isSavePublicKey)
             {
-                var cert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);
-                var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
-                MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, false);
+                try
+                {
+                    var cert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);
+                    var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
+                    MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, false);
+                }
+                catch
+                {
+                }
             }
 
             try
@@ -226,21 +236,25 @@ namespace Rentetra.Certificate
                 PfxRaw = Rentetra.Dependencies.Crypto.GetInstance().AesEncrypt(p12Raws),
                 IsKM = false
             };
+           
+            bool result = CertificatePCL.ImportCertificateForServer(p12Raws, keyPass, pfxPassword, ref certificateInfo);
+            if (!result)
+            {
+                return false;
+            }
             if (isDefault)
             {
-                if(old1!=null)
+                if(old1!=null && old1.SerialNumber != certificateInfo.SerialNumber)
                 {
                     old1.CertUse = CertUsableType.NoUse;
                     certBll.Update(old1,false);
                 }
-                if (old2 != null)
+                if (old2 != null && old2.SerialNumber != certificateInfo.SerialNumber)
                 {
                     old2.CertUse = CertUsableType.NoUse;
                     certBll.Update(old2,false);
                 }
             }
-           
-            bool result = CertificatePCL.ImportCertificateForServer(p12Raws, keyPass, pfxPassword, ref certificateInfo);
             var cert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);
             var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
             MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, false);
@@ -284,6 +298,11 @@ namespace Rentetra.Certificate
             };
 
             //如果证书是当前账户下最新签发的证书, 则修改证书使用情况为默认使用证书
+            var newCert = PKIHelper.GetKeyPairFromP12(p12Raw, pfxPassword);
+            if (newCert != null)
+            {
+                certificateInfo.BeginDate = newCert.Certificate.NotBefore.ToLocalTime();
+            }
             if (isDefault)
             {
                 isDefault = IsSetDefault(preInfo, certificateInfo);
@@ -337,6 +356,11 @@ namespace Rentetra.Certificate
             };
 
             //如果证书是当前账户下最新签发的证书, 则修改证书使用情况为默认使用证书
+            var newCert = PKIHelper.GetKeyPairFromP12(certBytes, pfxPassword);
+            if (newCert != null)
+            {
+                certificateInfo.BeginDate = newCert.Certificate.NotBefore.ToLocalTime();
+            }
             if (isDefault)
             {
                 isDefault = IsSetDefault(preInfo, certificateInfo);
