@@ -68,9 +68,9 @@ namespace Rentetra.Controls
             foreach (FilterLayout item in filterLayouts)
             {
                 Children.Add(item);
-                // The flag marks only width as proportional. The x position, y position and height
-                // in InitMenu stay absolute.
-                AbsoluteLayout.SetLayoutFlags(item, AbsoluteLayoutFlags.WidthProportional);
+                // No flag is proportional, so the x position, y position, width and height in
+                // InitMenu are all absolute.
+                AbsoluteLayout.SetLayoutFlags(item, AbsoluteLayoutFlags.None);
             }
             InitMenu();
         }
@@ -80,8 +80,8 @@ namespace Rentetra.Controls
             for (int i = 0; i < filterLayouts.Length; i++)
             {
                 // Each row is stacked 40 units below the previous one, so row 3 sits at y = 120.
-                // With WidthProportional, the width passed here is read as a proportion, not the
-                // width in units. The row's own WidthRequest still asks for the pixel width.
+                // With no proportional flags, the width passed here is the width in units,
+                // matching the row's own WidthRequest.
                 AbsoluteLayout.SetLayoutBounds(filterLayouts[i], new Rectangle(1, i * 40, _layoutWidth, 40));
             }
         }
