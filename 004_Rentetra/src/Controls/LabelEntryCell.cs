@@ -21,9 +21,9 @@ namespace Rentetra.Controls
             }
             set
             {
-                // lbl exists only when isText is false; with an entry row this setter throws on
-                // the null field.
-                lbl.Text = value;
+                // lbl exists only when isText is false; with an entry row the value is ignored.
+                if (lbl != null)
+                    lbl.Text = value;
             }
         }
 
