@@ -69,7 +69,7 @@ namespace Rentetra.Dependencies
 			}
 			catch
 			{
-				return bytes;
+				throw;
 			}
 		}
 
