@@ -197,8 +197,14 @@ namespace Rentetra.Helper
                     var existSmtpServer = servers.FirstOrDefault(a => a.ServerType == MailProtocolType.SMTP);
                     var existPop3ImapServer = servers.FirstOrDefault(a => a.ServerType == MailProtocolType.IMAP || a.ServerType == MailProtocolType.POP3);
 
-                    smtpServer.Id = existSmtpServer.Id;
-                    pop3OrImapServer.Id = existPop3ImapServer.Id;
+                    if (existSmtpServer != null)
+                        smtpServer.Id = existSmtpServer.Id;
+                    else
+                        bllMailServer.Add(smtpServer);
+                    if (existPop3ImapServer != null)
+                        pop3OrImapServer.Id = existPop3ImapServer.Id;
+                    else
+                        bllMailServer.Add(pop3OrImapServer);
                 }
                 return bllMailServer.Transaction(() =>
                 {
