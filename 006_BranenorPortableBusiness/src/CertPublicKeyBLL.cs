@@ -96,18 +96,12 @@ namespace Branenor.Portable.Business
         }
 
         /// <summary>
-        /// Up to count certificates not uploaded yet and not in another batch, marked with batchNo.
+        /// Up to count certificates not uploaded yet and not yet tried in the batch batchNo.
         /// </summary>
         public List<CertPublicKeyInfo> GetNeedUploadCert(int count, string batchNo)
         {
             var uploaded = (int)CertUploadStatus.Uploaded;
-            return LogHelper.OperateList(() =>
-            {
-                var list = _repository.GetList<CertPublicKeyInfo>(c => c.UploadStatus != uploaded && (c.BatchNo == null || c.BatchNo == "" || c.BatchNo == batchNo)).Take(count).ToList();
-                list.ForEach(c => c.BatchNo = batchNo);
-                _repository.UpdateAll(list);
-                return list;
-            }, "CertPublicKeyBLL_GetNeedUploadCert");
+            return LogHelper.OperateList(() => _repository.GetList<CertPublicKeyInfo>(c => c.UploadStatus != uploaded && (c.BatchNo == null || c.BatchNo != batchNo)).Take(count).ToList(), "CertPublicKeyBLL_GetNeedUploadCert");
         }
 
         /// <summary>

@@ -217,6 +217,7 @@ namespace Rentetra.Helper
                         request.TakeNum = 100;
                         List<string> emptyCertEmails = new List<string>();
                         List<PublicKeyModel> publicKeyList = CertService.GetPublicKey(request, out emptyCertEmails);
+                        int pageCount = publicKeyList?.Count ?? 0;
 
                         if (publicKeyList != null && publicKeyList.Count > 0)
                         {
@@ -291,7 +292,7 @@ namespace Rentetra.Helper
                         }
 
                         //服务器返回的数据等于null或者数据小于客户端要求的数据 下载完成
-                        if (publicKeyList == null || publicKeyList?.Count < 100)
+                        if (publicKeyList == null || pageCount < 100)
                         {
                             break;
                         }
@@ -346,8 +347,8 @@ namespace Rentetra.Helper
                     break;
                 }
 
-                // An exception skips the stamping for this batch. The loop then asks again with
-                // the same batch number.
+                // An exception still stamps this batch with the batch number, so the loop does
+                // not fetch the same rows again.
                 try
                 {
                     List<PublicKeyModel> postMob = uploadCertInfoList.Select(a => new PublicKeyModel
@@ -385,7 +386,18 @@ namespace Rentetra.Helper
                 }
                 catch (Exception e)
                 {
-
+                    try
+                    {
+                        foreach (var a in uploadCertInfoList)
+                        {
+                            a.BatchNo = batchNo;
+                            certPublicKeyBLL.Update(a);
+                        }
+                    }
+                    catch
+                    {
+                        break;
+                    }
                 }
             }
         }
@@ -592,7 +604,7 @@ namespace Rentetra.Helper
                         }
                     }                   
 
-                    string subjectKeyId = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier).GetOctets());
+                    string subjectKeyId = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier)?.GetOctets() ?? new byte[0]);
                     if (!string.IsNullOrEmpty(subjectKeyId))
                     {
                         // The extension value still holds its DER octet-string wrapping, so only
@@ -659,7 +671,7 @@ namespace Rentetra.Helper
                 byte[] filebyte = Convert.FromBase64String(mod.FilterCertContent());
                 string md5 = StringFormatHelper.GetMD5(filebyte);
                 X509Certificate certificate = new X509CertificateParser().ReadCertificate(filebyte);
-                string subjectKeyId = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier).GetOctets());
+                string subjectKeyId = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier)?.GetOctets() ?? new byte[0]);
                 if (!string.IsNullOrEmpty(subjectKeyId))
                 {
                     // As in SaveImportPublicCert, the last 40 hex characters drop the DER wrapping
@@ -993,7 +1005,7 @@ namespace Rentetra.Helper
                 {
                     // Plain contacts are looked up in the address book to learn whether the
                     // address is actually a group. Other types are used as given.
-                    tp = contactBLL.GetByMailAddress(CurrentApp.DefaultAccountModel.MailAccount, contactInfo.MailAddress.ToLower());
+                    tp = contactBLL.GetByMailAddress(CurrentApp.DefaultAccountModel.MailAccount, contactInfo.MailAddress.ToLower()) ?? contactInfo;
                 }
 
                 if (tp.Type == (int)ContactType.ExchangeEmailGroup || tp.Type == (int)ContactType.EnterpriseEmailGroup || tp.Type == (int)ContactType.BranenorEmailGroup)
