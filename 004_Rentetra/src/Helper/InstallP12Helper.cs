@@ -155,9 +155,9 @@ namespace Rentetra.Helper
                     HUD.Instance.ShowSuccess(AppResource.证书 + ":" + fileName + "," + AppResource.安装成功, false, 2);
 
                 });
-                // CertAccount was lower-cased above, so this matches only when emailAccount is
-                // already lower-case.
-                if (certificateInfo1.CertAccount == emailAccount)
+                // CertAccount was lower-cased above, so it is compared with the lower-cased
+                // emailAccount.
+                if (certificateInfo1.CertAccount == emailAccount.ToLowerInvariant())
                 {
                     certificateInfo1.PfxRaw = bytes;
                     certificateInfo1.SubjectName = cerPassWord;
