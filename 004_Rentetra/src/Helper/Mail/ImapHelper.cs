@@ -1456,7 +1456,8 @@ namespace Rentetra.Helper.Mail
             {
                 // Every uid must parse as uint. A bad one aborts the whole call silently.
                 List<uint> mailIds = uidList.Select(t => uint.Parse(t)).ToList();
-                ImapClient pullImapNotSyncClient = new ImapClient();
+                using (ImapClient pullImapNotSyncClient = new ImapClient())
+                {
                 _msMailServer.ConnectServer(pullImapNotSyncClient, AccountModel.ReceiveMailServer, AccountModel.OAServerType, default(CancellationToken));
                 if (!pullImapNotSyncClient.IsConnected)
                 {
@@ -1474,6 +1475,8 @@ namespace Rentetra.Helper.Mail
                 }
                 IMailFolder serverFolder = GetServerFolder(pullImapNotSyncClient, folderModel.FullName);
                 MailSyncHelper.SetMailFlag(serverFolder, mailIds, folderModel.Id, messageFlags, isRemoveFlag, silent);
+                pullImapNotSyncClient.Disconnect(true, default(CancellationToken));
+                }
             }
             catch (Exception ex)
             {
@@ -1487,7 +1490,8 @@ namespace Rentetra.Helper.Mail
         {
             MailBLL mBLL = BusinessFactory.CreateInstance<MailBLL>();
             MailBodyBLL mBodyBLL = BusinessFactory.CreateInstance<MailBodyBLL>();
-            ImapClient pullImapNotSyncClient = new ImapClient();
+            using (ImapClient pullImapNotSyncClient = new ImapClient())
+            {
             // Opens a dedicated connection with no timeout and no cancellation.
             _msMailServer.ConnectServer(pullImapNotSyncClient, AccountModel.ReceiveMailServer, AccountModel.OAServerType, default(CancellationToken));
             if (!pullImapNotSyncClient.IsConnected)
@@ -1545,6 +1549,8 @@ namespace Rentetra.Helper.Mail
                 }
                 // Closed without expunge.
                 serverFolder.Close();
+            }
+            pullImapNotSyncClient.Disconnect(true, default(CancellationToken));
             }
         }
 
@@ -1625,15 +1631,17 @@ namespace Rentetra.Helper.Mail
                     lock (_lockCreateFolder)
                     {
                         string FolderName = "Sent_TelneLia";
+                        CustomImapClient pullOldImapClient = new CustomImapClient();
+                        ConnectServer(pullOldImapClient, CurrentSender);
+                        IMailFolder personalFolder = pullOldImapClient.Client.GetFolder(pullOldImapClient.Client.PersonalNamespaces[0]);
+                        string fullName = string.IsNullOrEmpty(personalFolder.FullName) ? FolderName : personalFolder.FullName + personalFolder.DirectorySeparator + FolderName;
                         //建表
-                        folderInfo = new MailFolderInfo() { FullName = FolderName, FolderName = FolderName, MailAccount = CurrentSender.MailAccount, FolderType = FolderType.Custom, FolderAttribute = FolderAttributeType.WaitSend };
+                        folderInfo = new MailFolderInfo() { FullName = fullName, FolderName = FolderName, MailAccount = CurrentSender.MailAccount, FolderType = FolderType.Custom, FolderAttribute = FolderAttributeType.WaitSend };
                         if (_bllMailFolder.Add(folderInfo))
                         {
                             MessagingCenter.Send<object>(new object(), "MailBraneNorFolderUpdate");
-                            CustomImapClient pullOldImapClient = new CustomImapClient();
-                            ConnectServer(pullOldImapClient, CurrentSender);
                             //创建文件夹
-                            imailFolder = pullOldImapClient.Client.GetFolder(pullOldImapClient.Client.PersonalNamespaces[0]).Create(FolderName, true);
+                            imailFolder = personalFolder.Create(FolderName, true);
                         }
                     }
                 }
