@@ -191,7 +191,7 @@ namespace Rentetra.Helper
                 if (protocols != null && protocols.Count > 0)
                 {
                     var result = ProtocolToMailServerSetting(email, protocols);
-                    if (result != null)
+                    if (result != null && (result.SMTP != null || result.IMAP != null || result.POP3 != null || result.EXCHANGE != null))
                     {
                         logs.AppendLine(string.Format("从 AutoDiscover 获取成功 model = {0}", result != null));
                         return result;
