@@ -368,6 +368,7 @@ namespace Rentetra.Helper
                 if (!imapHelper.AccountModel.IsAllowPull)
                 {
                     imapHelper.PullNewImapClient.IsTimerRun = false;
+                    imapHelper.PullNewImapClient.ResetEvent.Set();
                     return;
                 }
                 if (Device.OS == TargetPlatform.Android)
@@ -412,6 +413,7 @@ namespace Rentetra.Helper
                 _downBodyTimer.StopTimer();
                 if (!imapHelper.AccountModel.IsAllowPull)
                 {
+                    imapHelper.DownBodyImapClient.IsTimerRun = false;
                     return;
                 }
                 if (Device.OS == TargetPlatform.Android)
