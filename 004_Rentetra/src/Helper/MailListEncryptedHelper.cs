@@ -149,6 +149,7 @@ namespace Rentetra.Helper
         {
             if(FolderModel == null)
             {
+                _resetEvent.Set();
                 return;
             }
 
