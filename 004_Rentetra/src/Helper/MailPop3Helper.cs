@@ -216,15 +216,16 @@ namespace Rentetra.Helper
                 if (m.ResetEvent.WaitOne())
                 {
                     m.TokenSource = new CancellationTokenSource();
+                    _pullFolder = folder;
 
-                    // The handler is attached only once and keeps the folder from that first call,
-                    // so later calls for another folder still run the first folder's pull.
+                    // The handler is attached only once and reads the folder from the latest call.
                     if (_manualTimer == null)
                     {
                         _manualTimer = UserDefinedTimer.GetTimer();
                         _manualTimer.TimerElapsed += () =>
                         {
                             _manualTimer.StopTimer();
+                            var pullFolder = _pullFolder;
 
                             if (Device.RuntimePlatform == Device.Android)
                             {
@@ -241,13 +242,13 @@ namespace Rentetra.Helper
                             {
                                 // For the Junk folder the timer deletes mail instead of fetching
                                 // it.
-                                if (folder.FolderAttribute == FolderAttributeType.Junk)
+                                if (pullFolder.FolderAttribute == FolderAttributeType.Junk)
                                 {
-                                    _pop3Helper.DeleteMails(folder.Id);
+                                    _pop3Helper.DeleteMails(pullFolder.Id);
                                     return;
                                 }
 
-                                _pop3Helper.GetMail(folder);
+                                _pop3Helper.GetMail(pullFolder);
                             }
                             catch (AuthenticationException ae)
                             {
@@ -269,7 +270,7 @@ namespace Rentetra.Helper
                                 m.ResetEvent.Set();
                                 m.IsTimerRun = false;
                                 m.TokenSource = new CancellationTokenSource();
-                                HideRefreshHeader(folder.Id);
+                                HideRefreshHeader(pullFolder.Id);
                                 if (Device.OS == TargetPlatform.iOS)
                                 {
                                     MessagingCenter.Send<object>(this, "ChangePageBusy");
@@ -299,16 +300,20 @@ namespace Rentetra.Helper
         bool firstLogin;
         IUserDefinedTimer _newMailTimer;
         IUserDefinedTimer _manualTimer;
+        MailFolderModel _pullFolder;
+        bool _newMailTimerAttached;
         /// <summary>
-        /// The handler is attached only when the constructor did not already create the timer. When
+        /// The handler is attached once, creating the timer if needed. When
         /// pulling is off, the handler just restarts the timer so it can check the switch again
         /// later.
         /// </summary>
         public void GetNewMailForTimer()
         {
             if (_newMailTimer == null)
-            {
                 _newMailTimer = UserDefinedTimer.GetTimer();
+            if (!_newMailTimerAttached)
+            {
+                _newMailTimerAttached = true;
                 _newMailTimer.TimerElapsed += () =>
                 {
                     _newMailTimer.StopTimer();
