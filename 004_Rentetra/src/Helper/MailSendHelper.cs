@@ -46,8 +46,10 @@ namespace Rentetra.Helper
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and swallowed. smtpSendStatus then keeps whatever value
-                // the caller passed in.
+                // Exceptions are logged and swallowed. smtpSendStatus, where it still says
+                // success, is then set to SendExcepiont.
+                if (smtpSendStatus == SmtpSendStatus.Success)
+                    smtpSendStatus = SmtpSendStatus.SendExcepiont;
                 BllLog.AddErrorLog("MailSendHelper.SendEmail错误信息:" + ex.Message + "，堆栈信息：" + ex.StackTrace);
             }
         }
