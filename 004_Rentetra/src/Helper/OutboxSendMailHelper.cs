@@ -206,7 +206,14 @@ namespace Rentetra.Helper
             MessagingCenter.Send<object, int>(new object(), "MailDeleteOne", mailInfo.Id);
             if (message != null)
             {
-                Comm.CurrentApp.MailHelperDic[mailAccountModel.MailAccount].AppendMessageToSentFolder(mailAccountModel, mailInfo, message);
+                try
+                {
+                    Comm.CurrentApp.MailHelperDic[mailAccountModel.MailAccount].AppendMessageToSentFolder(mailAccountModel, mailInfo, message);
+                }
+                catch (Exception ex)
+                {
+
+                }
             }
             MessagingCenter.Send<object, String>(new object(), "FolderMailCountChange", mailAccountModel.MailAccount);
         }
