@@ -61,7 +61,7 @@ namespace Rentetra.Helper
                     
                 }
                 return ValidationResult.ConnectionFaild;
-            })) != ValidationResult.ConnectionFaild)
+            })) == ValidationResult.ConnectionFaild)
             {
                 isSafed = false;
             }
