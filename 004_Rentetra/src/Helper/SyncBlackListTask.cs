@@ -45,7 +45,7 @@ namespace Rentetra.Helper
             try
             {
                 var downModelList = new List<BlackModel>();
-                // Each entry is sent with target type Domain whatever its local key type, and any
+                // Each entry is sent with the target type matching its local key type, and any
                 // type other than SoftRecord maps to HandleRecord.
                 var localBlackList = BlackEmaillistBLL.GetUpLoadBlackList(mailAccount);
                 if (localBlackList != null && localBlackList.Count > 0)
@@ -54,7 +54,7 @@ namespace Rentetra.Helper
                     {
                         var DownModel = new BlackModel
                         {
-                            BlackType = SDK.Enum.BlacklistTargetType.Domain,
+                            BlackType = ToTargetType(item.KeyType),
                             IsGlobal = item.IsGlobal == 1,
                             Key = item.Key,
                             Type = item.Type == ConstraintType.SoftRecord ? SDK.Enum.ConstraintType.SoftRecord : SDK.Enum.ConstraintType.HandleRecord,
@@ -80,6 +80,14 @@ namespace Rentetra.Helper
             catch (Exception ex)
             {
             }
+        }
+
+        private static SDK.Enum.BlacklistTargetType ToTargetType(BlackKeyType keyType)
+        {
+            if (keyType == BlackKeyType.EmailAddress) return SDK.Enum.BlacklistTargetType.Emailaddress;
+            if (keyType == BlackKeyType.Domain) return SDK.Enum.BlacklistTargetType.Domain;
+            if (keyType == BlackKeyType.IP) return SDK.Enum.BlacklistTargetType.IP;
+            return SDK.Enum.BlacklistTargetType.Keywords;
         }
 
         //down
