@@ -79,7 +79,6 @@ namespace Rentetra.Identity.Helper
             CreateCountryInfo("Chad", "乍得", "TD"),
             CreateCountryInfo("Chile", "智利", "CL"),
             CreateCountryInfo("Christmas Island", "Christmas Island", "CX"),
-            CreateCountryInfo("CName", "CNameCN", "CNameAD"),
             CreateCountryInfo("Cocos (Keeling) Islands", "Cocos (Keeling) Islands", "CC"),
             CreateCountryInfo("Colombia", "Colombia", "CO"),
             CreateCountryInfo("Comoros", "Comoros", "KM"),
