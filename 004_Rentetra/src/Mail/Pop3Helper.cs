@@ -385,9 +385,9 @@ namespace Rentetra.Mail
                 return false;
             }
             var mailDate = MailHelper.HandleMailDate(headerList[HeaderId.Date]);
-            // Only calendar dates are compared. A message from the same day as the last sync is
-            // treated as already synced, even if it arrived after the sync time.
-            if (mailDate.Date <= syncTime.Date)
+            // The full date and time are compared. A message dated at or before the last sync
+            // time is treated as already synced.
+            if (mailDate <= syncTime)
             {
                 return false;
             }
