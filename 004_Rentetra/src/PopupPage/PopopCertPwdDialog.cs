@@ -238,16 +238,16 @@ namespace Rentetra.PopupPage
 
         async void Btn_Clicked(object sender, EventArgs e)
         {
+            lock (_lockObj)
+            {
+                if (_isClicked)
+                {
+                    return;
+                }
+                _isClicked = true;
+            }
             try
             {
-                lock (_lockObj)
-                {
-                    if (_isClicked)
-                    {
-                        return;
-                    }
-                    _isClicked = true;
-                }
 
                 // Read after the flag is set so the value cannot change under a second tap.
                 string password = _passWordEntry.Text;
@@ -268,11 +268,12 @@ namespace Rentetra.PopupPage
             }
             catch
             {
+                HUD.Instance.ShowError(AppResource.连接服务器失败, false, 2);
                 return;
             }
             finally
             {
-                // Runs on every exit path, including the early return for a repeated tap.
+                // Runs on every exit path after this tap has taken the flag.
                 _isClicked = false;
             }
         }
@@ -303,10 +304,13 @@ namespace Rentetra.PopupPage
                     // A locked certificate only shows a HUD error; no dialog is reopened.
                     HUD.Instance.ShowError(AppResource.证书保护密码错误次数超过3次_请30分钟后重试);
                     break;
+                case CertSignStatusEnum.Success:
+                    break;
                 case CertSignStatusEnum.ServerError:
                 // Unknown results are handled the same as a server error.
                 default:
                     message = AppResource.连接服务器失败;
+                    HUD.Instance.ShowError(message);
                     break;
             }
         }
