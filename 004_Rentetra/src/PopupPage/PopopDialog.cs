@@ -225,18 +225,18 @@ namespace Rentetra.PopupPage
         }
         async void Btn_Clicked(object sender, System.EventArgs e)
         {
+            // Guards against a double tap starting two certificate requests; the finally block
+            // clears the flag on every exit after this tap has taken it.
+            lock (_lockObj)
+            {
+                if (_isClicked)
+                {
+                    return;
+                }
+                _isClicked = true;
+            }
             try
             {
-                // Guards against a double tap starting two certificate requests; the finally block
-                // clears the flag on every exit, including the early returns.
-                lock (_lockObj)
-                {
-                    if (_isClicked)
-                    {
-                        return;
-                    }
-                    _isClicked = true;
-                }
                 var passWord = _passWordEntry.Text;
                 // An empty password keeps the dialog open and shows the error in the subtitle
                 // rather than closing.
@@ -268,8 +268,9 @@ namespace Rentetra.PopupPage
             }
             catch
             {
-                // Any exception from popping, hashing or fetching is swallowed, so the user gets
-                // no message for it.
+                // Any exception from popping, hashing or fetching is shown to the user as a
+                // connection error.
+                HUD.Instance.ShowError(AppResource.连接服务器失败, false, 2);
                 return;
             }
             finally
