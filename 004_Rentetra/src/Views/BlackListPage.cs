@@ -190,10 +190,11 @@ namespace Rentetra.Views
         }
         private void Update(string key)
         {
-            // Replaces the selected key with the normalised new one. The selection is kept, though
-            // it still refers to the old key.
+            // Replaces the selected key with the normalised new one. The selection is cleared
+            // afterwards, since it still refers to the old key.
             if (AntiSpamHelper.UpdateBlackList(_mailAccountModel.MailAccount, key.Trim().ToLowerInvariant(), _blackListInfo.Key))
             {
+                _blackListInfo = null;
                 ReloadData();
             }
         }
