@@ -227,7 +227,7 @@ namespace Rentetra.Views
                         operateActions.Add(AppResource.删除证书);
                     }
                 }
-                else if (BusinessFactory.GetInstance<CertificateBLL>().GetDefaultEncryCert(_mailAccount, CertAlgType.国际RSA) != null)
+                else if (BusinessFactory.GetInstance<CertificateBLL>().GetDefaultEncryCert(_mailAccount, _certAlgType) != null)
                 {
                     switch (_selectedCertificate.CertOptionUseType)
                     {
