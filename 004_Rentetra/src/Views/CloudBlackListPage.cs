@@ -60,6 +60,7 @@ namespace Rentetra.Views
                 Text = _deleteStr
             };
             toolbarItemDelete.Clicked += ToolbarItemDelete_Clicked;
+            ToolbarItems.Add(toolbarItemDelete);
         }
 
         private void ToolbarItemDelete_Clicked(object sender, EventArgs e)
