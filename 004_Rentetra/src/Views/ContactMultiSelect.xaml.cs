@@ -306,6 +306,17 @@ namespace Rentetra.Views
             await Task.Run(() =>
             {
                 var data = _contactHelper.GetContactsSearchData(searchText);
+                foreach (var item in data)
+                {
+                    foreach (var itemValue in item)
+                    {
+                        if (_selectedContacts.Any(info => (info.Type != (int)ContactType.Group && itemValue.MailAddress == info.MailAddress)
+                                                          || (info.Type == (int)ContactType.Group && itemValue.RelationId == info.RelationId)))
+                        {
+                            itemValue.IsSelected = true;
+                        }
+                    }
+                }
                 FilterOriginalData(data);
                 Device.BeginInvokeOnMainThread(() => { _lvContact.ItemsSource = data; });
             });
