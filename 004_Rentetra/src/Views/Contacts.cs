@@ -111,10 +111,11 @@ namespace Rentetra.Views
 
             if (Device.RuntimePlatform == "Android")
             {
-                // Android subscriptions are removed when the page is hidden, so
-                // "ContactsFirstInitData" is no longer received after the first disappearance.
+                // Android subscriptions are removed when the page is hidden; "ContactsFirstInitData"
+                // stays subscribed until its first message has arrived.
                 MessagingCenter.Unsubscribe<object>(this, "OptionDefaultAccout");
-                MessagingCenter.Unsubscribe<object>(this, "ContactsFirstInitData");
+                if (!_isFirstInitData)
+                    MessagingCenter.Unsubscribe<object>(this, "ContactsFirstInitData");
             }
         }
 
@@ -296,6 +297,8 @@ namespace Rentetra.Views
             };
             _radiusEntry.TextChanged += (sender, e) =>
             {
+                // Typing can happen before the first account init has made the helper.
+                if (_contactHelper == null) return;
                 var keyword = _radiusEntry.Text;
                 // Blank or whitespace-only input shows the full list again instead of searching.
                 if (string.IsNullOrWhiteSpace(keyword))

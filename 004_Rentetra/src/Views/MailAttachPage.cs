@@ -145,7 +145,8 @@ namespace Rentetra.Views
 			base.OnDisappearing();
 			if (Device.RuntimePlatform != "Android") { return; }
 			MessagingCenter.Unsubscribe<object>(this, "OptionDefaultAccout");
-			MessagingCenter.Unsubscribe<object>(this, "MailAttachFirstInitData");
+			if (!_isFirstInitData)
+				MessagingCenter.Unsubscribe<object>(this, "MailAttachFirstInitData");
 		}
 
 		void InitBaseData()
