@@ -137,6 +137,8 @@ namespace Rentetra.Views
 
         private void ListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
+            if (e.SelectedItem == null)
+                return;
             // A selection can fire more than once while a file is being handed back. The flag lets
             // only the first one through.
             lock (_lockObj)
