@@ -62,9 +62,9 @@ namespace Rentetra.Views
 				_branenorGroupInfo = branenorGroupInfo;
 				var members = Branenor.Portable.Business.BusinessFactory.GetInstance<BranenorGroupMemberBLL>().GetByGroupId(_branenorGroupInfo.Id);
 
-				// Captured before the status filter below, so this list includes members whose
-				// status is -1; the save compares against it to decide whether membership changed.
-				GroupMemberEmailList = members.Select(a => a.MailAddress).ToList();
+				// Leaves out members whose status is -1; the save compares against it to decide
+				// whether membership changed.
+				GroupMemberEmailList = members.Where(a => a.Status != -1).Select(a => a.MailAddress).ToList();
 				if (members != null && members.Count > 0)
 				{
 					members = members.Where(a => a.Status != -1).ToList();//线上群，成员时不用考虑已删除的
