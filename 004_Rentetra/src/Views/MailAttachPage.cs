@@ -231,6 +231,7 @@ namespace Rentetra.Views
 		{
 			//点击查看附件
 			string path = "";
+			bool malwareShown = false;
 			if (title == AppResource.查看附件)
 			{
 				HUD.Instance.ShowProgress(AppResource.正在为您打开附件_请稍后, 0, false);
@@ -276,10 +277,10 @@ namespace Rentetra.Views
 								try
 								{
 									bool isScanningOk = false;
-									// A stored IsScanning of 1 means the file already passed a
-									// scan, so it opens without scanning again; any other value
-									// triggers a scan first.
-									if (MailAttachListmodel.IsScanning == 1)
+									// A stored IsScanning of 1 with IsSecured means the file
+									// already passed a scan, so it opens without scanning again;
+									// anything else triggers a scan first.
+									if (MailAttachListmodel.IsScanning == 1 && attachInfo.IsSecured)
 									{
 										isScanningOk = true;
 									}
@@ -307,13 +308,14 @@ namespace Rentetra.Views
 											// is absent from the returned list.
 											var IsSecureMail = !listMalware.Contains(MailAttachListmodel.FileName);
 											// The verdict is saved against this attachment's id,
-											// so an infected file is refused on later taps without
-											// a new scan.
+											// so an infected file is scanned and refused again on
+											// later taps.
 											bll.UpdateSecuredFlagFoId(MailAttachListmodel.Id, MailAttachListmodel.FileName, IsSecureMail, 1);
 											HUD.Instance.Dismiss(false);
 											if (!IsSecureMail)
 											{
 												HUD.Instance.Show(AppResource.附件可能是恶意代码_建议删除此邮件_, true);
+												malwareShown = true;
 												return;
 											}
 											isScanningOk = true;
@@ -372,9 +374,12 @@ namespace Rentetra.Views
 					}
 
 				});
-				// Runs after the background task ends on every path, including early returns and
-				// swallowed exceptions, so the progress HUD never stays on screen.
-				HUD.Instance.Dismiss(false);
+				// Runs after the background task ends on every path except a malware warning,
+				// including early returns and swallowed exceptions, so the progress HUD never stays on screen.
+				if (!malwareShown)
+				{
+					HUD.Instance.Dismiss(false);
+				}
 			}
 			else if (title == AppResource.查看所属邮件)
 			{
