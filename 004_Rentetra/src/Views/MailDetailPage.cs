@@ -725,8 +725,7 @@ namespace Rentetra.Views
                     };
 
                     // Opaque content is first retried as enveloped data under the S/MIME content
-                    // type. If the result shows it needs no further resolving, it is retried as
-                    // signed data. The Content-Type parameters are changed in place on the shared
+                    // type. If it cannot be decrypted, it is retried as signed data. The Content-Type parameters are changed in place on the shared
                     // ContentType before each attempt.
                     if (MailDetailModel.SecurityType == SecurityType.Opaque)
                     {
@@ -742,7 +741,7 @@ namespace Rentetra.Views
                         ResolveMailHelper.ResolveMail(mimeMessage, ResolveModel, _attachmentEntityList);
 
                         //如果解析结果失败 退而验证是否是签名
-                        if (!MailHelper.IsNeedResove(MailDetailModel.ResolveResult))
+                        if (ResolveModel.ResolveResult == ResolveMailResult.EncryptedCannotDecrypt)
                         {
                             // The old smime-type is removed before the new one is added, so only
                             // one smime-type parameter stays on the header.
