@@ -1279,6 +1279,11 @@ namespace Rentetra.Views
                             }
                         });
                     }
+                    else
+                    {
+                        _isOneTimeLoadFinish = true;
+                        _resetEvent.Set();
+                    }
                 }
             }
         }
