@@ -334,7 +334,7 @@ namespace Rentetra.Views
             // Filter state follows the text, case-insensitively: typing or deleting a token such
             // as the signed token checks or unchecks that filter. Any text containing the token
             // counts, even mid-word.
-            var isSelected = text.ToUpperInvariant().Contains(filterText.ToUpperInvariant());
+            var isSelected = (text ?? string.Empty).ToUpperInvariant().Contains(filterText.ToUpperInvariant());
             _filterView.SetSelected((int) mailSearchFilter, isSelected);
             var fileModel = _filterModels.FirstOrDefault(t => t.MailSearchFilter == mailSearchFilter);
             AddOrRemoveFilterModel(fileModel, isSelected);
