@@ -353,10 +353,11 @@ namespace Rentetra.Views
         private void _listView_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
             var list = _listView.ItemsSource as ObservableCollection<NoticeModel>;
-            // Paging starts only when the last row appears and no AddModel pass is running.
+            // Paging starts only when the last row appears and no fetch or AddModel pass is running.
             // _canLoadMore is false until the first batch has been added.
             if (list != null && e.Item == list[list.Count - 1] && _canLoadMore)
             {
+                _canLoadMore = false;
                 var model = list[list.Count - 1];
                 // The last row's Id and time form the cursor for the next page of takeCount (40)
                 // items. If that page is empty, the footer shows loadedAllStr.
