@@ -128,11 +128,12 @@ namespace Rentetra.Views
                 }
             }
 
+            var isOAuthAccount = accountModel.OAServerType != OAuthServerType.Default;
             InitSections();
 
             // The save button is hidden only for an OAuth account being edited. The login flow
             // always has one.
-            if (!(accountModel.OAServerType != OAuthServerType.Default && !_isFromLogin))
+            if (!(isOAuthAccount && !_isFromLogin))
             {
                 var saveBtn = new ToolbarItem
                 {
@@ -1344,7 +1345,7 @@ namespace Rentetra.Views
 
         /// <summary>
         /// The save guard is released at the start because the Exchange result is reported through
-        /// dialogs, and any exception here is swallowed by the catch.
+        /// dialogs, and any exception here is caught and reported as a failed login.
         /// </summary>
         private async void ValidateExchange()
         {
@@ -1402,6 +1403,8 @@ namespace Rentetra.Views
             }
             catch (Exception ex)
             {
+                HUD.Instance.Dismiss(false);
+                HUD.Instance.Show(AppResource.登录失败, false);
             }
         }
 
@@ -1707,8 +1710,6 @@ namespace Rentetra.Views
             _mailAccountModel.MailAccount = accountModel.MailAccount;
             _mailAccountModel.Priority = accountModel.Priority;
             _mailAccountModel.UserName = accountModel.UserName;
-            _mailAccountModel.ReceiveMailServer = accountModel.ReceiveMailServer;
-            _mailAccountModel.SmtpMailServer = accountModel.SmtpMailServer;
             _mailAccountModel.Domain = accountModel.Domain;
             _mailAccountModel.LoginName = accountModel.LoginName;
             _mailAccountModel.IsLocalKeep = accountModel.IsLocalKeep;
@@ -1731,6 +1732,8 @@ namespace Rentetra.Views
                     _mailAccountModel.SmtpMailServer.ServerCertificate = accountModel.SmtpMailServer.ServerCertificate;
                 }
             }
+            _mailAccountModel.ReceiveMailServer = accountModel.ReceiveMailServer;
+            _mailAccountModel.SmtpMailServer = accountModel.SmtpMailServer;
             // An empty string stands for "no previous default account" in the handoff to
             // LoginHelper.
             var oldAccount = null == _oldAccountModel ? string.Empty : _oldAccountModel.MailAccount;
