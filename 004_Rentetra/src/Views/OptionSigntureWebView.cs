@@ -78,7 +78,7 @@ namespace Rentetra.Views
             Content = mainlayout;
 
             string htmlSource = "<html><head><meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\"><meta content=\"text/html;charset=utf-8\" http-equiv_bak=\"content-type\"><style type=\"text/css\"> .branenorstyle { } p, br, div, span, td, body { margin-top: 0px; margin-bottom: 0px; line-height: 1.4em;font-family:\"Times New Roman\"; } table { border-collapse: collapse; } table, table tr th, table tr td { border-color: #666666; }</style></head><body scroll=\"auto\"><p><br></p><p>Best Wishes</p><p>xxx</p></body></html>";
-            _txtContent.Source = new HtmlWebViewSource { Html=htmlSource};
+            _txtContent.Source = new HtmlWebViewSource { Html = string.IsNullOrWhiteSpace(_mailAccountModel.Signature) ? htmlSource : _mailAccountModel.Signature };
 
          }
 
