@@ -159,6 +159,8 @@ namespace Rentetra.Views
             catch (Exception ex)
             {
                 LogHelper.AddErrorLog($"BtnLogin_Clicked throw a exception:{ex}");
+                HUD.Instance.Dismiss();
+                HUD.Instance.Show(AppResource.登录失败, false);
             }
         }
 
@@ -171,7 +173,13 @@ namespace Rentetra.Views
             if (ActionUser.GetUser(_mailAccount) == null)
             {
                 HUD.Instance.Show(AppResource.登录失败 + ", " + AppResource.正在自动获取证书中_请稍后, false);
-                await Navigation.PopAsync();
+                EventHandler popOnAppear = null;
+                popOnAppear = async (s, e) =>
+                {
+                    Appearing -= popOnAppear;
+                    await Navigation.PopAsync();
+                };
+                Appearing += popOnAppear;
                 return;
             }
 
