@@ -37,6 +37,9 @@ namespace Rentetra.Views
 		private bool _scrolllineDirection = false;
 		private bool _scrolllineStop = false;
 		private bool _isInit = false;
+		private bool _scrolllinePaused = false;
+		private bool _scrolllineRunning = false;
+		private Action _scrolllineRestart;
 
 		protected override void OnAppearing()
 		{
@@ -53,11 +56,26 @@ namespace Rentetra.Views
 			{
 				_zxing.IsScanning = true;
 			}
+
+			if (_scrolllinePaused)
+			{
+				_scrolllinePaused = false;
+				_scrolllineStop = false;
+				if (!_scrolllineRunning)
+				{
+					_scrolllineRestart?.Invoke();
+				}
+			}
 		}
 
 		protected override void OnDisappearing()
 		{
 			_zxing.IsScanning = false;
+			if (!_scrolllineStop)
+			{
+				_scrolllineStop = true;
+				_scrolllinePaused = true;
+			}
 			base.OnDisappearing();
 		}
 
@@ -196,7 +214,14 @@ namespace Rentetra.Views
 			absoluteLayout.Children.Add(layout, new Point(0, borderPaddingY + sideLength + barShort + barLong - 10));
 
 
-			DelayBox(scrollbar, borderPaddingX, borderPaddingY, sideLength, barLong);
+			_scrolllineRestart = () =>
+			{
+				_scrolllineLocation = 0;
+				_scrolllineDirection = false;
+				AbsoluteLayout.SetLayoutBounds(scrollbar, new Rectangle(borderPaddingX, borderPaddingY, sideLength, barLong / 3));
+				DelayBox(scrollbar, borderPaddingX, borderPaddingY, sideLength, barLong);
+			};
+			_scrolllineRestart();
 
 			return absoluteLayout;
 		}
@@ -372,7 +397,8 @@ namespace Rentetra.Views
 			// Without the "E" field the code is shown as plain text instead of being imported.
 			if (!fields.ContainsKey("E"))
 			{
-				ShowQRCodeContent(qrcode);
+				if (_qRCode != QRCodeType.AddedContactMulti)
+					ShowQRCodeContent(qrcode);
 				return;
 			}
 
@@ -386,7 +412,8 @@ namespace Rentetra.Views
 			if (!contactCheckHelper.CheckField(contact, fields))
 			{
 				HUD.Instance.Show(AppResource.操作失败, false);
-				Navigation.PopAsync();
+				if (_qRCode != QRCodeType.AddedContactMulti)
+					Navigation.PopAsync();
 				return;
 			}
 
@@ -605,15 +632,17 @@ namespace Rentetra.Views
 		/// <summary>
 		/// Moves the scan line by rescheduling itself on the main thread every 30 ms, passing the
 		/// new y onward rather than storing it. It stops only when _scrolllineStop is set, and a
-		/// stopped line is never restarted by this page.
+		/// line stopped because the page disappeared is restarted when the page appears again.
 		/// </summary>
 		private void DelayBox(BoxView b9, double xBegin, double yBegin, double maskSide, double barShort)
 		{
 			if (_scrolllineStop)
 			{
+				_scrolllineRunning = false;
 				return;
 			}
 
+			_scrolllineRunning = true;
 			Task.Delay(30).ContinueWith(t =>
 			{
 				Device.BeginInvokeOnMainThread(() =>
