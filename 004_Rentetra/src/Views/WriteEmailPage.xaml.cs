@@ -1404,7 +1404,7 @@ new string[] {
                             int type = contactInfo == null ? (int)ContactType.personal : contactInfo.Type;
                             ContactInfo info = new ContactInfo { MailAddress = memberInfo.MailAddress, NickName = memberInfo.NickName, Type = type };
                             mailList.Add(info);
-                            if (!allReceivers.Keys.Contains(memberInfo.MailAddress))
+                            if (!allReceivers.Keys.Contains(memberInfo.MailAddress.ToLowerInvariant().Trim()))
                                 allReceivers.Add(memberInfo.MailAddress.ToLowerInvariant().Trim(), memberInfo.NickName);
                         }
                     }
