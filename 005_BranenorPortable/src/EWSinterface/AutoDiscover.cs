@@ -53,9 +53,9 @@ namespace Branenor.Portable.EWSinterface
                 "<a:Mailbox>{0}</a:Mailbox></a:User></a:Users>" +
                 "<a:RequestedSettings>" +
                 "<a:Setting>InternalEwsUrl</a:Setting>" +
-                "<a:Setting> ExternalEwsUrl </a:Setting>" +
-                "<a:Setting> ExternalMailboxServer </a:Setting>" +
-                "<a:Setting> ExternalMailboxServerRequiresSSL </a:Setting>" +
+                "<a:Setting>ExternalEwsUrl</a:Setting>" +
+                "<a:Setting>ExternalMailboxServer</a:Setting>" +
+                "<a:Setting>ExternalMailboxServerRequiresSSL</a:Setting>" +
                 "</a:RequestedSettings>" +
                 "</a:Request>" +
                 "</a:GetUserSettingsRequestMessage></soap:Body> </soap:Envelope> ", EMail,url);
