@@ -38,16 +38,18 @@ namespace Branenor.Portable.Helper
         /// <summary>
         /// Checks whether today's sent folder holds the same message body twice for this subject
         /// and records the outcome on the account. Errors are swallowed, and the finally block
-        /// always closes the folder and clears this account's entries.
+        /// always closes the folder and, when this call ran the check, clears this account's entries.
         /// </summary>
         public static void CheckAppendEmail(MailAccountModel mailAccountModel, MailFolderInfo sentFolderInfo, IMailFolder sentFolder, string subject)
         {
+            var ownsCheck = false;
             try
             {
                 if (!CheckNeedAppend(mailAccountModel, sentFolderInfo))
                 {
                     return;
                 }
+                ownsCheck = true;
                 PullMailHeaders(mailAccountModel, sentFolderInfo, sentFolder, subject);
             }
             catch (Exception)
@@ -67,15 +69,15 @@ namespace Branenor.Portable.Helper
                 // Clears this account's collected bodies so the next check starts empty; ToList
                 // copies them first because the source list is changed in the loop.
                 var fout = (from t in emailBodieslist where t.FromEmail == mailAccountModel.MailAccount select t).ToList();
-                if (fout != null)
+                if (ownsCheck && fout != null)
                 {
                     foreach (var item in fout)
                     {
                         emailBodieslist.Remove(item);
                     }
                 }
-                // Releases the in-progress mark even when the check failed or returned early.
-                if (listAccout.Contains(mailAccountModel.MailAccount))
+                // Releases this call's in-progress mark even when the check failed or returned early.
+                if (ownsCheck && listAccout.Contains(mailAccountModel.MailAccount))
                 {
                     listAccout.Remove(mailAccountModel.MailAccount);
                 }
@@ -137,7 +139,7 @@ namespace Branenor.Portable.Helper
                 return;
             }
 
-            var fields = new HashSet<string> { "Message-ID", HeaderId.Subject.ToHeaderName(), HeaderId.Date.ToHeaderName() };
+            var fields = new HashSet<string> { "Message-ID", HeaderId.From.ToHeaderName(), HeaderId.Subject.ToHeaderName(), HeaderId.Date.ToHeaderName() };
             var messageSumList = sentFolder.Fetch(uids, MessageSummaryItems.Envelope | MessageSummaryItems.Flags | MessageSummaryItems.UniqueId | MessageSummaryItems.InternalDate, fields);
             // Newest first; summaries without a From header or with a different subject are
             // dropped before any message body is downloaded.
