@@ -156,7 +156,7 @@ namespace Branenor.Portable.Helper
                 foreach (var k in matches)
                     html = rg.Replace(html, k.ToString() + @"<script type=""text/javascript""> window.onload=function(){
                              var contentWidth = document.body.scrollWidth; 
-                             var windowWidth =" + screenWidth.ToString() + ";var newScale = windowWidth / contentWidth;document.body.style.zoom =newScale;}</script> ");
+                             var windowWidth =" + screenWidth.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";var newScale = windowWidth / contentWidth;document.body.style.zoom =newScale;}</script> ");
                 result = html;
             }
             return result;
@@ -244,19 +244,19 @@ namespace Branenor.Portable.Helper
             htmlstring = Regex.Replace(htmlstring, @"(<[p|P][^>]*?>)", "\n", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"(</[p|P]>)", "\n", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"<(.[^>]*)>", "", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"([/r/n])[/s]+", "", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"([\r\n])[\s]+", "$1", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"-->", "", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"<!--.*", "", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&(quot|#34);", "/", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&(quot|#34);", "\"", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"&(amp|#38);", "&", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"&(lt|#60);", "<", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"&(gt|#62);", ">", RegexOptions.IgnoreCase);
             htmlstring = Regex.Replace(htmlstring, @"&(nbsp|#160);", "   ", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&(iexcl|#161);", "/xa1", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&(cent|#162);", "/xa2", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&(pound|#163);", "/xa3", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&(copy|#169);", "/xa9", RegexOptions.IgnoreCase);
-            htmlstring = Regex.Replace(htmlstring, @"&#(/d+);", "", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&(iexcl|#161);", "\u00a1", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&(cent|#162);", "\u00a2", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&(pound|#163);", "\u00a3", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&(copy|#169);", "\u00a9", RegexOptions.IgnoreCase);
+            htmlstring = Regex.Replace(htmlstring, @"&#(\d+);", "", RegexOptions.IgnoreCase);
             htmlstring = htmlstring.Replace("<", "");
             htmlstring = htmlstring.Replace(">", "");
             return htmlstring;
