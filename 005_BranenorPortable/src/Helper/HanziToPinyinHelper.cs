@@ -99,8 +99,8 @@ namespace Branenor.Portable.Helper
         }
 
         /// <summary>
-        /// Full spelling through NPinyin, with no surname table. Each result has its last character
-        /// cut off as if it were a tone digit.
+        /// Full spelling through NPinyin, with no surname table. NPinyin readings carry no tone
+        /// digit, so each result is kept whole.
         /// </summary>
         public static string GetPinyinUWP(string str)
         {
@@ -110,9 +110,8 @@ namespace Branenor.Portable.Helper
                 try
                 {
                     string strPinyin = NPinyin.Pinyin.GetPinyin(c) + "";
-                    // An empty result from NPinyin makes Substring throw, so the catch appends the
-                    // original character instead.
-                    result += strPinyin.Substring(0, strPinyin.Length - 1);
+                    // An empty result from NPinyin falls back to the original character.
+                    result += string.IsNullOrEmpty(strPinyin) ? c.ToString() : strPinyin;
                 }
                 catch (Exception)
                 {
