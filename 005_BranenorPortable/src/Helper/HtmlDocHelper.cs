@@ -71,15 +71,15 @@ namespace Branenor.Portable.Helper
             HtmlNode parentNode = null;
             if (originalNode.Length == 0)
             {
-                parentNode = HtmlNode.CreateNode("head");
+                parentNode = HtmlNode.CreateNode("<head></head>");
                 htmlDoc.DocumentNode.AppendChild(parentNode);
             }
             else
             {
                 parentNode = originalNode[0];
-                HtmlNode styleNode = HtmlNode.CreateNode(style);
-                parentNode.AppendChild(styleNode);
             }
+            HtmlNode styleNode = HtmlNode.CreateNode(style);
+            parentNode.AppendChild(styleNode);
 
             return htmlDoc;
         }
@@ -95,7 +95,7 @@ namespace Branenor.Portable.Helper
             {
                 var viewportNode = originalNode[0].Descendants("meta").Where(x => x.Attributes.Contains("name") && x.Attributes["name"].Value == "viewport").ToArray();
 
-                if (viewportNode.Length == 0)
+                if (viewportNode.Length != 0)
                 {
                     HtmlNode.CreateNode(content);
                 }
