@@ -47,7 +47,7 @@ namespace Branenor.Portable.Helper
                 md5 = StringFormatHelper.GetMD5(raw);
 
                 var extensionValue = cert.GetExtensionValue(X509Extensions.SubjectKeyIdentifier);
-                keyID = Hex.ToHexString(extensionValue.GetOctets());
+                keyID = extensionValue != null ? Hex.ToHexString(extensionValue.GetOctets()) : string.Empty;
 
                 if (!string.IsNullOrEmpty(keyID))
                     keyID = keyID.Substring(keyID.Length - 40, 40).ToLower();
@@ -157,7 +157,7 @@ namespace Branenor.Portable.Helper
                 md5 = StringFormatHelper.GetMD5(raw);
 
                 var extensionValue = cert.GetExtensionValue(X509Extensions.SubjectKeyIdentifier);
-                keyID = Hex.ToHexString(extensionValue.GetOctets());
+                keyID = extensionValue != null ? Hex.ToHexString(extensionValue.GetOctets()) : string.Empty;
 
                 if (!string.IsNullOrEmpty(keyID))
                     keyID = keyID.Substring(keyID.Length - 40, 40).ToLower();
@@ -285,7 +285,7 @@ namespace Branenor.Portable.Helper
                 var sn = Hex.ToHexString(cert.SerialNumber.ToByteArray()).ToUpperInvariant();
                 var md5 = StringFormatHelper.GetMD5(cert.GetEncoded());
                 var extensionValue = cert.GetExtensionValue(X509Extensions.SubjectKeyIdentifier);
-                var keyID = Hex.ToHexString(extensionValue.GetOctets());
+                var keyID = extensionValue != null ? Hex.ToHexString(extensionValue.GetOctets()) : string.Empty;
                 if (!string.IsNullOrEmpty(keyID))
                     keyID = keyID.Substring(keyID.Length - 40, 40).ToLowerInvariant();
                 var thumbprint = cert.GetFingerprint();
