@@ -40,10 +40,14 @@ namespace Branenor.Portable.Helper
                 {
                     try
                     {
-                        signature.Verify();
+                        if (!signature.Verify())
+                        {
+                            throw new DigitalSignatureVerifyException("The signature does not match the signed content.");
+                        }
                     }
                     catch (DigitalSignatureVerifyException)
                     {
+                        throw;
                     }
                 }
             }
