@@ -1074,7 +1074,7 @@ namespace Branenor.Portable.Helper
                 return;
             }
 
-            string mailContentId = mimePart.ContentId;
+            string mailContentId = Regex.Escape(mimePart.ContentId);
 
             IMimeContent ctn = mimePart.Content;
             byte[] buffer = new byte[ctn.Stream.Length];
@@ -1124,7 +1124,7 @@ namespace Branenor.Portable.Helper
                     return false;
                 }
 
-                var mailContentId = mimePart.ContentId;
+                var mailContentId = Regex.Escape(mimePart.ContentId);
                 if (mimePart.ContentDisposition != null && mimePart.ContentDisposition.Disposition == "attachment")
                 {
                     //// 检查内容是否包含内嵌文件
