@@ -133,7 +133,7 @@ namespace Branenor.Portable.Helper
 
                     if (checkModelList.Count > 10)
                     {
-                        return true;
+                        return false;
                     }
 
                     var dataList = SecurityService.CheckSecureResources(mailAccount, checkModelList);
