@@ -180,7 +180,7 @@ namespace Branenor.Portable.Helper
             {
                 if (data[i] < 33 || data[i] == 61 || data[i] == 63 || data[i] == 95 || data[i] > 126)
                 {
-                    builder.AppendFormat("={0}", data[i].ToString("X"));
+                    builder.AppendFormat("={0}", data[i].ToString("X2"));
                 }
                 else
                 {
