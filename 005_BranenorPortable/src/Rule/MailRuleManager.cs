@@ -268,16 +268,19 @@ namespace Branenor.Portable.Rule
         /// <returns></returns>
         public DateTime GetLatestRuleTime()
         {
-            // Reads MailRules without objLock, unlike the other members.
-            var data = MailRules.Where(r => r.Status == (int)Common.Enum.RuleStatus.Enable);
-            if (data.Count() == 0)
+            // Reads MailRules under objLock, like the other members.
+            lock (objLock)
             {
-                // MinValue asks DownloadRules for rules from the start of time, in effect a full
-                // download.
-                return DateTime.MinValue;
-            }
+                var data = MailRules.Where(r => r.Status == (int)Common.Enum.RuleStatus.Enable);
+                if (data.Count() == 0)
+                {
+                    // MinValue asks DownloadRules for rules from the start of time, in effect a full
+                    // download.
+                    return DateTime.MinValue;
+                }
 
-            return data.OrderBy(r => r.UpdateTime).Last().UpdateTime;
+                return data.OrderBy(r => r.UpdateTime).Last().UpdateTime;
+            }
         }
     }
 }
