@@ -339,6 +339,7 @@ namespace Branenor.Portable.Rule
             var ruleLatestTime = ruleManager.GetLatestRuleTime();
             try
             {
+                UploadRules(mailAccount, ruleManager);
                 DownloadRules(mailAccount, ruleLatestTime, ruleManager);
                 // Reached only if the download does not throw. After a failure the stamp is not
                 // moved, so the next call retries.
