@@ -261,6 +261,7 @@ namespace Branenor.Portable.ViewModel
                 HasDownContact = HasDownContact,
                 ApiBaseAddress = ApiBaseAddress,
                 IsQRCode = IsQRCode,
+                IsAppend = IsAppend,
                 HasDispositionNotificationTo = HasDispositionNotificationTo,
                 IsAutoSendNoticeMail = IsAutoSendNoticeMail,
                 AlgType = AlgType,
