@@ -21,6 +21,7 @@ namespace Branenor.Portable.Business
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("{0}: {1}", errorMessage, ex);
                 if (isRunInTransaction)
                 {
                     // In a transaction the error is rethrown so the enclosing Transaction can see
@@ -39,6 +40,7 @@ namespace Branenor.Portable.Business
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("{0}: {1}", errorMessage, ex);
                 if (isRunInTransaction)
                 {
                     throw ex;
@@ -62,6 +64,7 @@ namespace Branenor.Portable.Business
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("{0}: {1}", errorMessage, ex);
                 if (isRunInTransaction)
                 {
                     throw ex;
@@ -81,6 +84,7 @@ namespace Branenor.Portable.Business
             }
             catch (Exception ex)
             {
+                System.Diagnostics.Trace.TraceError("{0}: {1}", errorMessage, ex);
                 if (isRunInTransaction)
                 {
                     throw ex;
