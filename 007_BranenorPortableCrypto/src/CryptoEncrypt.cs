@@ -75,7 +75,7 @@ namespace Branenor.Portable.Crypto
             }
             catch (Exception)
             {
-                return obj;
+                throw;
             }
         }
 
