@@ -43,6 +43,7 @@ namespace Branenor.Portable.PKI
             }
             catch (Exception)
             {
+                throw;
             }
             return result;
         }
