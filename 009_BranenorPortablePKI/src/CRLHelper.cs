@@ -22,12 +22,17 @@ namespace Branenor.Portable.PKI
                 {
                     return true;
                 }
-                var crlBytes = GetCrl(CertificateUtil.GetCRLURL(baseCert));
+                var crlUrl = CertificateUtil.GetCRLURL(baseCert);
+                if (crlUrl == null)
+                {
+                    return true;
+                }
+                var crlBytes = GetCrl(crlUrl);
                 return CRLHelper.IsRevoke(baseCert, parent, crlBytes);
             }
             catch 
             {
-                return true;
+                return false;
             }
             
         }
@@ -81,7 +86,7 @@ namespace Branenor.Portable.PKI
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
 
         }
@@ -134,7 +139,7 @@ namespace Branenor.Portable.PKI
             }
             catch (Exception)
             {
-                return true;
+                return false;
             }
         }
 
