@@ -42,9 +42,10 @@ namespace Branenor.Portable.PKI
                     // "example.com".
                     string san = item.Substring(astInt + 2, item.Length - (astInt + 2));
 
-                    // The domain must be longer than ".suffix" and end with it. "a.example.com"
-                    // and "x.y.example.com" both match, while "example.com" itself does not.
-                    if (currentServerDomain.Length > san.Length + 1 && currentServerDomain.Substring(currentServerDomain.Length - san.Length - 1, san.Length + 1) == "." + san)
+                    // The domain must be longer than ".suffix", end with it and add exactly one
+                    // label. "a.example.com" matches, while "x.y.example.com" and "example.com" do not.
+                    if (currentServerDomain.Length > san.Length + 1 && currentServerDomain.Substring(currentServerDomain.Length - san.Length - 1, san.Length + 1) == "." + san
+                        && currentServerDomain.IndexOf('.') == currentServerDomain.Length - san.Length - 1)
                     {
                         IsContains = true;
                         break;
