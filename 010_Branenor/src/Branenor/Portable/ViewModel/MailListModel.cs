@@ -39,9 +39,9 @@ namespace Branenor.Portable.ViewModel
             SecurityType = mailInfo.SecurityType;
             MailDate = mailInfo.MailDate;
             CertAfterDate = mailInfo.CertAfterDate;
-            // TsaStatus is only copied from mailInfo further down, so this check reads the value
-            // this object already holds, not the stored record's.
-            if (TsaStatus == Common.Enum.Mail.TsaStatus.NoPassException)
+            // TsaStatus is only copied from mailInfo further down, so this check reads the
+            // stored record's value directly.
+            if (mailInfo.TsaStatus == Common.Enum.Mail.TsaStatus.NoPassException)
             {
                 // A certificate end date past the first day of DateTime counts as set. If it is
                 // set and already passed, the level becomes -1 and the VP upgrade below is not
