@@ -82,9 +82,9 @@ namespace Branenor.Portable.ViewModel
             get => subject;
             set
             {
-                // Assigning a null subject throws. MailDetailModel copies mailInfo.Subject through
-                // this setter, so a null subject there throws as well.
-                if (!value.Equals(subject))
+                // A null subject is accepted. MailDetailModel copies mailInfo.Subject through
+                // this setter.
+                if (!string.Equals(value, subject))
                 {
                     subject = value;
                     OnPropertyChanged(nameof(Subject));
