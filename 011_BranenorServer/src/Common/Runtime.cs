@@ -73,8 +73,8 @@ namespace Branenor.Server.Common
         /// <returns></returns>
         public static string GetRequestRandom()
         {
-            // The token is taken and removed under the lock, but the used-token checks below run
-            // outside it.
+            // The token is taken and removed under the lock, and the used-token checks below run
+            // under it as well.
             string result = null;
             int count = 0;
             lock (RequestRandomLock)
@@ -89,22 +89,25 @@ namespace Branenor.Server.Common
             {
                 return GetRequestRandom();
             }
-            if (!string.IsNullOrWhiteSpace(result))
+            lock (RequestRandomLock)
             {
-                // A token seen before is never handed out again; the next one is tried instead.
-                if (RequestUsedRandoms.Contains(result))
+                if (!string.IsNullOrWhiteSpace(result))
                 {
-                    return GetRequestRandom();
-                }
-                // Newest first, so the cap below keeps the most recent 10000 tokens and drops the
-                // oldest.
-                RequestUsedRandoms.Insert(0, result);
-                // Rebuilding through a HashSet removes duplicates but does not promise to keep the
-                // newest-first order.
-                RequestUsedRandoms = new HashSet<string>(RequestUsedRandoms).ToList();
-                if (RequestUsedRandoms.Count > RequestUsedRandomLimit)
-                {
-                    RequestUsedRandoms = RequestUsedRandoms.Take(RequestUsedRandomLimit).ToList();
+                    // A token seen before is never handed out again; the next one is tried instead.
+                    if (RequestUsedRandoms.Contains(result))
+                    {
+                        return GetRequestRandom();
+                    }
+                    // Newest first, so the cap below keeps the most recent 10000 tokens and drops the
+                    // oldest.
+                    RequestUsedRandoms.Insert(0, result);
+                    // Rebuilding through a HashSet removes duplicates but does not promise to keep the
+                    // newest-first order.
+                    RequestUsedRandoms = new HashSet<string>(RequestUsedRandoms).ToList();
+                    if (RequestUsedRandoms.Count > RequestUsedRandomLimit)
+                    {
+                        RequestUsedRandoms = RequestUsedRandoms.Take(RequestUsedRandomLimit).ToList();
+                    }
                 }
             }
             return result;
@@ -154,10 +157,10 @@ namespace Branenor.Server.Common
             lock (RequestRandomLock)
             {
                 RequestRandoms.Clear();
+                // Clearing the used history lets previously issued tokens be accepted again if they
+                // are re-added.
+                RequestUsedRandoms.Clear();
             }
-            // Clearing the used history lets previously issued tokens be accepted again if they
-            // are re-added.
-            RequestUsedRandoms.Clear();
         }
     }
 }
