@@ -193,9 +193,8 @@ namespace Branenor.Server.Service
                     }
                 }
 
-                // This throws if a successful response has null PublicKeys, because ToList runs on
-                // null.
-                return response.PublicKeys.ToList();
+                // A successful response with null PublicKeys gives an empty list.
+                return response.PublicKeys?.ToList() ?? new List<PublicKeyModel>();
             }
             else
             {
@@ -248,8 +247,8 @@ namespace Branenor.Server.Service
                 }
 
 
-                // As in the overload above, this throws when PublicKeys is null on success.
-                return response.PublicKeys.ToList();
+                // As in the overload above, null PublicKeys on success gives an empty list.
+                return response.PublicKeys?.ToList() ?? new List<PublicKeyModel>();
             }
             return null;
         }
