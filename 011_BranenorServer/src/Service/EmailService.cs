@@ -43,9 +43,9 @@ namespace Branenor.Server.Service
 
             //send mail.
             var response = Execute<EmailSendNewResponse>(request);
-            // This returns true whenever the call or its server run did not succeed. Only a
-            // successful run that reports not sent gives false.
-            return !response.IsSuccess || !response.IsSuccessExecute || response.IsSend;
+            // This returns true only when the call and its server run succeeded and the mail
+            // was reported sent.
+            return response.IsSuccess && response.IsSuccessExecute && response.IsSend;
         }
 
         /// <summary>
