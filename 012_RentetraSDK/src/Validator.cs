@@ -153,8 +153,8 @@ namespace Rentetra.SDK
         /// <param name="maxValue"></param>
         public static void MaxValue(string name, long? value, long maxValue)
         {
-            // A null value throws ArgumentNullException here instead of an ApiException.
-            if (value == null) throw new ArgumentNullException("value");
+            // A null value passes.
+            if (value == null) return;
             if (value > maxValue && value != null)
             {
                 throw new ApiException(ErrCodeParamInvalid, string.Format(ErrMsgParamInvalid, name));
