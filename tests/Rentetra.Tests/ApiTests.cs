@@ -196,6 +196,13 @@ namespace Rentetra.Tests
         }
 
         [Fact]
+        public void AMailWithMoreLinksThanOneScanTakesIsNotReportedScanned()
+        {
+            var html = string.Concat(Enumerable.Range(0, 11).Select(i => "<a href=\"https://site" + i + ".example.test/\">link</a>"));
+            Assert.False(SecurityScanHelper.ScanLinksInHtml(Email, html, out _));
+        }
+
+        [Fact]
         public void IdentityIsAnsweredUnpaid()
         {
             var identity = IdentityService.GetIdentity(Email);
@@ -214,6 +221,26 @@ namespace Rentetra.Tests
                 Client.ApiBaseAddress = dead;
                 Assert.NotNull(SecurityService.AllowType(Email));
                 Assert.Equal(fixture.BaseAddress, Client.ApiBaseAddress);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, fixture.BaseAddress);
+                Client.ApiServers = servers;
+                Client.ApiBaseAddress = fixture.BaseAddress;
+            }
+        }
+
+        [Fact]
+        public void AValidationMailRequestThatNeverReachedTheServerIsNotReportedSent()
+        {
+            var dead = "http://127.0.0.1:" + DeadPort();
+            var servers = Client.ApiServers;
+            try
+            {
+                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, dead);
+                Client.ApiServers = ApiServerPath.GetServers();
+                Client.ApiBaseAddress = dead;
+                Assert.False(EmailService.SendPKINew(Guid.NewGuid().ToString(), Email, Rentetra.SDK.Enum.Language.EN, Rentetra.SDK.Enum.Language.EN, 1, "imap.example.test"));
             }
             finally
             {

@@ -15,6 +15,7 @@ using Branenor.Portable.ViewModel;
 using MimeKit;
 using MimeKit.Cryptography;
 using X509KeyUsageFlags = System.Security.Cryptography.X509Certificates.X509KeyUsageFlags;
+using Rentetra.Certificate;
 using Rentetra.Comm;
 using Rentetra.Helper;
 using Rentetra.Host;
@@ -97,6 +98,21 @@ namespace Rentetra.Tests
             var disabled = bll.GetBySerialNum(Email, sign.SerialNumber);
             Assert.Equal(CertUsableType.disable, disabled.CertUse);
             Assert.Equal((int)RecLevelType.NotTrust, disabled.CertLevel);
+        }
+
+        [Fact]
+        public void ANewerServerEncryptionCertificateBecomesTheDefault()
+        {
+            CommonHelpersTests.InitApp();
+            SaveAccount();
+            var older = P12(StandInCa(fixture), DateTimeOffset.UtcNow.AddYears(1));
+            Thread.Sleep(1100);
+            var newer = P12(StandInCa(fixture), DateTimeOffset.UtcNow.AddYears(1));
+            foreach (var p12 in new[] { older, newer })
+                Assert.True(ServerCertInstaller.InstallEncryptCert(Email, Convert.ToBase64String(p12), Password, CertAlgType.RSA, CertStatusType.Normal, false, true, true, false));
+
+            var expected = X509CertificateLoader.LoadPkcs12(newer, Password).RawData;
+            Assert.Equal(expected, BusinessFactory.GetInstance<CertificateBLL>().GetLocalDefaultEncryCert(Email, CertAlgType.RSA).Raw);
         }
 
         [Fact]

@@ -260,6 +260,22 @@ namespace Rentetra.Tests
         }
 
         [Fact]
+        public void TheSimulatedLoginFindsAMailToTheAccountDeliveredToday()
+        {
+            SendWithAttachment("verification");
+
+            var bob = Account("bob@example.test", "bob-pass-2", 993, MailProtocolType.Imap);
+            bob.ReceiveMailServer.MailAccount = bob.MailAccount;
+            var verifier = new Rentetra.Certificate.MailServerInfoVerifier { SimulatedLoginIP = Host };
+            var found = false;
+            for (var deadline = DateTime.Now.AddSeconds(20); !found && DateTime.Now < deadline; Thread.Sleep(300))
+            {
+                found = verifier.VerifyImap(bob.UserName, "bob-pass-2", bob.ReceiveMailServer, OAuthServerType.None);
+            }
+            Assert.True(found);
+        }
+
+        [Fact]
         public void MailSentBySmtpHelperIsPulledByPop3HelperWithSubjectSenderAndAttachment()
         {
             var subject = SendWithAttachment("pop3 attachment");

@@ -160,21 +160,26 @@ namespace Rentetra.Tests
         public void ASignedMailResolvedKeepsItsSignersCertificateToEncryptTo()
         {
             CommonHelpersTests.InitApp();
-            var heidi = "signer" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.test";
-            // as the stand-in's CA issues it: the address in the subject and a subject key identifier
-            using var key = System.Security.Cryptography.RSA.Create(2048);
-            var request = new CertificateRequest("CN=" + heidi + ", E=" + heidi, key, System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1);
-            request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
-            var pfx = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)).Export(X509ContentType.Pfx, "pfx-pass");
-            var signer = new CmsSigner(new MemoryStream(pfx), "pfx-pass");
-            var message = new MimeMessage { Body = ApplicationPkcs7Mime.Sign(new CustomTemporarySecureMimeContext(), signer, new TextPart("plain") { Text = "signed text" }) };
-            var resolved = new ResolveMailModel("grace@example.test") { SenderMailAddress = heidi, MailDate = DateTime.UtcNow };
+            // as the stand-in's CA issues it: the address in the subject and a subject key
+            // identifier; and as other CAs may: with no subject key identifier
+            foreach (var withKeyId in new[] { true, false })
+            {
+                var heidi = "signer" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.test";
+                using var key = System.Security.Cryptography.RSA.Create(2048);
+                var request = new CertificateRequest("CN=" + heidi + ", E=" + heidi, key, System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1);
+                if (withKeyId)
+                    request.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(request.PublicKey, false));
+                var pfx = request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1)).Export(X509ContentType.Pfx, "pfx-pass");
+                var signer = new CmsSigner(new MemoryStream(pfx), "pfx-pass");
+                var message = new MimeMessage { Body = ApplicationPkcs7Mime.Sign(new CustomTemporarySecureMimeContext(), signer, new TextPart("plain") { Text = "signed text" }) };
+                var resolved = new ResolveMailModel("grace@example.test") { SenderMailAddress = heidi, MailDate = DateTime.UtcNow };
 
-            ResolveMailHelper.ResolveMail(message, resolved, new List<MimeEntity>(), ResolveMailStatus.ResolveInComing, new CustomTemporarySecureMimeContext());
-            var certs = CertHelper.GetLocalRecipientsCers(new Dictionary<string, string> { { heidi, "Heidi" } }, null, CertAlgType.RSA, out var missing);
+                ResolveMailHelper.ResolveMail(message, resolved, new List<MimeEntity>(), ResolveMailStatus.ResolveInComing, new CustomTemporarySecureMimeContext());
+                var certs = CertHelper.GetLocalRecipientsCers(new Dictionary<string, string> { { heidi, "Heidi" } }, null, CertAlgType.RSA, out var missing);
 
-            Assert.Equal(signer.Certificate.GetEncoded(), Assert.Single(certs).Raw);
-            Assert.Empty(missing);
+                Assert.Equal(signer.Certificate.GetEncoded(), Assert.Single(certs).Raw);
+                Assert.Empty(missing);
+            }
         }
 
     }
