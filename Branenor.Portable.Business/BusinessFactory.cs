@@ -64,8 +64,7 @@ namespace Branenor.Portable.Business
             // failure, so callers must check for null.
             try
             {
-                T instance = Activator.CreateInstance(typeof(T)) as T;
-                return instance;
+                return Activator.CreateInstance(typeof(T)) as T;
             }
             catch (Exception)
             {

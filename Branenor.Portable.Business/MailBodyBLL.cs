@@ -22,11 +22,11 @@ namespace Branenor.Portable.Business
                 () => {
 
                     var sqlstr = string.Format("select Id, MailId from {0} where MailId =?", _tableName);
-                    List<MailBodyInfo> uniqueIds = _repository.GetList<MailBodyInfo>(sqlstr, mailId);
+                    List<MailBodyInfo> bodyRows = _repository.GetList<MailBodyInfo>(sqlstr, mailId);
                     // Any stored row counts: a null result and an empty list both mean no body,
                     // and one or more rows means a body exists. Only Id and MailId are selected,
                     // so the body bytes are never loaded for this check.
-                    if (null == uniqueIds || uniqueIds.Count == 0)
+                    if (null == bodyRows || bodyRows.Count == 0)
                     { return false; }
                     else
                     { return true; }

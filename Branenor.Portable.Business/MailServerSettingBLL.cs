@@ -99,7 +99,7 @@ namespace Branenor.Portable.Business
             List<MailSetting> list = mailsetbll.GetMailSettingListByDomain(server.Trim());
             if (model != null && list != null && list.Count > 0)
             {
-                MailServerSettingModel modell = new MailServerSettingModel()
+                MailServerSettingModel serverSetting = new MailServerSettingModel()
                 {
                     Email = model.Email
                 };
@@ -167,11 +167,11 @@ namespace Branenor.Portable.Business
                 }
                 // All four protocols are always assigned, so the result reflects storage for
                 // stored types and the model's initial values for the rest.
-                modell.EXCHANGE = exchangemodel;
-                modell.IMAP = imapmodel;
-                modell.POP3 = pop3model;
-                modell.SMTP = smtpmodel;
-                return modell;
+                serverSetting.EXCHANGE = exchangemodel;
+                serverSetting.IMAP = imapmodel;
+                serverSetting.POP3 = pop3model;
+                serverSetting.SMTP = smtpmodel;
+                return serverSetting;
             }
             // Null on empty lookups, also when a swallowed data error made either lookup return
             // null.

@@ -59,9 +59,7 @@ namespace Branenor.Portable.Business
             // also gives false.
             return LogHelper.OperateBool(() => 
             {
-                int result = 0;
-                result = _repository.Delete<ServerCertStatus>("MailAccount", mailAccount);
-                return result > 0;
+                return _repository.Delete<ServerCertStatus>("MailAccount", mailAccount) > 0;
             }, "bllIdentityCert_DeleteByMailAccount");
         }
 

@@ -17,20 +17,20 @@ namespace Branenor.Portable.Business
         /// </summary>
         /// <param name="hash">散列值</param>
         /// <param name="isTrust">是否信任</param>
-        /// <param name="resultpublic">结果</param>
+        /// <param name="result">结果</param>
         /// <param name="selectType">选择类型</param>
         /// <returns>是否成功</returns>
-        public bool AddVaildateCash(string hash, bool isTrust, LoginStatus resultpublic, int selectType)
+        public bool AddVaildateCash(string hash, bool isTrust, LoginStatus result, int selectType)
         {
             // An existing entry with the same hash is reused so its fields are overwritten rather
             // than a second row being built.
-            var checkModel = this._repository.GetList<ValidateCertCacheInfo>(p => p.Hash == hash);
-            if (checkModel != null && checkModel.Count > 0)
+            var existing = this._repository.GetList<ValidateCertCacheInfo>(p => p.Hash == hash);
+            if (existing != null && existing.Count > 0)
             {
-                var model = checkModel[0];
+                var model = existing[0];
                 model.Hash = hash;
                 model.IsTrust = isTrust;
-                model.Result = resultpublic;
+                model.Result = result;
                 model.SelectType = selectType;
 
                 // The reused row keeps its original CreateTime, so rewriting it does not extend
@@ -48,7 +48,7 @@ namespace Branenor.Portable.Business
                 {
                     Hash = hash,
                     IsTrust = isTrust,
-                    Result = resultpublic,
+                    Result = result,
                     SelectType = selectType,
                     CreateTime = DateTime.Now
                 };

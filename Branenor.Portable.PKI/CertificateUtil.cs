@@ -232,16 +232,16 @@ namespace Branenor.Portable.PKI
                 }
                 // AuthorityInfoAccess is read as a raw sequence of (method OID, location) pairs
                 // rather than through AuthorityInformationAccess.
-                Asn1Sequence aSN1Sequence = (Asn1Sequence)obj;
-                for (int i = 0; i < aSN1Sequence.Count; i++)
+                Asn1Sequence accessDescriptions = (Asn1Sequence)obj;
+                for (int i = 0; i < accessDescriptions.Count; i++)
                 {
-                    Asn1Sequence aSN1Sequence1 = (Asn1Sequence)aSN1Sequence[i];
+                    Asn1Sequence accessDescription = (Asn1Sequence)accessDescriptions[i];
                     // Only 2-element pairs whose method is the OCSP OID are considered.
-                    if (aSN1Sequence1.Count != 2 || !(aSN1Sequence1[0] is DerObjectIdentifier) || !((DerObjectIdentifier)aSN1Sequence1[0]).Id.Equals("1.3.6.1.5.5.7.48.1"))
+                    if (accessDescription.Count != 2 || !(accessDescription[0] is DerObjectIdentifier) || !((DerObjectIdentifier)accessDescription[0]).Id.Equals("1.3.6.1.5.5.7.48.1"))
                     {
                         continue;
                     }
-                    string stringFromGeneralName = GetStringFromGeneralName((Asn1Object)aSN1Sequence1[1]);
+                    string stringFromGeneralName = GetStringFromGeneralName((Asn1Object)accessDescription[1]);
                     if (stringFromGeneralName == null)
                     {
                         // A null location is turned into "". This keeps "entry found but empty"
@@ -269,20 +269,20 @@ namespace Branenor.Portable.PKI
             {
                 // The hex covers the full encoded extension, including its DER wrapper bytes. The
                 // key identifier sits at the end.
-                string trtemp = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.AuthorityKeyIdentifier).GetEncoded());
+                string extensionHex = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.AuthorityKeyIdentifier).GetEncoded());
                 // More than 64 hex chars (32 bytes) counts as an unusual identifier and is
                 // rejected as "".
-                if (trtemp.Length > 64)
+                if (extensionHex.Length > 64)
                 {
                     return string.Empty;
                 }
-                if (trtemp.Length <= 40)
+                if (extensionHex.Length <= 40)
                 {
-                    return trtemp;
+                    return extensionHex;
                 }
                 // The last 40 hex chars, which are 20 bytes and the size of a SHA-1 key id, are
                 // kept. For example, a 52-char string drops its first 12 chars of DER header.
-                return trtemp.Substring(trtemp.Length - 40, 40);
+                return extensionHex.Substring(extensionHex.Length - 40, 40);
             }
             catch (Exception)
             {
@@ -336,7 +336,7 @@ namespace Branenor.Portable.PKI
                     X509Name x509name = (X509Name)authorityCertIssuer.GetNames()[0].Name;
                     var oids = x509name.GetOidList();
                     var values = x509name.GetValueList();
-                    string tempstring = string.Empty;
+                    string organization = string.Empty;
                     for (int i = 0; i < oids.Count; i++)
                     {
                         if (oids[i].ToString() == "2.5.4.3")
@@ -345,12 +345,12 @@ namespace Branenor.Portable.PKI
                         }
                         if (oids[i].ToString() == "2.5.4.10")
                         {
-                            tempstring = values[i].ToString();
+                            organization = values[i].ToString();
                         }
                     }
-                    if (!string.IsNullOrEmpty(tempstring))
+                    if (!string.IsNullOrEmpty(organization))
                     {
-                        return tempstring;
+                        return organization;
                     }
                     else
                     {
@@ -379,18 +379,18 @@ namespace Branenor.Portable.PKI
         {
             try
             {
-                string trtemp = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier).GetEncoded());
+                string extensionHex = Hex.ToHexString(certificate.GetExtensionValue(X509Extensions.SubjectKeyIdentifier).GetEncoded());
                 // The same rules as GetAuthrityKeyID apply: over 64 hex chars gives "", otherwise
                 // at most the trailing 40 chars are kept.
-                if (trtemp.Length > 64)
+                if (extensionHex.Length > 64)
                 {
                     return string.Empty;
                 }
-                if (trtemp.Length <= 40)
+                if (extensionHex.Length <= 40)
                 {
-                    return trtemp;
+                    return extensionHex;
                 }
-                return trtemp.Substring(trtemp.Length - 40, 40);
+                return extensionHex.Substring(extensionHex.Length - 40, 40);
             }
             catch (Exception)
             {

@@ -128,8 +128,8 @@ namespace Branenor.Portable.PKI
             int blockSize = 8 * engine.GetBlockSize();
             // This is AES in full-block CFB (128-bit feedback), not CBC. No padding is used, so
             // the output length equals the input length.
-            IBlockCipher cbcBlockCipher = new CfbBlockCipher(engine, blockSize);
-            var aesBlockCipher = new BufferedBlockCipher(cbcBlockCipher);
+            IBlockCipher cfbBlockCipher = new CfbBlockCipher(engine, blockSize);
+            var aesBlockCipher = new BufferedBlockCipher(cfbBlockCipher);
 
             var rng = new SecureRandom();
 
@@ -160,8 +160,8 @@ namespace Branenor.Portable.PKI
         {
             IBlockCipher engine = new AesEngine();
             int blockSize = 8 * engine.GetBlockSize();
-            IBlockCipher cbcBlockCipher = new CfbBlockCipher(engine, blockSize);
-            IBufferedCipher inCipher = new BufferedBlockCipher(cbcBlockCipher);
+            IBlockCipher cfbBlockCipher = new CfbBlockCipher(engine, blockSize);
+            IBufferedCipher inCipher = new BufferedBlockCipher(cfbBlockCipher);
             //Init
             byte[] key = KEY;
             byte[] iv = IV;

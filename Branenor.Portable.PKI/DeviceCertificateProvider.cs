@@ -11,8 +11,7 @@ namespace Branenor.Portable.PKI
         public X509Certificate GenerateDeviceCertificate(string deviceID, ref AsymmetricKeyParameter privateKey, ref AsymmetricKeyParameter publicKey, ref GenerateCertificateError error)
         {
             var provider = DependencyService.Get<IDeviceCertificateProvider>();
-            var cert = provider.GenerateDeviceCertificate(deviceID, ref privateKey, ref publicKey, ref error);
-            return cert;
+            return provider.GenerateDeviceCertificate(deviceID, ref privateKey, ref publicKey, ref error);
         }
 
         // Kiểm tra xem một chứng thư số có phải là chứng thư số để hiện thực thi bên dưới hay không

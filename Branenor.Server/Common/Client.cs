@@ -208,19 +208,19 @@ namespace Branenor.Server.Common
             var start = DateTime.Now;
             var requestApi = request.ServicePath;
             string errorMessage = string.Empty;
-            var httpClient2 = GetHttpClient(request);
+            var httpClient = GetHttpClient(request);
             // set request timeout
-            httpClient2.Timeout = request.ClientRequestTimeout;
+            httpClient.Timeout = request.ClientRequestTimeout;
             // 创建post请求对象
             var httpRequest = new HttpRequestMessage(HttpMethod.Post, requestApi);
             httpRequest.Content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
             httpRequest.Headers.CacheControl = new CacheControlHeaderValue() { NoCache = true, NoStore = true };
             string resultString = string.Empty;
-            var taskResult = httpClient2.SendAsync(httpRequest);
+            var taskResult = httpClient.SendAsync(httpRequest);
             // Blocking on Result wraps network errors in AggregateException, which is the shape
             // Execute unwraps.
             resultString = taskResult?.Result.Content.ReadAsStringAsync().Result;
-            httpClient2.Dispose();
+            httpClient.Dispose();
             errorMessage = taskResult?.Result.ReasonPhrase;
             // A "Not Found" reason phrase is treated as a dead server, not as an ordinary error.
             if (!string.IsNullOrWhiteSpace(errorMessage) && errorMessage.Equals("Not Found", StringComparison.OrdinalIgnoreCase))
@@ -251,8 +251,7 @@ namespace Branenor.Server.Common
             // The address returned here is discarded, so the client is always built on
             // ApiBaseAddress.
             GetApiAddress(request, Client.ApiBaseAddress);
-            var httpClient = HttpClientHelper.GetHttpClient(request, ApiBaseAddress);
-            return httpClient;
+            return HttpClientHelper.GetHttpClient(request, ApiBaseAddress);
         }
 
         /// <summary>

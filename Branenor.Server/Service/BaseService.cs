@@ -135,8 +135,7 @@ namespace Branenor.Server.Service
             {
                 if (!(request is RandomGetRequest || request is RandomsGetRequest))
                 {
-                    var oldRandom = string.Empty;
-                    oldRandom = GetRandomNew(request);
+                    var oldRandom = GetRandomNew(request);
                     if (string.IsNullOrEmpty(oldRandom))
                     {
                         lock (BaseService.randomLock)
@@ -197,14 +196,14 @@ namespace Branenor.Server.Service
                 string responseSigned = baseResponse.Connect.Signed;
                 if (responseSigned != null)
                 {
-                    bool flag = false;
+                    bool isSignatureValid = false;
                     if (baseResponse.Connect.Email.Equals(user.Email) && baseResponse.Connect.SerialNumber.Equals(user.SerialNumber))
                     {
                         byte[] signBytes = Convert.FromBase64String(responseSigned);
-                        flag = Signer.VerifySignature(Runtime.ServerSignPublicKey, signBytes, baseResponse.Connect.Random, "SHA256WITHRSA");
+                        isSignatureValid = Signer.VerifySignature(Runtime.ServerSignPublicKey, signBytes, baseResponse.Connect.Random, "SHA256WITHRSA");
                     }
 
-                    if (!flag)
+                    if (!isSignatureValid)
                     {
                         throw new ApiException($"Response connection is Deny. (Signed)");
                     }

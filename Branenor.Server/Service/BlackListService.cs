@@ -31,10 +31,10 @@ namespace Branenor.Server.Service
             RandomHelper api = new RandomHelper();
             model_add.RequestType = api.UpLoadBlackMail;
 
-            var t = Execute<BlackAddResponse>(model_add);
+            var response = Execute<BlackAddResponse>(model_add);
             // The upload counts as done only when the call went through, the server ran it, and it
             // reports the items as added. A false result does not say which of these failed.
-            return t.IsSuccess && t.IsSuccessExecute && t.IsAddSuccess;
+            return response.IsSuccess && response.IsSuccessExecute && response.IsAddSuccess;
         }
 
         /// <summary>
@@ -55,14 +55,14 @@ namespace Branenor.Server.Service
             RandomHelper api = new RandomHelper();
             getModel.RequestType = api.DownLoadBlackMail;
 
-            var t = Execute<BlackGetResponse>(getModel);
-            if (t.IsSuccess && t.IsSuccessExecute)
+            var response = Execute<BlackGetResponse>(getModel);
+            if (response.IsSuccess && response.IsSuccessExecute)
             {
                 // Both times come back by ref only after a successful call. On failure the caller
                 // keeps its old values, so the next call asks from the same point again.
-                localUpdateTime = t.LocalTime;
-                globalUpdateTime = t.GlobalTime;
-                return t.blocklist;
+                localUpdateTime = response.LocalTime;
+                globalUpdateTime = response.GlobalTime;
+                return response.blocklist;
             }
             // On failure this returns an empty list, never null. Callers cannot tell a failed call
             // from a server with nothing new.
@@ -86,9 +86,9 @@ namespace Branenor.Server.Service
             RandomHelper api = new RandomHelper();
             model_add.RequestType = api.UpLoadWhiteMail;
 
-            var t = Execute<WhiteAddResponse>(model_add);
+            var response = Execute<WhiteAddResponse>(model_add);
             // Success needs the call, the server run and the add flag all to be true.
-            return t.IsSuccess && t.IsSuccessExecute && t.IsAddSuccess;
+            return response.IsSuccess && response.IsSuccessExecute && response.IsAddSuccess;
         }
 
         /// <summary>
@@ -105,13 +105,13 @@ namespace Branenor.Server.Service
             RandomHelper api = new RandomHelper();
             getModel.RequestType = api.DownLoadWhiteMail;
 
-            var t = Execute<WhiteGetResponse>(getModel);
-            if (t.IsSuccess && t.IsSuccessExecute)
+            var response = Execute<WhiteGetResponse>(getModel);
+            if (response.IsSuccess && response.IsSuccessExecute)
             {
                 // The time is moved on only on success, so a failed download is asked for again
                 // from the same point.
-                lastUpdateTime = t.LastUpdateTime;
-                return t.allowlist;
+                lastUpdateTime = response.LastUpdateTime;
+                return response.allowlist;
             }
             // As with the black list, failure gives an empty list, not null.
             return new List<WhiteModel>();

@@ -131,17 +131,17 @@ namespace Branenor.Server.Service
         /// </summary>
         public static CertPublicKeyResponse GetPublicKey(CertPublicKeyRequset param,bool hasPreset=true)
         {
-            var _PublicKey = new CertPublicKeyGetRequest()
+            var request = new CertPublicKeyGetRequest()
             {
                 Email = param.email,
                 Emails = param.RequestEmail,
                 HasPreset = hasPreset
             };
-            _PublicKey.Connect.Email = param.email;
+            request.Connect.Email = param.email;
 
             var help = new RandomHelper();
-            _PublicKey.RequestType = help.GetPublicKeyOnMail;
-            var response = Execute<CertPublicKeyGetResponse>(_PublicKey);
+            request.RequestType = help.GetPublicKeyOnMail;
+            var response = Execute<CertPublicKeyGetResponse>(request);
             CertPublicKeyResponse result = new CertPublicKeyResponse();
             result.data = new List<PublicKeyinfo>();
             if (response.IsSuccess && response.IsSuccessExecute)
@@ -173,16 +173,16 @@ namespace Branenor.Server.Service
 
         public static List<PublicKeyModel> GetPublicKey(CertPublicKeyRequset param, out string errMsg)
         {
-            var _PublicKey = new CertPublicKeyGetRequest();
+            var request = new CertPublicKeyGetRequest();
             errMsg = "";
 
-            _PublicKey.Email = param.email;
-            _PublicKey.Emails = param.RequestEmail;
-            _PublicKey.Connect.Email = param.email;
+            request.Email = param.email;
+            request.Emails = param.RequestEmail;
+            request.Connect.Email = param.email;
 
             var help = new RandomHelper();
-            _PublicKey.RequestType = help.GetPublicKeyOnContact;
-            var response = Execute<CertPublicKeyGetResponse>(_PublicKey);
+            request.RequestType = help.GetPublicKeyOnContact;
+            var response = Execute<CertPublicKeyGetResponse>(request);
             if (response.IsSuccess && response.IsSuccessExecute)
             {
                 if (response.PublicKeys != null)
@@ -222,18 +222,18 @@ namespace Branenor.Server.Service
         /// </summary>
         public static List<PublicKeyModel> GetPublicKey(CertPublicKeyRequset param,out List<string> listCloseEmail)
         {
-            var _PublicKey = new CertPublicKeysGetRequest();
+            var request = new CertPublicKeysGetRequest();
             listCloseEmail = new List<string>();
-            _PublicKey.Email = param.email;
-            _PublicKey.Emails = param.RequestEmail;
-            _PublicKey.LastUpdate = param.LastUpdate;
-            _PublicKey.SkipNum = param.SkipNum;
-            _PublicKey.TakeNum = param.TakeNum;
-            _PublicKey.Connect.Email = param.email;
+            request.Email = param.email;
+            request.Emails = param.RequestEmail;
+            request.LastUpdate = param.LastUpdate;
+            request.SkipNum = param.SkipNum;
+            request.TakeNum = param.TakeNum;
+            request.Connect.Email = param.email;
 
             var help = new RandomHelper();
-            _PublicKey.RequestType = help.GetPublicKeyOnMail;
-            var response = Execute<CertPublicKeysGetResponse>(_PublicKey);
+            request.RequestType = help.GetPublicKeyOnMail;
+            var response = Execute<CertPublicKeysGetResponse>(request);
             if (response.IsSuccess && response.IsSuccessExecute)
             {
                 // On failure this stays the empty list assigned above, so it is never null then.
@@ -270,15 +270,15 @@ namespace Branenor.Server.Service
         /// </summary>
         public static bool AddPublicKey(string email, IList<PublicKeyModel> keys)
         {
-            var _PublicKey = new CertPublicKeyAddRequest()
+            var request = new CertPublicKeyAddRequest()
             {
                 PublicKeys = keys,
             };
-            _PublicKey.Connect.Email = email;
+            request.Connect.Email = email;
 
             var help = new RandomHelper();
-            _PublicKey.RequestType = help.AddPublicKey;
-            var response = Execute<CertPublicKeyAddResponse>(_PublicKey);
+            request.RequestType = help.AddPublicKey;
+            var response = Execute<CertPublicKeyAddResponse>(request);
             if (response.IsSuccess && response.IsSuccessExecute)
             {
                 return true;

@@ -63,11 +63,11 @@ namespace Branenor.Server.Service
         {
 
             // Also checks the response for null, unlike AllowType.
-            var SecurityAllowResponse = Execute<SecurityCheckResponse>(request);
+            var response = Execute<SecurityCheckResponse>(request);
 
-            if (SecurityAllowResponse != null && SecurityAllowResponse.IsSuccess && SecurityAllowResponse.IsSuccessExecute)
+            if (response != null && response.IsSuccess && response.IsSuccessExecute)
             {
-                return SecurityAllowResponse.Resources;
+                return response.Resources;
             }
             return null;
         }
@@ -83,11 +83,11 @@ namespace Branenor.Server.Service
             RandomHelper help = new RandomHelper();
             request.RequestType = help.CheckSecureResources;
             request.ClientRequestTimeout = new TimeSpan(0, 0, 5);
-            var SecurityAllowResponse = Execute<SecurityCheckResponse>(request);
+            var response = Execute<SecurityCheckResponse>(request);
           
-            if (SecurityAllowResponse!=null && SecurityAllowResponse.IsSuccess && SecurityAllowResponse.IsSuccessExecute)
+            if (response!=null && response.IsSuccess && response.IsSuccessExecute)
             {
-                return SecurityAllowResponse.Resources;
+                return response.Resources;
             }
             return null;
         }

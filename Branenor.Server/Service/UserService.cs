@@ -245,7 +245,7 @@ namespace Branenor.Server.Service
             request.RequestType = helper.GroupModify;
             var result = BaseService.Execute<GroupModifyResponse>(request);
 
-            if (!result.IsSuccessExecute || !result.IsSuccess || result.ResultType == 0)
+            if (!result.IsSuccessExecute || !result.IsSuccess || result.ResultType == GroupModifyResultType.Fail)
             {
                 retryCountGroup++;
                 if (retryCountGroup < 2)
@@ -259,7 +259,7 @@ namespace Branenor.Server.Service
             {
                 return result.ResultType;
             }
-            return 0;
+            return GroupModifyResultType.Fail;
         }
 
         /// <summary>
