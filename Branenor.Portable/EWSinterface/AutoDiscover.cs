@@ -19,15 +19,15 @@ namespace Branenor.Portable.EWSinterface
             // The i:type attribute is stripped before parsing so the serializer does not look for
             // a derived type named StringSetting.
             soapResponseXML = soapResponseXML.Replace("i:type=\"StringSetting\"", "");
-            XDocument arg = XDocument.Parse(soapResponseXML);
+            XDocument document = XDocument.Parse(soapResponseXML);
             XNamespace xmlns = "http://schemas.xmlsoap.org/soap/envelope/";
             // The first child of the SOAP Body is taken as the response message. A reply with no
             // Body makes First throw.
-            XNode xnode = arg.Descendants(xmlns + "Body").First().FirstNode;
+            XNode xnode = document.Descendants(xmlns + "Body").First().FirstNode;
 
-            GetUserSettingsResponseMessage aa = (GetUserSettingsResponseMessage)new XmlSerializer(typeof(GetUserSettingsResponseMessage)).Deserialize(xnode.CreateReader());//反序列化 
+            GetUserSettingsResponseMessage responseMessage = (GetUserSettingsResponseMessage)new XmlSerializer(typeof(GetUserSettingsResponseMessage)).Deserialize(xnode.CreateReader());//反序列化 
 
-            return aa.Response.UserResponses;
+            return responseMessage.Response.UserResponses;
         }
 
        

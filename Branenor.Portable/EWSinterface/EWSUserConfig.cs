@@ -24,34 +24,34 @@ namespace Branenor.Portable.EWSinterface
         /// "08.03.1834.000" gives 8.3 and so Exchange2007_SP1. Wrong shape or non-numeric parts
         /// fall back.
         /// </summary>
-        public static ExchangeServerVersion ConvertToVersionType1(string buildNumber) //Microsoft Exchange Server 的内部版本号"08.03.1834.000"
+        public static ExchangeServerVersion ConvertBuildNumberToVersionType(string buildNumber) //Microsoft Exchange Server 的内部版本号"08.03.1834.000"
         {
             ExchangeServerVersion version = ExchangeServerVersion.Exchange2007_SP1;
             if (string.IsNullOrEmpty(buildNumber))
             {
                 return version;
             }
-            string[] numlist = buildNumber.Split('.');
-            if (numlist.Length != 4)
+            string[] parts = buildNumber.Split('.');
+            if (parts.Length != 4)
             {
                 return version;
             }
 
-            int num1 = 0;
-            int num2 = 0;
-            if (!int.TryParse(numlist[0], out num1)
-            || !int.TryParse(numlist[1], out num2))
+            int major = 0;
+            int minor = 0;
+            if (!int.TryParse(parts[0], out major)
+            || !int.TryParse(parts[1], out minor))
             {
                 return version;
             }
 
-            if (num1 < 8)
+            if (major < 8)
             {
                 return version;
             }
-            if (num1 == 8)
+            if (major == 8)
             {
-                switch (num2)
+                switch (minor)
                 {
                     case 0:
                         return ExchangeServerVersion.Exchange2007;
@@ -59,13 +59,13 @@ namespace Branenor.Portable.EWSinterface
                         return ExchangeServerVersion.Exchange2007_SP1;
                 }
             }
-            else if (num1 > 8 && num1 < 14)
+            else if (major > 8 && major < 14)
             {
                 return version;
             }
-            else if (num1 == 14)
+            else if (major == 14)
             {
-                switch (num2)
+                switch (minor)
                 {
                     case 1:
                         return ExchangeServerVersion.Exchange2010_SP1;
@@ -75,9 +75,9 @@ namespace Branenor.Portable.EWSinterface
                     default:
                         return ExchangeServerVersion.Exchange2010;
                 }
-            }else if(num1 == 15)
+            }else if(major == 15)
             {
-                switch (num2)
+                switch (minor)
                 {
                     case 0:
                         return ExchangeServerVersion.Exchange2013_SP1;
@@ -116,7 +116,7 @@ namespace Branenor.Portable.EWSinterface
                 }
                 else
                 {
-                    return ConvertToVersionType1(strList[0].Trim());
+                    return ConvertBuildNumberToVersionType(strList[0].Trim());
                 }
             }
             else
@@ -127,7 +127,7 @@ namespace Branenor.Portable.EWSinterface
                 }
                 else 
                 {
-                    return ConvertToVersionType1(strList[1].Trim());
+                    return ConvertBuildNumberToVersionType(strList[1].Trim());
                 }
             }
         }

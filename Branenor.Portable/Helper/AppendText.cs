@@ -225,11 +225,11 @@ namespace Branenor.Portable.Helper
             var mailAccountBLL = BusinessFactory.GetInstance<MailAccountBLL>();
             // Groups by body hash and keeps every entry after the first in each group, so any hash
             // seen twice with this subject counts as a duplicate.
-            var hasRepeat = emailBodieslist.getMoreThanOnceRepeated(z => z.bodyMD5).ToList().Where(a => a.subject == subject);//查询具有重复值得实体对象
+            var repeatedBodies = emailBodieslist.getMoreThanOnceRepeated(z => z.bodyMD5).ToList().Where(a => a.subject == subject);//查询具有重复值得实体对象
             // 3 is stored when the same body appears twice, 2 otherwise; the value is saved both
             // to storage and to the in-memory model.
             var result = 0;//region 0:正常; 1:文件夹/附件丢失;2:数据不符合邮箱规范;3:数据被恶意篡改;
-            if (hasRepeat != null && hasRepeat.Count() > 0)
+            if (repeatedBodies != null && repeatedBodies.Count() > 0)
             {
                 result = 3;
                 mailAccountBLL.UpdateAppend(mailAccountModel.MailAccount, 3);

@@ -15,13 +15,13 @@ namespace Branenor.Portable.Helper
             if (Rg.IsMatch(nickName))
                 return false;
 
-			if(nickName.Length > 64)
+			if(nickName.Length > ComConst.LengthLimitConst.Length64)
 				return false;
 
 			if (string.IsNullOrEmpty (mailAddress))
 				return false;
 
-			if (Encoding.UTF8.GetBytes (mailAddress).Length > 244)
+			if (Encoding.UTF8.GetBytes (mailAddress).Length > ComConst.LengthLimitConst.Length244)
 				return false;
 
             if (!StringFormatHelper.IsEmailAddress(mailAddress))

@@ -51,10 +51,10 @@ namespace Branenor.Portable.Helper
             if (htmlDoc == null)
                 throw new ArgumentNullException("htmlDoc");
 
-            foreach (HtmlNode link in htmlDoc.DocumentNode.Descendants("form"))
+            foreach (HtmlNode form in htmlDoc.DocumentNode.Descendants("form"))
             {
-                if (link.Attributes.Contains("action"))
-                    link.Attributes.Remove("action");
+                if (form.Attributes.Contains("action"))
+                    form.Attributes.Remove("action");
             }
         }
 

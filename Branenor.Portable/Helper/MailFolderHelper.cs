@@ -157,8 +157,8 @@ namespace Branenor.Portable.Helper
         {
             // Existing special local folders count as already known roles, so a custom trash or
             // spam folder is not created again.
-            var needAddFolderInfo = localFolders.Where(t => t.FolderAttribute != FolderAttributeType.Normal);
-            specialFolderInfoLists.AddRange(needAddFolderInfo);
+            var localSpecialFolders = localFolders.Where(t => t.FolderAttribute != FolderAttributeType.Normal);
+            specialFolderInfoLists.AddRange(localSpecialFolders);
             foreach (var serverFolder in serverFolders)
             {
                 MailFolderInfo mailFolderInfo = null;
@@ -205,8 +205,8 @@ namespace Branenor.Portable.Helper
             // First pass: collect the roles the server flags, keeping only the first folder per
             // role, and skipping roles already held locally.
             var specialMailFolderInfoLists = new List<MailFolderInfo>();
-            var needAddFolderInfo = localFolders.Where(t => t.FolderAttribute != FolderAttributeType.Normal);
-            specialMailFolderInfoLists.AddRange(needAddFolderInfo);
+            var localSpecialFolders = localFolders.Where(t => t.FolderAttribute != FolderAttributeType.Normal);
+            specialMailFolderInfoLists.AddRange(localSpecialFolders);
 
             foreach (var serverFolder in serverFolders)
             {
@@ -423,7 +423,7 @@ namespace Branenor.Portable.Helper
         public static MailFolderInfo CreateMailFolderInfo(string mailAccount, FolderAttributeType folderAttribute, string folderName, string fullName, FolderType folderType)
         {
 
-            var mailFolderInfo = new MailFolderInfo
+            return new MailFolderInfo
             {
                 MailAccount = mailAccount,
                 FolderAttribute = folderAttribute,
@@ -431,7 +431,6 @@ namespace Branenor.Portable.Helper
                 FullName = fullName,
                 FolderType = folderType
             };
-            return mailFolderInfo;
         }
         /// <summary>
         /// 绑定邮箱文件夹
@@ -698,13 +697,13 @@ namespace Branenor.Portable.Helper
 
             try
             {
-                int itemp = fullName.LastIndexOf(folderName);
-                if (itemp > 0)
+                int nameIndex = fullName.LastIndexOf(folderName);
+                if (nameIndex > 0)
                 {
                     // The character just before the last occurrence of the folder name is taken as
                     // the separator. For example, "INBOX/Work" with name "Work" gives index 6, so
                     // the separator is "/".
-                    result = fullName.Substring(itemp - 1, 1);
+                    result = fullName.Substring(nameIndex - 1, 1);
                 }
                 // If the name never appears in the full name, "." is assumed. If the name is the
                 // whole full name (index 0), the result stays empty, and callers treat the folder
@@ -745,8 +744,8 @@ namespace Branenor.Portable.Helper
             string result = string.Empty;
             // Indentation is one full-width space per path segment of the parent, capped at four.
             // For example, parent "A/B/C" splits into three parts and gives three spaces.
-            string[] temp = parentFolderName.Split(new[] { folderSeparator }, StringSplitOptions.None);
-            for (int i = 0; i < temp.Length; i++)
+            string[] segments = parentFolderName.Split(new[] { folderSeparator }, StringSplitOptions.None);
+            for (int i = 0; i < segments.Length; i++)
             {
                 if (i < 4)
                 {

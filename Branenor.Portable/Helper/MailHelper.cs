@@ -36,8 +36,8 @@ namespace Branenor.Portable.Helper
             if (contentType != null)
             {
                 string[] types = contentType.Split(';');
-                string tmp = types[0];
-                if (tmp.Trim().ToLowerInvariant() == "application/pkcs7-mime")
+                string mediaType = types[0];
+                if (mediaType.Trim().ToLowerInvariant() == "application/pkcs7-mime")
                 {
                     foreach (Match match in Regex.Matches(contentType, "(?<=\\bsmime-type=)\\S+\\b"))
                     {
@@ -57,7 +57,7 @@ namespace Branenor.Portable.Helper
                     }
                     securityType = SecurityType.SignEncrypt;
                 }
-                else if (tmp.Trim().ToLowerInvariant() == "multipart/signed")
+                else if (mediaType.Trim().ToLowerInvariant() == "multipart/signed")
                 {
                     securityType = SecurityType.Signed;
 
@@ -139,7 +139,7 @@ namespace Branenor.Portable.Helper
         private static bool DateString2Local(string dateString, out DateTime localTime)
         {
             localTime = DateTime.MinValue;
-            var flag = false;
+            var parsed = false;
             var formateStr = "";
             try
             {
@@ -156,15 +156,15 @@ namespace Branenor.Portable.Helper
                                                 System.Globalization.CultureInfo.InvariantCulture,
                                                 System.Globalization.DateTimeStyles.AdjustToUniversal);
 
-                flag = true;
+                parsed = true;
             }
             catch
             {
-                flag = false;
+                parsed = false;
             }
-            if (flag)
+            if (parsed)
             {
-                return flag;
+                return parsed;
             }
             //dd格式字母
             try
@@ -182,13 +182,13 @@ namespace Branenor.Portable.Helper
                                                 System.Globalization.CultureInfo.InvariantCulture,
                                                 System.Globalization.DateTimeStyles.AdjustToUniversal);
 
-                flag = true;
+                parsed = true;
             }
             catch
             {
-                flag = false;
+                parsed = false;
             }
-            return flag;
+            return parsed;
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Branenor.Portable.Helper
         /// <returns></returns>
         private static MailInfo CreateMailInfo(string mailAccount, int folderId, int size, string uid, DateTime mailDate)
         {
-            MailInfo mailInfo = new MailInfo
+            return new MailInfo
             {
                 MailAccount = mailAccount,
                 MailFolderId = folderId,
@@ -334,7 +334,6 @@ namespace Branenor.Portable.Helper
                 Uid = uid,
                 CreateDateTime = DateTime.UtcNow
             };
-            return mailInfo;
         }
 
         /// <summary>
@@ -919,11 +918,11 @@ namespace Branenor.Portable.Helper
                 {
                     var nickName = string.Empty;
                     var email = string.Empty;
-                    int type1 = 0;
-                    ResolveContacts(currentAccount, item, ref nickName, ref email, ref type1);
+                    int contactType = 0;
+                    ResolveContacts(currentAccount, item, ref nickName, ref email, ref contactType);
                     if (!string.IsNullOrEmpty(email))
                     {
-                        contactList.Add(new ContactInfo() { NickName = nickName, MailAddress = email, Type = type1 });
+                        contactList.Add(new ContactInfo() { NickName = nickName, MailAddress = email, Type = contactType });
                     }
                 }
             }
@@ -973,8 +972,8 @@ namespace Branenor.Portable.Helper
             {
                 var nickName = string.Empty;
                 var email = string.Empty;
-                int type1 = 0;
-                ResolveContacts(currentAccount, item, ref nickName, ref email, ref type1);
+                int contactType = 0;
+                ResolveContacts(currentAccount, item, ref nickName, ref email, ref contactType);
                 if (!string.IsNullOrEmpty(email))
                 {
                     contactList.Add(new ContactInfo() { NickName = nickName, MailAddress = email });
@@ -1240,14 +1239,14 @@ namespace Branenor.Portable.Helper
 
         private string GetAccountName(string mailAccount, string defaultNickName, string text)
         {
-            var mailName = string.Empty;
-            var mailAddress = string.Empty;
-            SplitMailAddress_NotSplitEmail(text, ref mailName, ref mailAddress);
-            if (mailName != mailAccount || mailAddress == defaultNickName) //默认昵称和返回的昵称相同则不保存
+            var address = string.Empty;
+            var name = string.Empty;
+            SplitMailAddress_NotSplitEmail(text, ref address, ref name);
+            if (address != mailAccount || name == defaultNickName) //默认昵称和返回的昵称相同则不保存
             {
                 return null;
             }
-            return mailAddress;
+            return name;
         }
 
     }

@@ -18,7 +18,7 @@ namespace Branenor.Portable.Helper
     {
         private static readonly object SynObject = new object();
 
-        private static CustomTemporarySecureMimeContext _secureMimeContextDict;
+        private static CustomTemporarySecureMimeContext _secureMimeContext;
         private static ResolveCertificateHelper _instance;
         public static ResolveCertificateHelper Instance
         {
@@ -38,7 +38,7 @@ namespace Branenor.Portable.Helper
 
         private ResolveCertificateHelper()
         {
-            _secureMimeContextDict = new CustomTemporarySecureMimeContext();
+            _secureMimeContext = new CustomTemporarySecureMimeContext();
         }
 
         public void InitResolveCertificate(string mailAccount, List<CertificateInfo> certList)
@@ -63,13 +63,13 @@ namespace Branenor.Portable.Helper
 
         private CustomTemporarySecureMimeContext AddSecureMimeContextToDictionary(string mailAccount)
         {
-            if (_secureMimeContextDict == null)
+            if (_secureMimeContext == null)
             {
-                _secureMimeContextDict = new CustomTemporarySecureMimeContext();
+                _secureMimeContext = new CustomTemporarySecureMimeContext();
             }
             CryptographyContext.Register(typeof(CustomTemporarySecureMimeContext));
 
-            return _secureMimeContextDict;
+            return _secureMimeContext;
         }
 
         private bool ImportResolveCertificate(CustomTemporarySecureMimeContext temporarySecureMimeContext, CertificateInfo cerInfo)
@@ -107,12 +107,12 @@ namespace Branenor.Portable.Helper
 
         public CustomTemporarySecureMimeContext GetSecureMimeContext(string mailAccount)
         {
-            if (_secureMimeContextDict == null)
+            if (_secureMimeContext == null)
             {
                 return new CustomTemporarySecureMimeContext();
             }
 
-            return _secureMimeContextDict;
+            return _secureMimeContext;
         }
 
         public void Remove(CertificateInfo info)
@@ -121,7 +121,7 @@ namespace Branenor.Portable.Helper
             {
                 if (!string.IsNullOrEmpty(info.SubjectName))
                 {
-                    _secureMimeContextDict.Remove(new MemoryStream(info.PfxRaw), info.SubjectName);
+                    _secureMimeContext.Remove(new MemoryStream(info.PfxRaw), info.SubjectName);
                 }
             }
             catch (Exception)

@@ -375,9 +375,9 @@ namespace Branenor.Portable.Helper
                     original = message.Body;
                 }
 
-                var flag = VerifySignature(resolveMailModel, digitalSignatureCollection, resolveStatus);
+                var verified = VerifySignature(resolveMailModel, digitalSignatureCollection, resolveStatus);
 
-                resolveMailModel.ResolveResult = flag ? ResolveMailResult.NormalSigned : ResolveMailResult.NormalNotSignedAndVerifyFailed;
+                resolveMailModel.ResolveResult = verified ? ResolveMailResult.NormalSigned : ResolveMailResult.NormalNotSignedAndVerifyFailed;
 
                 if (isPgpSign)
                 {
@@ -608,7 +608,7 @@ namespace Branenor.Portable.Helper
         private static bool VerifySignature(ResolveMailModel resolveMailModel, DigitalSignatureCollection digitalSignatureCollection, ResolveMailStatus resolveStatus)
         {
             //// 无证书验证未通过
-            bool flag = true;
+            bool verified = true;
 
             if (digitalSignatureCollection == null || digitalSignatureCollection.Count == 0)
             {
@@ -651,7 +651,7 @@ namespace Branenor.Portable.Helper
                     //// Verify(true) checks the content against the signature only: the signer's trust is the level's (ValidationSign)
                     if ((resolveMailModel.CertLevel == -3 || resolveMailModel.CertLevel == -2 || resolveMailModel.CertLevel == -1))
                     {
-                        flag = secureMimeDigitalSignature.Verify(true);
+                        verified = secureMimeDigitalSignature.Verify(true);
                     }
                     else
                     {
@@ -675,7 +675,7 @@ namespace Branenor.Portable.Helper
                             }
                         }
 
-                        flag = secureMimeDigitalSignature.Verify(true);
+                        verified = secureMimeDigitalSignature.Verify(true);
                     }
                 }
             }
@@ -684,7 +684,7 @@ namespace Branenor.Portable.Helper
                 return false;
             }
 
-            return flag;
+            return verified;
         }
 
         private static void TasVerify(SecureMimeDigitalSignature signature, ResolveMailModel resolveMailModel)
@@ -891,10 +891,10 @@ namespace Branenor.Portable.Helper
                 //// 如果Html为空 办法搜索
                 if (string.IsNullOrEmpty(mailContentText) && message.Body is MimeKit.MultipartRelated)
                 {
-                    var multipartRelated = message.BodyParts.OfType<MimeKit.TextPart>().FirstOrDefault(t => t.IsHtml);
-                    if (multipartRelated != null)
+                    var htmlPart = message.BodyParts.OfType<MimeKit.TextPart>().FirstOrDefault(t => t.IsHtml);
+                    if (htmlPart != null)
                     {
-                        mailContentText = multipartRelated.Text;
+                        mailContentText = htmlPart.Text;
                     }
                 }
 

@@ -46,7 +46,7 @@ namespace Branenor.Portable.Helper
             BodyBuilder body = GetBodyBuilder(bodyHtml, isHtml);
 
             //动态构建消息内容
-            MimeMessage collection = new MimeMessage()
+            MimeMessage message = new MimeMessage()
             {
                 Subject = subject
             };
@@ -56,16 +56,16 @@ namespace Branenor.Portable.Helper
             {
                 accountModel.NickName = accountModel.MailAccount;
             }
-            collection.From.Add(new MailboxAddress(accountModel.NickName, accountModel.MailAccount));
+            message.From.Add(new MailboxAddress(accountModel.NickName, accountModel.MailAccount));
 
             //添加邮件接收人
-            GetMailboxAddress(collection.To, toDic);
+            GetMailboxAddress(message.To, toDic);
 
             //添加抄送人
-            GetMailboxAddress(collection.Cc, ccDic);
+            GetMailboxAddress(message.Cc, ccDic);
 
             //添加密送人
-            GetMailboxAddress(collection.Bcc, bccDic);
+            GetMailboxAddress(message.Bcc, bccDic);
 
             //添加附件
             if (attachmentDic != null)
@@ -76,18 +76,18 @@ namespace Branenor.Portable.Helper
                     body.Attachments.Add(item.Value.AttachmentName, item.Value.Bytes, contentType);
                 }
             }
-            collection.Body = body.ToMessageBody();
-            collection.Body.ContentType.Charset = "utf-8";
+            message.Body = body.ToMessageBody();
+            message.Body.ContentType.Charset = "utf-8";
             //群组信息
             if (!string.IsNullOrEmpty(groupInfo))
             {
-                collection.Headers.Add("groupid", groupInfo);
+                message.Headers.Add("groupid", groupInfo);
             }
             //添加邮件头
-            collection.Headers.Add(HeaderId.Organization, "mail-service.example");
+            message.Headers.Add(HeaderId.Organization, "mail-service.example");
 
             //配置ContentDisposition属性为参数值进行RFC2047编码
-            foreach (var part in collection.BodyParts)
+            foreach (var part in message.BodyParts)
             {
                 if (part.ContentDisposition != null)
                 {
@@ -98,9 +98,9 @@ namespace Branenor.Portable.Helper
                 }
             }
 
-            if (collection.Attachments != null)
+            if (message.Attachments != null)
             {
-                foreach (MimeEntity attachment in collection.Attachments)
+                foreach (MimeEntity attachment in message.Attachments)
                 {
                     if (attachment.IsAttachment && attachment is TextPart)
                     {
@@ -115,11 +115,11 @@ namespace Branenor.Portable.Helper
             //回执
             if (hasReadReceipt)
             {
-                AddReadReceipt(collection);
+                AddReadReceipt(message);
             }
 
 
-            return collection;
+            return message;
 
         }
 
@@ -619,16 +619,16 @@ namespace Branenor.Portable.Helper
                     mailSendStatus = MailSendStatus.OtherFailed;
                     break;
                 case SmtpSendStatus.IsNotAuthenticated:
-                    promptValue = Res.AppResource.账号或者密码错误_邮件发送失败.ToString();
+                    promptValue = Res.AppResource.账号或者密码错误_邮件发送失败;
                     mailSendStatus = MailSendStatus.AuthenticationFailed;
                     break;
 
                 case SmtpSendStatus.BeyondSendLimit:
-                    promptValue = Res.AppResource.连接邮件服务器失败_邮件发送失败.ToString();
+                    promptValue = Res.AppResource.连接邮件服务器失败_邮件发送失败;
                     mailSendStatus = MailSendStatus.OtherFailed;
                     break;
                 case SmtpSendStatus.SmtpCommandException:
-                    promptValue = Res.AppResource.邮件服务器出错_邮件发送失败.ToString();
+                    promptValue = Res.AppResource.邮件服务器出错_邮件发送失败;
                     mailSendStatus = MailSendStatus.AuthenticationFailed;
                     break;
                 case SmtpSendStatus.Unknown:

@@ -315,8 +315,7 @@ namespace Branenor.Portable.Helper
 
         public static bool CheckDomain(string domain)
         {
-            var obj = @domain;
-            return new Regex(@"^[a-zA-Z0-9_\u4e00-\u9fa5]{0,1}[-a-zA-Z0-9_\u4e00-\u9fa5]{0,62}[a-zA-Z0-9*_\u4e00-\u9fa5]{1,62}(\.[a-zA-Z0-9_\u4e00-\u9fa5]{1}[-a-zA-Z0-9_\u4e00-\u9fa5]{0,62})+$").Match(obj).Success;
+            return new Regex(@"^[a-zA-Z0-9_\u4e00-\u9fa5]{0,1}[-a-zA-Z0-9_\u4e00-\u9fa5]{0,62}[a-zA-Z0-9*_\u4e00-\u9fa5]{1,62}(\.[a-zA-Z0-9_\u4e00-\u9fa5]{1}[-a-zA-Z0-9_\u4e00-\u9fa5]{0,62})+$").Match(domain).Success;
         }
     }
 }

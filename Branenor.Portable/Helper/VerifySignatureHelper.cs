@@ -76,9 +76,9 @@ namespace Branenor.Portable.Helper
                     // The protocol parameter of a multipart/signed body names the signature type,
                     // and bodies whose protocol the context does not support keep a null
                     // collection and end as false.
-                    var smimeType = signed.ContentType.Parameters["protocol"];
+                    var protocol = signed.ContentType.Parameters["protocol"];
 
-                    if (ctx.Supports(smimeType))
+                    if (ctx.Supports(protocol))
                     {
                         digitalSignatures = signed.Verify(ctx);
                     }

@@ -58,9 +58,9 @@ namespace Branenor.Portable.Helper
             foreach (var item in models)
             {
                 ContactModel viewModel = new ContactModel(item);
-                // Type 4 entries are only shown when their group record still exists, and the rest
+                // Group entries are only shown when their group record still exists, and the rest
                 // pass straight through.
-                if (item.Type == 4)
+                if (item.Type == (int)Common.Enum.ContactType.Group)
                 {
                     if (!string.IsNullOrEmpty(item.RelationId))
                     {
