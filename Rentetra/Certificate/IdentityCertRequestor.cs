@@ -283,22 +283,22 @@ namespace Rentetra.Certificate
                 // empty and no private key is stored.
                 getModel.ListCertInfo.Add(new IdentityCertInfoRequest { Level = item.Level, ValidationID = item.ValidationID, CSR = csr });
             }
-            var getMode = IdentityService.GetIdentityCert(mailAccount, getModel);
-            if (getMode == null || getMode.Status != IdentityCertGetStatus.Success)
+            var getResult = IdentityService.GetIdentityCert(mailAccount, getModel);
+            if (getResult == null || getResult.Status != IdentityCertGetStatus.Success)
             {
                 return;
             }
-            if (getMode.ListCert == null || getMode.ListCert.Count == 0)
+            if (getResult.ListCert == null || getResult.ListCert.Count == 0)
                 return;
             var needChangeDefault = new List<CertificateInfo>();
-            foreach (var item in getMode.ListCert)
+            foreach (var item in getResult.ListCert)
             {
                 // A fresh hash of a random GUID is passed to the installer on every certificate.
-                var hashAlg = PKIHelper.ComputeHash(Guid.NewGuid().ToString(), "sha_256");
+                var pfxPassword = PKIHelper.ComputeHash(Guid.NewGuid().ToString(), "sha_256");
                 var prikey = prikeyDict[item.ValidationID + item.Level.ToString()];
                 // A null result means installation failed. The record then stays uninstalled and
                 // is retried on a later check.
-                var cert = ServerCertInstaller.InstallIdentityCert(mailAccount, item.Content, hashAlg, prikey, item.Level, algType);
+                var cert = ServerCertInstaller.InstallIdentityCert(mailAccount, item.Content, pfxPassword, prikey, item.Level, algType);
                 if (cert != null)
                 {
                     needChangeDefault.Add(cert);

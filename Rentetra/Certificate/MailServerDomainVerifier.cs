@@ -282,7 +282,6 @@ namespace Rentetra.Certificate
 			}
 			AddLog("查询结果: " + infoStr);
 
-			var mailServerSN = mailServerName;
 			var checkResult = false;
 			switch (serverProtocolType)
 			{
@@ -290,7 +289,7 @@ namespace Rentetra.Certificate
 				case MailProtocolType.SMTP://只有SMTP 根本没有AutoDiscover,只是为了Exchange搞成SMTP类型，所以不会有半截子设置情况
 					{
 						// Server names are compared exactly, with case kept.
-						if (settings.EXCHANGE != null && settings.EXCHANGE.Server == mailServerSN)
+						if (settings.EXCHANGE != null && settings.EXCHANGE.Server == mailServerName)
 						{
 							checkResult = true;
 						}
@@ -298,7 +297,7 @@ namespace Rentetra.Certificate
 					}
 				case MailProtocolType.IMAP:
 					{
-						if (settings.IMAP != null && settings.IMAP.Server == mailServerSN)
+						if (settings.IMAP != null && settings.IMAP.Server == mailServerName)
 						{
 							checkResult = true;
 						}
@@ -306,7 +305,7 @@ namespace Rentetra.Certificate
 					}
 				case MailProtocolType.POP3:
 					{
-						if (settings.POP3 != null && settings.POP3.Server == mailServerSN)
+						if (settings.POP3 != null && settings.POP3.Server == mailServerName)
 						{
 							checkResult = true;
 						}

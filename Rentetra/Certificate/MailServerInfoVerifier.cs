@@ -31,12 +31,12 @@ namespace Rentetra.Certificate
         public string SimulatedLoginIP { get; set; } = string.Empty;
 
         /// <summary>
-        /// Any protocol type not handled by the switch returns false, because flag starts false.
+        /// Any protocol type not handled by the switch returns false, because result starts false.
         /// </summary>
         public bool Verify(MailAccountInfo mailAccountInfo, MailServerInfo receivedMailServer)
         {
             AddLog($"开始验证邮箱用户名和密码; ({mailAccountInfo.MailAccount}/{receivedMailServer.ServerName})");
-            bool flag = false;
+            bool result = false;
             // The stored Priority field holds the AES-encrypted password. It is decrypted once
             // here and passed to every protocol branch.
             string decryptAuthorPwd = Crypto.GetInstance().AesDecrypt(mailAccountInfo.Priority);
@@ -44,17 +44,17 @@ namespace Rentetra.Certificate
             switch (receivedMailServer.ServerType)
             {
                 case MailProtocolType.Exchange:
-                    flag = VerifyExchange(mailAccountInfo, decryptAuthorPwd, receivedMailServer);
+                    result = VerifyExchange(mailAccountInfo, decryptAuthorPwd, receivedMailServer);
                     break;
                 case MailProtocolType.Imap:
-                    flag = VerifyImap(mailAccountInfo.UserName, decryptAuthorPwd, receivedMailServer, oAuthServerType);
+                    result = VerifyImap(mailAccountInfo.UserName, decryptAuthorPwd, receivedMailServer, oAuthServerType);
                     break;
                 case MailProtocolType.Pop3:
-                    flag = VerifyPop3(mailAccountInfo.UserName, decryptAuthorPwd, receivedMailServer, oAuthServerType);
+                    result = VerifyPop3(mailAccountInfo.UserName, decryptAuthorPwd, receivedMailServer, oAuthServerType);
                     break;
             }
-            AddLog($"验证结果: [{flag.ToString()}];");
-            return flag;
+            AddLog($"验证结果: [{result.ToString()}];");
+            return result;
         }
 
         /// <summary>

@@ -39,8 +39,8 @@ namespace Rentetra.Certificate
 
 
             List<CertCheckModel> certCheckList = new List<CertCheckModel>();
-            var l = serverCertList.Where(c => c.CertOptionUseType == CertUsableType.SignCert && c.AlgType != CertAlgType.Sm2);
-            foreach (var ci in l)
+            var rsaSignCertList = serverCertList.Where(c => c.CertOptionUseType == CertUsableType.SignCert && c.AlgType != CertAlgType.Sm2);
+            foreach (var ci in rsaSignCertList)
             {
                 certCheckList.Add(new CertCheckModel()
                 {
@@ -122,7 +122,7 @@ namespace Rentetra.Certificate
 
             if (certCheckResult.HasNeedSignCert)
             {
-                foreach (var cert in l)
+                foreach (var cert in rsaSignCertList)
                 {
                     certBLL.Delete(cert.Id);
                 }
@@ -292,9 +292,9 @@ namespace Rentetra.Certificate
 
             foreach (CertificateInfo encrypt in encryptCertList)
             {
-                CertCheckModel temp =
+                CertCheckModel deletedModel =
                     certCheckModelList.FirstOrDefault(o => o.SerialNo.ToUpperInvariant() == encrypt.SerialNumber.ToUpperInvariant() && o.Status == CertStatus.Deleted);
-                if (temp != null)
+                if (deletedModel != null)
                 {
                     CacheHelper.RemoveCertCache(encrypt);
                     continue;

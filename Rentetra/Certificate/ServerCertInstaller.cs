@@ -201,8 +201,8 @@ namespace Rentetra.Certificate
           bool hasSetProtectPassword, bool isDefault)
         {
             var certBll = BusinessFactory.GetInstance<CertificateBLL>();
-            var old1 = certBll.GetLocalDefaultEncryCert(mailAccount, CertAlgType.RSA);
-            var old2 = certBll.GetLocalDefaultSignCert(mailAccount, CertAlgType.RSA);
+            var oldDefaultEncryptCert = certBll.GetLocalDefaultEncryCert(mailAccount, CertAlgType.RSA);
+            var oldDefaultSignCert = certBll.GetLocalDefaultSignCert(mailAccount, CertAlgType.RSA);
 
             certContent = certContent.Replace('_', '/').Replace('-', '+');
             switch (certContent.Length % 4)
@@ -244,15 +244,15 @@ namespace Rentetra.Certificate
             }
             if (isDefault)
             {
-                if(old1!=null && old1.SerialNumber != certificateInfo.SerialNumber)
+                if(oldDefaultEncryptCert!=null && oldDefaultEncryptCert.SerialNumber != certificateInfo.SerialNumber)
                 {
-                    old1.CertUse = CertUsableType.NoUse;
-                    certBll.Update(old1,false);
+                    oldDefaultEncryptCert.CertUse = CertUsableType.NoUse;
+                    certBll.Update(oldDefaultEncryptCert,false);
                 }
-                if (old2 != null && old2.SerialNumber != certificateInfo.SerialNumber)
+                if (oldDefaultSignCert != null && oldDefaultSignCert.SerialNumber != certificateInfo.SerialNumber)
                 {
-                    old2.CertUse = CertUsableType.NoUse;
-                    certBll.Update(old2,false);
+                    oldDefaultSignCert.CertUse = CertUsableType.NoUse;
+                    certBll.Update(oldDefaultSignCert,false);
                 }
             }
             var cert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);

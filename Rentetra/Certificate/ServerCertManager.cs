@@ -581,10 +581,10 @@ namespace Rentetra.Certificate
                 }
                 else
                 {
-                    byte[] customHeaders = null;
+                    byte[] serverCertBytes = null;
                     // An empty login name falls back to the mail address.
                     string userName = string.IsNullOrWhiteSpace(accountModel.LoginName) ? accountModel.MailAccount : accountModel.LoginName;
-                    result = ExchangeServer.GetInstance().VerifyLoginByGetFolder(ref userName, accountModel, ref customHeaders);
+                    result = ExchangeServer.GetInstance().VerifyLoginByGetFolder(ref userName, accountModel, ref serverCertBytes);
                 }
             }
             catch (Exception ex)

@@ -72,9 +72,9 @@ namespace Rentetra.Certificate
 			var subjectName = v1RsaSignCert.SubjectName;
 			// This overload looks up the PFX by the certificate's CertAccount, while the other
 			// signing methods pass mailAccount instead.
-			var pfxCert1 = CertificatePCL.GetPfxCertBytes(v1RsaSignCert.CertAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
+			var pfxBytes = CertificatePCL.GetPfxCertBytes(v1RsaSignCert.CertAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
 
-			var key = InstallP12Helper.AnalysisKey(pfxCert1, subjectName);
+			var key = InstallP12Helper.AnalysisKey(pfxBytes, subjectName);
 
 			// Unlike the bool overload, exceptions are not caught here and reach the caller.
 			var signatureBytes = Signer.GenerateSignature(key, id + mailAccount, "SHA256WITHRSA");
@@ -98,15 +98,15 @@ namespace Rentetra.Certificate
 
 				var subjectName = v1RsaSignCert.SubjectName;
 
-				var pfxCert1 = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
+				var pfxBytes = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
 
 				// The PKCS#7 signature and the raw SHA256WITHRSA signature below cover the same
 				// UTF-8 text, id + mailAccount.
-				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxCert1, subjectName, System.Text.Encoding.UTF8.GetBytes(id + mailAccount));
+				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxBytes, subjectName, System.Text.Encoding.UTF8.GetBytes(id + mailAccount));
 
 				signDataWithPfx = Convert.ToBase64String(pkcs7Bytes);
 
-				var key = InstallP12Helper.AnalysisKey(pfxCert1, subjectName);
+				var key = InstallP12Helper.AnalysisKey(pfxBytes, subjectName);
 
 				var signatureBytes = Signer.GenerateSignature(key, id + mailAccount, "SHA256WITHRSA");
 
@@ -129,9 +129,9 @@ namespace Rentetra.Certificate
 
 				var subjectName = v1RsaSignCert.SubjectName;
 
-				var pfxCert1 = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
+				var pfxBytes = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
 
-				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxCert1, subjectName, System.Text.Encoding.UTF8.GetBytes(id + mailAccount));
+				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxBytes, subjectName, System.Text.Encoding.UTF8.GetBytes(id + mailAccount));
 
 				return Convert.ToBase64String(pkcs7Bytes);
 			}
@@ -196,11 +196,11 @@ namespace Rentetra.Certificate
 
 				var subjectName = v1RsaSignCert.SubjectName;
 
-				var pfxCert1 = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
+				var pfxBytes = CertificatePCL.GetPfxCertBytes(mailAccount, v1RsaSignCert.SerialNumber, v1RsaSignCert.SubjectNumber, ref subjectName);
 
 				// Signs the caller's signData exactly as given, not the id + account text used by
 				// the other methods.
-				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxCert1, subjectName, System.Text.Encoding.UTF8.GetBytes(signData));
+				var pkcs7Bytes = Signer.GeneratePKCS7Signature(pfxBytes, subjectName, System.Text.Encoding.UTF8.GetBytes(signData));
 
 				return Convert.ToBase64String(pkcs7Bytes);
 			}

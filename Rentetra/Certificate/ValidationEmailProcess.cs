@@ -56,10 +56,9 @@ namespace Rentetra.Certificate
 
                 string validationCode = requestor.ValidCode;
                 string messageId = requestor.MessageId;
-                string pinCode = requestor.PinCode;
-                var phoneNumber = string.Empty;
+                var vsRandomId = string.Empty;
 
-                return RsaSignCertRequestor.RequstRsaSignCert(mailAccountInfo, validationCode, messageId, phoneNumber, GetCertType.CheckValidEmailCode, logBuilder);
+                return RsaSignCertRequestor.RequstRsaSignCert(mailAccountInfo, validationCode, messageId, vsRandomId, GetCertType.CheckValidEmailCode, logBuilder);
             }
             catch (Exception ex)
             {
@@ -147,11 +146,11 @@ namespace Rentetra.Certificate
                         StringBuilder logBuilder = new StringBuilder();
                         logBuilder.AppendLine($"【获取证书-历史邮件流程】({mailAccount})");
 
-                        var phoneNumber = string.Empty;
-                        var logResult = RsaSignCertRequestor.RequstRsaSignCert(mailAccountInfo, validationCode, messageId, phoneNumber, GetCertType.HistoryEmailCheck, logBuilder);
+                        var vsRandomId = string.Empty;
+                        var requestResult = RsaSignCertRequestor.RequstRsaSignCert(mailAccountInfo, validationCode, messageId, vsRandomId, GetCertType.HistoryEmailCheck, logBuilder);
                         UploadLog(logBuilder.ToString(), mailAccount);
 
-                        if (logResult)
+                        if (requestResult)
                         {
                             result = true;
                             break;

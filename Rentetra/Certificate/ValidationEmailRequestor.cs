@@ -136,7 +136,7 @@ namespace Rentetra.Certificate
             {
                 AddLog("正在检测验证码邮件;");
 
-                string execmd = "";
+                string validCode = "";
                 string messageId = string.Empty;
                 string pinCode = string.Empty;
                 // If no helper is registered for the account, the dictionary lookup throws; the
@@ -155,7 +155,7 @@ namespace Rentetra.Certificate
                 _timerCertStop.StartTimer();
 
                 //防止死循环
-                while (execmd == "")
+                while (validCode == "")
                 {
                     //退出循环条件1:等待获取验证码邮件超时
                     if (stopCycleBool || Comm.CurrentApp.DefaultAccountModel.MailAccount != mailAccount)
@@ -164,7 +164,7 @@ namespace Rentetra.Certificate
                     }
                     if (Comm.CurrentApp.IsNetworkConnected)
                     {
-                        execmd = helper.MatchVerificationCode(mailAccount, certAppRequest, out messageId, out pinCode);
+                        validCode = helper.MatchVerificationCode(mailAccount, certAppRequest, out messageId, out pinCode);
                     }
                     else
                     {
@@ -175,12 +175,12 @@ namespace Rentetra.Certificate
                 }
                 _timerCertStop.StopTimer();
 
-                if (string.IsNullOrEmpty(execmd))
+                if (string.IsNullOrEmpty(validCode))
                 {
                     return false;
                 }
 
-                ValidCode = execmd;
+                ValidCode = validCode;
                 MessageId = messageId;
                 PinCode = pinCode;
 

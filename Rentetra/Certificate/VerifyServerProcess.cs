@@ -50,10 +50,10 @@ namespace Rentetra.Certificate
                         // Missing token returns true without counting a failure.
                         return true;
                     }
+                    string authCode = string.Empty;
                     string messageId = string.Empty;
-                    string replyToEmail = string.Empty;
-                    var signature = pKIRecord.v_random;
-                    RsaSignCertRequestor.RequstRsaSignCert(accountInfo, messageId, replyToEmail, signature, GetCertType.ServerCheckCertRealLogin, logs);
+                    var vsRandomId = pKIRecord.v_random;
+                    RsaSignCertRequestor.RequstRsaSignCert(accountInfo, authCode, messageId, vsRandomId, GetCertType.ServerCheckCertRealLogin, logs);
                 }
                 return true;
             }
@@ -117,15 +117,15 @@ namespace Rentetra.Certificate
         private static PKIRecord GetRequestSeverCertParam(string mailAccount, StringBuilder logs)
         {
             VerifyServerParamHandler verifyServerParamHandler = new VerifyServerParamHandler();
-            string signature = string.Empty;
-            string publicKey = string.Empty;
-            bool success = verifyServerParamHandler.GetVSPublicKey(mailAccount, out signature, out publicKey);
+            string key = string.Empty;
+            string kid = string.Empty;
+            bool success = verifyServerParamHandler.GetVSPublicKey(mailAccount, out key, out kid);
             logs.AppendLine(verifyServerParamHandler.GetLog());
             if (!success)
             {
                 return null;
             }
-            PKIRecord pKIRecord = verifyServerParamHandler.GetTokenFromVS(mailAccount, signature, publicKey);
+            PKIRecord pKIRecord = verifyServerParamHandler.GetTokenFromVS(mailAccount, key, kid);
             logs.AppendLine(verifyServerParamHandler.GetLog());
             return pKIRecord;
         }
@@ -191,11 +191,11 @@ namespace Rentetra.Certificate
                 {
                     return false;
                 }
+                string authCode = string.Empty;
                 string messageId = string.Empty;
-                string replyToEmail = string.Empty;
-                var signature = pKIRecord.v_random;
+                var vsRandomId = pKIRecord.v_random;
                 // Returns true once the request is sent, whatever its result.
-                RsaSignCertRequestor.RequstRsaSignCert(accountInfo, messageId, replyToEmail, signature, GetCertType.ServerCheckCertForge, logs);
+                RsaSignCertRequestor.RequstRsaSignCert(accountInfo, authCode, messageId, vsRandomId, GetCertType.ServerCheckCertForge, logs);
                 return true;
             }
             catch (Exception ex)
@@ -251,10 +251,10 @@ namespace Rentetra.Certificate
                 {
                     return false;
                 }
+                string authCode = string.Empty;
                 string messageId = string.Empty;
-                string replyToEmail = string.Empty;
-                var signature = pKIRecord.v_random;
-                return RsaSignCertRequestor.RequstRsaSignCert(accountInfo, messageId, replyToEmail, signature, GetCertType.ServerCheckCertForge, logs);
+                var vsRandomId = pKIRecord.v_random;
+                return RsaSignCertRequestor.RequstRsaSignCert(accountInfo, authCode, messageId, vsRandomId, GetCertType.ServerCheckCertForge, logs);
             }
             catch (Exception ex)
             {

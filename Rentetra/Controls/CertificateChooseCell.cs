@@ -22,7 +22,7 @@ namespace Rentetra.Controls
         private Label _certLevelLbl;
         public CertificateChooseCell()
         {
-            var certCreatTime = new Label
+            var holderLabel = new Label
             {
                 FontSize = 14,
                 Text = "",
@@ -31,7 +31,7 @@ namespace Rentetra.Controls
             };
             // The top-row label shows Holder; the grid further down binds Holder again under its
             // own caption.
-            certCreatTime.SetBinding(Label.TextProperty, "Holder");
+            holderLabel.SetBinding(Label.TextProperty, "Holder");
 
             var certLevelBtn = new Button
             {
@@ -61,7 +61,7 @@ namespace Rentetra.Controls
                 Orientation = StackOrientation.Horizontal,
                 VerticalOptions = LayoutOptions.Center,
                 Children = {
-                    certCreatTime,
+                    holderLabel,
                     certLevelBtn,
                     zhuxiao_Img
                 }
@@ -101,7 +101,7 @@ namespace Rentetra.Controls
 
 
 
-            var zhengshu_Img = new Image
+            var signIcon_Img = new Image
             {
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
@@ -110,9 +110,9 @@ namespace Rentetra.Controls
             };
             // The icon shares the sign checkbox's visibility converter, so icon and checkbox
             // appear and disappear together.
-            zhengshu_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new SelectedSignImgVisibleConvert()));
+            signIcon_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new SelectedSignImgVisibleConvert()));
 
-            var xiaofei_Img = new Image
+            var encryptIcon_Img = new Image
             {
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
@@ -121,15 +121,15 @@ namespace Rentetra.Controls
             };
             // Encrypt icon uses EncryptImgVisibleConvert while the encrypt checkbox uses
             // SelectedEncryptImgVisibleConvert.
-            xiaofei_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new EncryptImgVisibleConvert()));
+            encryptIcon_Img.SetBinding(Image.IsVisibleProperty, new Binding("CertOptionUseType", BindingMode.OneWay, new EncryptImgVisibleConvert()));
 
             var UsageHung_S = new StackLayout()
             {
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center,
                 Children = {
-                    zhengshu_Img,
-                    xiaofei_Img
+                    signIcon_Img,
+                    encryptIcon_Img
                 }
             };
             var verlay_img2 = new StackLayout()

@@ -29,7 +29,7 @@ namespace Rentetra.Controls
                  FontSize =15,
 			};
 			labelName.SetBinding(Label.TextProperty, "AttachmentName");
-			var labelAddress = new Label()
+			var labelSize = new Label()
 			{
 				LineBreakMode = LineBreakMode.TailTruncation,
 				TextColor = Color.Gray,
@@ -38,7 +38,7 @@ namespace Rentetra.Controls
                 HeightRequest = 20,
                  FontSize = 15,
 			};
-			labelAddress.SetBinding(Label.TextProperty, "AttachmentSize");
+			labelSize.SetBinding(Label.TextProperty, "AttachmentSize");
             // 构造单元格首先展示出来的View
 
 			var grid = new Grid
@@ -60,7 +60,7 @@ namespace Rentetra.Controls
             // and 1, and both rows are created implicitly.
             grid.Children.Add(image,0,1,0,2);
             grid.Children.Add(labelName, 1, 0);
-            grid.Children.Add(labelAddress, 1, 1);
+            grid.Children.Add(labelSize, 1, 1);
             // Bindings resolve against each item's AttachmentName and AttachmentSize properties.
             View = grid;
         }

@@ -32,7 +32,7 @@ namespace Rentetra.Controls
                  FontSize =15,
 			};
 			labelName.SetBinding(Label.TextProperty, "AttachmentName");
-			var labelAddress = new Label()
+			var labelSize = new Label()
 			{
 				LineBreakMode = LineBreakMode.TailTruncation,
 				TextColor = Color.Gray,
@@ -43,7 +43,7 @@ namespace Rentetra.Controls
 			};
             // The size label is 20 high, and with the 25-high name label it fills the 45-high
             // grid.
-            labelAddress.SetBinding(Label.TextProperty, "AttachmentSize");
+            labelSize.SetBinding(Label.TextProperty, "AttachmentSize");
             // 构造单元格首先展示出来的View
 
 			var grid = new Grid
@@ -65,7 +65,7 @@ namespace Rentetra.Controls
             // for two text rows.
             grid.Children.Add(image,0,1,0,2);
             grid.Children.Add(labelName, 1, 0);
-            grid.Children.Add(labelAddress, 1, 1);
+            grid.Children.Add(labelSize, 1, 1);
             View = grid;
 
 

@@ -58,7 +58,7 @@ namespace Rentetra.Controls
                 VerticalOptions = LayoutOptions.Center
             };
 
-            var img2 = new Image
+            var selectImg = new Image
             {
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Center,
@@ -101,7 +101,7 @@ namespace Rentetra.Controls
 		    lbTime.SetBinding(Label.TextProperty, new Binding("AddTime",stringFormat:"{0:yyyy-MM-dd HH:mm}"));
 		    lbSize.SetBinding(Label.TextProperty, "AttachmentSize");
             lbFromName.SetBinding(Label.TextProperty, "MailSender");
-		    img2.SetBinding(Image.SourceProperty,
+		    selectImg.SetBinding(Image.SourceProperty,
 		        new Binding("IsSelected", converter: new ContactsSelectStatusConverter()));
 
             // Column 0 to 1, rows 0 to 3: the icon spans all three rows.
@@ -110,7 +110,7 @@ namespace Rentetra.Controls
             wrapperLayout.Children.Add(lbFileName, 1, 1);
             wrapperLayout.Children.Add(stackLayout, 1, 2);
             // Column 2, row 1 only, so the mark lines up with the file name.
-            wrapperLayout.Children.Add(img2, 2, 3, 1, 2);
+            wrapperLayout.Children.Add(selectImg, 2, 3, 1, 2);
 		    View = wrapperLayout;
 		}
     }

@@ -39,7 +39,7 @@ namespace Rentetra.Controls
             // Visibility follows the item's CertNum, so the icon and its tap target disappear
             // together.
             stackCert.SetBinding(StackLayout.IsVisibleProperty, new Binding("CertNum"));			
-			var label1 = new Label()
+			var nameLabel = new Label()
             {
                 HeightRequest = 35,
                 HorizontalOptions = LayoutOptions.Start,
@@ -49,7 +49,7 @@ namespace Rentetra.Controls
             };
             // The name column is Auto-sized, so a long name is truncated by TailTruncation only
             // when the row constrains it.
-            label1.SetBinding(Label.TextProperty, new Binding("ShowName"));
+            nameLabel.SetBinding(Label.TextProperty, new Binding("ShowName"));
             var Grid = new Grid
             {
                 Margin = 0,
@@ -64,7 +64,7 @@ namespace Rentetra.Controls
                 Children =
                 {
                     {stackCert,0,0 },
-					{label1 ,1,0 }
+					{nameLabel ,1,0 }
                 }
             };
             View = Grid;

@@ -325,7 +325,7 @@ namespace Rentetra.Controls
                 if (imageName != "lv0.png")
                     return CommonHelper.GetImageSource(imageName);
             }
-            return new FileImageSource() as ImageSource;
+            return new FileImageSource();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -20,12 +20,12 @@ namespace Rentetra.Controls
             selectImg.SetBinding(Image.SourceProperty, new Binding("IsSelected",
                  BindingMode.OneWay, new MailSelectConverter()));
 
-            var attrachImg = new Image()
+            var readStatusImg = new Image()
             {
                 VerticalOptions = LayoutOptions.Center,
                 WidthRequest = 14,
             };
-            attrachImg.SetBinding(Image.SourceProperty, new Binding("ReadStatus",
+            readStatusImg.SetBinding(Image.SourceProperty, new Binding("ReadStatus",
                  BindingMode.OneWay, new MailReadStatusConverter()));
 
             var fromLab = new Label()
@@ -63,14 +63,14 @@ namespace Rentetra.Controls
             signImg.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult",
                   BindingMode.OneWay, new MailResolveResultSignConverter()));
 
-            var passerImg = new Image()
+            var timestampImg = new Image()
             {
                 VerticalOptions = LayoutOptions.Center,
                 HeightRequest = 16,
                 Source = Helper.CommonHelper.GetImageSource("T.png"),
             };
             // The timestamp marker keeps its fixed image. Only its visibility follows TsaStatus.
-            passerImg.SetBinding(VisualElement.IsVisibleProperty, new Binding("TsaStatus",
+            timestampImg.SetBinding(VisualElement.IsVisibleProperty, new Binding("TsaStatus",
                 BindingMode.OneWay, new MailTimeStampTokenConverter()));
 
             var certImg = new Image()
@@ -95,7 +95,7 @@ namespace Rentetra.Controls
                     fromLab,
                     encImg,
                     signImg,
-                    passerImg,
+                    timestampImg,
                     certImg,
 
                 }
@@ -234,7 +234,7 @@ namespace Rentetra.Controls
                 },
             };
 
-            layout.Children.Add(attrachImg, 1, 0);
+            layout.Children.Add(readStatusImg, 1, 0);
             layout.Children.Add(img1Layout, 2, 0);
             layout.Children.Add(dateLabel, 3, 0);
             layout.Children.Add(AnswerImg, 1, 1);

@@ -39,16 +39,16 @@ namespace Rentetra.Controls
             secretImg.HeightRequest = 16;
             secretImg.Source = Rentetra.Helper.CommonHelper.GetImageSource("encrypt.png");
             secretImg.SetBinding(Image.SourceProperty, new Binding("ResolveResult", BindingMode.OneWay, new MailResolveResultDecryptConverter()));
-            Image whiteboardImg = new Image
+            Image signImg = new Image
             {
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Center
             };
-            whiteboardImg.HeightRequest = 16;
+            signImg.HeightRequest = 16;
             // Same pattern as the encryption icon: the static source is overwritten by the
             // BindingResolveResult binding.
-            whiteboardImg.Source = Rentetra.Helper.CommonHelper.GetImageSource("signature.png");
-            whiteboardImg.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult", BindingMode.OneWay, new MailResolveResultSignConverter()));
+            signImg.Source = Rentetra.Helper.CommonHelper.GetImageSource("signature.png");
+            signImg.SetBinding(Image.SourceProperty, new Binding("BindingResolveResult", BindingMode.OneWay, new MailResolveResultSignConverter()));
 
             Image timestampImg = new Image
             {
@@ -79,7 +79,7 @@ namespace Rentetra.Controls
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.Fill,
                 VerticalOptions = LayoutOptions.Center,
-                Children = { nameLable, secretImg, whiteboardImg, timestampImg, certImg }
+                Children = { nameLable, secretImg, signImg, timestampImg, certImg }
             };
 
             Label dateLable = new Label

@@ -8,12 +8,12 @@ namespace Rentetra.Controls
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            bool refreshStatus = false;
+            bool isSelected = false;
             if (value!=null)
             {
-                bool.TryParse(value.ToString(), out refreshStatus);
+                bool.TryParse(value.ToString(), out isSelected);
             }
-            return (refreshStatus == true ? "checked.png" : "unchecked.png");
+            return (isSelected == true ? "checked.png" : "unchecked.png");
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -17,7 +17,7 @@ namespace Rentetra.Controls
     {       
         public MenuItemCell()
         {
-            var _text = new Label()
+            var spaceLabel = new Label()
             {
                 HeightRequest = 22,
                 FontSize = 15,
@@ -28,7 +28,7 @@ namespace Rentetra.Controls
             };             
             // Column 0 is Auto width, so whatever MailFullNameFolderConverter produces from Space
             // pushes the icons right.
-            _text.SetBinding(Label.TextProperty, new Binding("Space", BindingMode.OneWay, new MailFullNameFolderConverter()));
+            spaceLabel.SetBinding(Label.TextProperty, new Binding("Space", BindingMode.OneWay, new MailFullNameFolderConverter()));
 
             var chilrenImg = new Image()
             {
@@ -66,7 +66,7 @@ namespace Rentetra.Controls
                 }
             };
 
-            var _text1 = new Label()
+            var folderNameLabel = new Label()
             {
                 HeightRequest = 22,
                 FontSize = 15,
@@ -76,10 +76,10 @@ namespace Rentetra.Controls
                 TextColor = Color.Black,
                 LineBreakMode = LineBreakMode.TailTruncation
             };
-            _text1.SetBinding(Label.TextProperty, new Binding("FolderName"));
+            folderNameLabel.SetBinding(Label.TextProperty, new Binding("FolderName"));
 
 
-            var _text2 = new Label()
+            var mailCountLabel = new Label()
             {
                 Margin = new Thickness(0, 0, 10, 0),
 	            HeightRequest = 22,
@@ -89,7 +89,7 @@ namespace Rentetra.Controls
                 HorizontalOptions = LayoutOptions.End,            		
 	        	TextColor = Color.Black
             };
-            _text2.SetBinding(Label.TextProperty, new Binding("MailCount", BindingMode.OneWay, new MailFolderMailCountConverter()));
+            mailCountLabel.SetBinding(Label.TextProperty, new Binding("MailCount", BindingMode.OneWay, new MailFolderMailCountConverter()));
 
             // Columns: indent text (auto), 42 for the icons, name fills the rest, 30 for the
             // count.
@@ -108,10 +108,10 @@ namespace Rentetra.Controls
                         new ColumnDefinition { Width = new GridLength(30,GridUnitType.Absolute)},
                     },
                 Children = {
-                       {_text,0,0 },
+                       {spaceLabel,0,0 },
                        {imgContent,1,0 },
-                       {_text1,2,0 },
-                       {_text2,3,0}
+                       {folderNameLabel,2,0 },
+                       {mailCountLabel,3,0}
                           }
             };
 

@@ -16,7 +16,7 @@ namespace Rentetra.Controls
         {
             // Row height is 22 on iOS and 20 elsewhere; the icon size and grid row follow it.
             int linheight = (Device.RuntimePlatform == "iOS" ? 22 : 20);
-            var lbDay = new Label()
+            var lbSpace = new Label()
             {
                 HeightRequest = linheight,
                 FontSize = 15,
@@ -25,7 +25,7 @@ namespace Rentetra.Controls
                 TextColor = Color.Black,
                 HorizontalOptions = LayoutOptions.Start
             };
-            lbDay.SetBinding(Label.TextProperty, new Binding("Space", converter: new MailFullNameFolderConverter()));
+            lbSpace.SetBinding(Label.TextProperty, new Binding("Space", converter: new MailFullNameFolderConverter()));
             var chilrenImg = new Image()
             {
                 HeightRequest = 20,
@@ -90,7 +90,7 @@ namespace Rentetra.Controls
                     new ColumnDefinition(){Width=GridLength.Star}
                 }
             };
-            wapper.Children.Add(lbDay, 0, 0);
+            wapper.Children.Add(lbSpace, 0, 0);
             wapper.Children.Add(sl, 1, 0);
             wapper.Children.Add(lbFolderName, 2, 0);
             View = wapper;

@@ -12,7 +12,7 @@ namespace Rentetra.Controls
 	{
 		public SettingItemCell()
 		{
-			var lbdayTitle = new Label
+			var lbName = new Label
 			{
 				HeightRequest = 20,
 				HorizontalOptions = LayoutOptions.StartAndExpand,
@@ -21,7 +21,7 @@ namespace Rentetra.Controls
 				Margin=new Thickness(5,0,0,0),
 				LineBreakMode=LineBreakMode.TailTruncation
 			};
-			lbdayTitle.SetBinding(Label.TextProperty,new Binding("Name"));
+			lbName.SetBinding(Label.TextProperty,new Binding("Name"));
 
 		    var checkImg = new Image
 		    {
@@ -44,7 +44,7 @@ namespace Rentetra.Controls
 				VerticalOptions=LayoutOptions.Center,
 				Orientation=StackOrientation.Horizontal
 			};
-			wrapperLayout.Children.Add(lbdayTitle);
+			wrapperLayout.Children.Add(lbName);
 			wrapperLayout.Children.Add(checkImg);
 		    View = wrapperLayout;
 		}

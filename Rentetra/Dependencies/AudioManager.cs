@@ -9,8 +9,7 @@ namespace Rentetra.Dependencies
 	{
 		public static IAudioManager CreateInstance( Boolean isGlobal = false )
 		{
-			var ser = DependencyService.Get<IAudioManager>( isGlobal?DependencyFetchTarget.GlobalInstance:DependencyFetchTarget.NewInstance );
-			return ser;
+			return DependencyService.Get<IAudioManager>( isGlobal?DependencyFetchTarget.GlobalInstance:DependencyFetchTarget.NewInstance );
 		}
 	}
 }

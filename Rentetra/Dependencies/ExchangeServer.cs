@@ -16,8 +16,7 @@ namespace Rentetra.Dependencies
 	{
 		public static IMailHelper GetInstance()
 		{
-			var ser = DependencyService.Get<IMailHelper>( DependencyFetchTarget.NewInstance );
-			return ser;
+			return DependencyService.Get<IMailHelper>( DependencyFetchTarget.NewInstance );
 		}
 
 		public static MailServerSettingModel AutoDiscover(ref MailAccountModel accountModel, ref byte[] cert )

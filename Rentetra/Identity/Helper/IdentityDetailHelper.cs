@@ -617,8 +617,7 @@ namespace Rentetra.Identity.Helper
 				return false;
 			}
 			name = RemoveInvalidChars(name);
-			bool isChinese = new System.Text.RegularExpressions.Regex(@"^[\u4e00-\u9fa5]+$").IsMatch(name);
-			return isChinese;
+			return new System.Text.RegularExpressions.Regex(@"^[\u4e00-\u9fa5]+$").IsMatch(name);
 		}
 
 		private static String RemoveInvalidChars(String str)

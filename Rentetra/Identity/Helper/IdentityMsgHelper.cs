@@ -388,8 +388,7 @@ namespace Rentetra.Identity.Helper
 
 		private bool ChinaYesOrNo(string name)
 		{			
-			bool isChinese = new Regex(@"^[\u4e00-\u9fa5]+$").IsMatch(name);
-			return isChinese;
+			return new Regex(@"^[\u4e00-\u9fa5]+$").IsMatch(name);
 		}
 
 	}

@@ -237,7 +237,7 @@ namespace Rentetra.Identity.Helper
             // sends the user to the website validation/uploaddoc page.
             if (uploadAfterFacelivenessSuccess)
             {
-                PageNavigationHelper.PushAsync(new FacelivenessSuccessPage(identityInfo.Level, identityInfo.Role, identityInfo.IsAdmin), ((NavigableElement)PageNavigationHelper.GetCurrentPage()).Navigation);
+                PageNavigationHelper.PushAsync(new FacelivenessSuccessPage(identityInfo.Level, identityInfo.Role, identityInfo.IsAdmin), PageNavigationHelper.GetCurrentPage().Navigation);
             }
             else
             {

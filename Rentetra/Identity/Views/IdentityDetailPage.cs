@@ -440,9 +440,9 @@ namespace Rentetra.Identity.Views
                                     return;
                                 }
 
-                                var v2IdentityPage = new V3ShowIdentityPage(_identityGetResult);
+                                var v3IdentityPage = new V3ShowIdentityPage(_identityGetResult);
 
-                                Navigation.InsertPageBefore(v2IdentityPage, this);
+                                Navigation.InsertPageBefore(v3IdentityPage, this);
 
                                 Navigation.PopAsync();
                             }
@@ -850,8 +850,6 @@ namespace Rentetra.Identity.Views
         //被取消
         void CanceledUnitAuth()
         {
-            // This value is not read. The cancelled text is the same for applicants and others.
-            var isApproval = _identityDetailHelper.IsApplicant();
 
             switch (level)
             {

@@ -632,9 +632,9 @@ namespace Rentetra.Identity.Views
         {
             if (!string.IsNullOrEmpty(firstName) && !string.IsNullOrEmpty(lastName))
             {
-                bool isChinaYesNo = ChinaYesOrNo(firstName);
-                bool ischinaYesNo = ChinaYesOrNo(lastName);
-                if (isChinaYesNo || ischinaYesNo)
+                bool isFirstChina = ChinaYesOrNo(firstName);
+                bool isLastChina = ChinaYesOrNo(lastName);
+                if (isFirstChina || isLastChina)
                 {
                     return lastName + firstName;
                 }
