@@ -308,13 +308,11 @@ namespace Rentetra.Helper
 
                 if (mailServer.ServerType == MailProtocolType.POP3)
                 {
-                    var validateSucc = new MailPop3Helper().ValidateAccount(accountModel, cancellationTokenSource, ref loginStatus, true);
-                    isSucc = validateSucc;
+                    isSucc = new MailPop3Helper().ValidateAccount(accountModel, cancellationTokenSource, ref loginStatus, true);
                 }
                 else if (mailServer.ServerType == MailProtocolType.IMAP)
                 {
-                    var validateSucc = new MailImapHelper().ValidateAccount(accountModel, cancellationTokenSource, ref loginStatus, true);
-                    isSucc = validateSucc;
+                    isSucc = new MailImapHelper().ValidateAccount(accountModel, cancellationTokenSource, ref loginStatus, true);
                 }else{
                     byte[] ret = null;
                     var account = (!string.IsNullOrWhiteSpace(accountModel.LoginName)) ? accountModel.LoginName : accountModel.MailAccount;

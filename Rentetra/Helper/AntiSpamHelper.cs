@@ -47,7 +47,7 @@ namespace Rentetra.Helper
                     key = "@" + key;
                 }
                 //如果选择修改 那么将 原有的数据 status改为删除状态
-                var flg = true;
+                var needsSave = true;
                 // When editing, an unchanged key means there is nothing to write. A changed key
                 // soft-deletes the old row first, and the new key is then saved as if it were an
                 // add.
@@ -55,7 +55,7 @@ namespace Rentetra.Helper
                 {
                     if (whiteListInfo.WhiteName == key)
                     {
-                        flg = false;
+                        needsSave = false;
                     }
                     else
                     {
@@ -63,7 +63,7 @@ namespace Rentetra.Helper
                         BusinessFactory.GetInstance<WhiteListBLL>().Update(whiteListInfo);
                     }
                 }
-                if (!flg)
+                if (!needsSave)
                 {
                     return true;
                 }
@@ -227,12 +227,12 @@ namespace Rentetra.Helper
                 {
                     key = "@" + key;
                 }
-                var flg = true;
+                var needsSave = true;
                 if (blackEmaillistInfo != null)
                 {
                     if (blackEmaillistInfo.Key == key)
                     {
-                        flg = false;
+                        needsSave = false;
                     }
                     else
                     {
@@ -240,7 +240,7 @@ namespace Rentetra.Helper
                         BusinessFactory.GetInstance<BlackEmaillistBLL>().Update(blackEmaillistInfo);
                     }
                 }
-                if (!flg)
+                if (!needsSave)
                 {
                     return true;
                 }
@@ -381,12 +381,12 @@ namespace Rentetra.Helper
                     HUD.Instance.Show(AppResource.请填写内容);
                     return false;
                 }
-                var flg = true;
+                var needsSave = true;
                 if (blackKeywordsInfo != null)
                 {
                     if (blackKeywordsInfo.Key == key)
                     {
-                        flg = false;
+                        needsSave = false;
                     }
                     else
                     {
@@ -394,7 +394,7 @@ namespace Rentetra.Helper
                         BusinessFactory.GetInstance<BlackEmaillistBLL>().Update(blackKeywordsInfo);
                     }
                 }
-                if (!flg)
+                if (!needsSave)
                 {
                     return true;
                 }

@@ -121,11 +121,10 @@ namespace Rentetra.Helper
 
                     ValidationHelper validationHelper = new ValidationHelper(x509Cert, CurrentApp.CCSPServerAddress, false, CardReaderType.None);
 
-                    bool isRevoked = false;
+                    bool isFromCache = false;
                     certValidationResult = validationHelper.ValidateClientCertificate(true);
-                    // The revocation flag passed here is always false. Revocation is only
-                    // reflected through the validation result.
-                    ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)certValidationResult, x509Cert.GetEncoded(),isRevoked);
+                    // isFromCache is always false: the result comes from the online check just made.
+                    ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)certValidationResult, x509Cert.GetEncoded(),isFromCache);
                     switch (certValidationResult)
                     {
                         case ValidationResult.Revoked:
@@ -135,7 +134,7 @@ namespace Rentetra.Helper
                             certInfo.ValidateResult = PkValidateResult.Trust;
                             // Only a trusted certificate has its account value recalculated
                             // against the default mail account.
-                            certInfo.CerEmail = EncryptCommHelper.GetNewestContactType(certInfo.CerEmail, CurrentApp.DefaultAccountModel.MailAccount,certInfo.AlgType);
+                            certInfo.CerEmail = EncryptCommHelper.GetNewestContactAddress(certInfo.CerEmail, CurrentApp.DefaultAccountModel.MailAccount,certInfo.AlgType);
                             break;
                         default:
                             certInfo.ValidateResult = PkValidateResult.Fail;
@@ -169,24 +168,24 @@ namespace Rentetra.Helper
             {
                 datetime = downLoadDate.ItemValue;
             }
-            DateTime dt;
-            dt = new DateTime();
+            DateTime lastDownloadDate;
+            lastDownloadDate = new DateTime();
             bool result = false;
             if (!string.IsNullOrEmpty(datetime))
             {
-                result = DateTime.TryParse(datetime, out dt);
+                result = DateTime.TryParse(datetime, out lastDownloadDate);
             }
 
             if (!result)
             {
-                dt = new DateTime();
+                lastDownloadDate = new DateTime();
             }
             else
             {
                 // One second is added so the server returns only certificates updated after the
                 // newest one already stored. Without it, the last certificate would come back on
                 // every run.
-                dt = dt.AddSeconds(1.0);
+                lastDownloadDate = lastDownloadDate.AddSeconds(1.0);
             }
 
             DateTime maxDate = new DateTime();
@@ -212,7 +211,7 @@ namespace Rentetra.Helper
                         CertPublicKeyRequset request = new CertPublicKeyRequset();
                         request.email = CurrentApp.DefaultAccountModel.MailAccount;
                         request.RequestEmail = currentEmailList;
-                        request.LastUpdate = dt;
+                        request.LastUpdate = lastDownloadDate;
                         request.SkipNum = skip;
                         request.TakeNum = 100;
                         List<string> emptyCertEmails = new List<string>();

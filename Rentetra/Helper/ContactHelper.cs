@@ -49,9 +49,9 @@ namespace Rentetra.Helper
                 // culture; a null searchText throws and falls through to the empty result.
                 var searchTextUpper = searchText.ToUpperInvariant();
                 IEnumerable<ContactModel> enumerableContactModels = null;
-                ContactsGroupItem<string, ContactModel> g1 = null;
+                ContactsGroupItem<string, ContactModel> matchedGroup = null;
 
-                var g2 = new ObservableCollection<ContactsGroupItem<string, ContactModel>>();
+                var matchedGroups = new ObservableCollection<ContactsGroupItem<string, ContactModel>>();
                 foreach (var groupItem in _contactsCollection)
                 {
                     enumerableContactModels =
@@ -69,10 +69,10 @@ namespace Rentetra.Helper
                         continue;
                     }
 
-                    g1 = new ContactsGroupItem<string, ContactModel>(groupItem.Key, enumerableContactModels);
-                    g2.Add(g1);
+                    matchedGroup = new ContactsGroupItem<string, ContactModel>(groupItem.Key, enumerableContactModels);
+                    matchedGroups.Add(matchedGroup);
                 }
-                return g2;
+                return matchedGroups;
             }
             catch (Exception ex)
             {
@@ -86,12 +86,12 @@ namespace Rentetra.Helper
             try
             {
                 var contactGroupList = new List<ContactGroup>();
-                var contactGroupList2 = new List<ContactInfo>();
+                var exchangeGroupList = new List<ContactInfo>();
                 var contactModels = _contactBll.GetContactJoinCert(_mailAccount);
                 if (isAll)
                 {
                     contactGroupList = _contactBll.GetContactJoinGroup(_mailAccount);
-                    contactGroupList2 = _contactBll.GetDisplayExchangeGroup(_mailAccount, false);
+                    exchangeGroupList = _contactBll.GetDisplayExchangeGroup(_mailAccount, false);
                 }
 
                 // The user's own entry is found by exact, case-sensitive match on the mail address
@@ -143,10 +143,10 @@ namespace Rentetra.Helper
 
                 // When isAll is false both lists stay empty, so only the user entry and letter
                 // sections are built.
-                if (contactGroupList.Count > 0 || contactGroupList2.Count > 0)
+                if (contactGroupList.Count > 0 || exchangeGroupList.Count > 0)
                 {
                     List<ContactModel> contactGroupListVm = ViewModelHelper.ToViewModels(contactGroupList);
-                    List<ContactModel> contactGroupList2Vm = ViewModelHelper.ToViewModels(contactGroupList2);
+                    List<ContactModel> exchangeGroupListVm = ViewModelHelper.ToViewModels(exchangeGroupList);
                     // The null-conditional guards a ToViewModels result of null; a null count
                     // compares as false and the section is skipped.
                     if (contactGroupListVm?.Count > 0)
@@ -162,11 +162,11 @@ namespace Rentetra.Helper
                         index++;
                     }
 
-                    if (contactGroupList2Vm?.Count > 0)
+                    if (exchangeGroupListVm?.Count > 0)
                     {
                         var g = new ContactsGroupItem<string, ContactModel>();
                         g.Key = AppResource.Exchange组;
-                        foreach (ContactModel contactModel in contactGroupList2Vm)
+                        foreach (ContactModel contactModel in exchangeGroupListVm)
                         {
                             g.Add(contactModel);
                         }

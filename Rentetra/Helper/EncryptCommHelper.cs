@@ -13,7 +13,7 @@ namespace Rentetra.Helper
         /// The address of a verified contact certificate as the contact stands in the given account
         /// (the newest contact row of that address), else the certificate's address in lower case.
         /// </summary>
-        public static string GetNewestContactType(string certAccount, string mailAccount, CertAlgType algType)
+        public static string GetNewestContactAddress(string certAccount, string mailAccount, CertAlgType algType)
         {
             string address = (certAccount ?? string.Empty).ToLowerInvariant();
             ContactInfo contact = BusinessFactory.GetInstance<ContactBLL>().GetByMailAddress(mailAccount, address);

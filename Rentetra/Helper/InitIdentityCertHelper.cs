@@ -190,8 +190,8 @@ namespace Rentetra.Helper
             var privateKey = new Dictionary<string, string>();
             var cpt = new X509CertificateParser();
             var signSubject = CertificateUtil.GetSubjectKeyID(cpt.ReadCertificate(defaultSignCert.Raw));
-            var id = defaultSignCert.SubjectName;
-            var signature = Convert.ToBase64String(Signer.GenerateSignature(InstallP12Helper.AnalysisKey(CertificatePCL.GetPfxCertBytes(defaultSignCert.CertAccount, defaultSignCert.SerialNumber, defaultSignCert.SubjectNumber, ref id), id), signSubject + mailAccount, "SHA256WITHRSA"));
+            var keyPassWord = defaultSignCert.SubjectName;
+            var signature = Convert.ToBase64String(Signer.GenerateSignature(InstallP12Helper.AnalysisKey(CertificatePCL.GetPfxCertBytes(defaultSignCert.CertAccount, defaultSignCert.SerialNumber, defaultSignCert.SubjectNumber, ref keyPassWord), keyPassWord), signSubject + mailAccount, "SHA256WITHRSA"));
             var mailAccountInfo = BusinessFactory.GetInstance<MailAccountBLL>().GetByAccount(mailAccount);
             if (mailAccountInfo == null)
                 return;

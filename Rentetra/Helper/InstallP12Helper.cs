@@ -98,7 +98,7 @@ namespace Rentetra.Helper
                 return;
             }
             string tips = "";
-            CertificateInfo certificateInfo1 = new CertificateInfo()
+            CertificateInfo certificateInfo = new CertificateInfo()
             {
                 CertAccount = emailAccount.ToLowerInvariant(),
                 IsDelaultServerCert = false,
@@ -107,9 +107,9 @@ namespace Rentetra.Helper
                 Status = CertStatusType.Normal,
                 PfxRaw = Dependencies.Crypto.GetInstance().AesEncrypt(bytes)
             };
-            // ValidatePfxCert also fills certificateInfo1 with AlgType, IsMatchMail and
+            // ValidatePfxCert also fills certificateInfo with AlgType, IsMatchMail and
             // CertOptionUseType, so it must run before the algorithm branch below.
-            bool isValidateSuccess= ValidatePfxCert(bytes, cerPassWord, emailAccount, certificateInfo1, ref tips);
+            bool isValidateSuccess= ValidatePfxCert(bytes, cerPassWord, emailAccount, certificateInfo, ref tips);
             if (!isValidateSuccess)
             {
                 HUD.Instance.Dismiss(false);
@@ -123,15 +123,15 @@ namespace Rentetra.Helper
             string importPasswordHashCode = PKIHelper.ComputeHash(cerPassWord ?? ""
                 , SecurityAlgorithm.Sha256);
 
-            if (certificateInfo1.AlgType == CertAlgType.SM2)
+            if (certificateInfo.AlgType == CertAlgType.SM2)
             {
-                succ = CertificatePCL.ImportSM2CertForServer(bytes, cerPassWord, ref certificateInfo1, false);
+                succ = CertificatePCL.ImportSM2CertForServer(bytes, cerPassWord, ref certificateInfo, false);
             }
             else
             {
                 succ =
                     CertificatePCL.ImportCertificate(bytes, rootPasswordHashCode,
-                        cerPassWord, importPasswordHashCode, ref certificateInfo1);
+                        cerPassWord, importPasswordHashCode, ref certificateInfo);
             }
             if (succ)
             {
@@ -157,12 +157,12 @@ namespace Rentetra.Helper
                 });
                 // CertAccount was lower-cased above, so it is compared with the lower-cased
                 // emailAccount.
-                if (certificateInfo1.CertAccount == emailAccount.ToLowerInvariant())
+                if (certificateInfo.CertAccount == emailAccount.ToLowerInvariant())
                 {
-                    certificateInfo1.PfxRaw = bytes;
-                    certificateInfo1.SubjectName = cerPassWord;
-                    certificateInfo1.SubjectNumber = rootPasswordHashCode;
-                    ResolveCertificateHelper.Instance.AddResolveCertificate(emailAccount, certificateInfo1);
+                    certificateInfo.PfxRaw = bytes;
+                    certificateInfo.SubjectName = cerPassWord;
+                    certificateInfo.SubjectNumber = rootPasswordHashCode;
+                    ResolveCertificateHelper.Instance.AddResolveCertificate(emailAccount, certificateInfo);
                 }
 
                 MessagingCenter.Send(new object(), "AddCertWithInitCertBeginResolve");
@@ -193,7 +193,7 @@ namespace Rentetra.Helper
             if (rawData != null)//存在Pfx证书
             {
                 //是否是电子邮件加密证书
-                bool flag = false;
+                bool isEmailProtectionCert = false;
                 Pkcs12Store store;
                 // A wrong password or malformed data throws here. InstallPfx catches that and
                 // shows the format/password message.
@@ -231,9 +231,9 @@ namespace Rentetra.Helper
                         // This OID is the extended key usage for e-mail protection; any
                         // certificate without it is rejected.
                         if (item.ToString() == "1.3.6.1.5.5.7.3.4")
-                            flag = true;
+                            isEmailProtectionCert = true;
                     }
-                if (!flag)
+                if (!isEmailProtectionCert)
                 {
                     errorMessage = AppResource.证书错误_非电子邮件加密证书;
                     return false;
@@ -297,11 +297,11 @@ namespace Rentetra.Helper
             {
                 if (store.IsKeyEntry(entry) && store.GetKey(entry).Key.IsPrivate)
                 {
-                    alias = entry as string;
+                    alias = entry;
                     break;
                 }
             }
-            return PKIHelper.PemWriter(store.GetKey(alias).Key as object);
+            return PKIHelper.PemWriter(store.GetKey(alias).Key);
         }
 
         public static string GetPublicKeyByByte(byte[] rawData)
@@ -320,7 +320,7 @@ namespace Rentetra.Helper
             try
             {
                 var result = new ValidationHelper(certificateInfo.Raw, CurrentApp.IpAddress, false).ValidateClientCertificate(isFromCache);
-                ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)result, (byte[])certificateInfo.Raw, isFromCache);
+                ResolveMailHelper.AddCCSPResult((VerifyCertCachResult)result, certificateInfo.Raw, isFromCache);
                 certificateInfo.CertLevel = CommonHelper.GetServerCertLevel(result, certificateInfo.CertLevel);
                 return true;
             }

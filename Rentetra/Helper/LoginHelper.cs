@@ -406,7 +406,7 @@ namespace Rentetra.Helper
                     {
                         if (loginAction == "deleteAllFirstLogin")
                         {
-                            MessagingCenter.Send((object)new object(), "DeleteAllAccountForLogin", true);
+                            MessagingCenter.Send(new object(), "DeleteAllAccountForLogin", true);
                         }
                         MessagingCenter.Send((object)page, "AddMailAccountModel", accountModel);
                         PageNavigationHelper.PopToRootAsync(page.Navigation, false, true);

@@ -363,9 +363,9 @@ namespace Rentetra.Helper
                 case "p7m":
                     // An encrypted or signed part is wrapped in an empty message so the detail
                     // page can show it as a body.
-                    var x = new MimeMessage();
-                    x.Body = mimeEntity;
-                    ShowMimeMessageAttachment(x, mimeEntity, page, mailAccount);
+                    var wrapperMessage = new MimeMessage();
+                    wrapperMessage.Body = mimeEntity;
+                    ShowMimeMessageAttachment(wrapperMessage, mimeEntity, page, mailAccount);
                     break;
                 case "pfx":
                 case "p12":

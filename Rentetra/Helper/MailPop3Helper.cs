@@ -209,13 +209,13 @@ namespace Rentetra.Helper
 
             try
             {
-                var m = _pop3Helper.Pop3Client;
+                var pop3Client = _pop3Helper.Pop3Client;
                 // Cancels any pull in progress, then blocks the caller until that pull signals
                 // ResetEvent. A new token source is made only after the old work has finished.
-                m.TokenSource.Cancel(true);
-                if (m.ResetEvent.WaitOne())
+                pop3Client.TokenSource.Cancel(true);
+                if (pop3Client.ResetEvent.WaitOne())
                 {
-                    m.TokenSource = new CancellationTokenSource();
+                    pop3Client.TokenSource = new CancellationTokenSource();
                     _pullFolder = folder;
 
                     // The handler is attached only once and reads the folder from the latest call.
@@ -233,7 +233,7 @@ namespace Rentetra.Helper
                             }
                             if (!Comm.CurrentApp.IsNetworkConnected)
                             {
-                                m.IsTimerRun = false;
+                                pop3Client.IsTimerRun = false;
                                 return;
                             }
 
@@ -267,9 +267,9 @@ namespace Rentetra.Helper
                                 // Always sets ResetEvent and clears IsTimerRun, even on return or
                                 // on error; without this the next GetMail would block in WaitOne
                                 // and StartTimer would never fire again.
-                                m.ResetEvent.Set();
-                                m.IsTimerRun = false;
-                                m.TokenSource = new CancellationTokenSource();
+                                pop3Client.ResetEvent.Set();
+                                pop3Client.IsTimerRun = false;
+                                pop3Client.TokenSource = new CancellationTokenSource();
                                 HideRefreshHeader(pullFolder.Id);
                                 if (Device.OS == TargetPlatform.iOS)
                                 {

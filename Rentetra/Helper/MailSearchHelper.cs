@@ -426,8 +426,8 @@ namespace Rentetra.Helper
                 }
                 else if (mailListModel.MimeMessagePath == null && mailListModel.Size >= 1024 * 1024 && string.IsNullOrEmpty(mailListModel.MailSummary))
                 {
-                    bool flag = CurrentApp.IsNetworkConnected && (CurrentApp.NetworkType == ConnectionType.WiFi || CurrentApp.Download);
-                    if (!flag)
+                    bool canAutoDownload = CurrentApp.IsNetworkConnected && (CurrentApp.NetworkType == ConnectionType.WiFi || CurrentApp.Download);
+                    if (!canAutoDownload)
                     {
                         mailListModel.SummaryType = MailSummaryType.NEEDLARGE;
                         mailListModel.MailSummary = AppResource.此邮件大于1MB_点击下载;

@@ -235,7 +235,7 @@ namespace Rentetra.Helper
                 // copied out.
                 var oldMessage = new MimeParser(new MemoryStream(bodyInfo.BodyContent), true).ParseMessage();
 
-                var flag = false;
+                var mergeAddresses = false;
 
                 if (mail.SecurityType != SecurityType.SEND_RECIEVE_PLAIN)
                 {
@@ -264,9 +264,9 @@ namespace Rentetra.Helper
                     {
                         newMessage.Headers.Add(HeaderId.XMailer, "mailclient.example");
                     }
-                    // The flag tells GetAllRecievers to copy the draft's address lists into
+                    // mergeAddresses tells GetAllRecievers to copy the draft's address lists into
                     // newMessage, which has none of its own after unwrapping.
-                    flag = true;
+                    mergeAddresses = true;
                 }
                 else
                 {
@@ -307,7 +307,7 @@ namespace Rentetra.Helper
                 var allRecievers = new Dictionary<string, string>();
                                 
                 //获取所有的收件人
-                GetAllRecievers(allRecievers, oldMessage, newMessage, flag);
+                GetAllRecievers(allRecievers, oldMessage, newMessage, mergeAddresses);
 
                 // The indexer throws if the account has no helper registered. The catch below
                 // turns that into a false return.
@@ -447,19 +447,19 @@ namespace Rentetra.Helper
         /// <param name="allRecievers">收件人列表</param>
         /// <param name="oldMessage">原邮件</param>
         /// <param name="newMessage">新邮件</param>
-        /// <param name="flag">解密加签后的邮件</param>
+        /// <param name="mergeAddresses">解密加签后的邮件</param>
         /// <returns>收件人列表</returns>
-        private static void GetAllRecievers(Dictionary<string, string> allRecievers, MimeMessage oldMessage, MimeMessage newMessage, bool flag)
+        private static void GetAllRecievers(Dictionary<string, string> allRecievers, MimeMessage oldMessage, MimeMessage newMessage, bool mergeAddresses)
         {
             // From is included, so the sender's own address becomes a key too, and their
             // certificate is collected alongside the recipients'.
-            GetAllRecievers(oldMessage.From, newMessage.From, allRecievers, flag);
+            GetAllRecievers(oldMessage.From, newMessage.From, allRecievers, mergeAddresses);
 
-            GetAllRecievers(oldMessage.To, newMessage.To, allRecievers, flag);
+            GetAllRecievers(oldMessage.To, newMessage.To, allRecievers, mergeAddresses);
 
-            GetAllRecievers(oldMessage.Cc, newMessage.Cc, allRecievers, flag);
+            GetAllRecievers(oldMessage.Cc, newMessage.Cc, allRecievers, mergeAddresses);
 
-            GetAllRecievers(oldMessage.Bcc, newMessage.Bcc, allRecievers, flag);
+            GetAllRecievers(oldMessage.Bcc, newMessage.Bcc, allRecievers, mergeAddresses);
         }
 
         /// <summary>
@@ -468,9 +468,9 @@ namespace Rentetra.Helper
         /// <param name="oldAddressList">原邮件收件人</param>
         /// <param name="newAddressList">新邮件收件人</param>
         /// <param name="allRecievers">所有收件人</param>
-        /// <param name="flag">是否要合并</param>
+        /// <param name="mergeAddresses">是否要合并</param>
         private static void GetAllRecievers(InternetAddressList oldAddressList, InternetAddressList newAddressList,
-            Dictionary<string, string> allRecievers, bool flag)
+            Dictionary<string, string> allRecievers, bool mergeAddresses)
         {
             if (oldAddressList == null)
             {
@@ -489,7 +489,7 @@ namespace Rentetra.Helper
                     allRecievers.Add(mailbox.Address, mailbox.Name);
                 }
             }
-            if (flag)
+            if (mergeAddresses)
             {
                 // Addresses are appended, so the resolved message ends up with the same lists as
                 // the draft.

@@ -128,13 +128,13 @@ namespace Rentetra.Helper
             StringBuilder contentCollection = AppendContent(AppResource.通知邮件标题, AppResource.通知邮件内容, AppResource.通知邮件结尾, IsOnlyEnglish() ? string.Empty : NoticeMailContent.EnUsContent);
             // The display name is appended after the tail, so it lands under the closing greeting.
             contentCollection.Append(showName);
-            string temp = contentCollection.ToString();
+            string content = contentCollection.ToString();
             string lang = CurrentApp.IsChineseLang() ? "/zh-cn/" : "/en-us/";
             // The assembled text is used as a format string, and every {0} becomes the buy-site
             // link. Any other brace in the resource text, or in the display name, makes
             // string.Format throw.
-            temp = string.Format(temp, "<a href=" + Branenor.Server.Common.Client.BuySite + lang + ">" + Branenor.Server.Common.Client.BuySite + "</a>");
-            return "<html><head><meta http-equiv=\"content-type\" content=\"text/html;charset=utf-8\"></ head><body><br/>" + temp + "</body></html>";
+            content = string.Format(content, "<a href=" + Branenor.Server.Common.Client.BuySite + lang + ">" + Branenor.Server.Common.Client.BuySite + "</a>");
+            return "<html><head><meta http-equiv=\"content-type\" content=\"text/html;charset=utf-8\"></ head><body><br/>" + content + "</body></html>";
         }
 
         private static StringBuilder AppendContent(string header, string content, string tail, string secondContent)

@@ -181,13 +181,13 @@ namespace Rentetra.Helper
                     account.Signature = accountInfo.Signature;
                     accountBLL.Update(account, false);
 
-                    // If the account is missing from the in-memory collection, temp is null and
+                    // If the account is missing from the in-memory collection, accountModel is null and
                     // the exception is caught. The database row has already been updated by that
                     // point.
-                    var temp = Comm.CurrentApp.MailAccountModelCollection.FirstOrDefault(t => t.MailAccount == account.MailAccount);
-                    temp.IsQRCode = account.IsQRCode;
-                    temp.IsAutoSendNoticeMail = account.IsAutoSendNoticeMail;
-                    temp.Signature = account.Signature;
+                    var accountModel = Comm.CurrentApp.MailAccountModelCollection.FirstOrDefault(t => t.MailAccount == account.MailAccount);
+                    accountModel.IsQRCode = account.IsQRCode;
+                    accountModel.IsAutoSendNoticeMail = account.IsAutoSendNoticeMail;
+                    accountModel.Signature = account.Signature;
                 }
             }
             catch (Exception)

@@ -44,7 +44,7 @@ namespace Rentetra.Helper
         {
             try
             {
-                var downModelList = new List<BlackModel>();
+                var uploadModelList = new List<BlackModel>();
                 // Each entry is sent with the target type matching its local key type, and any
                 // type other than SoftRecord maps to HandleRecord.
                 var localBlackList = BlackEmaillistBLL.GetUpLoadBlackList(mailAccount);
@@ -52,7 +52,7 @@ namespace Rentetra.Helper
                 {
                     foreach (var item in localBlackList)
                     {
-                        var DownModel = new BlackModel
+                        var uploadModel = new BlackModel
                         {
                             BlackType = ToTargetType(item.KeyType),
                             IsGlobal = item.IsGlobal == 1,
@@ -60,13 +60,13 @@ namespace Rentetra.Helper
                             Type = item.Type == ConstraintType.SoftRecord ? SDK.Enum.ConstraintType.SoftRecord : SDK.Enum.ConstraintType.HandleRecord,
                             Status = item.Status
                         };
-                        downModelList.Add(DownModel);
+                        uploadModelList.Add(uploadModel);
                     }
-                    if (downModelList.Count > 0)
+                    if (uploadModelList.Count > 0)
                     {
                         // Entries are marked as uploaded only when the server accepts the whole
                         // batch. On failure they stay pending and are sent again on the next sync.
-                        if (BlackListService.UpLoadBalckListByService(mailAccount, downModelList))
+                        if (BlackListService.UpLoadBalckListByService(mailAccount, uploadModelList))
                         {
                             foreach (var item in localBlackList)
                             {
@@ -224,7 +224,7 @@ namespace Rentetra.Helper
         {
             try
             {
-                var downModelList = new List<WhiteModel>();
+                var uploadModelList = new List<WhiteModel>();
                 // Gets only entries not yet uploaded. Only a batch the server accepts is marked as
                 // uploaded, so failed entries are retried on the next sync.
                 var localWhiteList = WhiteListBLL.GetAllNoUpload(mailAccount);
@@ -232,17 +232,17 @@ namespace Rentetra.Helper
                 {
                     foreach (var item in localWhiteList)
                     {
-                        var DownModel = new WhiteModel
+                        var uploadModel = new WhiteModel
                         {
                             Key = item.WhiteName,
                             KeyType = item.whiteEnum == WhiteEnum.email ? SDK.Enum.WhiteKeyType.Email : SDK.Enum.WhiteKeyType.Domain,
                             Status = item.Status
                         };
-                        downModelList.Add(DownModel);
+                        uploadModelList.Add(uploadModel);
                     }
-                    if (downModelList.Count > 0)
+                    if (uploadModelList.Count > 0)
                     {
-                        if (BlackListService.UpLoadWhiteMail(mailAccount, downModelList))
+                        if (BlackListService.UpLoadWhiteMail(mailAccount, uploadModelList))
                         {
                             foreach (var item in localWhiteList)
                             {

@@ -61,7 +61,7 @@ namespace Rentetra.Mail
 
                 // Subscribers read the lists under the keys "addFolder" and "deleteFolder", so
                 // those keys must stay as they are.
-                MessagingCenter.Send((object)new object(), "MailFolderUpdate", dicFolders);
+                MessagingCenter.Send(new object(), "MailFolderUpdate", dicFolders);
             }
         }
 
@@ -198,7 +198,7 @@ namespace Rentetra.Mail
                 dic.Add(folderId, deleteServerMailList);
                 if (currentFolderId == folderId)
                 {
-                    MessagingCenter.Send((object)new object(), "MailSynchronousDelete", dic);
+                    MessagingCenter.Send(new object(), "MailSynchronousDelete", dic);
                 }
             }
         }
@@ -264,7 +264,7 @@ namespace Rentetra.Mail
                         dicRead.Add(folderId, listReadUid);
                         if (folderId == currentFolderId)
                         {
-                            MessagingCenter.Send((object)new object(), "MailFlagsRead", dicRead);
+                            MessagingCenter.Send(new object(), "MailFlagsRead", dicRead);
                         }
                     }
                 }
@@ -281,14 +281,14 @@ namespace Rentetra.Mail
                         dicUnRead.Add(folderId, listUnReadUid);
                         if (folderId == currentFolderId)
                         {
-                            MessagingCenter.Send((object)new object(), "MailFlagsUnRead", dicUnRead);
+                            MessagingCenter.Send(new object(), "MailFlagsUnRead", dicUnRead);
                         }
                     }
                 }
                 // One count change is sent after both updates, and only for the folder on screen.
                 if (isChange && folderId == currentFolderId)
                 {
-                    MessagingCenter.Send((object)new object(), "FolderMailCountChange", mailAccount);
+                    MessagingCenter.Send(new object(), "FolderMailCountChange", mailAccount);
                 }
             }
         }
@@ -383,7 +383,7 @@ namespace Rentetra.Mail
                         dic.Add(folderId, listNotStarUid);
                         if (folderId == currentFolderId)
                         {
-                            MessagingCenter.Send((object)new object(), "StarMailStatus", dic);
+                            MessagingCenter.Send(new object(), "StarMailStatus", dic);
                         }
                     }
                 }
@@ -400,14 +400,14 @@ namespace Rentetra.Mail
                         dic.Add(folderId, listStarUid);
                         if (folderId == currentFolderId)
                         {
-                            MessagingCenter.Send((object)new object(), "UnStarMailStatus", dic);
+                            MessagingCenter.Send(new object(), "UnStarMailStatus", dic);
                         }
                     }
                 }
                 // One count change is sent after both updates, and only for the folder on screen.
                 if (isChange && folderId == currentFolderId)
                 {
-                    MessagingCenter.Send((object)new object(), "FolderMailCountChange", mailAccount);
+                    MessagingCenter.Send(new object(), "FolderMailCountChange", mailAccount);
                 }
             }
         }
@@ -560,7 +560,7 @@ namespace Rentetra.Mail
 
                         if (isSuccess && currentFolderId == folderId)
                         {
-                            MessagingCenter.Send((object)new object(), isRemoveFlag ? "MailFlagsUnRead" : "MailFlagsRead", dic);
+                            MessagingCenter.Send(new object(), isRemoveFlag ? "MailFlagsUnRead" : "MailFlagsRead", dic);
 
                             //发送回执
                             if (!isRemoveFlag)
@@ -576,7 +576,7 @@ namespace Rentetra.Mail
 
                         if (isSuccess && currentFolderId == folderId)
                         {
-                            MessagingCenter.Send((object)new object(), isRemoveFlag ? "UnStarMailStatus" : "StarMailStatus", dic);
+                            MessagingCenter.Send(new object(), isRemoveFlag ? "UnStarMailStatus" : "StarMailStatus", dic);
                         }
                         break;
 
