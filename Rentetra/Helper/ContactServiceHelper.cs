@@ -1087,7 +1087,7 @@ namespace Rentetra.Helper
                             // An id whose lookup throws is treated as already downloaded.
                             var contactMod = bllContact.GetByGroupId(email, item);
                             //数据存在，不处于删除状态下载了
-                            if (contactMod != null && contactMod.Status != -1)
+                            if (contactMod != null && contactMod.Status != (int)ContactStatus.Deleted)
                             {
                                 downloadedIds.Add(item);
                             }
@@ -1139,7 +1139,7 @@ namespace Rentetra.Helper
                                 var havecontactMod = bllContact.GetByGroupId(email, item.ContactMod.RelationId);
                                 if (havecontactMod != null)
                                 {
-                                    havecontactMod.Status = -1;
+                                    havecontactMod.Status = (int)ContactStatus.Deleted;
                                     havecontactMod.IsDisplay = false;
                                     havecontactMod.IsModify = true;
                                     havecontactMod.IsDownload = true;

@@ -61,8 +61,8 @@ namespace Rentetra.Views
 		    InitPage();
             // The serial number is shown as uppercase hex of the BigInteger's two's-complement
             // bytes, so a serial with its top bit set gains a leading "00" byte.
-            var tmp = Hex.ToHexString(cert.SerialNumber.ToByteArray()).ToUpperInvariant();
-		    _listView.ItemsSource = new CertDetailsHelper().InitMailDetailCert(cert, tmp);
+            var serialNumber = Hex.ToHexString(cert.SerialNumber.ToByteArray()).ToUpperInvariant();
+		    _listView.ItemsSource = new CertDetailsHelper().InitMailDetailCert(cert, serialNumber);
 		}
 
         private void InitPage()

@@ -151,7 +151,7 @@ namespace Rentetra.Views
             ToolbarItem tbiDetail = new ToolbarItem
             {
                 Text = AppResource.编辑,
-                Icon = (FileImageSource)"edit_contact.png"
+                Icon = "edit_contact.png"
             };
             tbiDetail.Clicked += ToolbarEdit_Clicked;
             ToolbarItems.Add(tbiDetail);
@@ -559,7 +559,7 @@ namespace Rentetra.Views
             };
             // The user's own address, and contacts already marked deleted (Status -1), get no
             // delete button. Grid rows: content, send button 60, bottom spacer 20.
-            if (_contactInfo.MailAddress == Comm.CurrentApp.DefaultAccountModel.MailAccount || _contactInfo.Status == -1)
+            if (_contactInfo.MailAddress == Comm.CurrentApp.DefaultAccountModel.MailAccount || _contactInfo.Status == (int)ContactStatus.Deleted)
             {
                 Grid grid = new Grid
                 {
@@ -947,7 +947,7 @@ namespace Rentetra.Views
         /// </summary>
         private void DeleteContact()
         {
-            _contactInfo.Status = -1;
+            _contactInfo.Status = (int)ContactStatus.Deleted;
             _contactInfo.IsModify = true;
             _contactInfo.IsDisplay = false;
             _contactInfo.UpdateTime = DateTime.Now;

@@ -612,7 +612,7 @@ namespace Rentetra.Views
                 // created.
                 if (_contactInfo == null)
                 {
-                    _contactInfo = bllContact.Get(a => a.MailAccount == mailAccount && a.MailAddress == contactInfoTemp.MailAddress && a.Status == -1);
+                    _contactInfo = bllContact.Get(a => a.MailAccount == mailAccount && a.MailAddress == contactInfoTemp.MailAddress && a.Status == (int)ContactStatus.Deleted);
                     if (_contactInfo == null)
                     {
                         _contactInfo = new ContactInfo

@@ -335,10 +335,10 @@ namespace Rentetra.Views
                     {
                         // Only the first section holding the address loses it; the break means
                         // later sections keep any copy.
-                        var c = group.FirstOrDefault(t => t.MailAddress == address);
-                        if (c != null)
+                        var contactModel = group.FirstOrDefault(t => t.MailAddress == address);
+                        if (contactModel != null)
                         {
-                            group.Remove(c);
+                            group.Remove(contactModel);
                             // A section left with no rows is removed after the loop, since
                             // changing data while iterating over it would throw.
                             if (group.Count > 0)

@@ -380,14 +380,14 @@ namespace Rentetra.Views
 	                    if (!PageNavigationHelper.CheckWhetherNavigation(Navigation, typeof(GroupShow)))
 	                        return;
 	                    var groupInfo = BusinessFactory.GetInstance<BranenorGroupBLL>().GetById(contactInfo.RelationId);
-	                    var page1= new GroupShow(groupInfo, true);
-                        PageNavigationHelper.PushAsync(page1, Navigation);
+	                    var groupShowPage= new GroupShow(groupInfo, true);
+                        PageNavigationHelper.PushAsync(groupShowPage, Navigation);
 	                    break;
 	                default:
 	                    if (!PageNavigationHelper.CheckWhetherNavigation(Navigation, typeof(ContactDetail)))
 	                        return;
-	                    var page2 = new ContactDetail(contactInfo);
-	                    PageNavigationHelper.PushAsync(page2, Navigation);
+	                    var contactDetailPage = new ContactDetail(contactInfo);
+	                    PageNavigationHelper.PushAsync(contactDetailPage, Navigation);
                         break;
 	            }
 	            

@@ -64,23 +64,23 @@ namespace Rentetra.Views
 
 				// Leaves out members whose status is -1; the save compares against it to decide
 				// whether membership changed.
-				GroupMemberEmailList = members.Where(a => a.Status != -1).Select(a => a.MailAddress).ToList();
+				GroupMemberEmailList = members.Where(a => a.Status != (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted).Select(a => a.MailAddress).ToList();
 				if (members != null && members.Count > 0)
 				{
-					members = members.Where(a => a.Status != -1).ToList();//线上群，成员时不用考虑已删除的
+					members = members.Where(a => a.Status != (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted).ToList();//线上群，成员时不用考虑已删除的
 					foreach (var member in members)
 					{
-						BranenorGroupMemberModel temp = new BranenorGroupMemberModel(member);
-						if (string.IsNullOrEmpty(temp.NickName))
+						BranenorGroupMemberModel memberModel = new BranenorGroupMemberModel(member);
+						if (string.IsNullOrEmpty(memberModel.NickName))
 						{
-							temp.ShowName = temp.MailAddress;
+							memberModel.ShowName = memberModel.MailAddress;
 						}
 						else
 						{
-							temp.ShowName = temp.NickName + "(" + temp.MailAddress + ")";
+							memberModel.ShowName = memberModel.NickName + "(" + memberModel.MailAddress + ")";
 						}
-						temp.IsGroupCreater = temp.MailAddress == branenorGroupInfo.GroupCreateMailAccount;
-						_branenorGroupMemberObCollection.Add(temp);
+						memberModel.IsGroupCreater = memberModel.MailAddress == branenorGroupInfo.GroupCreateMailAccount;
+						_branenorGroupMemberObCollection.Add(memberModel);
 					}
 				}
 			}
@@ -160,12 +160,11 @@ namespace Rentetra.Views
 			var txtTemp = remarkName.Entry.Text;
 			if (txtTemp != null)
 			{
-				string temp = txtTemp;
 				// Cuts the text back to MaxLength whenever it grows past it, e.g. a 70-character
 				// paste becomes 64 characters.
-				if (temp.Length > remarkName.Entry.MaxLength)
+				if (txtTemp.Length > remarkName.Entry.MaxLength)
 				{
-					remarkName.Entry.Text = temp.Substring(0, remarkName.Entry.MaxLength);
+					remarkName.Entry.Text = txtTemp.Substring(0, remarkName.Entry.MaxLength);
 				}
 			}
 		}
@@ -221,8 +220,7 @@ namespace Rentetra.Views
 			{
 				Command = new Command(() =>
 				{
-					var temp = Helper.PageNavigationHelper.CheckWhetherNavigation(Navigation, typeof(ContactMultiSelect));
-					if (!temp)
+					if (!Helper.PageNavigationHelper.CheckWhetherNavigation(Navigation, typeof(ContactMultiSelect)))
 					{
 						return;
 					}
@@ -238,16 +236,16 @@ namespace Rentetra.Views
 							// Only members that exist as contacts of the current account are
 							// preselected in the picker; the list stays null when the page has no
 							// members.
-							var temp2 = BusinessFactory.GetInstance<ContactBLL>().GetByMailAddress(Comm.CurrentApp.DefaultAccountModel.MailAccount, item.MailAddress);
+							var storedContact = BusinessFactory.GetInstance<ContactBLL>().GetByMailAddress(Comm.CurrentApp.DefaultAccountModel.MailAccount, item.MailAddress);
 							if (contactsInfoList == null)
 							{
 								
 								contactsInfoList = new List<ContactInfo>();
 								
 							}
-							if (temp2 != null)
+							if (storedContact != null)
 							{
-								contactsInfoList.Add(temp2);
+								contactsInfoList.Add(storedContact);
 							}
 						}
 					}
@@ -267,10 +265,10 @@ namespace Rentetra.Views
 									// deselected in the picker.
 									if (contactsInfoList != null && contactsInfoList.Count > 0)
 									{
-										var temp3 = contactsInfoList.FirstOrDefault(t => t.MailAddress == item.MailAddress && t.MailAccount == item.MailAccount);
-										if (temp3 != null)
+										var preselectedContact = contactsInfoList.FirstOrDefault(t => t.MailAddress == item.MailAddress && t.MailAccount == item.MailAccount);
+										if (preselectedContact != null)
 										{
-											contactsInfoList.Remove(temp3);
+											contactsInfoList.Remove(preselectedContact);
 										}
 									}
 									// Only addresses not already on the page are added, so
@@ -359,18 +357,18 @@ namespace Rentetra.Views
 					{
 						// Selected rows are copied out first because removing from the
 						// ObservableCollection while enumerating it would throw.
-						Dictionary<string, BranenorGroupMemberModel> tempDict = new Dictionary<string, BranenorGroupMemberModel>();
+						Dictionary<string, BranenorGroupMemberModel> selectedMembers = new Dictionary<string, BranenorGroupMemberModel>();
 						foreach (var item in _branenorGroupMemberObCollection)
 						{
 							if (item.IsSelected)
 							{
-								tempDict.Add(item.MailAddress,item);
+								selectedMembers.Add(item.MailAddress,item);
 							}
 						}
 
-						if (tempDict.Count > 0)
+						if (selectedMembers.Count > 0)
 						{
-							foreach (var item in tempDict)
+							foreach (var item in selectedMembers)
 							{
 								_branenorGroupMemberObCollection.Remove(item.Value);
 							}
@@ -543,23 +541,23 @@ namespace Rentetra.Views
 						    var allMembers = bllBranenorGroupMember.GetByGroupId(_branenorGroupInfo.Id);
 						    foreach (var item in groupMemberInfoList)
 						    {
-							    var temp = allMembers.FirstOrDefault(a => a.MailAddress == item.MailAddress);
-							    if (temp != null)
+							    var storedMember = allMembers.FirstOrDefault(a => a.MailAddress == item.MailAddress);
+							    if (storedMember != null)
 							    {
 								    // A matching row that was previously marked -1 is revived to
 								    // status 1 with IsUpload reset, so re-adding a removed member
 								    // becomes an update rather than a second insert.
-								    if (temp.NickName != item.NickName | temp.Status == -1)
+								    if (storedMember.NickName != item.NickName | storedMember.Status == (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted)
 								    {
-									    temp.NickName = item.NickName;
-									    temp.IsUpload = 0;
-									    temp.Status = temp.Status == -1?1:temp.Status;
-									    bllBranenorGroupMember.Update(temp, false);
-									    listMemberChange.Add(temp);
+									    storedMember.NickName = item.NickName;
+									    storedMember.IsUpload = (int)Branenor.Portable.Common.Enum.IsUploadEnum.NOT_UPLOADED;
+									    storedMember.Status = storedMember.Status == (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted ? (int)Branenor.Portable.Common.Enum.BranenorGroupAllowStatus.ALLOW : storedMember.Status;
+									    bllBranenorGroupMember.Update(storedMember, false);
+									    listMemberChange.Add(storedMember);
 								    }
 							    }
 
-							    if (temp == null)
+							    if (storedMember == null)
 							    {
 								    BranenorGroupMemberInfo add = new BranenorGroupMemberInfo()
 								    {
@@ -577,7 +575,7 @@ namespace Rentetra.Views
 						    // Deletes are stored rows whose address is no longer in the page list
 						    // and that are not already marked -1, so removing someone twice never
 						    // re-sends them in the change list.
-						    var deletes = allMembers.Where(a => !groupMemberInfoList.Select(t => t.MailAddress).Contains(a.MailAddress) && !(a.Status == -1)).ToList();
+						    var deletes = allMembers.Where(a => !groupMemberInfoList.Select(t => t.MailAddress).Contains(a.MailAddress) && !(a.Status == (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted)).ToList();
 						    if (deletes.Count > 0)
 						    {
 							    listMemberChange.AddRange(deletes);
@@ -588,15 +586,15 @@ namespace Rentetra.Views
 								    var ci = bllContact.GetByGroupId(item.MailAddress, item.MailGroupId);
 								    if (ci != null)
 								    {
-									    ci.Status = -1;
+									    ci.Status = (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted;
 									    ci.IsDisplay = false;
 									    bllContact.Update(ci, false);
 								    }
 
-								    if (item.Status != -1)
+								    if (item.Status != (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted)
 								    {
-									    item.Status = -1;
-									    item.IsUpload = 0;
+									    item.Status = (int)Branenor.Portable.Common.Enum.ContactStatus.Deleted;
+									    item.IsUpload = (int)Branenor.Portable.Common.Enum.IsUploadEnum.NOT_UPLOADED;
 									    bllBranenorGroupMember.Update(item, false);
 								    }
 							    }
@@ -620,7 +618,7 @@ namespace Rentetra.Views
 							    {
 								    foreach (var item in listMemberChange)
 								    {
-									    item.IsUpload = 1;
+									    item.IsUpload = (int)Branenor.Portable.Common.Enum.IsUploadEnum.UPLOADED;
 									    bllBranenorGroupMember.Update(item, false);
 								    }
 							    }
@@ -642,22 +640,22 @@ namespace Rentetra.Views
 					    _contactInfo.RelationId = _branenorGroupInfo.Id;
 					    _contactInfo.IsModify = true;
 					    _contactInfo.Status = (int)Branenor.Portable.Common.Enum.BranenorGroupAllowStatus.ALLOW;
-					    _contactInfo.Type = 4;
+					    _contactInfo.Type = (int)Branenor.Portable.Common.Enum.ContactType.Group;
 					    _contactInfo.IsDisplay = true;
 					    _contactInfo.ServerData = PKIHelper.ComputeHash(_contactInfo.MailAddress, "sha_256");
 
 					    List<BranenorGroupMemberInfo> groupMemberInfoList = new List<BranenorGroupMemberInfo>();
 					    foreach(var item in _branenorGroupMemberObCollection)
 					    {
-						    var temp = item.ToGroupMemberInfo ();
+						    var memberInfo = item.ToGroupMemberInfo ();
 							// The current account is stored with status 0 like the creator in the
 							// edit branch; every other member keeps the status from
 							// ToGroupMemberInfo.
-							if (temp.MailAddress == Comm.CurrentApp.DefaultAccountModel.MailAccount)
+							if (memberInfo.MailAddress == Comm.CurrentApp.DefaultAccountModel.MailAccount)
 							{
-								temp.Status = 0;
+								memberInfo.Status = 0;
 							}
-						    groupMemberInfoList.Add(temp);
+						    groupMemberInfoList.Add(memberInfo);
 					    }
 
 
@@ -683,7 +681,7 @@ namespace Rentetra.Views
 								{
 									foreach (var item in groupMemberInfoList)
 									{
-										item.IsUpload = 1;
+										item.IsUpload = (int)Branenor.Portable.Common.Enum.IsUploadEnum.UPLOADED;
 										bllBranenorGroupMember.Update(item, false);
 									}
 								}

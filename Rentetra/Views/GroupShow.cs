@@ -78,7 +78,7 @@ namespace Rentetra.Views
             // The edit item shows for the owner of a group that has not been deleted (Status -1),
             // or whenever the caller asks for it through isShowEdit.
             if (((groupCreateMailAccount == CurrentApp.DefaultAccountModel.MailAccount)
-                && ((contactMod == null) || (contactMod.Status != -1))) || isShowEdit)
+                && ((contactMod == null) || (contactMod.Status != (int)ContactStatus.Deleted))) || isShowEdit)
             {
                 ToolbarItem edit = new ToolbarItem()
                 {
@@ -185,13 +185,13 @@ namespace Rentetra.Views
             };
             // A contact Status of -1 (deleted group) hides writing. A missing contact row still
             // lets the user write.
-            if ((contactMod == null) || contactMod.Status != -1)
+            if ((contactMod == null) || contactMod.Status != (int)ContactStatus.Deleted)
                 layout.Children.Add(btnWrite);
 
             //我创建的群
             if (isMyCreate)
             {
-                if (contactMod == null || contactMod.Status != -1)
+                if (contactMod == null || contactMod.Status != (int)ContactStatus.Deleted)
                 {
                     var btnDeleteGroup = new Button()
                     {
@@ -213,7 +213,7 @@ namespace Rentetra.Views
             //不是我创建的群
             if (!isMyCreate)
             {
-                if (contactMod == null || contactMod.Status != -1)
+                if (contactMod == null || contactMod.Status != (int)ContactStatus.Deleted)
                 {
                     //退出群
                     var exitGroupBtn = new Button()
@@ -567,7 +567,7 @@ namespace Rentetra.Views
                 {
                     // A contact Status of -1 marks a deleted group. InitPage checks for -1 to hide
                     // the write, delete and leave buttons.
-                    contact.Status = -1;
+                    contact.Status = (int)ContactStatus.Deleted;
                     contact.IsDisplay = false;
                     this.bllContact.Update(contact, false);
                 }
@@ -577,7 +577,7 @@ namespace Rentetra.Views
             {
                 foreach (BranenorGroupMemberInfo member in listMember)
                 {
-                    member.Status = -1;
+                    member.Status = (int)ContactStatus.Deleted;
                     member.IsUpload = (int)IsUploadEnum.NOT_UPLOADED;
                     bllMember.Update(member, false);
                 }
@@ -592,7 +592,7 @@ namespace Rentetra.Views
             }
 
             contactModel.IsDisplay = false;
-            contactModel.Status = -1;
+            contactModel.Status = (int)ContactStatus.Deleted;
             contactModel.IsModify = true;
             if (this.bllContact.Update(contactModel, false))
             {

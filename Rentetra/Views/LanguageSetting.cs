@@ -157,8 +157,8 @@ namespace Rentetra.Views
                     SaveAppConfig(AppSettingsType.CultureCode, languageCode);
                     // Notifies pages that hold translated text so they can refresh. After that the
                     // app goes back to the root page.
-                    MessagingCenter.Send<object>((object)this, "ChangeLanguage");
-                    MessagingCenter.Send<object>((object)new object(), "AccountInited");
+                    MessagingCenter.Send<object>(this, "ChangeLanguage");
+                    MessagingCenter.Send<object>(new object(), "AccountInited");
                     PageNavigationHelper.PopToRootAsync(this.Navigation, false, true);
                 }
                 else
@@ -239,20 +239,20 @@ namespace Rentetra.Views
             // Updates the setting of this type if it was loaded when the page opened, and adds a
             // new one otherwise. The list is never refreshed, so a setting added after loading is
             // not seen.
-            var m = _settingItemsList.FirstOrDefault(p => p.ItemText == appConfigItem);
-            if (m != null)
+            var setting = _settingItemsList.FirstOrDefault(p => p.ItemText == appConfigItem);
+            if (setting != null)
             {
-                m.ItemText = appConfigItem;
-                m.ItemValue = code;
-                BusinessFactory.CreateInstance<AppSettingsBLL>().Update(m, false);
+                setting.ItemText = appConfigItem;
+                setting.ItemValue = code;
+                BusinessFactory.CreateInstance<AppSettingsBLL>().Update(setting, false);
             }
             else
             {
-                m = new AppSettingsInfo();
-                m.ItemText = appConfigItem;
-                m.ItemValue = code;
+                setting = new AppSettingsInfo();
+                setting.ItemText = appConfigItem;
+                setting.ItemValue = code;
 
-                BusinessFactory.CreateInstance<AppSettingsBLL>().Add(m, false);
+                BusinessFactory.CreateInstance<AppSettingsBLL>().Add(setting, false);
             }
         }
         /// <summary>

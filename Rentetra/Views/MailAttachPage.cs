@@ -356,7 +356,7 @@ namespace Rentetra.Views
 											HUD.Instance.ShowError(AppResource.打开附件失败, false, 2);
 											return;
 										}
-										MailDetailHelper.ShowAttachment(attachmentModel, null, (Page)this, null, attachInfo.Account, false);
+										MailDetailHelper.ShowAttachment(attachmentModel, null, this, null, attachInfo.Account, false);
 									}
 								}
 								catch (Exception)

@@ -99,18 +99,18 @@ namespace Rentetra.Views
             if (model.IsSelected)
             {
                 // The lookup is by Id, so a model can never be added to the selection list twice.
-                var tempModel =
+                var existingModel =
                     _selectedNoticeModels.FirstOrDefault(t => t.Id == model.Id);
-                if (tempModel != null)
+                if (existingModel != null)
                 {
                     _selectedNoticeModels.Remove(model);
                 }
             }
             else
             {
-                var tempModel =
+                var existingModel =
                     _selectedNoticeModels.FirstOrDefault(t => t.Id == model.Id);
-                if (tempModel == null)
+                if (existingModel == null)
                 {
                     _selectedNoticeModels.Add(model);
                 }

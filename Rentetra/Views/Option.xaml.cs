@@ -69,13 +69,13 @@ namespace Rentetra.Views
                         // The certificate lookup runs only while IsShowIdentifyEntry is false;
                         // once a certificate is found the flag is stored and later messages skip
                         // the lookup.
-                        bool flag = CheckDefaultServerCert();
+                        bool hasDefaultSignCert = CheckDefaultServerCert();
 
-                        _website.IsVisible = flag;
+                        _website.IsVisible = hasDefaultSignCert;
                         // Writing the result back into the default account model caches it, so the
                         // next "OptionFirstInitData" message takes the first branch without a
                         // lookup.
-                        Comm.CurrentApp.DefaultAccountModel.IsShowIdentifyEntry = flag;
+                        Comm.CurrentApp.DefaultAccountModel.IsShowIdentifyEntry = hasDefaultSignCert;
                     }
                 }
             });

@@ -268,7 +268,7 @@ namespace Rentetra.Views
             var deleteResult = AccountHelper.DeleteMailAccount(_mailAccountModel);
             // The flag is cleared only when the helper returns a non-null result. On a null result
             // _isClicked stays true and later confirms are ignored for the life of this page.
-            if ((object)deleteResult != null) _isClicked = false;
+            if (deleteResult != null) _isClicked = false;
         }
 
         /// <summary>

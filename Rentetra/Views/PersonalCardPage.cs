@@ -53,20 +53,20 @@ namespace Rentetra.Views
         {
             _contactInfo = contactInfo;
 
-            ToolbarItem save1 = null;
+            ToolbarItem tbiEncrypt = null;
             // The encrypt button appears only when at least one public encryption certificate is
             // stored for this address; it leads to the list of those certificates.
             if (_bllCertPublicKey.GetCertPublicKeyCount(contactInfo.MailAddress) > 0)
             {
-                save1 = new ToolbarItem { Text = AppResource.加密 };
-                save1.Icon = (FileImageSource)CommonHelper.GetImageSource("encrypt_icon.png");
-                save1.Clicked += ToolbarEncrypt_Clicked;
-                ToolbarItems.Add(save1);
+                tbiEncrypt = new ToolbarItem { Text = AppResource.加密 };
+                tbiEncrypt.Icon = (FileImageSource)CommonHelper.GetImageSource("encrypt_icon.png");
+                tbiEncrypt.Clicked += ToolbarEncrypt_Clicked;
+                ToolbarItems.Add(tbiEncrypt);
             }
-            ToolbarItem save0 = new ToolbarItem { Text = AppResource.编辑 };
-            save0.Icon = "edit_contact.png";
-            save0.Clicked += ToolbarEdit_Clicked;
-            ToolbarItems.Add(save0);
+            ToolbarItem tbiEdit = new ToolbarItem { Text = AppResource.编辑 };
+            tbiEdit.Icon = "edit_contact.png";
+            tbiEdit.Clicked += ToolbarEdit_Clicked;
+            ToolbarItems.Add(tbiEdit);
 
             //是请求联系人 显示保存按钮
             if (!contactInfo.IsDisplay)
@@ -628,7 +628,7 @@ namespace Rentetra.Views
 
         private void ToolbarSave_Clicked(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool isSaved = true;
             try
             {
                 // Accepting the request clears the request status and marks the contact as
@@ -641,12 +641,12 @@ namespace Rentetra.Views
             }
             catch (Exception)
             {
-                flag = false;
+                isSaved = false;
             }
 
             // The page closes only when the update did not throw; otherwise it stays open and
             // shows the save-failure message.
-            if (flag)
+            if (isSaved)
             {
                 Navigation.PopAsync(true);
             }

@@ -634,7 +634,7 @@ namespace Rentetra.Views
 		/// new y onward rather than storing it. It stops only when _scrolllineStop is set, and a
 		/// line stopped because the page disappeared is restarted when the page appears again.
 		/// </summary>
-		private void DelayBox(BoxView b9, double xBegin, double yBegin, double maskSide, double barShort)
+		private void DelayBox(BoxView scanLine, double xBegin, double yBegin, double maskSide, double barShort)
 		{
 			if (_scrolllineStop)
 			{
@@ -663,13 +663,13 @@ namespace Rentetra.Views
 						// which is an int, so 4 / 3 is computed in double here and gives about
 						// 1.33, while the first placement in CreateOverlay used integer division
 						// and gave 1.
-						AbsoluteLayout.SetLayoutBounds(b9, new Rectangle(xBegin, yBegin - 2, maskSide, barShort / 3));
-						DelayBox(b9, xBegin, yBegin - 2, maskSide, barShort);
+						AbsoluteLayout.SetLayoutBounds(scanLine, new Rectangle(xBegin, yBegin - 2, maskSide, barShort / 3));
+						DelayBox(scanLine, xBegin, yBegin - 2, maskSide, barShort);
 					}
 					else
 					{
-						AbsoluteLayout.SetLayoutBounds(b9, new Rectangle(xBegin, yBegin + 2, maskSide, barShort / 3));
-						DelayBox(b9, xBegin, yBegin + 2, maskSide, barShort);
+						AbsoluteLayout.SetLayoutBounds(scanLine, new Rectangle(xBegin, yBegin + 2, maskSide, barShort / 3));
+						DelayBox(scanLine, xBegin, yBegin + 2, maskSide, barShort);
 					}
 				});
 			});

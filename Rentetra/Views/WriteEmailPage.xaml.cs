@@ -726,8 +726,7 @@ namespace Rentetra.Views
                 foreach (var key in AttachmentDict.Keys)
                 {
                     var value = AttachmentDict[key];
-                    AttachmentViewModel obj = new AttachmentViewModel() { Bytes = value.Bytes, AttachmentName = value.AttachmentName };
-                    attachmentsViewModelList.Add(obj);
+                    attachmentsViewModelList.Add(new AttachmentViewModel() { Bytes = value.Bytes, AttachmentName = value.AttachmentName });
                 }
             }
             return attachmentsViewModelList;
@@ -779,8 +778,7 @@ namespace Rentetra.Views
                     foreach (var key in AttachmentDict.Keys)
                     {
                         var value = AttachmentDict[key];
-                        AttachmentViewModel obj = new AttachmentViewModel() { Bytes = value.Bytes, AttachmentName = value.AttachmentName };
-                        attachmentsViewModelList.Add(obj);
+                        attachmentsViewModelList.Add(new AttachmentViewModel() { Bytes = value.Bytes, AttachmentName = value.AttachmentName });
                     }
                     if (SecurityScanHelper.ScanAttachments(CurrentSender.MailAccount, attachmentsViewModelList, out unSafeAttachmentNameList))
                     {
@@ -1081,7 +1079,7 @@ new string[] {
                 {
                     // Contacts of type 5 or 3, or with status -1, are removed from the local set
                     // even if an earlier list added them.
-                    if (contactInfo.Type == 5 || contactInfo.Type == 3 || contactInfo.Status == -1)
+                    if (contactInfo.Type == 5 || contactInfo.Type == 3 || contactInfo.Status == (int)ContactStatus.Deleted)
                     {
                         if (LocalContactInfos.Exists(a => a.MailAddress.ToLower() == contactInfo.MailAddress.ToLower()))
                             LocalContactInfos.RemoveAll(a => a.MailAddress.ToLower() == contactInfo.MailAddress.ToLower());
@@ -1266,8 +1264,7 @@ new string[] {
             // The language is checked before the localized parts of the message are built.
             DependencyService.Get<Rentetra.Dependencies.ILocalize>().CheckLanguageChangeOrNot();
             var attachmentDict = GetAttachmentViewModelDic();
-            MimeMessage message = SmtpHelper.CreateMimeMessage(Subject, EmailContent, CurrentSender, RecipientDict, CcDict, BccDict, attachmentDict, groupInfo, IsHtml, HasReadReceipt);
-            return message;
+            return SmtpHelper.CreateMimeMessage(Subject, EmailContent, CurrentSender, RecipientDict, CcDict, BccDict, attachmentDict, groupInfo, IsHtml, HasReadReceipt);
         }
 
         private Dictionary<string, AttachmentViewModel> GetAttachmentViewModelDic()
@@ -1366,8 +1363,7 @@ new string[] {
             if (BccDict == null)
                 return null;
             //Build the recptList and Ccs, the information of the Bcc list, and the group information
-            string groupInfo = GetGroupInfo(RecipientList, "to") + GetGroupInfo(CcList, "cc") + GetGroupInfo(BccList, "bcc");
-            return groupInfo;
+            return GetGroupInfo(RecipientList, "to") + GetGroupInfo(CcList, "cc") + GetGroupInfo(BccList, "bcc");
         }
 
         /// <summary>
@@ -1454,7 +1450,7 @@ new string[] {
                         {
                             // Hidden contacts, or contacts with status -1, are shown again and
                             // reset to status 0 when saved.
-                            if (!contactdb.IsDisplay || contactdb.Status == -1)
+                            if (!contactdb.IsDisplay || contactdb.Status == (int)ContactStatus.Deleted)
                             {
                                 contactdb.IsDisplay = true;
                                 contactdb.Status = 0;
@@ -1496,8 +1492,7 @@ new string[] {
                     groupInfo += group.Id + "|";
             }
             //组类型 to||ID|ID|ID|ID;
-            string result = type + "||" + groupInfo + ";";
-            return result;
+            return type + "||" + groupInfo + ";";
         }
 
         /// <summary>
@@ -1693,8 +1688,7 @@ new string[] {
         {
             // Only HTML bodies get the leading blank lines and the wrapping div. Plain text
             // returns the signature unchanged, so the id-based replacement cannot find it there.
-            string signatrueTxtWithHtml = IsHtml ? "<br><br><br><br>" + "<div id=\"" + SignatrueTextDivId + "\">" + signatrueTxt + "</div>" : signatrueTxt;
-            return signatrueTxtWithHtml;
+            return IsHtml ? "<br><br><br><br>" + "<div id=\"" + SignatrueTextDivId + "\">" + signatrueTxt + "</div>" : signatrueTxt;
         }
 
         /// <summary>
