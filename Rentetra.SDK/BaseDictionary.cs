@@ -34,47 +34,47 @@ namespace Rentetra.SDK
         {
             // Turns a value into its wire string. A null value, or one that becomes an empty
             // string, is dropped by the string overload and never stored.
-            string tmpStr;
+            string text;
             if (value == null)
             {
-                tmpStr = null;
+                text = null;
             }
             else if (value is string)
             {
-                tmpStr = (string)value;
+                text = (string)value;
             }
             else if (value is DateTime?)
             {
                 // Nullable type tests also match boxed plain values, so a boxed DateTime takes
                 // this branch and is written as "yyyy-MM-dd HH:mm:ss".
-                tmpStr = ((DateTime?)value).Value.ToString(BaseConstants.DATE_TIME_FORMAT);
+                text = ((DateTime?)value).Value.ToString(BaseConstants.DATE_TIME_FORMAT);
             }
             else if (value is int?)
             {
-                tmpStr = ((int?)value).Value.ToString();
+                text = ((int?)value).Value.ToString();
             }
             else if (value is long?)
             {
-                tmpStr = ((long?)value).Value.ToString();
+                text = ((long?)value).Value.ToString();
             }
             else if (value is double?)
             {
-                tmpStr = ((double?)value).Value.ToString();
+                text = ((double?)value).Value.ToString();
             }
             else if (value is bool?)
             {
                 // Booleans go out in lower case, "true" or "false", rather than the .NET default
                 // "True" or "False".
-                tmpStr = ((bool?)value).Value.ToString().ToLower();
+                text = ((bool?)value).Value.ToString().ToLower();
             }
             else
             {
-                tmpStr = value.ToString();
+                text = value.ToString();
             }
 
             // The call goes to the string overload, which skips empty keys and values and lets a
             // later value overwrite an earlier one for the same key.
-            this.Add(key, tmpStr);
+            this.Add(key, text);
         }
 
         /// <summary>

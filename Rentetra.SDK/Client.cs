@@ -20,16 +20,16 @@ namespace Rentetra.SDK
             // Each draw is an unsigned 32-bit value of at most 10 digits. A second draw is added
             // when the string is too short; the result is then padded with '0' and cut to the
             // length.
-            string tmpRandom = RandomIt().ToString();
+            string digits = RandomIt().ToString();
 
             //길이가 부족하면 난수를 하나 더 붙입니다
-            if (tmpRandom.Length < length) tmpRandom += RandomIt().ToString();
+            if (digits.Length < length) digits += RandomIt().ToString();
 
             //원하는 길이에서 자리부족시 0으로 채웁니다
-            tmpRandom = tmpRandom.PadRight(length, '0').Substring(0, length);
+            digits = digits.PadRight(length, '0').Substring(0, length);
 
             // A length above 19 can overflow long.Parse, and a length of 0 or less fails.
-            return long.Parse(tmpRandom);
+            return long.Parse(digits);
         }
 
         /// <summary>
@@ -49,17 +49,17 @@ namespace Rentetra.SDK
         public static long GetRandom48(int length = 10)
         {
             // Every 4 is turned into an 8, and the result is made to contain at least one 8.
-            string tmp = GetRandom(length).ToString();
-            tmp = tmp.Replace("4", "8");
+            string digits = GetRandom(length).ToString();
+            digits = digits.Replace("4", "8");
 
-            if (!tmp.Contains("8"))
+            if (!digits.Contains("8"))
             {
                 // For example, with length 10, "1230567901" becomes "8123056790", which is still
                 // 10 digits.
-                tmp = "8" + tmp.Substring(0, length - 1);
+                digits = "8" + digits.Substring(0, length - 1);
             }
 
-            return long.Parse(tmp);
+            return long.Parse(digits);
         }
 
         /// <summary>
@@ -70,10 +70,10 @@ namespace Rentetra.SDK
         {
             // Four bytes from the cryptographic generator, read as a UInt32 in the range 0 to
             // 4294967295.
-            byte[] b = new byte[4];
+            byte[] bytes = new byte[4];
             RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
-            rng.GetBytes(b);
-            return BitConverter.ToUInt32(b, 0);
+            rng.GetBytes(bytes);
+            return BitConverter.ToUInt32(bytes, 0);
         }
     }
 }

@@ -84,14 +84,14 @@ namespace Rentetra.SDK
 
             // Every public property has to be non-null and give a non-empty ToString(). The first
             // one that fails throws, naming it "name.property".
-            foreach (var item in t.GetProperties())
+            foreach (var property in t.GetProperties())
             {
-                string sname = item.Name;
-                object svalue = item.GetValue(value, null);
+                string propertyName = property.Name;
+                object propertyValue = property.GetValue(value, null);
 
-                if (svalue == null || string.IsNullOrEmpty(svalue.ToString()))
+                if (propertyValue == null || string.IsNullOrEmpty(propertyValue.ToString()))
                 {
-                    throw new ApiException(ErrCodeParamMissing, string.Format(ErrMsgParamMissing, name + "." + sname));
+                    throw new ApiException(ErrCodeParamMissing, string.Format(ErrMsgParamMissing, name + "." + propertyName));
                 }
             }
         }
@@ -235,7 +235,6 @@ namespace Rentetra.SDK
         public static bool MatchGuid(string name, string value)
         {
             // isGuid starts true, so this method always returns true and never throws.
-            Guid g = Guid.Empty;
             bool isGuid = true;
 
             if (!isGuid)

@@ -33,7 +33,7 @@ namespace Rentetra.Host.Platform
                 {
                     ErrorCode = socketException?.ErrorCode ?? ex.HResult,
                     Message = ex.Message,
-                    SocketErrorCode = socketException == null ? CustomSocketError.SocketError : (CustomSocketError)(int)socketException.SocketErrorCode
+                    SocketErrorCode = socketException == null ? CustomSocketError.SocketError : (CustomSocketError)socketException.SocketErrorCode
                 };
             }
         }

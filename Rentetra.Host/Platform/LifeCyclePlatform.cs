@@ -25,8 +25,7 @@ namespace Rentetra.Host.Platform
 
         public string GetVersion()
         {
-            var version = typeof(Rentetra.Dependencies.ILifeCycle).Assembly.GetName().Version;
-            return version.ToString(3);
+            return typeof(Rentetra.Dependencies.ILifeCycle).Assembly.GetName().Version.ToString(3);
         }
 
         public void ReStartApp()

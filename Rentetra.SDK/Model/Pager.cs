@@ -30,8 +30,7 @@ namespace Rentetra.SDK.Model
         /// <returns></returns>
         public static Pager Setting(int pageIndex, int pageSize)
         {
-            Pager pager = new Pager { Index = pageIndex, Size = pageSize };
-            return pager;
+            return new Pager { Index = pageIndex, Size = pageSize };
         }
 
         /// <param name="pageIndex">当前页数</param>
@@ -40,8 +39,7 @@ namespace Rentetra.SDK.Model
         /// <returns></returns>
         public static Pager Setting(int pageIndex, int pageSize, long pageCount)
         {
-            Pager pager = new Pager { Index = pageIndex, Size = pageSize, Count = pageCount };
-            return pager;
+            return new Pager { Index = pageIndex, Size = pageSize, Count = pageCount };
         }
 
         /// <summary>

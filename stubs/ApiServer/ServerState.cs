@@ -89,7 +89,7 @@ public class ServerState
                 var saved = new JsonObject();
                 foreach (var (name, list) in lists)
                 {
-                    lock (list) saved[name] = new JsonArray(list.Select(i => (JsonNode)i.DeepClone()).ToArray());
+                    lock (list) saved[name] = new JsonArray(list.Select(i => i.DeepClone()).ToArray());
                 }
                 accounts[email] = saved;
             }

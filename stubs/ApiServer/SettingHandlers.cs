@@ -217,7 +217,7 @@ public partial class Handlers
         var rules = state.List(Email(r), "rules");
         lock (rules)
         {
-            return new JsonObject { ["Result"] = new JsonObject { ["ListRule"] = new JsonArray(rules.Select(k => (JsonNode)k.DeepClone()).ToArray()) } };
+            return new JsonObject { ["Result"] = new JsonObject { ["ListRule"] = new JsonArray(rules.Select(k => k.DeepClone()).ToArray()) } };
         }
     }
 

@@ -555,7 +555,7 @@ namespace FormsHost
         {
             lists.Add(list);
             longPresses.TryGetValue(list.GetType(), out var press);
-            var shown = appeared.GetOrCreateValue(list);
+            var appearedRows = appeared.GetOrCreateValue(list);
             if (list.Header is View header)
                 Walk(header, indent);
             var items = list.TemplatedItems;
@@ -582,7 +582,7 @@ namespace FormsHost
                     Add("tap", CellText(cell), _ => list.NotifyRowTapped(ii, cell), indent + "  ");
                     if (press != null)
                         targets.Last().Press = () => press(list, ii);
-                    if (shown.Add(cell.BindingContext ?? cell))
+                    if (appearedRows.Add(cell.BindingContext ?? cell))
                         appearing.Add(Tuple.Create(list, cell));
                 }
             }

@@ -207,8 +207,8 @@ namespace Rentetra.Tests
 
             Assert.Matches("> show\n== Team \\(GroupShow\\) ==\n(.*\n)*#\\d+ \\[" + AppResource.发送邮件 + "\\]\n#\\d+ \\[" + AppResource.删除群 + "\\]\n> tap", screen);
             var rows = BusinessFactory.GetInstance<ContactBLL>().GetList(c => c.MailAccount == "ann@example.test");
-            Assert.All(rows.Where(c => contacts.Contains(c.MailAddress) || c.MailAddress == "ann@example.test"), c => Assert.True(c.IsDisplay && c.Status == 0));
-            Assert.Equal(-1, rows.Single(c => c.MailAddress == "Team").Status);
+            Assert.All(rows.Where(c => contacts.Contains(c.MailAddress) || c.MailAddress == "ann@example.test"), c => Assert.True(c.IsDisplay && c.Status == (int)ContactStatus.Normal));
+            Assert.Equal((int)ContactStatus.Deleted, rows.Single(c => c.MailAddress == "Team").Status);
         }
 
         [Fact]

@@ -117,7 +117,7 @@ namespace Rentetra.Tests
             NewDataFolder(Ivan, ivanPfx);
             var id = Guid.NewGuid().ToString("N");
             var group = new BranenorGroupInfo { Id = id, GroupName = "team-" + id.Substring(0, 6), GroupCreateMailAccount = Ivan, GroupCreateTime = DateTime.Now, GroupVerSion = 1 };
-            var contact = new ContactInfo { MailAccount = Ivan, MailAddress = group.GroupName, NickName = group.GroupName, RelationId = id, Type = 4, IsDisplay = true };
+            var contact = new ContactInfo { MailAccount = Ivan, MailAddress = group.GroupName, NickName = group.GroupName, RelationId = id, Type = (int)ContactType.Group, IsDisplay = true };
             var members = new List<BranenorGroupMemberInfo>
             {
                 new BranenorGroupMemberInfo { MailGroupId = id, MailAddress = Ivan, Status = 0 },
