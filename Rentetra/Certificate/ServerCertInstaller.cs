@@ -131,8 +131,7 @@ namespace Rentetra.Certificate
             {
                 try
                 {
-                    var cert = PKIHelper.GetKeyPairFromP12(p12Raws, pfxPassword);
-                    var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
+                    var x509cert = new X509CertificateParser().ReadCertificate(newCert.Certificate.GetEncoded());
                     MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, false);
                 }
                 catch
@@ -323,8 +322,7 @@ namespace Rentetra.Certificate
             }
             try
             {
-                var cert = PKIHelper.GetKeyPairFromP12(p12Raw, pfxPassword);
-                var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
+                var x509cert = new X509CertificateParser().ReadCertificate(newCert.Certificate.GetEncoded());
                 MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, true);
 
                 ImportCertificateSuccess(certificateInfo, p12Raw, keyPass, pfxPassword);
@@ -381,8 +379,7 @@ namespace Rentetra.Certificate
             }
             try
             {
-                var cert = PKIHelper.GetKeyPairFromP12(certBytes, pfxPassword);
-                var x509cert = new X509CertificateParser().ReadCertificate(cert.Certificate.GetEncoded());
+                var x509cert = new X509CertificateParser().ReadCertificate(newCert.Certificate.GetEncoded());
                 MailCertHelper.SaveCertEncryptFromInstall(x509cert, System.DateTime.Now, mailAccount, true);
 
                 ImportCertificateSuccess(certificateInfo, certBytes, keyPass, pfxPassword);
