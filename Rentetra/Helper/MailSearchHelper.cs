@@ -233,7 +233,7 @@ namespace Rentetra.Helper
             {
                 if (_folderModel.FolderAttribute == FolderAttributeType.Sent
                     || _folderModel.FullName.ToLowerInvariant() == "Sent_TelneLia".ToLowerInvariant()
-                    || string.Equals(_folderModel.FolderName, "Sent_TelneLia", StringComparison.OrdinalIgnoreCase))
+                    || string.Equals(_folderModel.FolderName, MailFolderHelper.CustomSentFolderName, StringComparison.OrdinalIgnoreCase))
                 {   //主题|代理昵称|收件人
                     textStastus = 5;
                     sql += @" and (UPPER(Subject) like ? or UPPER(MailNickName) like ? 
