@@ -212,40 +212,36 @@ namespace Rentetra.Tests
         [Fact]
         public void DeadServerIsRetriedThenTheNextServerIsUsed()
         {
-            var dead = "http://127.0.0.1:" + DeadPort();
-            var servers = Client.ApiServers;
-            try
+            WithDeadServerFirst(dead => dead + "," + fixture.BaseAddress, () =>
             {
-                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, dead + "," + fixture.BaseAddress);
-                Client.ApiServers = ApiServerPath.GetServers();
-                Client.ApiBaseAddress = dead;
                 Assert.NotNull(SecurityService.AllowType(Email));
                 Assert.Equal(fixture.BaseAddress, Client.ApiBaseAddress);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, fixture.BaseAddress);
-                Client.ApiServers = servers;
-                Client.ApiBaseAddress = fixture.BaseAddress;
-            }
+            });
         }
 
         [Fact]
         public void AValidationMailRequestThatNeverReachedTheServerIsNotReportedSent()
         {
+            WithDeadServerFirst(dead => dead, () =>
+                Assert.False(EmailService.SendPKINew(Guid.NewGuid().ToString(), Email, Rentetra.SDK.Enum.Language.EN, Rentetra.SDK.Enum.Language.EN, 1, "imap.example.test")));
+        }
+
+        /// <summary>Runs check with the API server list that servers makes of a dead address, starting at the dead one; the stand-in's list is put back after.</summary>
+        void WithDeadServerFirst(Func<string, string> servers, Action check)
+        {
             var dead = "http://127.0.0.1:" + DeadPort();
-            var servers = Client.ApiServers;
+            var saved = Client.ApiServers;
             try
             {
-                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, dead);
+                Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, servers(dead));
                 Client.ApiServers = ApiServerPath.GetServers();
                 Client.ApiBaseAddress = dead;
-                Assert.False(EmailService.SendPKINew(Guid.NewGuid().ToString(), Email, Rentetra.SDK.Enum.Language.EN, Rentetra.SDK.Enum.Language.EN, 1, "imap.example.test"));
+                check();
             }
             finally
             {
                 Environment.SetEnvironmentVariable(ApiServerPath.ApiServersVariable, fixture.BaseAddress);
-                Client.ApiServers = servers;
+                Client.ApiServers = saved;
                 Client.ApiBaseAddress = fixture.BaseAddress;
             }
         }
