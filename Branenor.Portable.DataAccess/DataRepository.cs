@@ -76,6 +76,7 @@ namespace Branenor.Portable.DataAccess
             _dbConnection.CreateTable<Model.OAuthInfo>();
             _dbConnection.CreateTable<Model.ServerCertStatus>();
             _dbConnection.CreateTable<Model.AttachmentsScanInfo>();
+            _dbConnection.CreateTable<Model.EncryptedInfo>();
 
             
         }

@@ -184,8 +184,8 @@ namespace Rentetra.SDK
         /// <param name="array"></param>
         public static void MatchArray(string name, string value, string[] array)
         {
-            // A null array throws.
-            if (value == null) throw new ArgumentNullException("value");
+            // A null value passes.
+            if (value == null) return;
             if (!array.Contains(value))
             {
                 throw new ApiException(ErrCodeParamInvalid, string.Format(ErrMsgParamInvalid, name));

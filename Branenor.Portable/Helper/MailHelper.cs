@@ -39,6 +39,7 @@ namespace Branenor.Portable.Helper
                 string mediaType = types[0];
                 if (mediaType.Trim().ToLowerInvariant() == "application/pkcs7-mime")
                 {
+                    securityType = SecurityType.SignEncrypt;
                     foreach (Match match in Regex.Matches(contentType, "(?<=\\bsmime-type=)\\S+\\b"))
                     {
                         if (match.ToString() != null)
@@ -55,7 +56,6 @@ namespace Branenor.Portable.Helper
                             }
                         }
                     }
-                    securityType = SecurityType.SignEncrypt;
                 }
                 else if (mediaType.Trim().ToLowerInvariant() == "multipart/signed")
                 {
@@ -127,7 +127,7 @@ namespace Branenor.Portable.Helper
             }
             else
             {
-                status = DateString2Local(headerDate.Trim(), out dateTime);
+                status = DateString2Local(headerDate?.Trim(), out dateTime);
             }
             if (!status)
             {
@@ -143,7 +143,7 @@ namespace Branenor.Portable.Helper
             var formateStr = "";
             try
             {
-                if (dateString.IndexOf("+0") != -1)
+                if (Regex.IsMatch(dateString, @"[+-]\d{4}$"))
                 {
                     formateStr = "ddd, d MMM yyyy HH:mm:ss zzz";
                 }

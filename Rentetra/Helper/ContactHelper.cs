@@ -27,7 +27,7 @@ namespace Rentetra.Helper
         }
 
         /// <summary>
-        /// Dropping the shared cache forces the next search to reload from ContactBLL.
+        /// Dropping the cache forces the next search to reload from ContactBLL.
         /// </summary>
         public void SetContactsCollection()
         {
@@ -189,8 +189,8 @@ namespace Rentetra.Helper
         {
             try
             {
-                // Also static and shared across instances; only GetNewGroupData refreshes it, and
-                // GetNewGroupSearch loads it once if still null.
+                // Only GetNewGroupData refreshes it, and GetNewGroupSearch loads it once if still
+                // null.
                 _observableCollectionGrop =
                     new ObservableCollection<ContactModel>(ViewModelHelper.ToViewModels(_contactBll.GetAllNewContactGroup(_mailAccount)));
                 return _observableCollectionGrop;
@@ -230,11 +230,10 @@ namespace Rentetra.Helper
 
 
         /// <summary>
-        /// Static, so every ContactHelper instance shares this cache regardless of its mail
-        /// account; a helper for one account can serve contacts loaded for another until
-        /// SetContactsCollection clears it.
+        /// Each helper keeps the contacts of its own mail account until SetContactsCollection
+        /// clears them.
         /// </summary>
-        private static ObservableCollection<ContactsGroupItem<string, ContactModel>> _contactsCollection;
-        private static ObservableCollection<ContactModel> _observableCollectionGrop;
+        private ObservableCollection<ContactsGroupItem<string, ContactModel>> _contactsCollection;
+        private ObservableCollection<ContactModel> _observableCollectionGrop;
     }
 }

@@ -747,6 +747,9 @@ namespace Rentetra.Helper
                     List<GroupInfoModel> addGroupList = new List<GroupInfoModel>();
                     //需要添加的群组成员
                     List<GroupMemberInfoModel> addGroupMemberList = new List<GroupMemberInfoModel>();
+                    // The local rows behind the batch being filled, marked uploaded only once it is sent.
+                    List<ContactInfo> batchContacts = new List<ContactInfo>();
+                    List<BranenorGroupMemberInfo> batchMembers = new List<BranenorGroupMemberInfo>();
                     foreach (var contactMod in contactList)
                     {
                         try
@@ -780,6 +783,7 @@ namespace Rentetra.Helper
                                         };
                                     }).ToList();
                                     addGroupMemberList.AddRange(memberModListTemp);
+                                    batchMembers.AddRange(localMemberList);
                                 }
                             }
                             else
@@ -821,21 +825,22 @@ namespace Rentetra.Helper
                                 ServerData = serverData,
                                 RegTime = contactMod.RegTime
                             });
+                            batchContacts.Add(contactMod);
 
                             //判断是否满足上传200条 如果不满足 且不是最后一条 则弥补上传数据 直到满足200条后上传
-                            if (contactList.Count == addList.Count || addList.Count >= 200)
+                            if (contactMod == contactList[contactList.Count - 1] || addList.Count >= 200)
                             {
                                 //如果添加成功
                                 isSuccess = UserService.SaveContactAndGroup(mailAccount, addList, addGroupList, addGroupMemberList, serialNum, ref lastDownloadTime);
 
                                 if (isSuccess)
                                 {
-                                    foreach (var item in contactList)
+                                    foreach (var item in batchContacts)
                                     {
                                         item.IsModify = false;
                                         bllContact.Update(item, false);
                                     }
-                                    foreach (var item in localMemberList)
+                                    foreach (var item in batchMembers)
                                     {
                                         item.IsUpload = 1;
                                         AddGroupMember(item);
@@ -845,12 +850,19 @@ namespace Rentetra.Helper
                                     uploadSN = false;
                                     serialNum = "";
                                 }
+                                else
+                                {
+                                    // UploadTime must not pass this batch's changes: the rest are sent next time.
+                                    break;
+                                }
                                 //在下一次上传前 清空添加列表
                                 addList = new List<ContactInfoModel>();
                                 // New lists for each request, so a batch holds only its own
                                 // records.
                                 addGroupList = new List<GroupInfoModel>();
                                 addGroupMemberList = new List<GroupMemberInfoModel>();
+                                batchContacts = new List<ContactInfo>();
+                                batchMembers = new List<BranenorGroupMemberInfo>();
                             }
 
                         }
@@ -1246,6 +1258,7 @@ namespace Rentetra.Helper
 
                         }
                     }
+                    downloadedIds.AddRange(reqDownIds);
                     requestedCount += realRequest;
                     // The loop ends once every deduplicated id has been covered by a batch.
                     if (requestedCount >= ItemCount)
@@ -1261,9 +1274,9 @@ namespace Rentetra.Helper
 
             }
 
-            // Returns every deduplicated id passed in. The caller removes these from
-            // GlobaVariable.ListDownloadGroup.
-            return listIds;
+            // Returns the ids found here already and those of the batches answered and opened. The
+            // caller removes these from GlobaVariable.ListDownloadGroup.
+            return downloadedIds;
         }
 
         /// <summary>

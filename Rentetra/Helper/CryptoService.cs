@@ -66,6 +66,12 @@ namespace Rentetra.Helper
                             {
                                 return false;
                             }
+                            // Stored as the load path below reads it back, and put in use now.
+                            encrypedInfo.Add(new EncryptedInfo { Account = certitificateInfo.CertAccount, SerialNumber = certitificateInfo.SerialNumber, keyStorePassWord = password, PassWord = pwd, IV = bkIv, Key = bkCipher });
+                            GlobaVariable.P12 = result;
+                            GlobaVariable.IV = bkIv;
+                            GlobaVariable.Key = bkCipher;
+                            GlobaVariable.Password = pwd;
                         }
                         else
                         {
@@ -86,8 +92,6 @@ namespace Rentetra.Helper
                     if (result == null)
                         return false;
 
-                    // These globals are set only on the load path, not after generating a new
-                    // certificate.
                     GlobaVariable.P12 = result;
                     GlobaVariable.IV = encryptedInfoResult[0].IV;
                     GlobaVariable.Key = encryptedInfoResult[0].Key;

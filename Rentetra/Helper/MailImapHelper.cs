@@ -144,10 +144,10 @@ namespace Rentetra.Helper
                 {
                     folderList = PullFolders(ref isRetry);
                 });
-                // A socket retry, or a list of three folders or fewer, is treated as incomplete
-                // and pulled again. IsPullingFolder stays true until TryAgainPullFolders clears
-                // it.
-                if (isRetry || folderList.Count <= 3)
+                // A socket retry, or an empty list (the pull failed: a pulled list always holds
+                // the local outbox), is treated as incomplete and pulled again. IsPullingFolder
+                // stays true until TryAgainPullFolders clears it.
+                if (isRetry || folderList.Count == 0)
                 {
                     TryAgainPullFolders();
                     return;

@@ -54,6 +54,8 @@ namespace Rentetra.Helper
         //params
         private string _searchText;
         private MailInfo _lastMailInfo;
+        // Counts DisposeData calls, so a page query that was running then leaves the next search alone.
+        private int _searchGeneration;
         //extra param
         private List<FilterModel> _selectedFilterModelList;
         private MailListTabEnum _mailListTab;
@@ -116,10 +118,15 @@ namespace Rentetra.Helper
 
         private void BindData(bool isLoadMore, Action callBackAction = null)
         {
+            int generation = _searchGeneration;
             try
             {
                 _isOneTimeLoadFinish = false;
                 List<MailInfo> mailInfos = SearchDataBase();
+                if (generation != _searchGeneration)
+                {
+                    return;
+                }
                 if (mailInfos.Count == 0)
                 {
                     Device.BeginInvokeOnMainThread(() => callBackAction?.Invoke());
@@ -158,7 +165,7 @@ namespace Rentetra.Helper
                             {
                                 // DisposeData sets this flag, so adding stops partway through a
                                 // page once the search is torn down.
-                                if (_isStopAddOrResolve)
+                                if (_isStopAddOrResolve || generation != _searchGeneration)
                                 {
                                     return;
                                 }
@@ -595,6 +602,7 @@ namespace Rentetra.Helper
         /// </summary>
         public void DisposeData()
         {
+            _searchGeneration++;
             _isStopAddOrResolve = true;
             _isCanResolve = false;
             _resetEvent.Set();

@@ -228,14 +228,14 @@ namespace Rentetra.Mail
 
         /// <summary>
         /// Pulls the server's read state. Nothing is done when the server reports no unread mail
-        /// after the date.
+        /// after the date and no mail of the folder is stored here.
         /// </summary>
         static void ServerMailReadStatusSynchronous(string mailAccount, CustomImapClient customImapClient, IMailFolder serverFolder, int folderId, int currentFolderId, List<uint> localUidList, SearchQuery query)
         {
             MailBLL mailBLL = BusinessFactory.GetInstance<MailBLL>();
 
             List<UniqueId> allUnReadUids = customImapClient.Search(serverFolder, query.And(SearchQuery.NotSeen), customImapClient.TokenSource.Token).ToList();
-            if (allUnReadUids.Count > 0)
+            if (allUnReadUids.Count > 0 || localUidList.Count > 0)
             {
                 // Server unread UIDs are limited to mail stored locally, so mail not yet
                 // downloaded is ignored.

@@ -405,14 +405,14 @@ namespace Rentetra.Mail
                     message = Pop3Client.GetMessage(index);
                     mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
                         mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
-                    dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];//和服务器不一致
+                    dispositionNotificationTo = headerList[HeaderId.Received];//和服务器不一致
                     SetReadReceipt(headerList, mailInfo);
                 }
                 else
                 {
                     mailInfo = MailHelper.CreateMailInfo(headerList, AccountModel.MailAccount, folderId, size, uid,
                 mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
-                    dispositionNotificationTo = headerList[HeaderId.AcceptLanguage];
+                    dispositionNotificationTo = headerList[HeaderId.Received];
                     SetReadReceipt(headerList, mailInfo);
                 }
             }
@@ -422,7 +422,7 @@ namespace Rentetra.Mail
                 message = Pop3Client.GetMessage(index);
                 mailInfo = MailHelper.CreateMailInfo(message, AccountModel.MailAccount, folderId, size, uid,
                     mailDate, FolderAttributeType.Inbox, MailAnswerStatus.None);
-                dispositionNotificationTo = message.Headers[HeaderId.AcceptLanguage];//和服务器不一致
+                dispositionNotificationTo = message.Headers[HeaderId.Received];//和服务器不一致
                 SetReadReceipt(headerList, mailInfo);
             }
             DependencyService.Get<IGroupAddDependency>().AddGroup(mailInfo.Group, mailInfo.MailAccount);

@@ -158,7 +158,7 @@ namespace Rentetra.Views
         {
             // The lock and flag let only one confirm run at a time, so a double tap cannot copy
             // files or invoke the callback twice. The flag is reset only when the user is asked to
-            // pick something; every other path leaves the page.
+            // pick something or the attachments could not be read; every other path leaves the page.
             lock (AttachmentsListPage.LockClickEnable)
             {
                 if (_isClickEnable)
@@ -169,7 +169,7 @@ namespace Rentetra.Views
             if (this.ltSelectList != null && this.ltSelectList.Count > 0)
             {
                 HUD.Instance.ShowProgress(AppResource.正在添加 + "...");
-                await Task.Run(() =>
+                bool isAdded = await Task.Run(() =>
                 {
                     try
                     {
@@ -212,17 +212,20 @@ namespace Rentetra.Views
                             // second argument is always false here.
                             _fileDetialsEvent(liAttachModels, false);
                         }
+                        return true;
                     }
                     catch (Exception)
                     {
-                        // The page is not popped when this path is taken, because the task returns
-                        // normally and the code after it still runs.
+                        // The page stays open with its ticks, and confirm can be tapped again.
                         HUD.Instance.Dismiss();
-                        return;
+                        return false;
                     }
                 });
                 HUD.Instance.Dismiss();
-                await Navigation.PopAsync();
+                if (isAdded)
+                    await Navigation.PopAsync();
+                else
+                    _isClickEnable = false;
             }
             else
             {

@@ -186,7 +186,7 @@ namespace Rentetra.Views
                     nickName.Entry.Text = _contactInfo.NickName;
                     mailAddress.Entry.Text = _contactInfo.MailAddress;
                     // When company or job cannot be edited, the box is left empty instead of
-                    // showing the stored value. Save reads that empty box.
+                    // showing the stored value, and Save keeps the stored value.
                     company.Entry.Text = _isCompanyCanEdit ? _contactInfo.Company : string.Empty;
                     department.Entry.Text = _contactInfo.Department;
                     job.Entry.Text = _isJobCanEdit ? _contactInfo.Job : string.Empty;
@@ -587,9 +587,9 @@ namespace Rentetra.Views
                     NickName = nickName,
                     MailAddress = mailAddress,
                     PhoneNumber = phoneNumber,
-                    Company = company,
+                    Company = _isCompanyCanEdit ? company : _contactInfo.Company,
                     Department = department,
-                    Job = job,
+                    Job = _isJobCanEdit ? job : _contactInfo.Job,
                     Address = address,
                     ZipCode = zipCode,
                     Website = website,
@@ -649,7 +649,7 @@ namespace Rentetra.Views
                     // under the mail address.
                     bool saveSuccess = bllContact.SaveContactsInfo(_contactInfo, mailAccount, _contactInfo.Type == (int)ContactType.CompanyMember ? _contactInfo.RelationId : _contactInfo.MailAddress, false);
                     if (!saveSuccess)
-                        return true;
+                        return false;
                     // When the contact is the account's own address, the saved name also becomes
                     // the account's nickname in memory and in storage.
                     if (_contactInfo.MailAccount != _contactInfo.MailAddress)

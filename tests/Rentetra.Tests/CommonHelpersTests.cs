@@ -136,6 +136,18 @@ namespace Rentetra.Tests
         }
 
         [Fact]
+        public void EachContactHelperSearchesTheContactsOfItsOwnAccount()
+        {
+            InitApp();
+            var contacts = BusinessFactory.GetInstance<ContactBLL>();
+            foreach (var (account, address) in new[] { ("ann@example.test", "carl@example.test"), ("bob@example.test", "dora@example.test") })
+                Assert.True(contacts.SaveContactsInfo(new ContactInfo { MailAddress = address, NickName = address.Split('@')[0], IsDisplay = true }, account, address, false));
+
+            Assert.Contains(new Rentetra.Helper.ContactHelper("ann@example.test").GetContactsSearchData("example").SelectMany(g => g), c => c.MailAddress == "carl@example.test");
+            Assert.Equal(new[] { "dora@example.test" }, new Rentetra.Helper.ContactHelper("bob@example.test").GetContactsSearchData("example").SelectMany(g => g).Select(c => c.MailAddress));
+        }
+
+        [Fact]
         public void ContactCheckRefusesWhatTheLoginAndContactPagesRefuse()
         {
             InitApp();

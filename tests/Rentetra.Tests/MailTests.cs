@@ -304,6 +304,56 @@ namespace Rentetra.Tests
         }
 
         /// <summary>
+        /// A mail dated west of Greenwich is pulled by POP3, which reads the sender's IP from its
+        /// Received header, so the black list's IP rule moves it as the IMAP receiver does.
+        /// </summary>
+        [Fact]
+        public void APop3MailDatedWestOfGreenwichFromABlackListedIpIsPulledIntoTheDeletedFolder()
+        {
+            var subject = "pop3 received " + Guid.NewGuid().ToString("N");
+            var message = new MimeMessage(new[] { MailboxAddress.Parse("carl@example.net") }, new[] { MailboxAddress.Parse("bob@example.test") }, subject, new TextPart("plain") { Text = subject });
+            message.Date = DateTimeOffset.Now.ToOffset(TimeSpan.FromHours(-5));
+            message.Headers.Add(HeaderId.Received, "from mx.example.net (mx.example.net [10.17.0.7]) by mail.example.test (Postfix); " + DateTime.Now.ToString("R"));
+            var bob = Account("bob@example.test", "bob-pass-2", 995, MailProtocolType.Pop3);
+            using (var client = new MailKit.Net.Imap.ImapClient())
+            {
+                MSMailServer.GetInstance().ConnectServer(client, new MailServerInfo { ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSL }, OAuthServerType.None);
+                client.Authenticate(bob.MailAccount, "bob-pass-2");
+                client.Inbox.Append(new MailKit.AppendRequest(message));
+                client.Disconnect(true);
+            }
+            Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.BlackEmaillistBLL>().Add(new BlackEmaillist { MailAccount = bob.MailAccount, Key = "10.17.0.7", KeyType = BlackKeyType.IP, IsGlobal = 1, Status = 1 });
+
+            var pop3 = new Rentetra.Mail.Pop3Helper(MSMailServer.GetInstance());
+            var loginStatus = LoginStatus.Default;
+            Assert.True(pop3.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
+            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
+            foreach (var folder in pop3.GetMailFolder())
+            {
+                folders.Add(folder, false);
+            }
+            var inbox = new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox));
+            MailInfo mail = null;
+            for (var deadline = DateTime.Now.AddSeconds(20); mail == null && DateTime.Now < deadline; Thread.Sleep(300))
+            {
+                pop3.GetMail(inbox);
+                mail = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailBLL>().GetAll().FirstOrDefault(m => m.Subject == subject);
+            }
+            Assert.NotNull(mail);
+            Assert.Equal("10.17.0.7", mail.IP);
+            Assert.Equal(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Delete).Id, mail.MailFolderId);
+        }
+
+        [Fact]
+        public void ThePkcs7SmimeTypeNamesTheSecurityAndAMissingDateReadsAsNone()
+        {
+            Assert.Equal(SecurityType.Signed, Branenor.Portable.Helper.MailHelper.GetSecurityType("application/pkcs7-mime; smime-type=signed-data; name=smime.p7m"));
+            Assert.Equal(SecurityType.Encrypted, Branenor.Portable.Helper.MailHelper.GetSecurityType("application/pkcs7-mime; smime-type=enveloped-data; name=smime.p7m"));
+            Assert.Equal(SecurityType.SignEncrypt, Branenor.Portable.Helper.MailHelper.GetSecurityType("application/pkcs7-mime; name=smime.p7m"));
+            Assert.Equal(DateTime.MinValue, Branenor.Portable.Helper.MailHelper.HandleMailDate(null));
+        }
+
+        /// <summary>
         /// Bob's account (or the one given) logged in as AccountLogin does (MailImapHelper.ValidateAccount
         /// hands on to ImapHelper.ValidateAccount from the login page), its folders pulled and stored.
         /// </summary>
@@ -372,6 +422,13 @@ namespace Rentetra.Tests
             client.Inbox.Open(MailKit.FolderAccess.ReadOnly);
             var flags = client.Inbox.Fetch(new[] { new MailKit.UniqueId(uint.Parse(mail.Uid)) }, new MailKit.FetchRequest(MailKit.MessageSummaryItems.Flags)).Single().Flags;
             Assert.True(flags.Value.HasFlag(MailKit.MessageFlags.Seen | MailKit.MessageFlags.Flagged));
+
+            // With every mail read on the server, one still unread here is read after the next refresh.
+            client.Inbox.Open(MailKit.FolderAccess.ReadWrite);
+            client.Inbox.Store(MailKit.UniqueIdRange.All, new MailKit.StoreFlagsRequest(MailKit.StoreAction.Add, MailKit.MessageFlags.Seen) { Silent = true });
+            mails.UpdateReadStatusByUids(inbox.Id, new List<string> { mail.Uid }, MailReadStatus.Unread);
+            imap.GetMailHeaders(imap.RefreshImapClient, inbox, TimerType.RefreshTimer, true);
+            Assert.Equal(MailReadStatus.Read, mails.GetByUid(inbox.Id, mail.Uid).ReadStatus);
             client.Disconnect(true);
         }
     }

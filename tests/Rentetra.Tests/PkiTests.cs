@@ -345,6 +345,24 @@ namespace Rentetra.Tests
             Assert.Equal("pfx-password", crypto.AesDecrypt(sealedText));
         }
 
+        /// <summary>The local data certificate made at the first call is in use and stored; the next call loads the same one.</summary>
+        [Fact]
+        public void LocalDataCertificateMadeAtTheFirstCallIsInUseAndLoadedAtTheNext()
+        {
+            CommonHelpersTests.InitApp();
+            Branenor.Portable.ComConst.GlobaVariable.P12 = null;
+            Assert.True(Rentetra.Helper.CryptoService.GenerationCertificate("Dev@Example.test"));
+            var made = Branenor.Portable.ComConst.GlobaVariable.P12;
+            Assert.NotNull(made);
+            var (key, password) = (Branenor.Portable.ComConst.GlobaVariable.Key, Branenor.Portable.ComConst.GlobaVariable.Password);
+
+            Branenor.Portable.ComConst.GlobaVariable.P12 = null;
+            Assert.True(Rentetra.Helper.CryptoService.GenerationCertificate("Dev@Example.test"));
+            Assert.Equal(key, Branenor.Portable.ComConst.GlobaVariable.Key);
+            Assert.Equal(password, Branenor.Portable.ComConst.GlobaVariable.Password);
+            Assert.Equal(PKIHelper.GetKeyPairFromP12(made, password).Certificate, PKIHelper.GetKeyPairFromP12(Branenor.Portable.ComConst.GlobaVariable.P12, password).Certificate);
+        }
+
         [Fact]
         public void DeviceCertificateIsMadeStoredAndSignsTheRequests()
         {

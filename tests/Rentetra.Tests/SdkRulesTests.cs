@@ -55,5 +55,12 @@ namespace Rentetra.Tests
             var e = Assert.Throws<ApiException>(() => Validator.Required("Email", null));
             Assert.Contains("Email", e.Message);
         }
+
+        [Fact]
+        public void ValidatorMatchArraySkipsAnUnsetValueAndRefusesOneNotListed()
+        {
+            Validator.MatchArray("Type", null, new[] { "a", "b" });
+            Assert.Throws<ApiException>(() => Validator.MatchArray("Type", "c", new[] { "a", "b" }));
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace Rentetra.Tests
     [Collection("Api")]
     public class SyncTests : IDisposable
     {
-        const string Ivan = "ivan@example.test", Judy = "judy@example.test";
+        const string Ivan = "ivan@example.test", Judy = "judy@example.test", Leo = "leo@example.test";
         readonly ApiServerFixture fixture;
 
         public SyncTests(ApiServerFixture fixture)
@@ -90,6 +90,37 @@ namespace Rentetra.Tests
             Assert.Equal("Carol", BusinessFactory.GetInstance<ContactBLL>().GetByMailAddress(Ivan, address).NickName);
         }
 
+        /// <summary>
+        /// Past one request of 200 the rest goes in the next, and the members waiting in each group
+        /// of a request are marked uploaded.
+        /// </summary>
+        [Fact]
+        public void ContactsPastOneRequestComeBackAndEveryGroupsWaitingMembersAreMarkedUploaded()
+        {
+            var pfx = SignIn(Leo);
+            NewDataFolder(Leo, pfx);
+            var tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var contacts = BusinessFactory.GetInstance<ContactBLL>();
+            for (int i = 0; i < 250; i++)
+            {
+                var address = $"c{i:000}.{tag}@example.test";
+                Assert.True(contacts.SaveContactsInfo(new ContactInfo { MailAccount = Leo, MailAddress = address, NickName = "C" + i, IsDisplay = true, IsModify = true }, Leo, address, false));
+            }
+            var groupIds = new[] { "first-" + tag, "second-" + tag };
+            foreach (var id in groupIds)
+            {
+                Assert.True(BusinessFactory.GetInstance<BranenorGroupBLL>().Add(new BranenorGroupInfo { Id = id, GroupName = id, GroupCreateMailAccount = Leo, GroupCreateTime = DateTime.Now, GroupVerSion = 1 }));
+                Assert.True(contacts.SaveContactsInfo(new ContactInfo { MailAccount = Leo, MailAddress = id, NickName = id, RelationId = id, Type = (int)ContactType.Group, IsDisplay = true, IsModify = true }, Leo, id, true));
+                Assert.True(BusinessFactory.GetInstance<BranenorGroupMemberBLL>().Add(new BranenorGroupMemberInfo { MailGroupId = id, MailAddress = Judy, Status = 1, IsUpload = 0 }));
+            }
+            SyncContacts(Leo);
+            Assert.Empty(groupIds.SelectMany(id => BusinessFactory.GetInstance<BranenorGroupMemberBLL>().GetNeedUpload(id)));
+
+            NewDataFolder(Leo, pfx);
+            SyncContacts(Leo);
+            Assert.Equal(250, contacts.GetAll().Count(c => c.MailAccount == Leo && c.MailAddress.EndsWith("." + tag + "@example.test")));
+        }
+
         [Fact]
         public void BlackListedAddressComesBackInANewDataFolderBlockingItsSenderAndTheGlobalListFillsTheCloudPage()
         {
@@ -129,7 +160,11 @@ namespace Rentetra.Tests
             var invitation = Directory.GetFiles(Path.Combine(fixture.DataDir, "mail"), "*.eml").Select(f => MimeMessage.Load(f)).Single(m => m.Headers["groupid"] == id);
             Assert.Equal(Judy, invitation.To.Mailboxes.Single().Address);
 
-            NewDataFolder(Judy, SignIn(Judy));
+            var judyPfx = SignIn(Judy);
+            // Without her certificate installed the group can't be opened, so its id stays queued.
+            CommonHelpersTests.InitApp();
+            Assert.Empty(new ContactServiceHelper().DownloadGroup(Judy, new List<string> { id }));
+            NewDataFolder(Judy, judyPfx);
             new ContactServiceHelper().DownloadGroup(Judy, new List<string> { invitation.Headers["groupid"] });
             var row = BusinessFactory.GetInstance<ContactBLL>().GetByGroupId(Judy, id);
             Assert.Equal((int)BranenorGroupAllowStatus.INVITE, row.Status);

@@ -64,7 +64,7 @@ namespace Rentetra.Identity.Helper
                 bool isLiveCheck = false;
                 // All three must hold: the server allows liveness, the country is CN compared
                 // case-insensitively, and the combined first and last name passes IsChinese.
-                if (applicantInfo != null && applicantInfo.CanLiveCheck && "CN".ToLowerInvariant() == applicantInfo.CountryCode.ToLowerInvariant()
+                if (applicantInfo != null && applicantInfo.CanLiveCheck && "CN".ToLowerInvariant() == applicantInfo.CountryCode?.ToLowerInvariant()
                     && IdentityDetailHelper.IsChinese(applicantInfo.FirstName + applicantInfo.LastName))//中国人
                 {
                     // Only 18- or 15-character ID numbers qualify; a null IdCard fails both
