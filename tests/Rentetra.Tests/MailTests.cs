@@ -280,17 +280,7 @@ namespace Rentetra.Tests
         {
             var subject = SendWithAttachment("pop3 attachment");
 
-            var bob = Account("bob@example.test", "bob-pass-2", 995, MailProtocolType.Pop3);
-            var pop3 = new Rentetra.Mail.Pop3Helper(MSMailServer.GetInstance());
-            var loginStatus = LoginStatus.Default;
-            Assert.True(pop3.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
-            Assert.Equal(LoginStatus.Success, loginStatus);
-            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
-            foreach (var folder in pop3.GetMailFolder())
-            {
-                folders.Add(folder, false);
-            }
-            var inbox = new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox));
+            var (pop3, _, inbox) = Pop3Login();
 
             var mails = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailBLL>();
             MailInfo mail = null;
@@ -314,7 +304,7 @@ namespace Rentetra.Tests
             var message = new MimeMessage(new[] { MailboxAddress.Parse("carl@example.net") }, new[] { MailboxAddress.Parse("bob@example.test") }, subject, new TextPart("plain") { Text = subject });
             message.Date = DateTimeOffset.Now.ToOffset(TimeSpan.FromHours(-5));
             message.Headers.Add(HeaderId.Received, "from mx.example.net (mx.example.net [10.17.0.7]) by mail.example.test (Postfix); " + DateTime.Now.ToString("R"));
-            var bob = Account("bob@example.test", "bob-pass-2", 995, MailProtocolType.Pop3);
+            var (pop3, bob, inbox) = Pop3Login();
             using (var client = new MailKit.Net.Imap.ImapClient())
             {
                 MSMailServer.GetInstance().ConnectServer(client, new MailServerInfo { ServerName = Host, ServerPort = 993, SecOption = SSLTypeEnum.SSL }, OAuthServerType.None);
@@ -324,15 +314,6 @@ namespace Rentetra.Tests
             }
             Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.BlackEmaillistBLL>().Add(new BlackEmaillist { MailAccount = bob.MailAccount, Key = "10.17.0.7", KeyType = BlackKeyType.IP, IsGlobal = 1, Status = 1 });
 
-            var pop3 = new Rentetra.Mail.Pop3Helper(MSMailServer.GetInstance());
-            var loginStatus = LoginStatus.Default;
-            Assert.True(pop3.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
-            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
-            foreach (var folder in pop3.GetMailFolder())
-            {
-                folders.Add(folder, false);
-            }
-            var inbox = new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox));
             MailInfo mail = null;
             for (var deadline = DateTime.Now.AddSeconds(20); mail == null && DateTime.Now < deadline; Thread.Sleep(300))
             {
@@ -341,7 +322,7 @@ namespace Rentetra.Tests
             }
             Assert.NotNull(mail);
             Assert.Equal("10.17.0.7", mail.IP);
-            Assert.Equal(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Delete).Id, mail.MailFolderId);
+            Assert.Equal(Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>().GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Delete).Id, mail.MailFolderId);
         }
 
         [Fact]
@@ -351,6 +332,22 @@ namespace Rentetra.Tests
             Assert.Equal(SecurityType.Encrypted, Branenor.Portable.Helper.MailHelper.GetSecurityType("application/pkcs7-mime; smime-type=enveloped-data; name=smime.p7m"));
             Assert.Equal(SecurityType.SignEncrypt, Branenor.Portable.Helper.MailHelper.GetSecurityType("application/pkcs7-mime; name=smime.p7m"));
             Assert.Equal(DateTime.MinValue, Branenor.Portable.Helper.MailHelper.HandleMailDate(null));
+        }
+
+        /// <summary>Bob's account logged in over POP3 as AccountLogin does, its folders pulled and stored.</summary>
+        private static (Rentetra.Mail.Pop3Helper pop3, MailAccountModel bob, MailFolderModel inbox) Pop3Login()
+        {
+            var bob = Account("bob@example.test", "bob-pass-2", 995, MailProtocolType.Pop3);
+            var pop3 = new Rentetra.Mail.Pop3Helper(MSMailServer.GetInstance());
+            var loginStatus = LoginStatus.Default;
+            Assert.True(pop3.ValidateAccount(bob, new CancellationTokenSource(), ref loginStatus, true));
+            Assert.Equal(LoginStatus.Success, loginStatus);
+            var folders = Branenor.Portable.Business.BusinessFactory.GetInstance<Branenor.Portable.Business.MailFolderBLL>();
+            foreach (var folder in pop3.GetMailFolder())
+            {
+                folders.Add(folder, false);
+            }
+            return (pop3, bob, new MailFolderModel(folders.GetByFolderAttribute(bob.MailAccount, FolderAttributeType.Inbox)));
         }
 
         /// <summary>

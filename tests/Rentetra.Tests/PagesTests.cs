@@ -139,13 +139,13 @@ namespace Rentetra.Tests
         [Fact]
         public void ContactEditKeepsTheCompanyAndJobItMayNotEdit()
         {
-            var screen = Run(() =>
+            Run(() =>
             {
                 CurrentApp.DefaultAccountModel = new MailAccountModel(NewAccount("ann@example.test"));
                 var stored = new ContactInfo { MailAddress = "bob@example.test", NickName = "Bob", Company = "Acme", Job = "Clerk", IsDisplay = true };
                 BusinessFactory.GetInstance<ContactBLL>().SaveContactsInfo(stored, "ann@example.test", stored.MailAddress, false);
                 return new Application { MainPage = new NavigationPage(new ContactEdit("ann@example.test", stored, false, false)) };
-            }, () => { System.Threading.Thread.Sleep(1000); return true; }, "show", "type #3 Bobby", "tap #1", "quit");
+            }, () => { System.Threading.Thread.Sleep(1000); return true; }, "type #3 Bobby", "tap #1", "quit");
 
             var contact = Assert.Single(BusinessFactory.GetInstance<ContactBLL>().GetList(c => c.MailAccount == "ann@example.test"));
             Assert.Equal(("Bobby", "Acme", "Clerk"), (contact.NickName, contact.Company, contact.Job));
