@@ -293,9 +293,9 @@ namespace Rentetra.Views
                     {
                         _tipLabel.IsVisible = false;
                         listview.ItemsSource = SetList;
+                        searchEntry.IsVisible = true;
                     });
                 }
-                searchEntry.IsVisible = true;
             });
         }
     }
